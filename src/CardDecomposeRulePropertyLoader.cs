@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class CardDecomposeRulePropertyLoader : PropertyLoader<Property>
+{
+     /// <summary>
+     /// Loads card decomposition rules, keyed by the Id column of eCardDecomposeRule.
+     /// </summary>
+     public override bool LoadProperty(string strPath)
+    {
+        if (!LoadPropertyPre()) return false;
+        TableFile tableFile = new TableFile();
+
+        if (tableFile.OpenFile(strPath))
+        {
+            for (uint i = 0; i != tableFile.g_nCol; ++i)
+            {
+                // Each row must carry exactly eCardDecomposeRule.MAX fields. Any other count
+                // aborts the load.
+                if (tableFile.g_nRow != (uint)eCardDecomposeRule.MAX)
+                {
+                    NGUIDebug.Log(strPath + "数据项配置错误，列数不等于" + eCardDecomposeRule.MAX.ToString());
+                    return false;
+                }
+
+                Property property = new Property();
+                property.Init((uint)eCardDecomposeRule.MAX);
+
+                string[] strValue = null;
+                if (tableFile.Data.TryGetValue(i, out strValue))
+                {
+                    for (uint k = 0; k != tableFile.g_nRow; ++k)
+                    {
+                        // Field k goes into slot k, so the column order must follow the enum.
+                        property.SetProperty((uint)k, strValue[k]);
+                    }
+                }
+                else
+                {
+                    // Logs a 1-based row number. Earlier rows remain loaded.
+                    NGUIDebug.Log(strPath + (i + 1).ToString() + "数据项解析错误！");
+                    return false;
+                }
+
+                // A duplicate Id throws from Dictionary.Add.
+                m_dicProperty.Add(property.ToInt((uint)eCardDecomposeRule.Id), property);
+            }
+
+            tableFile.CloseFile();
+            return true;
+        }
+
+        return false;
+    }
+}

@@ -1,0 +1,89 @@
+/// <summary>
+/// MAX is a count sentinel placed after the last real value; new values must go before it.
+/// </summary>
+public enum eEntityType : byte
+{
+   PLAYER,
+   MAX,
+}
+
+/// <summary>
+/// EST_NONE is 0 and MAX counts the systems; add new systems before MAX to keep existing values
+/// unchanged.
+/// </summary>
+public enum EntitySystemType : byte
+{
+    EST_NONE,
+    EST_BAG,
+    EST_STRENGTHEN,
+    EST_TEAM,
+    EST_ADVANCED,
+    EST_FOOTBALLROAD,
+    EST_TOURNAMENT,
+    EST_LADDERMATCH,
+    EST_MATCH,
+    EST_LEAGUE,
+    EST_SKILL,
+    EST_TOUR,
+    EST_TEAMSPIRIT,
+    EST_MALL,
+    EST_BABY,
+    EST_ACTIVITY,
+    EST_CHAT,
+    EST_MAIL,
+    EST_GOODLUCK,
+    EST_NOVICEGUIDE,
+    EST_AFFICHE,
+    EST_FRIENDS,
+    EST_RANK,
+    EST_ACHIEVE,
+    EST_AUCTION,
+    EST_CUPMATCH,
+    EST_WORLCUP_CHAMPION,
+    EST_FOOTBALL_WOL,
+    MAX,
+}
+
+
+
+/// <summary>
+/// There is no MAX sentinel, so values may be appended at the end. Inserting in the middle shifts
+/// every later value.
+/// </summary>
+public enum eEntityEvent : byte
+{
+	ENTITY_EVENT_DESTORY,
+	ENTITY_EVENT_PROPERTYCHANGE,
+	ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE,
+	ENTITY_EVENT_CARDS_ADD,
+	ENTITY_EVENT_CARDS_ON_ADD_MSG_END,
+	ENTITY_EVENT_CARDS_DESTORY,
+	ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END,
+	ENTITY_EVENT_CARDS_ADD_ITEM_NUM,
+	ENTITY_EVENT_CARDS_DEL_ITEM_NUM,
+	ENTITY_EVENT_FINISH_MATCHEVENT,
+	ENTITY_EVENT_FOOTBALLROAD_MATCH,
+	ENTITY_EVENT_MAIL_NEEDUPDATAPANEL,
+	ENTITY_EVENT_MAIL_READONE,
+    ENTITY_EVENT_CARDS_CLOTHESCHANGE,
+    ENTITY_EVENT_CARDS_SHOESCHANGE,
+    ENTITY_EVENT_CARDS_TEAMICONCHANGE,
+    ENTITY_EVENT_SKILL_EXPCHANGE,
+    ENTITY_EVENT_SKILL_LOCKCHANGE,
+    ENTITY_EVENT_SKILL_REFRESH,
+    ENTITY_EVENT_TEAM_CHANGE,
+    ENTITY_EVENT_BABY_CHANGE,
+    ENTITY_EVENT_LEVEL_CHANGE,
+	ENTITY_EVENT_FOOTBALLROAD_FINISH,
+    ENTITY_EVENT_LVL_UP_FINISH, // 等级提升
+	ENTITY_EVENT_MALL_FREEGOOD,
+	Entity_EVENT_ACTIVITY_ACTIVE, // 改变来自服务端的活动 状态
+	Entity_EVENT_ACHIEVE_MSG,	//媒体点数 个人信息 等字段 发生改变
+    ENTITY_EVENT_UPDATA_MGRPANEL, // 更新管理器界面
+    ENTITY_EVENT_CHAT_ADD,      //添加聊天记录
+    ENTITY_EVENT_AUCTION_CHANGE, //拍卖行物品改变
+    ENTITY_EVENT_ACHIEVE_CHANGE, //成就 下一级任务显示 完成本项任务的数据变化
+	ENTITY_EVENT_SPECULATE,
+	ACTIVITY_EVENT_PANEL_REST,
+    Entity_EVENT_RECHARGE_SUCCESS //充值成功
+}

@@ -1,0 +1,13 @@
+namespace HTMLEngine.Core
+{
+    /// <summary>
+    /// Horizontal alignment for a text line.
+    /// </summary>
+    internal enum TextAlign
+    {
+        Left,
+        Right,
+        Center,
+        Justify,
+    }
+}

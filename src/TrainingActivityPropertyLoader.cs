@@ -1,0 +1,18 @@
+using UnityEngine;
+
+using SPacketType;
+
+//! 特训活动表格配置。
+public class TrainingActivityPropertyLoader : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+    
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
