@@ -250,7 +250,7 @@ public class AchievementEntitySys : BaseSystem
                     Property itemProperty = DataManager.GetSingel().itfAchievementPropertyLoader.GetProperty(ItfListTagAchieveiInfor[i].nAchieveSid);
 
                     // Throws if the property loader has no row for this sid.
-                    m_nType = itemProperty.ToInt((uint)AchievementItemProperty.EAIP_MTYPE);
+                    m_nType = itemProperty.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE);
                     m_nOpenId = ItfListTagAchieveiInfor[i].nAchieveSid;
                     bCanGet = true;
                     break;
@@ -281,7 +281,7 @@ public class AchievementEntitySys : BaseSystem
                 if (ItfListTagAchieveiInfor[i].nState == -1)
                 {
                     Property itemProperty = DataManager.GetSingel().itfAchievementPropertyLoader.GetProperty(ItfListTagAchieveiInfor[i].nAchieveSid);
-                    m_nType = itemProperty.ToInt((uint)AchievementItemProperty.EAIP_MTYPE);
+                    m_nType = itemProperty.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE);
                     m_nOpenId = ItfListTagAchieveiInfor[i].nAchieveSid;
 
                     Dictionary<int, Property> achievementProper = DataManager.GetSingel().itfAchievementPropertyLoader.GetDictionary();
@@ -294,13 +294,13 @@ public class AchievementEntitySys : BaseSystem
 
                             // Any table sid of the same type that is lower than the in-progress
                             // one and has no record in the player's list replaces the choice.
-                            if (itemProperty_temp.ToInt((uint)AchievementItemProperty.EAIP_MTYPE) == itemProperty.ToInt((uint)AchievementItemProperty.EAIP_MTYPE)
+                            if (itemProperty_temp.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE) == itemProperty.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE)
                                 &&
                                 childtemp.Key < ItfListTagAchieveiInfor[i].nAchieveSid)
                             {
                                 if(!ItfListTagAchieveiInfor.Exists(child => { return child.nAchieveSid == childtemp.Key; }))
                                 {
-                                    m_nType = itemProperty_temp.ToInt((uint)AchievementItemProperty.EAIP_MTYPE);
+                                    m_nType = itemProperty_temp.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE);
                                     m_nOpenId = childtemp.Key;
                                     // Stops at the first match in dictionary enumeration order,
                                     // which is not guaranteed to be the lowest sid.
@@ -326,7 +326,7 @@ public class AchievementEntitySys : BaseSystem
                             // the last one enumerated wins.
                             if (!ItfListTagAchieveiInfor.Exists(child => { return child.nAchieveSid == childDic.Key; }))
                             {
-                                m_nType = itemProperty.ToInt((uint)AchievementItemProperty.EAIP_MTYPE);
+                                m_nType = itemProperty.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE);
                                 m_nOpenId = childDic.Key;
                             }
                         }
@@ -344,7 +344,7 @@ public class AchievementEntitySys : BaseSystem
                 {
                     Property itemProperty = DataManager.GetSingel().itfAchievementPropertyLoader.GetProperty(child.Key);
 
-                    m_nType = itemProperty.ToInt((uint)AchievementItemProperty.EAIP_MTYPE);
+                    m_nType = itemProperty.ToInt((uint)eAchievementDataProperty.ACHIEVE_TYPE);
                     m_nOpenId = child.Key;
                     // Takes only the first entry the dictionary enumerates.
                     break;
@@ -432,7 +432,7 @@ public class AchievementEntitySys : BaseSystem
                 // re-sorted here.
                 tagEntityGetAchieveMsgEvent evt = new tagEntityGetAchieveMsgEvent();
                 evt.bRefresh = true;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)enumSysEvent.EVENT_ENTITY_ACHIEVEMENT_RECIEVE, evt);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.Entity_EVENT_ACHIEVE_MSG, evt);
             }
         }
     }
@@ -545,7 +545,7 @@ public class AchievementEntitySys : BaseSystem
                                     playerCardsTemp = CardsManager.CreateVirtualCards(eCardsType.E_CARDS_PLAYER, (uint)nCardsSid);
                                     if (null != playerCardsTemp)
                                     {
-                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + playerCardsTemp.itfDataProperty.ToString((uint)PlayerPropertyEnum.E_NAME);
+                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + playerCardsTemp.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
                                     }
                                 }
                                 else if (eCardsTypeTemp == eCardsType.E_CARDS_EQUIP)
@@ -554,7 +554,7 @@ public class AchievementEntitySys : BaseSystem
                                     equipCardsTemp = CardsManager.CreateVirtualCards(eCardsType.E_CARDS_EQUIP, (uint)nCardsSid);
                                     if (null != equipCardsTemp)
                                     {
-                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + equipCardsTemp.itfDataProperty.ToString((uint)EquipPropertyEnum.E_NAME);
+                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + equipCardsTemp.itfDataProperty.ToString((uint)eEquipCardsDataProperty.NAME);
                                     }
                                 }
                                 else if (eCardsTypeTemp == eCardsType.E_CARDS_BABY)
@@ -563,7 +563,7 @@ public class AchievementEntitySys : BaseSystem
                                     babyCardsTemp = CardsManager.CreateVirtualCards(eCardsType.E_CARDS_BABY, (uint)nCardsSid);
                                     if (null != babyCardsTemp)
                                     {
-                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + babyCardsTemp.itfDataProperty.ToString((uint)BabyPropertyEnum.E_NAME);
+                                        strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() + DataManager.GetLanguage(752) + babyCardsTemp.itfDataProperty.ToString((uint)eBabyCardsDataProperty.NAME);
                                     }
                                 }
                                 else if (eCardsTypeTemp == eCardsType.E_CARDS_TEAMICON)
@@ -574,7 +574,7 @@ public class AchievementEntitySys : BaseSystem
                                     {
                                         strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString() 
                                             + DataManager.GetLanguage(752) 
-                                            + teamicopCardsTemp.itfDataProperty.ToString((uint)TeamIconPropertyEnum.E_NAME);
+                                            + teamicopCardsTemp.itfDataProperty.ToString((uint)eTeamIconDataProperty.NAME);
                                     }
                                 }
                                 else if (eCardsTypeTemp == eCardsType.E_CARDS_ITEM)
@@ -586,7 +586,7 @@ public class AchievementEntitySys : BaseSystem
                                     {
                                         strPrompt = strPrompt + DataManager.GetLanguage(581) + nNum.ToString()
                                             + DataManager.GetLanguage(752)
-                                            + teamicopCardsTemp.itfDataProperty.ToString((uint)ItemPropEnum.NAME);
+                                            + teamicopCardsTemp.itfDataProperty.ToString((uint)eItemDataProperty.NAME);
                                     }
                                 }
                             }

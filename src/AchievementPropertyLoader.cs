@@ -47,7 +47,7 @@ public class AchievementPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A repeated Id throws from Dictionary.Add instead of returning false.
-                m_dicProperty.Add(property.ToInt((uint)eAchievementDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eAchievementDataProperty.INDEX_ID), property);
             }
 
             tableFile.CloseFile();

@@ -45,7 +45,7 @@ public class ActivityAwardBagPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws an exception instead of producing a false return.
-                m_dicProperty.Add(property.ToInt((uint)eActivityAwardBagDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eActivityAwardBagDataProperty.ACTIVITY_BAG_INDEX), property);
             }
 
             tableFile.CloseFile();

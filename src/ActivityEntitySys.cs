@@ -109,9 +109,9 @@ public class ActivityEntitySys :BaseSystem
         if(Global.GetMainPlayer() != null)
         {
             tagActivityPaneRest evt = new tagActivityPaneRest();
-            evt.nEventId = (int)ProcessEventsTag.EPT_ACTIVITY_PANEL_REST;
+            evt.nEventId = (int)eEntityEvent.ACTIVITY_EVENT_PANEL_REST;
             evt.indexInArray = index;
-            Global.GetMainPlayer().eventSrv.FireEvent((int)ProcessEventsTag.EPT_ACTIVITY_PANEL_REST,evt);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ACTIVITY_EVENT_PANEL_REST,evt);
         }
     }
 
@@ -124,12 +124,12 @@ public class ActivityEntitySys :BaseSystem
     {
         if(Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_CARDS_ADD,OnCardsChangeEndEvent); 
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY,OnCardsChangeEndEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD,OnCardsChangeEndEvent); 
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY,OnCardsChangeEndEvent);
 
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_PROPERTY_CHANGE,OnMainPlayerPropertyChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_BAG_ADD_ITEM_NUM,OnItemNumChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_BAG_DEL_ITEM_NUM,OnItemNumChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE,OnMainPlayerPropertyChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM,OnItemNumChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM,OnItemNumChangeEvent);
         }
     }
 
@@ -315,7 +315,7 @@ public class ActivityEntitySys :BaseSystem
 
         switch (nEventId)
         {
-            case (int)ProcessEventsTag.EPT_ENTITY_CARDS_ADD:
+            case (int)eEntityEvent.ENTITY_EVENT_CARDS_ADD:
                 tagEntityCardsAddEvent eveAdd = baseEvent as tagEntityCardsAddEvent;
                 if (eveAdd != null)
                 {
@@ -332,7 +332,7 @@ public class ActivityEntitySys :BaseSystem
                 }
                 break;
 
-            case (int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY:
+            case (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY:
                 tagEntityCardsDestroyEvent evedes = baseEvent as tagEntityCardsDestroyEvent;
                 if (evedes != null)
                 {
@@ -375,7 +375,7 @@ public class ActivityEntitySys :BaseSystem
                         // Show-number titles only count upward. Destroying a card does not lower
                         // their progress.
                         if(activityTitle.nMType == (int)eActivityTitleMType.EActivity_Show_Number_Type
-                            && nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY)
+                            && nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY)
                         {
                             continue;
                         }
@@ -388,11 +388,11 @@ public class ActivityEntitySys :BaseSystem
                             // Card conditions are counted incrementally, unlike item conditions
                             // which take the absolute stack size. A missed event therefore leaves
                             // the count off until the next full init.
-                            if(nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY)
+                            if(nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY)
                             {
                                 tagActCond.nConditDoneNum = tagActCond.nConditDoneNum -1;
                             }
-                            else if (nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_ADD)
+                            else if (nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_ADD)
                             {
                                 tagActCond.nConditDoneNum = tagActCond.nConditDoneNum + 1;
                             }
@@ -446,7 +446,7 @@ public class ActivityEntitySys :BaseSystem
                         if(activityTitle != null)
                         {
                             if(activityTitle.nMType == (int)eActivityTitleMType.EActivity_Show_Number_Type
-                                && nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY)
+                                && nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY)
                             {
                                 continue;
                             }
@@ -456,11 +456,11 @@ public class ActivityEntitySys :BaseSystem
                             {
                                 m_BPanelShouldRest[keyloc[1]] = true;
 
-                                if(nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY)
+                                if(nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY)
                                 {
                                     tagActCond.nConditDoneNum = tagActCond.nConditDoneNum - 1;
                                 }
-                                else if (nEventId == (int)ProcessEventsTag.EPT_ENTITY_CARDS_ADD)
+                                else if (nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_ADD)
                                 {
                                     tagActCond.nConditDoneNum = tagActCond.nConditDoneNum + 1;
                                 }
@@ -728,7 +728,7 @@ public class ActivityEntitySys :BaseSystem
         // after the last one.
         SendInitActivityMsg();
 
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)ProcessEventsTag.EPT_MAINPLAYER_LEVEL_CHANGE, OnMainPlayerLevelChangeEvent);
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE, OnMainPlayerLevelChangeEvent);
         return true;
 	}
 
@@ -797,7 +797,7 @@ public class ActivityEntitySys :BaseSystem
 	{
 		// Server time, not device time, so the training windows follow the server clock.
 		int srvTimer = Global.GetSingel().GetSrvTime();
-		DateTime srvTime = TimeKit.getDateTime2(srvTimer);
+		DateTime srvTime = Utils.GetTime(srvTimer);
         int hour = srvTime.Hour;
         int second = srvTime.Second;
         if (second == 0 && m_bEnterGame)//刷活动时，时间改为0
@@ -864,7 +864,7 @@ public class ActivityEntitySys :BaseSystem
                     }
                     tagEntityActivityActiveEvent actEvent = new tagEntityActivityActiveEvent();
                     actEvent.nActiveActivityNum = activeCount;
-                    Global.GetMainPlayer().eventSrv.FireEvent((int)ProcessEventsTag.EPT_ACTIVE_ACTIVITY_NUM, actEvent);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE, actEvent);
                 }
                 if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Special_Time_Charge)
                 {
@@ -941,7 +941,7 @@ public class ActivityEntitySys :BaseSystem
                 }
                 tagEntityActivityActiveEvent activeEvent = new tagEntityActivityActiveEvent();
                 activeEvent.nActiveActivityNum = activeNum;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)ProcessEventsTag.EPT_ACTIVE_ACTIVITY_NUM, activeEvent);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE, activeEvent);
             }
         }
 
@@ -959,12 +959,12 @@ public class ActivityEntitySys :BaseSystem
 
         MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.Recharge, OnRecRechargeSuccessMsg);
 
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_MAINPLAYER_LEVEL_CHANGE, OnMainPlayerLevelChangeEvent);
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_CARDS_ADD, OnCardsChangeEndEvent);
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_CARDS_DESTROY, OnCardsChangeEndEvent);
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_ENTITY_PROPERTY_CHANGE, OnMainPlayerPropertyChangeEvent);
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_BAG_ADD_ITEM_NUM, OnItemNumChangeEvent);
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)ProcessEventsTag.EPT_BAG_DEL_ITEM_NUM, OnItemNumChangeEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE, OnMainPlayerLevelChangeEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsChangeEndEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY, OnCardsChangeEndEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnMainPlayerPropertyChangeEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnItemNumChangeEvent);
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnItemNumChangeEvent);
     }
 
     #endregion
@@ -992,7 +992,7 @@ public class ActivityEntitySys :BaseSystem
 
                     tagEntityRechargeSuccessEvent evt = new tagEntityRechargeSuccessEvent();
                     evt.bRecharge = true;
-                    Global.GetMainPlayer().eventSrv.FireEvent((int)ProcessEventsTag.EPT_Activity_RECHARGE, evt);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.Entity_EVENT_RECHARGE_SUCCESS, evt);
                 }
             }
         }
@@ -1457,7 +1457,7 @@ public class ActivityEntitySys :BaseSystem
                     ++activeCount;
             }
             evt.nActiveActivityNum = activeCount;
-            Global.GetMainPlayer().eventSrv.FireEvent((int)(ProcessEventsTag.EPT_ACTIVE_ACTIVITY_NUM), evt);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)(eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE), evt);
 
             // Must follow the sort above. Building it earlier would store positions of the
             // unsorted list.
@@ -1566,15 +1566,15 @@ public class ActivityEntitySys :BaseSystem
                             {
                                 if (goodarr.Value[0] is ErlAtom)
                                 {
-                                    ErlAtom atomMsg = goodarr.Value[0] as ErlAtom;
+                                    ErlAtom atomGood = goodarr.Value[0] as ErlAtom;
 
                                     // Currency rewards print the amount followed by the money or
                                     // rmb word.
-                                    if (atomMsg.Value.CompareTo("money") == 0)
+                                    if (atomGood.Value.CompareTo("money") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(597) + "\n";
                                     }
-                                    else if (atomMsg.Value.CompareTo("rmb") == 0)
+                                    else if (atomGood.Value.CompareTo("rmb") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(766) + "\n";
                                     }
@@ -1723,13 +1723,13 @@ public class ActivityEntitySys :BaseSystem
 
                                 if (goodarr.Value[0] is ErlAtom)
                                 {
-                                    ErlAtom atomMsg = goodarr.Value[0] as ErlAtom;
+                                    ErlAtom atomGood = goodarr.Value[0] as ErlAtom;
 
-                                    if (atomMsg.Value.CompareTo("money") == 0)
+                                    if (atomGood.Value.CompareTo("money") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(597) + "\n";
                                     }
-                                    else if (atomMsg.Value.CompareTo("rmb") == 0)
+                                    else if (atomGood.Value.CompareTo("rmb") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(766) + "\n";
                                     }
@@ -1807,7 +1807,7 @@ public class ActivityEntitySys :BaseSystem
                         }
                         tagEntityActivityActiveEvent evt = new tagEntityActivityActiveEvent();
                         evt.nActiveActivityNum = activeCount;
-                        Global.GetMainPlayer().eventSrv.FireEvent((int)(ProcessEventsTag.EPT_ACTIVE_ACTIVITY_NUM), evt);
+                        Global.GetMainPlayer().eventSrv.FireEvent((int)(eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE), evt);
                     }
                 }
             }
@@ -2248,13 +2248,13 @@ public class ActivityEntitySys :BaseSystem
 
                                 if (goodarr.Value[0] is ErlAtom)
                                 {
-                                    ErlAtom atomMsg = goodarr.Value[0] as ErlAtom;
+                                    ErlAtom atomGood = goodarr.Value[0] as ErlAtom;
 
-                                    if (atomMsg.Value.CompareTo("money") == 0)
+                                    if (atomGood.Value.CompareTo("money") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(597) + "\n";
                                     }
-                                    else if (atomMsg.Value.CompareTo("rmb") == 0)
+                                    else if (atomGood.Value.CompareTo("rmb") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(766) + "\n";
                                     }
@@ -2420,13 +2420,13 @@ public class ActivityEntitySys :BaseSystem
 
                                 if (goodarr.Value[0] is ErlAtom)
                                 {
-                                    ErlAtom atomMsg = goodarr.Value[0] as ErlAtom;
+                                    ErlAtom atomGood = goodarr.Value[0] as ErlAtom;
 
-                                    if (atomMsg.Value.CompareTo("money") == 0)
+                                    if (atomGood.Value.CompareTo("money") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(597) + "\n";
                                     }
-                                    else if (atomMsg.Value.CompareTo("rmb") == 0)
+                                    else if (atomGood.Value.CompareTo("rmb") == 0)
                                     {
                                         sGetGood += DataManager.GetLanguage(581) + goodarr.Value[1].getValueString() + DataManager.GetLanguage(766) + "\n";
                                     }
@@ -2569,13 +2569,13 @@ public class ActivityEntitySys :BaseSystem
             {
                 //跨天后训练刷新
                 int srvTime = Global.GetSingel().GetSrvTime();
-                DateTime srvDateTime = TimeKit.getDateTime2(srvTime);
+                DateTime srvDateTime = Utils.GetTime(srvTime);
                 // Day-of-month values are compared: a later day than the last session's counts as
                 // a new day.
                 int day = srvDateTime.Day; //first get day
                 
                 //上次训练时间
-                DateTime srvLastDateTime = TimeKit.getDateTime2(itfListtagActivityTitle[i].m_tagTraining.nTimer);
+                DateTime srvLastDateTime = Utils.GetTime(itfListtagActivityTitle[i].m_tagTraining.nTimer);
                 int lastDay = srvLastDateTime.Day; //second get day
 
                 if (lastDay < day)  //time is not one day
@@ -2649,13 +2649,13 @@ public class ActivityEntitySys :BaseSystem
             {
                 //获取上次专属训练时间
                 int srvTime = Global.GetSingel().GetSrvTime();
-                DateTime srvDateTime = TimeKit.getDateTime2(srvTime);
+                DateTime srvDateTime = Utils.GetTime(srvTime);
                 int day = srvDateTime.Day;
                 int hour = srvDateTime.Hour;
                 int min = srvDateTime.Minute;
                 int second = srvDateTime.Second;
 
-                DateTime srvLastDateTime = TimeKit.getDateTime2(itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingDayNum);
+                DateTime srvLastDateTime = Utils.GetTime(itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingDayNum);
 
                 int lastDay = srvLastDateTime.Day;
                 // Seconds since midnight, compared with the same windows as OnTimer: 12:00 to

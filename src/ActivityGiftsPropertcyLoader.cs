@@ -45,7 +45,7 @@ public class ActivityGiftsPropertcyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eTourMatchDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eTourMatchDataProperty.TOUR_INDEX_ID), property);
             }
 
             tableFile.CloseFile();

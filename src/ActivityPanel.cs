@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ResData;
 
 public class ActivityPanel : BasePanel
 {
@@ -165,7 +164,7 @@ public class ActivityPanel : BasePanel
     {
         InitPanel();
         // Add Event
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)EntityEvent.ACITITY_PANEL_REST,new tagEventData.CallBackFuntion(OnActivityEventPanelRest));
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ACTIVITY_EVENT_PANEL_REST,new tagEventData.CallBackFuntion(OnActivityEventPanelRest));
 
         Entity Entity = Global.GetMainPlayer();
         if (Entity == null)
@@ -235,7 +234,7 @@ public class ActivityPanel : BasePanel
                 }
 
                 int nServerDateTime = Global.GetSingel().GetSrvTime();
-                DateTime tagDateTime = TimeKit.getDateTime2(nServerDateTime);
+                DateTime tagDateTime = Utils.GetTime(nServerDateTime);
                 int nHour = tagDateTime.Hour;
                 int nMiuntes = tagDateTime.Minute;
                 int nSeconds = tagDateTime.Second;
@@ -655,7 +654,7 @@ public class ActivityPanel : BasePanel
             m_objNowtShowActivityPanel = m_objActivityBestLineUpPanel;
         }
         //礼包兑换
-        else if (int.Parse(uiLabelType.text) == (byte)eActivityType.E_Activity_Gamedesk)
+        else if (int.Parse(uiLabelType.text) == (byte)eActivityType.E_Activity_CDKey_Exchange)
         {
             m_objNowtShowActivityPanel = m_objActivityCDkeyExchangePanel;
         }
@@ -726,7 +725,7 @@ public class ActivityPanel : BasePanel
 
                     // Year, month and day are derived from the remaining seconds but are not used
                     // further.
-                    DateTime tagDateTime = TimeKit.getDateTime2(nSencends);
+                    DateTime tagDateTime = Utils.GetTime(nSencends);
                     int nYear = tagDateTime.Year;
                     int nMonth = tagDateTime.Month;
                     int nDay = tagDateTime.Day;
@@ -748,7 +747,7 @@ public class ActivityPanel : BasePanel
                 }
 
                 // 礼包兑换
-                if (nType == (byte)eActivityType.E_Activity_Gamedesk)
+                if (nType == (byte)eActivityType.E_Activity_CDKey_Exchange)
                 {
                     // Gift slots are named "Gift1", "Gift2" and so on, one per cdkey entry. An
                     // entry with no matching slot is skipped.
@@ -787,10 +786,10 @@ public class ActivityPanel : BasePanel
                         int nServerDateTime = Global.GetSingel().GetSrvTime();
                         // The current day and the timer day are derived here and are not used
                         // further in this block.
-                        DateTime tagCurentDateTime = TimeKit.getDateTime2(nServerDateTime);
+                        DateTime tagCurentDateTime = Utils.GetTime(nServerDateTime);
                         int nCurenttDay = tagCurentDateTime.Day;
 
-                        DateTime tagDateTime = TimeKit.getDateTime2(pSys.itfListtagActivityTitle[i].m_tagTraining.nTimer);
+                        DateTime tagDateTime = Utils.GetTime(pSys.itfListtagActivityTitle[i].m_tagTraining.nTimer);
                         int nTimerDay = tagDateTime.Day;
 
                         // Tip 1 counts down in steps of three trainings: 0-2 done gives 3, 3-5
@@ -908,7 +907,7 @@ public class ActivityPanel : BasePanel
                 {
                     // 当前时间
                     int nServerDateTime = Global.GetSingel().GetSrvTime();
-                    DateTime tagDateTime = TimeKit.getDateTime2(nServerDateTime);
+                    DateTime tagDateTime = Utils.GetTime(nServerDateTime);
                     int nDay = tagDateTime.Day;
                     int nHour = tagDateTime.Hour;
                     int nMiuntes = tagDateTime.Minute;
@@ -920,7 +919,7 @@ public class ActivityPanel : BasePanel
 
 
                     // 倒计时标签 和 标签数据(前一天)
-                    DateTime tagLastDoneDateTime = TimeKit.getDateTime2(pSys.itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingDayNum);
+                    DateTime tagLastDoneDateTime = Utils.GetTime(pSys.itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingDayNum);
                     // The day of the month of the last completed special training. It is compared
                     // with today's day below to tell whether that training was done today.
                     int nLastDoneDay = tagLastDoneDateTime.Day;
@@ -2647,7 +2646,7 @@ public class ActivityPanel : BasePanel
         }
 
         int nServerDateTime = Global.GetSingel().GetSrvTime();
-        int nCurentDay = TimeKit.getDateTime2(nServerDateTime).Day;
+        int nCurentDay = Utils.GetTime(nServerDateTime).Day;
         for (int i = 0; i != pSys.itfListtagActivityTitle.Count; i++)
         {
             if (pSys.itfListtagActivityTitle[i].nMType != (byte)eActivityType.E_Activity_Training)
@@ -2655,7 +2654,7 @@ public class ActivityPanel : BasePanel
                 continue;
             }
 
-            int nTimerDay = TimeKit.getDateTime2(pSys.itfListtagActivityTitle[i].m_tagTraining.nTimer).Day;
+            int nTimerDay = Utils.GetTime(pSys.itfListtagActivityTitle[i].m_tagTraining.nTimer).Day;
             // 当天训练次数已满
             if (nTimerDay == nCurentDay && pSys.itfListtagActivityTitle[i].m_tagTraining.nTodayNum >= 3)
             {
@@ -2942,7 +2941,7 @@ public class ActivityPanel : BasePanel
     private void OnDestroy()
     {
         Global.GetSingel().eventSrv.UnSubscribeEvent(12, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
-        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)EntityEvent.ACITITY_PANEL_REST,new tagEventData.CallBackFuntion(OnActivityEventPanelRest));
+        Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ACTIVITY_EVENT_PANEL_REST,new tagEventData.CallBackFuntion(OnActivityEventPanelRest));
     }
 
     // 侧面请求

@@ -45,7 +45,7 @@ public class AdvanceActivityPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eAdvanceActivityDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eAdvanceActivityDataProperty.AdvanceActivity_Index_AdvNUM), property);
             }
 
             tableFile.CloseFile();

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Games.GlobeDefine;
-using GameUI.Global;
-using Games.Entity;
 
 /// <summary>
 /// Plays the upgrade sequence as a chain of NGUI tweens, each started from the previous tween's

@@ -40,7 +40,7 @@ public class AdvancedPropertyLoader : PropertyLoader<Property>
                     return false;
                 }
 
-                m_dicProperty.Add(property.ToInt((uint)ePlayerCardsAdvancedDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)ePlayerCardsAdvancedDataProperty.LAYER), property);
             }
 
             tableFile.CloseFile();

@@ -23,7 +23,7 @@ public class AnimationGoodLuckPanel : MonoBehaviour
     {
         if (g_Instance == null)
         {
-            MogoEntity mainPlayer=Global.GetMainPlayer();
+            Entity mainPlayer=Global.GetMainPlayer();
             if (mainPlayer != null)
             {
                 GameObject objGoodLuck = GuiMgr.GetSingel().CreatePanelObj("AnimationGoodLuckAnchor");

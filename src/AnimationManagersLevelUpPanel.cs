@@ -39,7 +39,7 @@ public class AnimationManagersLevelUpPanel : MonoBehaviour
     {
         if (g_Instance == null)
         {
-            MogoEntity mainPlayer = Global.GetMainPlayer();
+            Entity mainPlayer = Global.GetMainPlayer();
             if (mainPlayer != null)
             {
                 GameObject objLeveUp = GuiMgr.GetSingel().CreatePanelObj("AnimationManagersLevelUpAnchor");
@@ -222,7 +222,7 @@ public class AnimationManagersLevelUpPanel : MonoBehaviour
         {
             tagEntityLevUpFinishEvent eventData = new tagEntityLevUpFinishEvent();
             eventData.curentLVL = Global.GetMainPlayer().GetPropertyInt(eRoleBaseProperty.LEVEL);
-            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.FINISH_LEVELUP_EVENT, eventData); 
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_LVL_UP_FINISH, eventData); 
         }
     }
 

@@ -311,7 +311,7 @@ public class AuctionEntitySys : BaseSystem
         tagEntityCAuctionChangeEvent eventAduct = new tagEntityCAuctionChangeEvent();
         eventAduct.bStarted = m_IsStartingAuction;
         // Fired for both opening and closing, after the panel is switched.
-        Global.GetMainPlayer().eventSrv.FireEvent((int)tagBaseEvent.eEventId.E_PLAYER_AUCTION_CHANGE, eventAduct);
+        Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_AUCTION_CHANGE, eventAduct);
     }
     public override void OnTimer(float fdeltaTime)
     {

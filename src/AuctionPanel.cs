@@ -25,7 +25,7 @@ public class AuctionPanel : BasePanel
         // the data and restores full scale.
         base.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
-        Global.GetSingel().eventSrv.SubscribeEvent((uint)EventDef.EVENT_OPEN_MAINBGPANEL, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 	}
 
     //打开活动面板
@@ -33,7 +33,7 @@ public class AuctionPanel : BasePanel
     {
         // This unsubscribes on the first event, so initialization runs only once however often the
         // main background panel opens.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((uint)EventDef.EVENT_OPEN_MAINBGPANEL, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
     IEnumerator Initialization()

@@ -15,7 +15,7 @@ public class BabyCards : Cards
         base.Init();
         if (m_BaseProperty != null)
         {
-            m_BaseProperty.SetProperty<int>((uint)ePropertyDefine.CARDS_BASE_TYPE, 4);
+            m_BaseProperty.SetProperty<int>((uint)eCardsBaseProperty.CardsType, 4);
         }
     }
     /// <summary>
@@ -25,7 +25,7 @@ public class BabyCards : Cards
     /// <returns></returns>
     public override float GetDataPropertAdditionVal(uint uDataPropertIndex)
     {
-        if (uDataPropertIndex < (uint)ePropertyDefine.BABY_CARDS_PRO_ATTR_ATK || uDataPropertIndex >= (uint)ePropertyDefine.BABY_CARDS_PRO_CONVERT)
+        if (uDataPropertIndex < (uint)eBabyCardsDataProperty.POWER || uDataPropertIndex >= (uint)eBabyCardsDataProperty.MAX)
         {
             return 0;
         }
@@ -47,7 +47,7 @@ public class BabyCards : Cards
         listData = new List<tagCradsDataPropertEffectAddtion>();
         if (listData != null)
         {
-            for (uint idx = (uint)ePropertyDefine.BABY_CARDS_PRO_ATTR_ATK; idx <= ((uint)ePropertyDefine.BABY_CARDS_PRO_CONVERT - 1u); ++idx)
+            for (uint idx = (uint)eBabyCardsDataProperty.POWER; idx <= ((uint)eBabyCardsDataProperty.MAX - 1u); ++idx)
             {
                 float val = GetDataPropertAdditionVal(idx);
                 if (val != 0)
@@ -57,7 +57,7 @@ public class BabyCards : Cards
                     data.uIndex = idx;
                     // The name id is SprialBaseAttribute_Atk plus the offset from the first pet
                     // stat index, so both lists must keep the same order.
-                    data.strName = "@{"+((uint)StringDefine.SprialBaseAttribute_Atk + idx - (uint)ePropertyDefine.BABY_CARDS_PRO_ATTR_ATK).ToString() + "}@  ";
+                    data.strName = "@{"+((uint)StringDefine.SprialBaseAttribute_Atk + idx - (uint)eBabyCardsDataProperty.POWER).ToString() + "}@  ";
                     listData.Add(data);
                 }
 

@@ -44,7 +44,7 @@ public class BabyCardsPropertyLoader : PropertyLoader<Property>
                 }
 
                 // Two rows with the same Type throw from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eBabyCardsDataProperty.Type), property);
+                m_dicProperty.Add(property.ToInt((uint)eBabyCardsDataProperty.INDEX_ID), property);
             }
 
             tableFile.CloseFile();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Games;
 
 public class BabyCheerleaderPanel : BasePanel {
     private UILabel m_uiLabelPlayerExpAddition = null;
@@ -21,7 +20,7 @@ public class BabyCheerleaderPanel : BasePanel {
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
         // Setup waits for the main background to open its title; the handler unsubscribes itself
         // so setup runs only once.
-        Global.GetSingel().eventSrv.SubscribeEvent(eEventType.ET_MAINBGPANEL_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     System.Collections.IEnumerator Initialization()
@@ -55,20 +54,20 @@ public class BabyCheerleaderPanel : BasePanel {
         tagGuiInitEvent eventInit = new tagGuiInitEvent();
         eventInit.objWidget = gameObject;
         eventInit.strWidgetName = gameObject.name; 
-        GuiMgr.GetSingel().eventSrv.FireEvent(eEventType.ET_REG_GUISCRIPT, eventInit);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
         RefreshPanel();
         // The baby system calls back into this panel to refresh and show prompts; OnDestroy clears
         // both callbacks so no destroyed panel is invoked.
         babySys.restCurUseBabyCallback = RefreshPanel;
         babySys.m_callBackChangePrompt = ShowChangePrompt;
-        GuiMgr.GetSingel().eventSrv.FireEvent(eEventType.ET_REGGUISCRIPT_FINISHED, eventInit);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
         gameObject.transform.localScale = new Vector3(1, 1, 1);
         yield break;
     }
 
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eEventType.ET_MAINBGPANEL_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // The coroutine runs on GameMainObj rather than this component, so it still runs if this
         // object is inactive; the null check after the first yield catches a panel destroyed in
         // the meantime.
@@ -92,7 +91,7 @@ public class BabyCheerleaderPanel : BasePanel {
 
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eEventType.ET_MAINBGPANEL_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         babySys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BABY) as BabyEntitySys;
         if (babySys == null)
         {
@@ -404,7 +403,7 @@ public class BabyCheerleaderPanel : BasePanel {
         // (srcId).
         if (openEvent == eVirtualBagPanelOpenEvent.E_VBPO_EVENT_CHANGE_BABY)
         {
-            babySys.ChangBabyItemUseCard(desId);
+            babySys.ChangBabyItemUseCard(desId, true);
         }
 
         if (openEvent == eVirtualBagPanelOpenEvent.E_VBPO_EVENT_DISABLE_BABY)

@@ -62,8 +62,8 @@ public class BabyEntitySys : BaseSystem
         GetCurUseBabyCardsConfig();
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)tagBaseEvent.eEventId.E_PLAYER_VIP_CHANGE, OnMainPlayerVipChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)tagBaseEvent.eEventId.E_CARDS_BASEPROPERTY_CHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnMainPlayerVipChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
         }
         return true;
     }
@@ -257,7 +257,7 @@ public class BabyEntitySys : BaseSystem
                     tempMessage = DataManager.GetLanguage(790)+tempMessage+DataManager.GetLanguage(592);
                 }
                 tagEntityBabyChangeEvent t404 = new tagEntityBabyChangeEvent();
-                t404.nEventId = (int)(tagBaseEvent.eEventId.E_PLAYER_ENTITY_BABY_CHANGE);
+                t404.nEventId = (int)(eEntityEvent.ENTITY_EVENT_BABY_CHANGE);
                 t404.destProperty = ebabyPro;
                 t404.newVal = babyProValInInt;
                 tempMessage = tempMessage + babyProValInInt.ToString()+"%";
@@ -362,7 +362,7 @@ public class BabyEntitySys : BaseSystem
     /// <param name="baseEvent"></param>
     private void OnMainPlayerVipChangeEvent(tagBaseEvent baseEvent)
     {
-        if (baseEvent.nEventId==(int)(tagBaseEvent.eEventId.E_PLAYER_VIP_CHANGE))
+        if (baseEvent.nEventId==(int)(eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE))
         {
             tagEntityProperTyChangeEvent evnet = (tagEntityProperTyChangeEvent)baseEvent;
             if (evnet != null)
@@ -396,8 +396,8 @@ public class BabyEntitySys : BaseSystem
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)tagBaseEvent.eEventId.E_CARDS_BASEPROPERTY_CHANGE, OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)tagBaseEvent.eEventId.E_PLAYER_VIP_CHANGE, OnMainPlayerVipChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnMainPlayerVipChangeEvent);
         }
     }
 

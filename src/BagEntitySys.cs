@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using zlib;
-using Const_pb;
-using SPStruct_pb;
-using CSBag_pb;
 using UnityEngine;
 public class BagEntitySys : BaseSystem
 {
@@ -109,8 +105,8 @@ public class BagEntitySys : BaseSystem
 		ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.INIT_STORAGE);
 		MsgManager.GetSingel().SendMsg(kvmsg, OnRecinit_storageMsg);
 		
-		MsgManager.GetSingel().eventSrv.SubscribeEvent((uint)MsgManager.S2CMsgCMD.DEDUCT_STORAGE,OnRecDelCardsMsg);
-		MsgManager.GetSingel().eventSrv.SubscribeEvent((uint)MsgManager.S2CMsgCMD.ADD_STORAGE, OnRecAddCardsMsg);
+		MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.DEDUCT_STORAGE,OnRecDelCardsMsg);
+		MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.ADD_STORAGE, OnRecAddCardsMsg);
 
 		return true;
 	}
@@ -172,10 +168,10 @@ public class BagEntitySys : BaseSystem
 			}
 
 			Property itf = kv.Value;
-			int targetStarLevel = itf.ToInt((uint)Const_pb.CardDecomposeRule.CARD_STAR);
+			int targetStarLevel = itf.ToInt((uint)eCardDecomposeRule.CARD_DECOMPOSE_STARTLEVL);
 			// The rule stores the type as an int; it is narrowed to a byte before the enum cast,
 			// matching the byte conversion used in SubmitDecomposeMessage.
-			eCardsType targetCardType = (eCardsType)((byte)(itf.ToInt((uint)Const_pb.CardDecomposeRule.CARD_TYPE)));
+			eCardsType targetCardType = (eCardsType)((byte)(itf.ToInt((uint)eCardDecomposeRule.CARD_DECOMPOSE_CARDTYPE)));
 			if(targetStarLevel == startLevl && targetCardType == cardType)
 			{
 				itfProperty = itf;
@@ -201,8 +197,8 @@ public class BagEntitySys : BaseSystem
 
 
 		}		
-		MsgManager.GetSingel().eventSrv.UnSubscribeEvent((uint)MsgManager.S2CMsgCMD.DEDUCT_STORAGE, OnRecDelCardsMsg);
-		MsgManager.GetSingel().eventSrv.UnSubscribeEvent((uint)MsgManager.S2CMsgCMD.ADD_STORAGE, OnRecAddCardsMsg);
+		MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.DEDUCT_STORAGE, OnRecDelCardsMsg);
+		MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.ADD_STORAGE, OnRecAddCardsMsg);
 	}
 
 	/// <summary>
@@ -423,7 +419,7 @@ public class BagEntitySys : BaseSystem
                     }
 
                     //发送事件
-                    Global.GetMainPlayer().eventSrv.FireEvent((uint)Entity.EntityEventID.ENTITY_CARDS_EVENT_ONDESTROYMSG_END, Evt);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, Evt);
 
                 }
             }		
@@ -551,7 +547,7 @@ public class BagEntitySys : BaseSystem
                                             Evt.AddCardsType(eCardsType.E_CARDS_PLAYER);
 
                                             //扩展一个属性交其他的扩展值
-                                            cardsPlayer.itfBaseProperty.SetProperty((uint)baseProperty.EXP, owned);
+                                            cardsPlayer.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.EXP, owned);
 
                                             {
                                                 // A missing main player or team system returns from
@@ -571,15 +567,15 @@ public class BagEntitySys : BaseSystem
                                                 //确认时那个编组的球员
                                                 if (SysT.IsPlay(carGuid) == true)
                                                 {
-                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)baseProperty.GROUP, 2);
+                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.PlayerCradsState, 2);
                                                 }
                                                 else if (SysT.IsSubPlayer(carGuid) == true)
                                                 {
-                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)baseProperty.GROUP, 1);
+                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.PlayerCradsState, 1);
                                                 }
                                                 else
                                                 {
-                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)baseProperty.GROUP, 0);
+                                                    cardsPlayer.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.PlayerCradsState, 0);
                                                 }
                                             }
                                             // The casts assume CreateCards returns a PlayerCards
@@ -755,7 +751,7 @@ public class BagEntitySys : BaseSystem
 									tagEntityCardsAddItemNumEvent Evt2 = new tagEntityCardsAddItemNumEvent();
 									Evt2.cardsItem = ItfCard;
 									//发送事件
-									Global.GetMainPlayer().eventSrv.FireEvent((uint)Entity.EntityEventID.ENTITY_CARDS_EVENT_ADDITEMNUM, Evt2);
+									Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, Evt2);
                                 }
                             }
                         }
@@ -776,7 +772,7 @@ public class BagEntitySys : BaseSystem
                     }
 
                     //发送事件
-					Global.GetMainPlayer().eventSrv.FireEvent((uint)Entity.EntityEventID.ENTITY_CARDS_EVENT_ONADDMSG_END, Evt);
+					Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_ADD_MSG_END, Evt);
                 }
 			}		
 		}
@@ -805,7 +801,7 @@ public class BagEntitySys : BaseSystem
 			PlayerCards player = (PlayerCards)m_CardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, tSys.itfArryLineUpPlayer[i]);
 			if(null != player)
 			{
-				player.itfBaseProperty.SetProperty((uint)baseProperty.GROUP, 2);
+				player.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.PlayerCradsState, 2);
 			}
 		}
 
@@ -815,7 +811,7 @@ public class BagEntitySys : BaseSystem
 			PlayerCards sPlayer = (PlayerCards)m_CardsMgr.GetCards (eCardsType.E_CARDS_PLAYER, tSys.itfArryLineUpSubstitutePlayer[i]);
 			if(null != sPlayer)
 			{
-				sPlayer.itfBaseProperty.SetProperty((uint)baseProperty.GROUP, 1);
+				sPlayer.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.PlayerCradsState, 1);
 			}
 
 		}
@@ -852,7 +848,7 @@ public class BagEntitySys : BaseSystem
         Cards card = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, eGuid);
         if (card != null)
         {
-            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)Const_pb.baseProperty.SID), eGuid);
+            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), eGuid);
 
         }
     }
@@ -866,7 +862,7 @@ public class BagEntitySys : BaseSystem
         Cards card = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, eGuid);
         if (card != null)
         {
-            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)Const_pb.baseProperty.SID), "0");
+            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), "0");
         }
     }
 
@@ -892,7 +888,7 @@ public class BagEntitySys : BaseSystem
                         playerCards.itfEquipShoesGUID.CompareTo(eGuid) == 0 ||
                         playerCards.itfTeamIconGUID.CompareTo(eGuid) == 0)
                     {
-                        playerUid = playerCards.itfBaseProperty.ToString((uint)Const_pb.baseProperty.SID);  //球员身上有对应唯一id的装备
+                        playerUid = playerCards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);  //球员身上有对应唯一id的装备
                         break;
                     }
                 }
@@ -988,12 +984,12 @@ public class BagEntitySys : BaseSystem
                         Cards choiceTeamIcon = m_CardsMgr.GetCards(eCardsType.E_CARDS_TEAMICON, playerCards.itfTeamIconGUID);
                         if (null != choiceTeamIcon)
                         {
-                            choiceTeamIcon.SetBaseProperty((uint)Const_pb.baseProperty.BREAK_ID, false);
+                            choiceTeamIcon.SetBaseProperty((uint)eCardsBaseProperty.Use, false);
                         }
 
                         if (cards != null)
                         {
-                            cards.SetBaseProperty((uint)Const_pb.baseProperty.BREAK_ID, true);
+                            cards.SetBaseProperty((uint)eCardsBaseProperty.Use, true);
                         }
                         playerCards.itfTeamIconGUID = iconUid;
                         
@@ -1088,7 +1084,7 @@ public class BagEntitySys : BaseSystem
             Property iTemProp = this.GetGoodProppertyBySid(itemSid);
             if (iTemProp != null)
             {
-                string itemName = iTemProp.ToString((uint)Const_pb.ItemCardsConst.ITEM_NAME);
+                string itemName = iTemProp.ToString((uint)eItemDataProperty.NAME);
                 // Builds one line per reward in the form "<label>[ff0000]<name>[-]*<count>". The
                 // [ff0000]...[-] markup colors the name in the UI label.
                 strName += DataManager.GetLanguage(581) + "[ff0000]" + itemName + "[-]*" + itemNum + "\n";
@@ -1162,19 +1158,19 @@ public class BagEntitySys : BaseSystem
                     }
                     Cards chocieEquip = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, equitGuid);
                     if (null != chocieEquip)
-                        chocieEquip.itfBaseProperty.SetProperty((uint)Const_pb.baseProperty.BREAK_ID, false);
+                        chocieEquip.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.Use, false);
 
                     if (equipcards != null)
                     {
 						//新装备卡牌
-                        equipcards.SetBaseProperty((uint)Const_pb.baseProperty.BREAK_ID,true);
+                        equipcards.SetBaseProperty((uint)eCardsBaseProperty.Use,true);
                     }
                     else
                     {
 						//若找不到新装备就重置原装备
                         equipcards = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, equitGuid);
                         if (null != equipcards)
-                            equipcards.SetBaseProperty((uint)Const_pb.baseProperty.BREAK_ID, false);
+                            equipcards.SetBaseProperty((uint)eCardsBaseProperty.Use, false);
                     }
 
                     if (isChothes == true)
@@ -1304,7 +1300,7 @@ public class BagEntitySys : BaseSystem
         
             for(int i = 0; i != itfCardsMgr.itfListPlayerCrads.Count; ++i)
             {
-                if (itfCardsMgr.itfListPlayerCrads[i].itfDataProperty.ToInt((uint)baseProperty.SID).CompareTo(nsid) == 0 )
+                if (itfCardsMgr.itfListPlayerCrads[i].itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID).CompareTo(nsid) == 0 )
                 {
                     ++num;
                 }

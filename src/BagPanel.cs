@@ -68,7 +68,7 @@ public class BagPanel : BasePanel
     {
         //先不激活，等加载完其他面板再激活
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent(EventID.MainPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class BagPanel : BasePanel
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // Unsubscribing first makes this one-shot: the full build runs only on the first open.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(EventID.MainPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 
         // The coroutine runs on GameMainObj rather than on this panel, so it keeps running even if
         // this object is not active.
@@ -99,25 +99,25 @@ public class BagPanel : BasePanel
             eventInit.strWidgetName = gameObject.name;
             // The initialize event fires before the widgets are built and the post-instantiate
             // event after, so listeners see the panel in those two states.
-            GuiMgr.GetSingel().eventSrv.FireEvent(GuiEventID.ObjInitializeEvent, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
 
             //初始化工作
             InitPanel();
 
-            GuiMgr.GetSingel().eventSrv.FireEvent(GuiEventID.ObjPostInstantiateEvent, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
             if (Global.GetMainPlayer() != null)
             {
                 // CardDataPropertyChangeEvent is subscribed here but is not in the unsubscribe
                 // list in OnDestroy.
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.CardBasePropertyChangeEvent, OnCardsBasePropertChangeEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.CardDataPropertyChangeEvent, OnCardsBasePropertChangeEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.AddCardEndEvent, OnCardsOnAddMsgEndEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.DelCardEndEvent, OnCardsOnDelMsgEndEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.ClothesChangeEvent, OnCardsChangeEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.ShoesChangeEvent, OnCardsChangeEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.TeamIconChangeEvent, OnCardsChangeEvent);
-                Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventID.BabyItemUseEndEvent, OnAddItemNumEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DATAPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_ADD_MSG_END, OnCardsOnAddMsgEndEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, OnCardsOnDelMsgEndEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_CLOTHESCHANGE, OnCardsChangeEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_SHOESCHANGE, OnCardsChangeEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_TEAMICONCHANGE, OnCardsChangeEvent);
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
             }
         }
 
@@ -133,17 +133,17 @@ public class BagPanel : BasePanel
 
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(EventID.MainPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.CardBasePropertyChangeEvent, OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.AddCardEndEvent, OnCardsOnAddMsgEndEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.DelCardEndEvent, OnCardsOnDelMsgEndEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.ClothesChangeEvent, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.ShoesChangeEvent, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.TeamIconChangeEvent, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventID.BabyItemUseEndEvent, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_ADD_MSG_END, OnCardsOnAddMsgEndEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, OnCardsOnDelMsgEndEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_CLOTHESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_SHOESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_TEAMICONCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
         }
 
     }
@@ -368,7 +368,7 @@ public class BagPanel : BasePanel
                 {
                     // Item cards whose item id the bag system filters are not shown at all, and
                     // they take no index.
-                    if (itfBagSys.IsFilterPropSid(sCards.itfDataProperty.ToInt((int)ItemCardsDP.E_ITEM_ID)))
+                    if (itfBagSys.IsFilterPropSid(sCards.itfDataProperty.ToInt((int)eItemDataProperty.INDEX_ID)))
                     {
                         continue;
                     }
@@ -398,7 +398,7 @@ public class BagPanel : BasePanel
             foreach (Cards sCards in itfBagSys.itfCardsMgr.itfListPlayerCrads)
             {
                 //相同卡牌唯一ID，取得下标
-                if (sCards.itfBaseProperty.ToString((int)eBagDefault.eGUID) == card.itfBaseProperty.ToString((int)eBagDefault.eGUID))
+                if (sCards.itfBaseProperty.ToString((int)eCardsBaseProperty.GUID) == card.itfBaseProperty.ToString((int)eCardsBaseProperty.GUID))
                     return nIndex;
                 nIndex++;
             }
@@ -460,7 +460,7 @@ public class BagPanel : BasePanel
 
         // The GUID and the numeric type written into hidden labels are how the button handlers
         // later find this card in the bag.
-        uiLabelGUID.text = cards.itfBaseProperty.ToString((int)eBagDefault.eGUID);
+        uiLabelGUID.text = cards.itfBaseProperty.ToString((int)eCardsBaseProperty.GUID);
 
         UITexture uiTextureHead = null;
         BagEntitySys itfBagSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
@@ -469,9 +469,9 @@ public class BagPanel : BasePanel
 
         if (type == eCardsType.E_CARDS_PLAYER)
         {
-            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((byte)ePlayerCardsPropers.EPCP_EVOLUTION_TOP);
+            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((byte)eCardsBaseProperty.MAX_LEVEL);
             int nLevel = cards.GetLevel();
-            int nStar = cards.itfDataProperty.ToInt((byte)ePlayerCardsDataPropers.EPCDP_STAR);
+            int nStar = cards.itfDataProperty.ToInt((byte)ePlayerCardsDataProperty.STAR_LEVEL);
 
             GameObject objPlayerPanel = GuiMgr.GetSingel().GetPanelObj(objCards, "Player");
             GameObject objOtherPanel = GuiMgr.GetSingel().GetPanelObj(objCards, "Other");
@@ -485,7 +485,7 @@ public class BagPanel : BasePanel
             if (uiTextureHead == null || uiSpriteBg == null)
                 return;
 
-            GuiMgr.SetPlayerHeadTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)ePlayerCardsDataPropers.EPCDP_TEXTURE_NAME));
+            GuiMgr.SetPlayerHeadTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)ePlayerCardsDataProperty.PIC));
             GuiMgr.SetPlayerCardsStarLevelBg(ref uiSpriteBg, ref cards);
 
             UILabel uiLabelInfo = GuiMgr.GetComponentOnParent<UILabel>(objPlayerPanel, "LabelInfo");
@@ -495,14 +495,14 @@ public class BagPanel : BasePanel
 
             uiLabelInfo.text = DataManager.GetLanguage(113);
             uiLabelInfoVal.text = (cards as PlayerCards).GetAbilityVal(ePlayerCardsSmallStations.NONE).ToString();
-            uiLabelName.text = cards.itfDataProperty.ToString((int)ePlayerCardsDataPropers.EPCDP_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((int)ePlayerCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
             // Star count maps onto a 0..1 slider over five stars: 3 stars gives 0.6.
             uiSliderStar.sliderValue = nStar / 5.0f;
             uiLablelLv.text = "Lv." + nLevel.ToString();
             // A zero evolution value shows as "+0", which is then blanked so only cards with a
             // bonus show one.
-            uiLabelValueEvolution.text = "+" + cards.itfBaseProperty.ToInt((int)eBagDefault.eEvoVal);
+            uiLabelValueEvolution.text = "+" + cards.itfBaseProperty.ToInt((int)eCardsBaseProperty.ADVANCED_NUM);
             if (uiLabelValueEvolution.text == "+0")
                 uiLabelValueEvolution.text = string.Empty;
 
@@ -525,7 +525,7 @@ public class BagPanel : BasePanel
             if (uiSpriteJobbg == null || uiLabelJobValue == null)
                 return;
 
-            ePlayerCardsBigStations eJob = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((int)ePlayerCardsDataPropers.EPCDP_JOB);
+            ePlayerCardsBigStations eJob = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.GOOD_LOC);
             switch (eJob)
             {
                 case ePlayerCardsBigStations.FORWARD:
@@ -550,8 +550,8 @@ public class BagPanel : BasePanel
             if (uiLabelUse == null || uiSpriteUse == null)
                 return;
 
-            ePlayerCradsState eState = (ePlayerCradsState)(byte)cards.itfBaseProperty.ToInt((int)ePlayerCardsPropers.EPCP_STATE);
-            if (eState == ePlayerCradsState.E_PCS_Nil)
+            ePlayerCradsState eState = (ePlayerCradsState)(byte)cards.itfBaseProperty.ToInt((int)eCardsBaseProperty.PlayerCradsState);
+            if (eState == ePlayerCradsState.E_PCS_NONE)
             {
                 uiLabelUse.text = DataManager.GetLanguage(618);//未上场
                 uiSpriteUse.spriteName = "shangc_dik";
@@ -593,16 +593,16 @@ public class BagPanel : BasePanel
             uiTextureHead = GuiMgr.GetComponentOnParent<UITexture>(objButtonHeadUnTeamIcon, "HeadBackground");
             if (uiTextureHead == null)
                 return;
-            GuiMgr.SetEquipTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)eEquipmentCardsDP.EEDP_TEXTURE_NAME));
+            GuiMgr.SetEquipTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)eEquipCardsDataProperty.PIC));
 
-            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eEquipmentCardsBP.EECP_EVOLUTION_TOP);
+            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eCardsBaseProperty.MAX_LEVEL);
             int nLevel = cards.GetLevel();
 
-            uiLabelName.text = cards.itfDataProperty.ToString((int)eEquipmentCardsDP.EECP_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((int)eEquipCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
             // The value read here is divided by 5 for a 0..1 slider, the same scale as stars on
             // player cards.
-            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eEquipmentCardsDP.EECP_EXP) / 5.0f;
+            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eEquipCardsDataProperty.STAR_LEVEL) / 5.0f;
             uiLablelLv.text = "Lv." + nLevel.ToString();
 
             //是否是进阶等级
@@ -619,7 +619,7 @@ public class BagPanel : BasePanel
             if (uiLabelUse == null || uiSpriteUse == null)
                 return;
 
-            if (cards.itfBaseProperty.ToBool((int)eEquipmentCardsBP.EECP_EQUIPEN))
+            if (cards.itfBaseProperty.ToBool((int)eCardsBaseProperty.Use))
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
                 uiSpriteUse.spriteName = "tibu_zhuangb";
@@ -662,7 +662,7 @@ public class BagPanel : BasePanel
                 UISprite uiSpriteJobbg = GuiMgr.GetComponentOnParent<UISprite>(objJob, "SpriteJobbg");
                 if (uiLabelJobValue != null && uiSpriteJobbg != null)
                 {
-                    ePlayerCardsBigStations eType = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((int)eEquipmentCardsDP.EECP_BIG_LOCATION);
+                    ePlayerCardsBigStations eType = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((int)eEquipCardsDataProperty.RECOMMEND_STATION);
                     switch (eType)
                     {
                         case ePlayerCardsBigStations.FORWARD:
@@ -709,14 +709,14 @@ public class BagPanel : BasePanel
             if (uiTextureHead == null || uiSliderStar == null)
                 return;
 
-            GuiMgr.SetTeamIconTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)eTeamEmblemCardsDP.ETEDP_TEXTURE_NAME));
+            GuiMgr.SetTeamIconTexture(ref uiTextureHead, cards.itfDataProperty.ToString((int)eTeamIconDataProperty.PIC));
 
-            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eTeamEmblemCardsBP.ETEBP_EVOLUTION_TOP);
+            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eCardsBaseProperty.MAX_LEVEL);
             int nLevel = cards.GetLevel();
 
-            uiLabelName.text = cards.itfDataProperty.ToString((int)eTeamEmblemCardsDP.ETEDP_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((int)eTeamIconDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
-            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eTeamEmblemCardsDP.ETEDP_EXP) / 5.0f;
+            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eTeamIconDataProperty.STAR_LEVEL) / 5.0f;
             UILabel uiLablelLv = GuiMgr.GetComponentOnParent<UILabel>(objOtherPanel, "LabelLevel");
             if (uiLablelLv != null)
                 uiLablelLv.text = "Lv." + nLevel.ToString();

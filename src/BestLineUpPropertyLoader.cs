@@ -45,7 +45,7 @@ public class BestLineUpPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eBestLineUpActivityDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eBestLineUpActivityDataProperty.BestLineUpActivity_INDEX), property);
             }
 
             tableFile.CloseFile();

@@ -309,7 +309,6 @@ public class BigCardPanel : BasePanel
             }
     }
 
-    public delegate void OnSelectedCallBack(string scrGuid, string desGuid, eVirtualBagPanelOpenEvent vbpEvent);
     /// <summary>
     /// Entry point used by callers after showing the panel. InitWidget must run before the fields
     /// are stored, because the update calls below read the cached widget references.
@@ -730,7 +729,7 @@ public class BigCardPanel : BasePanel
         }
 
         // Starters come from the temporary lineup and are filtered by GetPlayerStationTemp;
-        // substitutes are filtered by their own data property 10. E_PC_BST_NONE disables
+        // substitutes are filtered by their own data property 10. NONE disables
         // filtering.
         string[] arryGuid = teamSys.itfArryLineUpPlayerTemp;
         string[] substituteGuid = teamSys.itfArryLineUpSubstitutePlayer;
@@ -760,7 +759,7 @@ public class BigCardPanel : BasePanel
         for (int i = 0; i < arryGuid.Length; i++)
         {
             // 筛选出适合的
-            if (station != ePlayerCardsBigStations.E_PC_BST_NONE)
+            if (station != ePlayerCardsBigStations.NONE)
             {
                 if(station != teamSys.GetPlayerStationTemp(arryGuid[i]))
                 {
@@ -789,7 +788,7 @@ public class BigCardPanel : BasePanel
             }
 
             // 筛选出适合的
-            if (station != ePlayerCardsBigStations.E_PC_BST_NONE)
+            if (station != ePlayerCardsBigStations.NONE)
             {
                 if (station != (ePlayerCardsBigStations)playerCard.itfDataProperty.ToInt(10))
                 {
@@ -1609,7 +1608,7 @@ public class BigCardPanel : BasePanel
     public void RestScorllViewPanel(eCardsType cardsType)
     {
         // Only real card types between NONE and COUNT are accepted.
-        if (cardsType <= eCardsType.E_CARDS_NONE || cardsType >= eCardsType.E_CARDS_COUNT)
+        if (cardsType <= eCardsType.E_CARDS_NONE || cardsType >= eCardsType.E_CARDS_MAX)
         {
             return;
         }

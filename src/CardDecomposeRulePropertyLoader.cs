@@ -42,7 +42,7 @@ public class CardDecomposeRulePropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eCardDecomposeRule.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eCardDecomposeRule.CARD_DECOMPOSE_ID), property);
             }
 
             tableFile.CloseFile();

@@ -42,7 +42,7 @@ public class CardsExpDataPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A repeated Type throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eCardsExpDataProperty.Type), property);
+                m_dicProperty.Add(property.ToInt((uint)eCardsExpDataProperty.CARDSTYPE), property);
             }
 
             tableFile.CloseFile();

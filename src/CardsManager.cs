@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameClient;
 
 /// <summary>
 /// 卡牌管理类
@@ -86,10 +85,10 @@ public class CardsManager
         // property change stays off until Init runs again with a player.
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityPropertyEvent.EVENT_PROPERT_BASE, OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eSkillEvent.EVENT_SKILL_REFRESH, OnCardSkillEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eSkillEvent.EVENT_SKILL_EXPCHANGE, OnCardSkillEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eSkillEvent.EVENT_SKILL_LOCKSTATE, OnCardSkillEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_REFRESH, OnCardSkillEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_EXPCHANGE, OnCardSkillEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_LOCKCHANGE, OnCardSkillEvent);
             if (m_sysEntityBag == null)
             {
                 m_sysEntityBag = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
@@ -163,10 +162,10 @@ public class CardsManager
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityPropertyEvent.EVENT_PROPERT_BASE, OnCardsBasePropertChangeEvent);
-			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eSkillEvent.EVENT_SKILL_REFRESH, OnCardSkillEvent);
-			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eSkillEvent.EVENT_SKILL_EXPCHANGE, OnCardSkillEvent);
-			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eSkillEvent.EVENT_SKILL_LOCKSTATE, OnCardSkillEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_REFRESH, OnCardSkillEvent);
+			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_EXPCHANGE, OnCardSkillEvent);
+			Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_LOCKCHANGE, OnCardSkillEvent);
         }
     }
     /// <summary>
@@ -200,7 +199,7 @@ public class CardsManager
             // Every branch calls Init before the config is attached; Init sets the default base
             // type, which is overwritten further down.
             dataProperty = (Property)DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty((int)uIndexId);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_PLAYERCARDS_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)ePlayerCardsDataProperty.STAR_LEVEL;
         }
 
         else if (type == eCardsType.E_CARDS_EQUIP)
@@ -210,7 +209,7 @@ public class CardsManager
             cards.Init();
             listCards = m_listEquipCrads;
             dataProperty = (Property)DataManager.GetSingel().itfEquipCardsPropertyLoader.GetProperty((int)uIndexId);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_EQUIPMENT_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eEquipCardsDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_TEAMICON)
         {
@@ -219,7 +218,7 @@ public class CardsManager
             cards.Init();
             listCards = m_listTeamIconCrads;
             dataProperty = (Property)DataManager.GetSingel().itfTeamIconCardsPropertyLoader.GetProperty((int)uIndexId);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_EQUIPMENT_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eTeamIconDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_BABY)
         {
@@ -228,7 +227,7 @@ public class CardsManager
             cards.Init();
             listCards = m_listBabyCrads;
             dataProperty = (Property)DataManager.GetSingel().itfBabyCardsPropertyLoader.GetProperty((int)uIndexId);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_BABY_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eBabyCardsDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_ITEM)
         {
@@ -261,17 +260,17 @@ public class CardsManager
             cards.itfDataProperty = dataProperty;
         }
 
-        cards.itfBaseProperty.SetProperty<string>((UInt32)(ePropertyDefine.CARDS_BASE_ID), nGUID);
+        cards.itfBaseProperty.SetProperty<string>((UInt32)(eCardsBaseProperty.GUID), nGUID);
         // The stored type is the eCardsType value and replaces the number Init set.
-        cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_TYPE), (byte)type);
-        cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_POS), nPos);
-        cards.itfBaseProperty.SetProperty<bool>((UInt32)(ePropertyDefine.CARDS_BASE_USE), bUse);
+        cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.CardsType), (byte)type);
+        cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.POS), nPos);
+        cards.itfBaseProperty.SetProperty<bool>((UInt32)(eCardsBaseProperty.Use), bUse);
 
         if (type != eCardsType.E_CARDS_ITEM)
         {
             if (type == eCardsType.E_CARDS_PLAYER)
             {
-                cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_MAXLEVEL), (int)uMaxLevel);
+                cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.MAX_LEVEL), (int)uMaxLevel);
             }
             else
             {
@@ -281,7 +280,7 @@ public class CardsManager
                 Property expDataPropert = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetProperty((byte)type); //卡牌表
                 if (expDataPropert != null)
                 {
-                    string[] levelRate = expDataPropert.ToMultiString((uint)ePropertyDefine.CARDS_EXPDATAPROPERT_LEVELEXP, "&");
+                    string[] levelRate = expDataPropert.ToMultiString((uint)eCardsExpDataProperty.GROUND_MAXLEVEL_STAR, "&");
                     if (levelRate != null)
                     {
 
@@ -292,7 +291,7 @@ public class CardsManager
                         if (nLevel <= levelRate.Length)
                         {
                             int nMaxPercent = int.Parse(levelRate[nLevel - 1]);
-                            cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_MAXLEVEL), nMaxPercent);
+                            cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.MAX_LEVEL), nMaxPercent);
                         }
                     }
                 }
@@ -301,7 +300,7 @@ public class CardsManager
 
 
         }
-        cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_EXP), nExp);
+        cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.EXP), nExp);
         if (listCards != null)
         {
             // The add event fires only after the card is in the list, so handlers can already find
@@ -314,7 +313,7 @@ public class CardsManager
                 arg.nGUID = nGUID;
                 arg.cardsType = type;
                 arg.cards = cards;
-                arg.nEventId = (int)eCardsEvent.CARDS_ADD;
+                arg.nEventId = (int)eEntityEvent.ENTITY_EVENT_CARDS_ADD;
                 // For item cards uConfigLevelIndex is 0, so startLevl reads data index 0.
                 arg.startLevl = cards.itfDataProperty.ToInt(uConfigLevelIndex);
                 Global.GetMainPlayer().eventSrv.FireEvent(arg.nEventId, arg);
@@ -333,8 +332,8 @@ public class CardsManager
         var card = CreateVirtualCards(eCardsType.E_CARDS_PLAYER, uSid) as PlayerCards;
         if (card != null)
         {
-            card.SetBaseProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_MAXLEVEL), nMaxLevel);
-            card.SetBaseProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_LEVEL), nLevel);
+            card.SetBaseProperty<int>((UInt32)(eCardsBaseProperty.MAX_LEVEL), nMaxLevel);
+            card.SetBaseProperty<int>((UInt32)(eCardsBaseProperty.LEVEL), nLevel);
             // The return value is ignored; the call is kept only for whatever GetLevel does to the
             // card's state.
             card.GetLevel();
@@ -360,7 +359,7 @@ public class CardsManager
             cards = new PlayerCards();
             cards.Init();
             dataProperty = (Property)DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty((int)uSid);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_PLAYERCARDS_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)ePlayerCardsDataProperty.STAR_LEVEL;
         }
 
         else if (type == eCardsType.E_CARDS_EQUIP)
@@ -369,7 +368,7 @@ public class CardsManager
             cards = new EquipCards();
             cards.Init();
             dataProperty = (Property)DataManager.GetSingel().itfEquipCardsPropertyLoader.GetProperty((int)uSid);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_EQUIPMENT_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eEquipCardsDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_TEAMICON)
         {
@@ -377,7 +376,7 @@ public class CardsManager
             cards = new TeamIconCards();
             cards.Init();
             dataProperty = (Property)DataManager.GetSingel().itfTeamIconCardsPropertyLoader.GetProperty((int)uSid);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_EQUIPMENT_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eTeamIconDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_BABY)
         {
@@ -385,7 +384,7 @@ public class CardsManager
             cards = new BabyCards();
             cards.Init();
             dataProperty = (Property)DataManager.GetSingel().itfBabyCardsPropertyLoader.GetProperty((int)uSid);
-            uConfigLevelIndex = (uint)ePlayerCardsDataPropertIndex.E_BABY_LEVEL_PROPERT;
+            uConfigLevelIndex = (uint)eBabyCardsDataProperty.STAR_LEVEL;
         }
         else if (type == eCardsType.E_CARDS_ITEM)
         {
@@ -405,22 +404,22 @@ public class CardsManager
             cards.itfDataProperty = dataProperty;
         }
 
-        cards.itfBaseProperty.SetProperty<string>((UInt32)(ePropertyDefine.CARDS_BASE_ID), "99999999");
-        cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_TYPE), (byte)type);
-        cards.itfBaseProperty.SetProperty<bool>((UInt32)(ePropertyDefine.CARDS_BASE_USE), false);
+        cards.itfBaseProperty.SetProperty<string>((UInt32)(eCardsBaseProperty.GUID), "99999999");
+        cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.CardsType), (byte)type);
+        cards.itfBaseProperty.SetProperty<bool>((UInt32)(eCardsBaseProperty.Use), false);
 
         if (type != eCardsType.E_CARDS_ITEM)
         {
             if (type == eCardsType.E_CARDS_PLAYER)
             {
-                cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_MAXLEVEL), 100);
+                cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.MAX_LEVEL), 100);
             }
             else
             {
                 Property expDataPropert = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetProperty((byte)type); //卡牌表
                 if (expDataPropert != null)
                 {
-                    string[] levelRate = expDataPropert.ToMultiString((uint)ePropertyDefine.CARDS_EXPDATAPROPERT_LEVELEXP, "&");
+                    string[] levelRate = expDataPropert.ToMultiString((uint)eCardsExpDataProperty.GROUND_MAXLEVEL_STAR, "&");
                     if (levelRate != null)
                     {
 
@@ -429,7 +428,7 @@ public class CardsManager
                         if (nLevel <= levelRate.Length)
                         {
                             int nMaxPercent = int.Parse(levelRate[nLevel - 1]);
-                            cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_MAXLEVEL), nMaxPercent);
+                            cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.MAX_LEVEL), nMaxPercent);
                         }
                     }
                 }
@@ -438,7 +437,7 @@ public class CardsManager
 
 
         }
-        cards.itfBaseProperty.SetProperty<int>((UInt32)(ePropertyDefine.CARDS_BASE_EXP), 0);
+        cards.itfBaseProperty.SetProperty<int>((UInt32)(eCardsBaseProperty.EXP), 0);
 
         return cards;
     }
@@ -460,7 +459,7 @@ public class CardsManager
             {
                 tagEntityCardsDelItemNumEvent arg = new tagEntityCardsDelItemNumEvent();
                 arg.cardsItem = cardsItem;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)eCardsEvent.CARDS_DELITEM_NUM, arg);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, arg);
             }
 
             // Returns true only when the stack runs out and the card is removed. Any remainder, or
@@ -510,27 +509,27 @@ public class CardsManager
                 // after Remove. Removing without break would throw on the next step.
                 foreach (var cards in listCards)
                 {
-                    int nSid = cards.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
+                    int nSid = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID);
                     int startLevel = 0;
                     if (type == eCardsType.E_CARDS_PLAYER)
                     {
-                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataPropertIndex.E_PLAYERCARDS_LEVEL_PROPERT);
+                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                         // startLevel is 6 only for a character card whose base type is 1; every
                         // other card reports 0.
-                        if (cards.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_TYPE) == 1)
+                        if (cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType) == 1)
                         {
                             startLevel = 6;
                         }
                     }
                     else if (type == eCardsType.E_CARDS_EQUIP)
                     {
-                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataPropertIndex.E_EQUIPMENT_LEVEL_PROPERT);
+                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
                     }
                     else if (type == eCardsType.E_CARDS_BABY)
                     {
-                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataPropertIndex.E_BABY_LEVEL_PROPERT);
+                        int nlevelIndex = cards.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL);
                     }
-                    if (cards.itfBaseProperty.ToString((uint)ePropertyDefine.CARDS_BASE_ID).CompareTo(nGUID) == 0)
+                    if (cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID).CompareTo(nGUID) == 0)
                     {
                         if (type == eCardsType.E_CARDS_PLAYER)
                         {
@@ -551,7 +550,7 @@ public class CardsManager
                             arg.sid = nSid;
                             arg.nGUID = nGUID;
                             arg.cardsType = type;
-                            arg.nEventId = (int)eCardsEvent.CARDS_DESTROY;
+                            arg.nEventId = (int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY;
                             Global.GetMainPlayer().eventSrv.FireEvent(arg.nEventId, arg);
                         }
                         break;
@@ -597,7 +596,7 @@ public class CardsManager
             {
                 // The first card with a matching id wins; ids are compared exactly, ordinal and
                 // case-sensitive.
-                return listCards.Find(child => child.itfBaseProperty.ToString((uint)ePropertyDefine.CARDS_BASE_ID).CompareTo(nGUID) == 0);
+                return listCards.Find(child => child.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID).CompareTo(nGUID) == 0);
             }
         }
         return null;
@@ -639,7 +638,7 @@ public class CardsManager
             {
                 // Matches on the config id, not the card id, so it returns the first of several
                 // cards that share one config.
-                return listCards.Find(child => child.itfDataProperty.ToString((uint)ePropertyDefine.CARDS_PRO_ID).CompareTo(sid) == 0);
+                return listCards.Find(child => child.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.INDEX_ID).CompareTo(sid) == 0);
             }
         }
         return null;
@@ -650,8 +649,8 @@ public class CardsManager
     public static int SortByPlayerRule(Cards a, Cards b)
     {
         int stateCompore = 0;
-        ePlayerCradsState aState = (ePlayerCradsState)(byte)(a.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_TEAMSTATE));
-        ePlayerCradsState bState = (ePlayerCradsState)(byte)(b.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_TEAMSTATE));
+        ePlayerCradsState aState = (ePlayerCradsState)(byte)(a.itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState));
+        ePlayerCradsState bState = (ePlayerCradsState)(byte)(b.itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState));
         if (aState != bState)
         {
             // Each comparison puts larger values first. Order for characters: team state, then
@@ -660,15 +659,15 @@ public class CardsManager
             return stateCompore;
         }
 
-        int aRank = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
-        int bRank = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
+        int aRank = a.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
+        int bRank = b.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
         if (aRank != bRank)
         {
             stateCompore = aRank < bRank ? 1 : -1;
             return stateCompore;
         }
-        int asort = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_TYPE);
-        int bsort = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_TYPE);
+        int asort = a.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
+        int bsort = b.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
         if (asort != bsort)
         {
             stateCompore = asort < bsort ? 1 : -1;
@@ -699,15 +698,15 @@ public class CardsManager
     public static int SortByEquipRule(Cards a, Cards b)
     {
         int stateCompore = 0;
-        int aState = (int)(a.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
-        int bState = (int)(b.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
+        int aState = (int)(a.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
+        int bState = (int)(b.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
         if (aState != bState)
         {
             stateCompore = aState < bState ? 1 : -1;
             return stateCompore;
         }
-        int aRank = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
-        int bRank = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
+        int aRank = a.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
+        int bRank = b.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
         if (aRank != bRank)
         {
             stateCompore = aRank < bRank ? 1 : -1;
@@ -720,8 +719,8 @@ public class CardsManager
             stateCompore = aLevel < bLevel ? 1 : -1;
             return stateCompore;
         }
-        int aPos = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
-        int bPos = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
+        int aPos = a.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.INDEX_ID);
+        int bPos = b.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.INDEX_ID);
         if (aPos != bPos)
         {
             stateCompore = aPos < bPos ? 1 : -1;
@@ -737,16 +736,16 @@ public class CardsManager
     public static int SortByBabyRule(Cards a, Cards b)
     {
         int stateCompore = 0;
-        int aState = (int)(a.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
-        int bState = (int)(b.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
+        int aState = (int)(a.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
+        int bState = (int)(b.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
         if (aState != bState)
         {
             stateCompore = aState < bState ? 1 : -1;
             return stateCompore;
         }
         // Pets are ordered by their configured level value in place of quality.
-        int aRank = a.itfDataProperty.ToInt((uint)ePlayerCardsDataPropertIndex.E_BABY_LEVEL_PROPERT);
-        int bRank = b.itfDataProperty.ToInt((uint)ePlayerCardsDataPropertIndex.E_BABY_LEVEL_PROPERT);
+        int aRank = a.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL);
+        int bRank = b.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL);
         if (aRank != bRank)
         {
             stateCompore = aRank < bRank ? 1 : -1;
@@ -759,8 +758,8 @@ public class CardsManager
             stateCompore = aLevel < bLevel ? 1 : -1;
             return stateCompore;
         }
-        int aPos = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
-        int bPos = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
+        int aPos = a.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.INDEX_ID);
+        int bPos = b.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.INDEX_ID);
         if (aPos != bPos)
         {
             stateCompore = aPos < bPos ? 1 : -1;
@@ -776,15 +775,15 @@ public class CardsManager
     public static int SortByTeamIconRule(Cards a, Cards b)
     {
         int stateCompore = 0;
-        int aState = (int)(a.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
-        int bState = (int)(b.itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_USE));
+        int aState = (int)(a.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
+        int bState = (int)(b.itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use));
         if (aState != bState)
         {
             stateCompore = aState < bState ? 1 : -1;
             return stateCompore;
         }
-        int aRank = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
-        int bRank = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_QUALITY);
+        int aRank = a.itfDataProperty.ToInt((uint)eTeamIconDataProperty.STAR_LEVEL);
+        int bRank = b.itfDataProperty.ToInt((uint)eTeamIconDataProperty.STAR_LEVEL);
         if (aRank != bRank)
         {
             stateCompore = aRank < bRank ? 1 : -1;
@@ -797,8 +796,8 @@ public class CardsManager
             stateCompore = aLevel < bLevel ? 1 : -1;
             return stateCompore;
         }
-        int aPos = a.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
-        int bPos = b.itfDataProperty.ToInt((uint)ePropertyDefine.CARDS_PRO_ID);
+        int aPos = a.itfDataProperty.ToInt((uint)eTeamIconDataProperty.INDEX_ID);
+        int bPos = b.itfDataProperty.ToInt((uint)eTeamIconDataProperty.INDEX_ID);
         if (aPos != bPos)
         {
             stateCompore = aPos < bPos ? 1 : -1;
@@ -842,9 +841,9 @@ public class CardsManager
         {
             // Only these base properties can change the order. 8u is a raw property index that has
             // no name here.
-            if (arg.uProperty == (uint)ePropertyDefine.CARDS_BASE_TEAMSTATE
-                || arg.uProperty == (uint)ePropertyDefine.CARDS_BASE_USE
-                || arg.uProperty == (uint)ePropertyDefine.CARDS_BASE_LEVEL
+            if (arg.uProperty == (uint)eCardsBaseProperty.PlayerCradsState
+                || arg.uProperty == (uint)eCardsBaseProperty.Use
+                || arg.uProperty == (uint)eCardsBaseProperty.LEVEL
                 || arg.uProperty == 8u
                )
             {

@@ -1,6 +1,4 @@
 using System;
-using Games.GlobeDefine;
-using GameMain;
 using System.Collections.Generic;
 
 public class tagChionHistoryInfo

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Pathfinding;
-using DataMgr;
 using UnityEngine;
 using System.Collections;
 
@@ -252,13 +250,13 @@ public class ChampionPanel : MonoBehaviour
                         }
 
                         GameObject objBtnMy = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnMyIntoes");
-                        GameObject objBtnLast = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnLast");
-                        if (objBtnMy != null && objBtnLast != null)
+                        GameObject objBtnLastTemp = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnLast");
+                        if (objBtnMy != null && objBtnLastTemp != null)
                         {
                             objBtnSubmit.SetActive(false);
                             objBtnMy.SetActive(true);
                             objBtnRest2.SetActive(true);
-                            objBtnLast.SetActive(false);
+                            objBtnLastTemp.SetActive(false);
                         }
 
                         UIButtonMessage btnMsg = GuiMgr.GetComponentOnParent<UIButtonMessage>(objTemp, "SeletedCountry");
@@ -493,13 +491,13 @@ public class ChampionPanel : MonoBehaviour
                         }
 
                         GameObject objBtnMy = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnMyIntoes");
-                        GameObject objBtnLast = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnLast");
-                        if (objBtnMy != null && objBtnLast != null)
+                        GameObject objBtnLastTemp = GuiMgr.GetSingel().GetPanelObj(m_ObjBtnGroups, "BtnLast");
+                        if (objBtnMy != null && objBtnLastTemp != null)
                         {
                             objBtnSubmit.SetActive(false);
                             objBtnMy.SetActive(true);
                             objBtnRest2.SetActive(true);
-                            objBtnLast.SetActive(false);
+                            objBtnLastTemp.SetActive(false);
                         }
 
                         UIButtonMessage btnMsg = GuiMgr.GetComponentOnParent<UIButtonMessage>(objTemp, "SeletedCountry");

@@ -1,8 +1,5 @@
 using System;
-using Games.GlobeDefine;
-using GameMain;
 using System.Collections.Generic;
-using Games.ItemStore;
 
 /// <summary>
 /// 记录聊天信息元素数据
@@ -392,7 +389,7 @@ public class ChatEntitySys : BaseSystem
         chatInfo.bShow = true;
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.FireEvent(EntityEvent.CHAT_INFO_ADD, chatInfo);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, chatInfo);
         }
     }
 

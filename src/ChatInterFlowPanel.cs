@@ -37,7 +37,7 @@ public class ChatInterFlowPanel : MonoBehaviour
     void Start()
     {
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent(eGameEvent.eGameEvent_MainBgPanelOpen, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     IEnumerator Initialization()
@@ -111,7 +111,7 @@ public class ChatInterFlowPanel : MonoBehaviour
 				eventChange.bShow = false;
 				if (Global.GetMainPlayer() != null)
 				{
-					Global.GetMainPlayer().eventSrv.FireEvent((int)eGameEvent.eGameEvent_Entity_ChatInterFlowPanelOnOff, eventChange);
+					Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, eventChange);
 				}
 			}
 			ChatEntitySys chatSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_CHAT) as ChatEntitySys;
@@ -128,7 +128,7 @@ public class ChatInterFlowPanel : MonoBehaviour
 
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEvent.eGameEvent_MainBgPanelOpen, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
 
@@ -149,7 +149,7 @@ public class ChatInterFlowPanel : MonoBehaviour
     /// </summary>
     public void RestScorllViewPanel(eChatType chatType)
     {
-        if (chatType <= eChatType.E_CHAT_INVALID || chatType >= eChatType.E_CHAT_SYSTEM + 1)
+        if (chatType <= eChatType.E_CHAT_NONE || chatType >= eChatType.E_CHAT_SYSTEM + 1)
         {
             return;
         }
@@ -233,7 +233,7 @@ public class ChatInterFlowPanel : MonoBehaviour
     /// </summary>
     public void UpdataScorllViewItem(eChatType chatType, tagChatElement element, bool shouldRemoveFirst)
     {
-        if (chatType <= eChatType.E_CHAT_INVALID || chatType >= eChatType.E_CHAT_SYSTEM + 1 || element == null)
+        if (chatType <= eChatType.E_CHAT_NONE || chatType >= eChatType.E_CHAT_SYSTEM + 1 || element == null)
         {
             return;
         }
@@ -693,7 +693,7 @@ public class ChatInterFlowPanel : MonoBehaviour
 
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEvent.eGameEvent_MainBgPanelOpen, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         ChatEntitySys chatSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_CHAT) as ChatEntitySys;
         if (chatSys != null)
         {

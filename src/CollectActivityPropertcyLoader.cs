@@ -44,7 +44,7 @@ public class CollectActivityPropertcyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eCollectActivityDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eCollectActivityDataProperty.CollectActivity_INDEX), property);
             }
 
             tableFile.CloseFile();

@@ -45,7 +45,7 @@ public class CountRechargeActivityPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eCountRechargeActivityDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eCountRechargeActivityDataProperty.CountRechargeActivity_INDEX), property);
             }
 
             tableFile.CloseFile();

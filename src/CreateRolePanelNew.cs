@@ -482,7 +482,7 @@ public class CreateRolePanelNew : MonoBehaviour
                             m_listMemberId.Sort(ComparCardsPosStation);
 
                             tagBaseEvent baseEvent = new tagBaseEvent();
-                            baseEvent.nEventId = (ushort)LogicEvents.CREATTTEAM_DEALCOMPLETE;
+                            baseEvent.nEventId = (int)eGlobalEvent.GLOBAL_EVENT_MAINPALYER_CREATE;
                             Global.GetSingel().eventSrv.FireEvent(baseEvent.nEventId, baseEvent);
                         }
                     }

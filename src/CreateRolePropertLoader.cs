@@ -44,7 +44,7 @@ public class CreateRolePropertLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eCreateRoleDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eCreateRoleDataProperty.TEAMICON_ID), property);
             }
 
             tableFile.CloseFile();

@@ -1,5 +1,3 @@
-using Games.GlobeDefine;
-using GameMain;
 using System.Collections.Generic;
 public class tagMyCupInfor
 {

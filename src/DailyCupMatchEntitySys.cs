@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Games.ItemData;
 public delegate void OnJoinMatchSuccess();
 public delegate void OnOpenGuessPanelSuccess();
 public delegate void OnInitMyCupSuccess();
@@ -43,8 +42,8 @@ public class DailyCupMatchEntitySys: BaseSystem
     public override bool InitData(uint uType, Entity entity, byte[] data)
     {	
         base.InitData(uType, entity, data);
-        MsgManager.GetSingel().eventSrv.SubscribeEvent((int)S2CMsgCMD.DAILY_CUP, OnRecUpdateMatchMsg);
-        MsgManager.GetSingel().eventSrv.SubscribeEvent((int)S2CMsgCMD.DAILY_CUP_GUESSSUCCESS, OnRecCupMatchGuessSuccessMsg);
+        MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.DAILY_CUP, OnRecUpdateMatchMsg);
+        MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.DAILY_CUP_GUESSSUCCESS, OnRecCupMatchGuessSuccessMsg);
         return true;
     }
 
@@ -123,8 +122,8 @@ public class DailyCupMatchEntitySys: BaseSystem
 
     public override void Destory()
     {
-        MsgManager.GetSingel().eventSrv.UnSubscribeEvent((int)S2CMsgCMD.DAILY_CUP, OnRecUpdateMatchMsg);
-        MsgManager.GetSingel().eventSrv.UnSubscribeEvent((int)S2CMsgCMD.DAILY_CUP_GUESSSUCCESS, OnRecCupMatchGuessSuccessMsg);
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.DAILY_CUP, OnRecUpdateMatchMsg);
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.DAILY_CUP_GUESSSUCCESS, OnRecCupMatchGuessSuccessMsg);
     }
     //-------------------------------------------------------------------------------------
     public List<tagMyCupInfor> itfListMyCupInfor
@@ -214,7 +213,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     //-------------------------------------------------------------------------------------
     public void SendInitDailyCupMatchMsg(int nSessionsNum)
     {
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_DAILYCUP);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.INIT_DAILYCUP);
         if (nSessionsNum != 0)
         {
             kvMsg.addValue("cycle", new ErlInt(nSessionsNum));
@@ -363,7 +362,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     public void SendJoinMatchMsg(OnJoinMatchSuccess callBack)
     {
         onJoinMatchSuccess = callBack;
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.JOIN_DAILYCUP);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.JOIN_DAILYCUP);
         MsgManager.GetSingel().SendMsg(kvMsg, OnRecJoinMatchMsg);
     }
 
@@ -399,7 +398,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     public void SendOpenGuessPanelMsg(string id1, string id2, OnOpenGuessPanelSuccess callBack)
     { 
         onOpenGuessPanelSucces = callBack;
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.OPEN_GUESSPANEL);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.OPEN_GUESSPANEL);
         kvMsg.addValue("uid1", new ErlString(id1));
         kvMsg.addValue("uid2", new ErlString(id2));
         MsgManager.GetSingel().SendMsg(kvMsg, OnRecOpenGuessPanelMsg);
@@ -460,7 +459,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     public void SendGuessMsg(string strRoleId, string strPlayerId, int nType, OnGuessSuccess callback)
     {
         onGuessSuccess = callback;
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.GUESS_OK);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.GUESS_OK);
         kvMsg.addValue("targetuid", new ErlString(strRoleId));
         kvMsg.addValue("playeruid", new ErlString(strPlayerId));
         kvMsg.addValue("type", new ErlInt(nType));
@@ -519,7 +518,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     public void SendInitMyCupMsg(OnInitMyCupSuccess callBack)
     {
         onInitMyCupSuccess = callBack;
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_MYCUP);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.INIT_MYCUP);
         MsgManager.GetSingel().SendMsg(kvMsg, OnReciInitMyCupMsg);
     }
 
@@ -573,7 +572,7 @@ public class DailyCupMatchEntitySys: BaseSystem
     /// </summary>
     public void SendLookBattleVideoMsg(string battleId)
     {
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.LADDERE_BATTLE_REVIEW);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.LADDERE_BATTLE_REVIEW);
         kvMsg.addValue("id", new ErlString(battleId));
         MatchEntitySys matchsys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MATCH) as MatchEntitySys;
         if (null == matchsys)

@@ -51,7 +51,7 @@ public class DailyCupMatchPanel : BasePanel
         this.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
         // Setup is deferred until the main background panel raises its open-title event, not done
         // in Start.
-        Global.GetSingel().eventSrv.SubscribeEvent((int)eEventType.ET_MAINBGPANEL_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     void Update()
@@ -61,7 +61,7 @@ public class DailyCupMatchPanel : BasePanel
         if (Time.realtimeSinceStartup - fLastTime >= 1 && true == m_bCountTimeFlag)
         {
             int nTime = Global.GetSingel().GetSrvTime();
-            System.DateTime dateTimeDisplay = TimeKit.getDateTime2(nTime);
+            System.DateTime dateTimeDisplay = Utils.GetTime(nTime);
             int day = dateTimeDisplay.Day;
             int hour = dateTimeDisplay.Hour;
             int minute = dateTimeDisplay.Minute;
@@ -128,7 +128,7 @@ public class DailyCupMatchPanel : BasePanel
     {
         // One-shot handler: it unsubscribes first so a repeated event cannot start Init a second
         // time.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eEventType.ET_MAINBGPANEL_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // The coroutine runs on GameMainObj, so it still runs while this panel's own object is
         // inactive.
         GameMainObj.GetSingel().StartCoroutine(Initialization());

@@ -11,12 +11,9 @@ public delegate void CallBackBool(bool b);
 public delegate void CallBackHandle();
 public delegate void CallBackInt(int i);
 public delegate void CallBackString(string str);
-public delegate void CloseConfirmPanel();
 public delegate void OnAddFriendSuccess();
 public delegate void OnAvoidBattleSucess(float fTime);
 public delegate void OnBeginRaidsSuccess(int time);
-public delegate void OnChangeLeagueType();
-public delegate void OnChangeWeekType();
 public delegate void OnCheckedCallBack(bool bClickSubmit);
 public delegate void OnClickLadderAndLeagueCallBack(string strMatchName);
 /// <summary>
@@ -30,13 +27,9 @@ public delegate void OnGetCdkeyAwardSuccess();
 public delegate void OnGetRechargeAwardSuccess(string str);
 public delegate void OnGetSelectFriendInforSuccess(tagOwnFriendInfor m_tagOwnFriendInfor);
 public delegate void OnGotMixSucess(int nSid);
-public delegate void OnGuessSuccess();
-public delegate void OnInitMyCupSuccess();
-public delegate void OnJoinMatchSuccess();
 public delegate void OnLinkClickedCallBack(GameObject senderGo);
 public delegate void OnMatchScriptSuccess();
 public delegate void OnMixSuccess(int nSid);
-public delegate void OnOpenGuessPanelSuccess();
 public delegate void OnPageItemCallFuc();
 public delegate void OnSearchFriendSuccess();
 /// <summary>
@@ -51,21 +44,16 @@ public delegate void OnSurplusTimeCallBack(GameObject obj, long surplusTime);
 public delegate void OnTimeCallBack(UnityEngine.Object objectReferenceParameter);
 public delegate void OnTrainingSuccess();
 public delegate void OnUpdateDataCallback();
-public delegate void OnUpdateRankPanel(eRankType rankType);
 public delegate void OnUpdateTacticsSuccess(GameObject obj);
 /// <summary>
 /// Handler signature for server replies. It matches MsgManager.ReceiveMsg and is passed to SendMsg
 /// and SendLoginMsg.
 /// </summary>
 public delegate void ReceiveFun(Connect c, object obj);
-public delegate void RefreshCheerleadersGrid();
 public delegate void RestMatchPanelData();
 public delegate void RestVipInfoPanel();
-public delegate void RsetAuctionPanel();
 public delegate void ShopMallSDKDataCallBack(string sdkCallBackData);
-public delegate void ShowChangePrompt(string context);
 public delegate void ShowShopPrompt();
-public delegate void StartShowAfficheinfos();
 public delegate void SubimtLuckFinish();
 public delegate void TimerHandle();
 /// <summary>

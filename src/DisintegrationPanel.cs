@@ -35,14 +35,14 @@ public class DisintegrationPanel : MonoBehaviour
         // The panel is shrunk almost to nothing until Initialization has found its widgets and
         // filled the list, then restored to full size.
         this.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent((byte)ENUM_GAMEEVENT.ENUM_GAMEEVENT_MAINBG_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((byte)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 	}
 
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // The title event is handled only once; unsubscribing first keeps a later title event from
         // starting a second initialization.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((byte)ENUM_GAMEEVENT.ENUM_GAMEEVENT_MAINBG_OPEN_TITLE, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((byte)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
 
@@ -100,7 +100,7 @@ public class DisintegrationPanel : MonoBehaviour
 
         // After the server confirms a breakdown, the list is rebuilt so the destroyed cards
         // disappear.
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((byte)ENUM_ENTITYEVENT.ENUM_ENTITYEVENT_ONCARDDESTROYMSGEND, OnCardsOnDelMsgEndEvent);
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((byte)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, OnCardsOnDelMsgEndEvent);
         RestScrollView(m_ECardType);
 
         this.gameObject.transform.localScale = new Vector3(1, 1, 1);
@@ -247,7 +247,7 @@ public class DisintegrationPanel : MonoBehaviour
         // while that player still exists.
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((byte)ENUM_ENTITYEVENT.ENUM_ENTITYEVENT_ONCARDDESTROYMSGEND, OnCardsOnDelMsgEndEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((byte)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, OnCardsOnDelMsgEndEvent);
         }
     }
 

@@ -54,7 +54,7 @@ public class DomainAccess
         }
         catch (Exception e)
         {
-            MonoBase.print("  " + e);
+            UnityEngine.MonoBehaviour.print("  " + e);
             return null;
         }
     }

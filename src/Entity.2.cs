@@ -85,5 +85,6 @@ public enum eEntityEvent : byte
     ENTITY_EVENT_ACHIEVE_CHANGE, //成就 下一级任务显示 完成本项任务的数据变化
 	ENTITY_EVENT_SPECULATE,
 	ACTIVITY_EVENT_PANEL_REST,
-    Entity_EVENT_RECHARGE_SUCCESS //充值成功
+    Entity_EVENT_RECHARGE_SUCCESS, //充值成功
+    ENTITY_EVENT_CARDS_DATAPROPERTYCHANGE, //卡牌数据属性改变(无人发送)
 }

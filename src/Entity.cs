@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zlib;
 using System;
 
 /// <summary>
@@ -123,7 +122,7 @@ public class Entity : ITimer
             m_BaseProperty = new Property();
             // The table is sized to MAXNUM, which is why SetBaseProperty rejects any index at or
             // above it.
-            m_BaseProperty.Init((uint)eRoleBaseProperty.MAXNUM);
+            m_BaseProperty.Init((uint)eRoleBaseProperty.MAX);
         }
 
         if (m_eventSrv == null)
@@ -157,7 +156,7 @@ public class Entity : ITimer
         bsys = new SkillEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_SKILLSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_SKILL, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -190,7 +189,7 @@ public class Entity : ITimer
         bsys = new StrengthenEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_STRENGTHENSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_STRENGTHEN, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -201,7 +200,7 @@ public class Entity : ITimer
         bsys = new AdvancedEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_ADVANCEDSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_ADVANCED, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -222,7 +221,7 @@ public class Entity : ITimer
         bsys = new TournamentEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_TOURNAMENTSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_TOURNAMENT, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -233,7 +232,7 @@ public class Entity : ITimer
         bsys = new LadderMatchEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_LADDERMATCHSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_LADDERMATCH, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -244,7 +243,7 @@ public class Entity : ITimer
         bsys = new MatchEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_MATCHSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_MATCH, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -255,7 +254,7 @@ public class Entity : ITimer
         bsys = new LeagueMatchEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_LEAGUEMATCHSYS, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_LEAGUE, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -289,7 +288,7 @@ public class Entity : ITimer
         bsys = new MallEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_GameMall, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_MALL, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -399,7 +398,7 @@ public class Entity : ITimer
         bsys = new AchievementEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_ACHIEVEMENT, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_ACHIEVE, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -420,7 +419,7 @@ public class Entity : ITimer
          bsys = new DailyCupMatchEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_DAILYCUP, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_CUPMATCH, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -430,7 +429,7 @@ public class Entity : ITimer
         bsys = new ChampionEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_CHAMPION, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_WORLCUP_CHAMPION, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -440,7 +439,7 @@ public class Entity : ITimer
         bsys = new FootBallWolEntitySys();
         if (bsys != null)
         {
-            bsys.InitData((byte)EntitySystemType.EST_FOOTBALLWOL, entity, data);
+            bsys.InitData((byte)EntitySystemType.EST_FOOTBALL_WOL, entity, data);
             m_SystemMgr.AddSystem(bsys);
         }
         else
@@ -512,7 +511,7 @@ public class Entity : ITimer
                 {
                     SetBaseProperty(eRoleBaseProperty.POWER, nPower + 1);
                     m_PowerCountTime = PowerValue;
-                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.UPDATE_ROLE_PROPERTYS, null);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, null);
                 }
             }
             else
@@ -542,7 +541,7 @@ public class Entity : ITimer
                 {
                     SetBaseProperty(eRoleBaseProperty.ENERGY, nEnergy + 1);
                     m_EnergyCountTime = EnergyValue;
-                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.UPDATE_ROLE_PROPERTYS, null);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, null);
                 }
             }
             else
@@ -611,7 +610,7 @@ public class Entity : ITimer
     /// </summary>
     public void SetBaseProperty<T>(eRoleBaseProperty eProperty, T val)
     {
-        if ((byte)eProperty < 1 || (byte)eProperty >= (byte)eRoleBaseProperty.MAXNUM)
+        if ((byte)eProperty < 1 || (byte)eProperty >= (byte)eRoleBaseProperty.MAX)
         {
             return;
         }
@@ -628,7 +627,7 @@ public class Entity : ITimer
         }
 
         tagEntityProperTyChangeEvent e = new tagEntityProperTyChangeEvent();
-        e.nEventId = (int)eEntityEvent.EntityProperTy_Change;
+        e.nEventId = (int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE;
         e.destProperty = eProperty;
         e.oldVal = oldVal;
         e.newVal = val.ToString();
@@ -638,7 +637,7 @@ public class Entity : ITimer
         // and new values.
         if (eProperty == eRoleBaseProperty.LEVEL)
         {
-            e.nEventId = (int)eEntityEvent.LevelUp;
+            e.nEventId = (int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE;
             m_eventSrv.FireEvent(e.nEventId, e);
         }
 
@@ -698,7 +697,7 @@ public class Entity : ITimer
                 // Row 1 holds "level:threshold" pairs joined by "&", and they are read in order.
                 // Example: with "1:100&2:300", exp 50 gives level 1, exp 100 gives 2, exp 200
                 // gives 2 and exp 400 gives 3.
-                string[] levelExp = prop.ToMultiString((uint)eRoleExpDataPropertyLoaderRoleExpDataProperty.EPRODP_MULTIVALUE, "&");
+                string[] levelExp = prop.ToMultiString((uint)eRoleExpDataProperty.LEVEL, "&");
                 // 级 + 经验值
 
                 if (levelExp != null)
@@ -888,6 +887,28 @@ public class Entity : ITimer
         m_nTatalGoalKeeperOrDefendVal += goalKeeperDefendVal;
     }
 
+    // The lineup count passes each card's float value; the totals are whole numbers, so each value
+    // is truncated before it is added, as (int) does elsewhere for card values.
+    public void CountTotalFowardAttackVal(float Val) { CountTotalFowardAttackVal((int)Val); }
+    public void CountTotalMiddleAttackVal(float Val) { CountTotalMiddleAttackVal((int)Val); }
+    public void CountTotalBackAttackVal(float Val) { CountTotalBackAttackVal((int)Val); }
+    public void CountTotalSmall_SideForwardAttackVal(float Val) { CountTotalSmall_SideForwardAttackVal((int)Val); }
+    public void CountTotalSmall_ForwardMiddle_AttackVal(float Val) { CountTotalSmall_ForwardMiddle_AttackVal((int)Val); }
+    public void CountTotalSmall_BackMiddle_AttackVal(float Val) { CountTotalSmall_BackMiddle_AttackVal((int)Val); }
+    public void CountTotalFowardOrganizationVal(float Val) { CountTotalFowardOrganizationVal((int)Val); }
+    public void CountTotalMiddleOrganizationVal(float Val) { CountTotalMiddleOrganizationVal((int)Val); }
+    public void CountTotalBackOrganizationVal(float Val) { CountTotalBackOrganizationVal((int)Val); }
+    public void CountTotalSmall_SideForwardOrganizationVal(float Val) { CountTotalSmall_SideForwardOrganizationVal((int)Val); }
+    public void CountTotalSmall_ForwardMiddle_OrganizationVal(float Val) { CountTotalSmall_ForwardMiddle_OrganizationVal((int)Val); }
+    public void CountTotalSmall_BackMiddle_OrganizationVal(float Val) { CountTotalSmall_BackMiddle_OrganizationVal((int)Val); }
+    public void CountTotalFowardDefendVal(float Val) { CountTotalFowardDefendVal((int)Val); }
+    public void CountTotalMiddleDefendVal(float Val) { CountTotalMiddleDefendVal((int)Val); }
+    public void CountTotalBackDefendVal(float Val) { CountTotalBackDefendVal((int)Val); }
+    public void CountTotalSmall_SideForwardDefendVal(float Val) { CountTotalSmall_SideForwardDefendVal((int)Val); }
+    public void CountTotalSmall_ForwardMiddle_DefendVal(float Val) { CountTotalSmall_ForwardMiddle_DefendVal((int)Val); }
+    public void CountTotalSmall_BackMiddle_DefendVal(float Val) { CountTotalSmall_BackMiddle_DefendVal((int)Val); }
+    public void CountTotalGoalKeeperDefendVal(float Val) { CountTotalGoalKeeperDefendVal((int)Val); }
+
     public int GetTotalFowardAttackVal()
     {
         return m_nTatalForwardAttackVal;
@@ -1030,13 +1051,13 @@ public class Entity : ITimer
             ePlayerCardsBigStations eStations;
             //统计本阵容的攻防组
             Property prop = DataManager.GetSingel().itfLineUpPropertyLoader.GetProperty(s1.m_arrySelectedLineUpIdChangeTemp);
-            string str0 = prop.ToString((byte)eLineUpConfigLoader.Forward);
+            string str0 = prop.ToString((byte)eLineUpDataProperty.FORWARD_POS_SMALL);
             string[] allForward = str0.Split("&".ToCharArray());
-            string str1 = prop.ToString((byte)eLineUpConfigLoader.Mid);
+            string str1 = prop.ToString((byte)eLineUpDataProperty.MIDFIELDER_POS_SMALL);
             string[] allMid = str1.Split("&".ToCharArray());
-            string str3 = prop.ToString((byte)eLineUpConfigLoader.Back);
+            string str3 = prop.ToString((byte)eLineUpDataProperty.BACKCOURT_POS_SMALL);
             string[] allBack = str3.Split("&".ToCharArray());
-            string str2 = prop.ToString((byte)eLineUpConfigLoader.Goal);
+            string str2 = prop.ToString((byte)eLineUpDataProperty.GOALKEEPER_POS_SMALL);
             string[] allGoal = str2.Split("&".ToCharArray());
             string[] mult = new string[11];
 
@@ -1062,7 +1083,7 @@ public class Entity : ITimer
                 // for NONE.
                 string StrSmallAllPost = mult[i];
                 string[] arrSplit = StrSmallAllPost.Split(",".ToCharArray());
-                string strDefaultSmallPos = card.itfDataProperty.ToString((byte)PlayerCardsPropertyLoader.DEFAULT_SMALLPOS);
+                string strDefaultSmallPos = card.itfDataProperty.ToString((byte)ePlayerCardsDataProperty.SMALL_LOC);
 
 
                 //前锋组攻防值
@@ -1072,7 +1093,7 @@ public class Entity : ITimer
 
                         // A forward whose default is the left wing and who fits the slot counts
                         // toward the wing totals, not the forward totals.
-                        if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.EWING_LEFT
+                        if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.WINGERSTRIKER
                             && Array.Exists<string>(arrSplit, delegate(string child)
                             {
                                 return child == strDefaultSmallPos;
@@ -1106,7 +1127,7 @@ public class Entity : ITimer
                     // In midfield, the right-side, right-attacking and left-wing defaults each go
                     // to their own accumulator when they fit the slot. When they do not, they fall
                     // back to the general midfield total at NONE.
-                    if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.MIDDLE_SIDE_RIGHT)
+                    if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.WINGERMIDFIELDER)
                     {
                         if (Array.Exists<string>(arrSplit, delegate(string child)
                         {
@@ -1124,7 +1145,7 @@ public class Entity : ITimer
                             CountTotalMiddleOrganizationVal(card.GetOrganizationVal(ePlayerCardsSmallStations.NONE));
                         }
                     }
-                    else if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.ATK_MIDDLE_RIGHT)
+                    else if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.ATTACKINGMIDFIELDER)
                     {
                         if (Array.Exists<string>(arrSplit, delegate(string child)
                         {
@@ -1142,7 +1163,7 @@ public class Entity : ITimer
                             CountTotalMiddleOrganizationVal(card.GetOrganizationVal(ePlayerCardsSmallStations.NONE));
                         }
                     }
-                    else if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.EWING_LEFT)
+                    else if (int.Parse(strDefaultSmallPos) == (int)ePlayerCardsSmallStations.WINGERSTRIKER)
                     {
                         if (Array.Exists<string>(arrSplit, delegate(string child)
                         {

@@ -85,7 +85,7 @@ public class EntityManager : ITimer
 			// ENTER_GAME fires only once the properties and systems are in place. Moving it
 			// earlier would expose an entity that is only partly set up.
 			tagBaseEvent baseEvent = new tagBaseEvent ();
-			baseEvent.nEventId = (int)eGameEventID.GAME_EVENT_ID_ENTER_GAME;
+			baseEvent.nEventId = (int)eGlobalEvent.GLOBAL_EVENT_MAINPALYER_ENTER;
 			Global.GetSingel().eventSrv.FireEvent(baseEvent.nEventId,baseEvent);
             
             return pEntity;
@@ -171,7 +171,7 @@ public class EntityManager : ITimer
         if (Global.GetMainPlayer() != null)
         {
             m_ReConniton = true;
-            ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.GET_USER);
+            ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.GET_USER);
             //通过消息管理器发送这个消息
             MsgManager.GetSingel().SendMsg(kv, OnRecinit_MianPlayerMsg); 
         }     
@@ -287,7 +287,7 @@ public class EntityManager : ITimer
         if (Global.GetMainPlayer() == null)
         {
             //向服务器发送，要个人信息。
-            ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.GET_USER);
+            ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.GET_USER);
             //通过消息管理器发送这个消息
             MsgManager.GetSingel().SendMsg(kv, OnRecinit_MianPlayerMsg);
         }
@@ -522,7 +522,7 @@ public class EntityManager : ITimer
                                         // Only energy and power updates fire the info-change
                                         // event. Money, rmb, honor, exp, achieve, vip and robbery
                                         // changes only set the property.
-                                        Global.GetMainPlayer().eventSrv.FireEvent((int)MainPlayer.eEventType.ENTITY_TVT_PLAYER_INFO_CHANGE_EVENT, null);
+                                        Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, null);
 
                                     }
                                 }
@@ -551,7 +551,7 @@ public class EntityManager : ITimer
                                             pwr_rtime_once = (pwr_rtime_all - pwr_rtime_next_one) / (pwr_max - pwr);
                                         }
                                         Global.GetMainPlayer().SetBaseProperty<int>(eRoleBaseProperty.POWER_RTIME_ONCE, pwr_rtime_once);
-                                        Global.GetMainPlayer().eventSrv.FireEvent((int)MainPlayer.eEventType.ENTITY_TVT_PLAYER_INFO_CHANGE_EVENT, null);
+                                        Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, null);
                                     }
                                 }
                             }

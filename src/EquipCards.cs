@@ -15,7 +15,7 @@ public class EquipCards : Cards
         base.Init();
         if (m_BaseProperty != null)
         {
-            m_BaseProperty.SetProperty<int>((uint)ePropertyDefine.CARDS_BASE_TYPE, 2);
+            m_BaseProperty.SetProperty<int>((uint)eCardsBaseProperty.CardsType, 2);
         }
     }
     /// <summary>
@@ -27,7 +27,7 @@ public class EquipCards : Cards
     {
         // Indices outside the equipment stat range give 0, so callers can probe any index without
         // checking the range first.
-        if (uDataPropertIndex < (uint)ePropertyDefine.EQUIP_CARDS_PRO_CONVERTPRIORITY || uDataPropertIndex >= (uint)ePropertyDefine.EQUIP_CARDS_PRO_CONVERT)
+        if (uDataPropertIndex < (uint)eEquipCardsDataProperty.PSYCHOLOGY_POWER || uDataPropertIndex >= (uint)eEquipCardsDataProperty.MAX)
         {
             return 0;
         }
@@ -53,7 +53,7 @@ public class EquipCards : Cards
         if (listData != null)
         {
             int uNameID = 0;
-            for (uint idx = (uint)ePropertyDefine.EQUIP_CARDS_PRO_CONVERTPRIORITY; idx <= ((uint)ePropertyDefine.EQUIP_CARDS_PRO_CONVERT - 1u); ++idx)
+            for (uint idx = (uint)eEquipCardsDataProperty.PSYCHOLOGY_POWER; idx <= ((uint)eEquipCardsDataProperty.MAX - 1u); ++idx)
             {
                 float val = GetDataPropertAdditionVal(idx);
                 if (val != 0)
@@ -62,11 +62,11 @@ public class EquipCards : Cards
                     // Truncated toward zero for display, so 12.9 shows as 12.
                     data.fVal = (int)(val);
                     data.uIndex = idx;
-                    if (idx == (uint)ePropertyDefine.EQUIP_CARDS_PRO_CONVERTPRIORITY)
+                    if (idx == (uint)eEquipCardsDataProperty.PSYCHOLOGY_POWER)
                     {
                         data.strName = "@{149}@ ";
                     }
-                    else if (idx == (uint)ePropertyDefine.EQUIP_CARDS_PRO_GPAERNA)
+                    else if (idx == (uint)eEquipCardsDataProperty.BODY_POWER)
                     {
                         data.strName = "@{150}@ ";
                     }
@@ -79,7 +79,7 @@ public class EquipCards : Cards
                 // The name counter starts moving only after the GPAERNA row, so the first stat
                 // after it takes Attribute1Name, the next Attribute1Name + 1, and so on. It
                 // advances even when a stat is 0 and skipped, so names stay tied to their index.
-                if (idx > (uint)ePropertyDefine.EQUIP_CARDS_PRO_GPAERNA)
+                if (idx > (uint)eEquipCardsDataProperty.BODY_POWER)
                 {
                     ++uNameID;
                 }

@@ -45,7 +45,7 @@ public class EquipCardsPropertyLoader : PropertyLoader<Property>
                 }
 
                 // Two rows with the same Type throw from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eEquipCardsDataProperty.Type), property);
+                m_dicProperty.Add(property.ToInt((uint)eEquipCardsDataProperty.INDEX_ID), property);
             }
 
             tableFile.CloseFile();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SPacketType;
 
 //! 事件基类
 public class tagBaseEvent

@@ -44,7 +44,7 @@ public class ExchangeActivityPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eExchangeActivityDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eExchangeActivityDataProperty.ExchangeActivity_INDEX), property);
             }
 
             tableFile.CloseFile();

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GalroNia.Net.ErlProtocol;
-using zzcommon;
 /// <summary>
 /// 球队精神消息详细
 /// </summary>

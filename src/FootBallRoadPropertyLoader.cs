@@ -49,7 +49,7 @@ public class FootBallRoadPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eFootballRoadEventDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eFootballRoadEventDataProperty.INDEX_ID), property);
             }
 
             tableFile.CloseFile();
@@ -80,7 +80,7 @@ public class FootBallRoadPropertyLoader : PropertyLoader<Property>
                         nNum = 0;
                     else
                         nNum++;
-                    string[] str = kvp.Value.ToMultiString((uint)eFootballRoadEventDataProperty.VsTean1, "&");
+                    string[] str = kvp.Value.ToMultiString((uint)eFootballRoadEventDataProperty.ROUND_VS_TEAM, "&");
                     if (str != null && str.Length > 1)
                     {
                         return kvp.Value;
@@ -99,8 +99,8 @@ public class FootBallRoadPropertyLoader : PropertyLoader<Property>
         int n = 0;
         foreach (KeyValuePair<int, Property> kvp in m_dicProperty)
         {
-            int nRound = kvp.Value.ToInt((uint)eFootballRoadEventDataProperty.Root);
-            int nPos = kvp.Value.ToInt((uint)eFootballRoadEventDataProperty.Pos);
+            int nRound = kvp.Value.ToInt((uint)eFootballRoadEventDataProperty.ROOT_ID);
+            int nPos = kvp.Value.ToInt((uint)eFootballRoadEventDataProperty.ROUND_ID);
 
             if (nRound == nRootId && nPos == nRoundId)
             {

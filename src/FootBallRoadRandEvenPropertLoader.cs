@@ -49,7 +49,7 @@ public class FootBallRoadRandEvenPropertLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eFootBallRoadRandEventDataPropert.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eFootBallRoadRandEventDataPropert.INDEX_ID), property);
             }
 
             tableFile.CloseFile();

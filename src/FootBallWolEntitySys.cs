@@ -168,17 +168,17 @@ public class FootBallWolEntitySys : BaseSystem
     }
 
     public void ShowPanel() {
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.FOOT_BALL_WOL_UPDATE);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.FOOT_BALL_WOL_UPDATE);
         MsgManager.GetSingel().SendMsg(kvMsg, onUpdateData);
     }
 
     public void ShowMyBetsPanel() {
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.FOOT_BALL_WOL_MYBETS_UPDATE);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.FOOT_BALL_WOL_MYBETS_UPDATE);
         MsgManager.GetSingel().SendMsg(kvMsg, onUpdateMyBetsData);
     }
 
     public void submitBets(int matchId, int stateId, int money, int moneyType) {
-        ErlKVMessage kvMsg = new ErlKVMessage((int)SMutual2CMsgCMD.FOOT_BALL_WOL_SUBMIT_BETS);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.FOOT_BALL_WOL_SUBMIT_BETS);
         kvMsg.addValue("matchid",     new ErlInt(matchId));
         kvMsg.addValue("team",        new ErlInt(stateId));
         kvMsg.addValue("amount",      new ErlInt(money));

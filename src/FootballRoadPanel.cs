@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-enum eFootBallRoadBabyShowType
-{
-    E_FBTBST_NONE,
-    E_FBTBST_START,
-    E_FBTBST_EVENT,
-}
-
 public class FootballRoadPanel : BasePanel
 {
 	private GameObject	m_objPageTemp = null;
@@ -82,13 +75,13 @@ public class FootballRoadPanel : BasePanel
 
         // Initialization waits for the main background panel; the handler unsubscribes itself so
         // it runs once.
-        Global.GetSingel().eventSrv.SubscribeEvent((int)tagEventDefineData.ePanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         InitPanel();
         // 只执行一次
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagEventDefineData.ePanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // 等待MainBgPanel消失，在放大界面
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
@@ -105,13 +98,13 @@ public class FootballRoadPanel : BasePanel
     void OnDestroy()
     {
         // Removed here too in case the panel is destroyed before the open-title event ever fired.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagEventDefineData.ePanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         if (Global.GetMainPlayer() != null)
         {
             // A new delegate instance is passed; removal relies on delegate equality matching the
             // one added in InitPanel.
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)tagEntity.eEventDefine.ePropertyChange, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)tagEntityBag.eEventCode.BC_DELITEM, OnDelItem);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnDelItem);
         }
     }
     // Update is called once per frame
@@ -166,8 +159,8 @@ public class FootballRoadPanel : BasePanel
 		// so they are not doubled there.
 		if(Global.GetMainPlayer() != null)
 		{
-			Global.GetMainPlayer().eventSrv.SubscribeEvent((int)tagEntity.eEventDefine.ePropertyChange,new tagEventData.CallBackFuntion(MainPlayerPropertChange));
-			Global.GetMainPlayer().eventSrv.SubscribeEvent((int)tagEntityBag.eEventCode.BC_DELITEM,OnDelItem);
+			Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE,new tagEventData.CallBackFuntion(MainPlayerPropertChange));
+			Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM,OnDelItem);
 		}
 		UpdateLogicInfoPanel();
 		UpdateRolePanle();
@@ -794,7 +787,7 @@ public class FootballRoadPanel : BasePanel
             if (m_dataTemp != null && m_dataTemp.eEventType == eFootballRoadEventType.E_FRET_MATCH && Global.GetMainPlayer() != null)
             {
                 // 跳转到Mainbg,并且预加载async process
-                Global.GetMainPlayer().eventSrv.FireEvent((int)tagEventDefineData.ePreChangeScene, null);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_FOOTBALLROAD_MATCH, null);
                 if (itfGetData != null && itfGetData.eventType == eFootballRoadEventType.E_FRET_MATCH)
                 {
                     MatchEntitySys matchSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MATCH) as MatchEntitySys;

@@ -81,12 +81,12 @@ public class FriendsPanel : MonoBehaviour
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
         // The panel starts scaled almost to zero rather than deactivated, so its children stay
         // active and the name lookups in Init can still find them.
-        Global.GetSingel().eventSrv.SubscribeEvent(eGameEvent.GAME_EVENT_TO_PANEL_OPEN_TITLE_SCRREN, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // 反注册运营界面打开事件
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEvent.GAME_EVENT_TO_PANEL_OPEN_TITLE_SCRREN, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // The coroutine runs on GameMainObj, not on this component, so it keeps running even if
         // this object is inactive. That is why Initialization checks whether this panel still
         // exists.
@@ -946,6 +946,6 @@ public class FriendsPanel : MonoBehaviour
     void OnDestroy()
     {
         // Also unsubscribes here, because the panel may be destroyed before the event ever fires.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEvent.GAME_EVENT_TO_PANEL_OPEN_TITLE_SCRREN, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 }

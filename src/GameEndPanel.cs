@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataProperty;
 
 
 /// <summary>
@@ -378,7 +377,7 @@ public class GameEndPanel : MonoBehaviour
                     UILabel uiplayername1 = GuiMgr.GetComponentOnParent<UILabel>(m_objPlayerGoalInfor1[j], "LabelPlayerName");
                     if (null != uiplayername1)
                     {
-                        Property sportCard = DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty((uint)matchSys.itfTeamSelf.listMember[i].nSid);
+                        Property sportCard = DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty(matchSys.itfTeamSelf.listMember[i].nSid);
                         if (null != sportCard)
                         {
                             uiplayername1.text = sportCard.ToString(2);
@@ -417,7 +416,7 @@ public class GameEndPanel : MonoBehaviour
                     UILabel uiplayername1 = GuiMgr.GetComponentOnParent<UILabel>(m_objPlayerGoalInfor2[j], "LabelPlayerName");
                     if (null != uiplayername1)
                     {
-                        Property sportCard = DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty((uint)matchSys.itfTeamEnemy.listMember[i].nSid);
+                        Property sportCard = DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty(matchSys.itfTeamEnemy.listMember[i].nSid);
                         uiplayername1.text = sportCard.ToString(2);
                     }
 

@@ -41,7 +41,7 @@ public class GameJumpDataPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eJumpDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eJumpDataProperty.INDEX_ID), property);
             }
 
             tableFile.CloseFile();

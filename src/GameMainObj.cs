@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using zlib;
 
 /// <summary>
 /// Persistent root object. It sets up the managers, starts the SDK or data load, drives the timers

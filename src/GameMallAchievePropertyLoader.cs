@@ -44,7 +44,7 @@ public class GameMallAchievePropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallAchieveDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallAchieveDataProperty.MALL_ACHIEVE_SERID), property);
             }
 
             tableFile.CloseFile();

@@ -41,7 +41,7 @@ public class GameMallChestPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallChestDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallChestDataProperty.MALL_CHEST_SERID), property);
             }
 
             tableFile.CloseFile();

@@ -41,7 +41,7 @@ public class GameMallHonorPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallHonorDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallHonorDataProperty.MALL_HONOR_SERID), property);
             }
 
             tableFile.CloseFile();

@@ -44,7 +44,7 @@ public class GameMallLuckDrawPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallLuckDrawDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallLuckDrawDataProperty.MALL_LUCKDRAW_SERID), property);
             }
 
             tableFile.CloseFile();

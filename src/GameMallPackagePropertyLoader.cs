@@ -44,7 +44,7 @@ public class GameMallPackagePropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallPackageDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallPackageDataProperty.MALL_PACKAGE_SERID), property);
             }
 
             tableFile.CloseFile();

@@ -33,15 +33,15 @@ public class GameMallPanel : BasePanel
         // The panel is kept nearly invisible at scale 0.001 until initialization has run;
         // Initialization restores full scale one frame later.
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent(enumEventType.BGPanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(enumEventType.ADD_ITEM_NUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(enumEventType.DEL_ITEM_NUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(enumEventType.ROLE_BASE_PROPERTY, OnRestCurGold);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnRestCurGold);
         }
 
-        MsgManager.GetSingel().eventSrv.SubscribeEvent((Int32)S2CMsgCMD.Recharge, OnVipLevelChange);
+        MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.Recharge, OnVipLevelChange);
     }
     void OnVipLevelChange(tagBaseEvent baseEvent)
     {
@@ -74,12 +74,12 @@ public class GameMallPanel : BasePanel
         tagGuiInitEvent guiInitEvent = new tagGuiInitEvent();
         guiInitEvent.objWidget = gameObject;
         guiInitEvent.strWidgetName = gameObject.name;
-        GuiMgr.GetSingel().eventSrv.FireEvent(enumEventType.MainBgPanelInit, guiInitEvent);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, guiInitEvent);
         InitPanel();
         ResetCurGold();
         // Unsubscribing here makes the panel initialize only once per instance.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(enumEventType.BGPanelOpenTitel, OnMainBgPanelOpenTitel);
-        GuiMgr.GetSingel().eventSrv.FireEvent(enumEventType.OpenPanel, guiInitEvent);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, guiInitEvent);
 
         // This runs on GameMainObj so it still completes if this object is disabled. The this !=
         // null check covers the panel being destroyed during the one-frame wait.
@@ -96,15 +96,15 @@ public class GameMallPanel : BasePanel
     }
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(enumEventType.BGPanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 
         if (Global.GetMainPlayer() !=  null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(enumEventType.ADD_ITEM_NUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(enumEventType.DEL_ITEM_NUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(enumEventType.ROLE_BASE_PROPERTY, OnRestCurGold);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnRestCurGold);
         }
-        MsgManager.GetSingel().eventSrv.UnSubscribeEvent((Int32)S2CMsgCMD.Recharge, OnVipLevelChange);
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.Recharge, OnVipLevelChange);
 
         // The callbacks given to the mall system are cleared so it never calls back into a
         // destroyed panel.
@@ -651,7 +651,7 @@ public class GameMallPanel : BasePanel
 
     public void RestScorllViewPanel(eMALLType mallType)
     {
-        if (mallType <= eMALLType.E_MALL_NULL || mallType >= eMALLType.E_MALL_MAX)
+        if (mallType <= eMALLType.E_MALL_NONE || mallType >= eMALLType.E_MALL_MAX)
         {
             return;
         }
@@ -933,7 +933,7 @@ public class GameMallPanel : BasePanel
         int GID = itemcard.itfDataProperty.ToInt(0u);
         eMALLType mallType =  mallSys.GetElementTypeBySid(GID);
 
-        if (mallType == eMALLType.E_MALL_NULL)
+        if (mallType == eMALLType.E_MALL_NONE)
         {
             return;
         }

@@ -45,7 +45,7 @@ public class GameMallPropPropertyLoader : PropertyLoader<Property>
                 }
 
                 // A duplicate Id throws from Dictionary.Add.
-                m_dicProperty.Add(property.ToInt((uint)eMallPropDataProperty.Id), property);
+                m_dicProperty.Add(property.ToInt((uint)eMallPropDataProperty.MALL_PROP_SERID), property);
             }
 
             tableFile.CloseFile();

@@ -125,7 +125,7 @@ public class GameRankPanel : BasePanel
         {
             // There is one "already requested" flag per rank type, indexed by the enum value, so
             // the array is sized to E_RANK_END.
-            m_bInitRestryPanel = new bool[(int)eRankType.E_RANK_END];
+            m_bInitRestryPanel = new bool[(int)eRankType.E_RANK_MAX];
             Array.Clear(m_bInitRestryPanel, 0, m_bInitRestryPanel.Length);
         }
         // Opens the starting tab. OpenTitel only changes which tab this is if it runs before this
@@ -171,7 +171,7 @@ public class GameRankPanel : BasePanel
     /// </summary>
     public void RestScorllViewPanel(eRankType rankType)
     {
-        if (rankType <= eRankType.E_RANK_NONE || rankType >= eRankType.E_RANK_END)
+        if (rankType <= eRankType.E_Rank_NONE || rankType >= eRankType.E_RANK_MAX)
         {
             return;
         }
@@ -208,7 +208,7 @@ public class GameRankPanel : BasePanel
                 countDwonComponent.onSurplusTimeCallBack = OnFriendSurplusTimeCallBack;
                 countDwonComponent.reSetInvoke = false;
                 countDwonComponent.enabled = true;
-                countDwonComponent.setTagsTime(rankSys.restInfoTime);
+                countDwonComponent.setTagsTime((long)rankSys.restInfoTime);
             }
         }
         else if (rankType == eRankType.E_RANK_LADDER)

@@ -216,7 +216,7 @@ public class GuiMgr :  ITimer
                 tagToOpen.strPanelName = t_Time[1];
                 // This is a second OPENPANEL event for the same panel. ShowPanelObj already fired
                 // one at once, so listeners receive OPENPANEL twice on every JumpToPanel.
-                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_OPENPANEL, tagToOpen);
+                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_SHOW, tagToOpen);
                 // The entry is removed only after its event fires, so an entry that is not yet due
                 // stays at the head and blocks the rest.
                 f_TagFireEventTime.RemoveAt(0);
@@ -758,7 +758,7 @@ public class GuiMgr :  ITimer
                 //发送打开面板事件
                 tagGlobalPanelEvent tagEvent = new tagGlobalPanelEvent();
                 tagEvent.strPanelName = strAnchorName;
-                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_OPENPANEL, tagEvent);
+                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_SHOW, tagEvent);
 
                 return objDest;
             }
@@ -778,7 +778,7 @@ public class GuiMgr :  ITimer
                         //发送隐藏面板事件
                         tagGlobalPanelEvent tagEvent = new tagGlobalPanelEvent();
                         tagEvent.strPanelName = strAnchorName;
-                        Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_HIDEPANEL, tagEvent);
+                        Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_CLOSE, tagEvent);
                     }
                 }
             }
@@ -875,7 +875,7 @@ public class GuiMgr :  ITimer
                 //发送关闭面板事件
                 tagGlobalPanelEvent tagEvent = new tagGlobalPanelEvent();
                 tagEvent.strPanelName = strName;
-                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_DESTYPANEL, tagEvent);
+                Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_DDESTORY, tagEvent);
                 //还原对象名
                 objPanel.name = "DestoryPanel";
             }
@@ -919,7 +919,7 @@ public class GuiMgr :  ITimer
                     tagEvent.strPanelName = strName;
                     // REMOVEPANEL fires as the fade begins, and CLOSEPANEL fires when it ends.
                     // Listeners that need the panel gone should use CLOSEPANEL.
-                    Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_REMOVEPANEL, tagEvent);
+                    Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_DDESTORY_ON_EFFECT_BEGIN, tagEvent);
 
                     Temp.onFinished = delegate(UITweener tween)
                      {
@@ -934,7 +934,7 @@ public class GuiMgr :  ITimer
                              _tagEvent.strPanelName = strName;
                              // The closing event uses the name saved before the rename, not the
                              // current "DestoryPanel".
-                             Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBALEVENT_CLOSEPANEL, _tagEvent);
+                             Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_DDESTORY_ON_EFFECT, _tagEvent);
 
                          }
                      };
@@ -1707,7 +1707,7 @@ public class GuiMgr :  ITimer
      * @param 无
      * @return 无
      */
-    public static GameObject CreateParticle(ref GameObject objParent, string strParticleName, ParticleAutoDestory.OnParticleDestory OnDestroy)
+    public static GameObject CreateParticle(ref GameObject objParent, string strParticleName, ParticleAutoDestory.OnParticleDestory OnDestroy = null)
     {
         //创建粒子效果
         if (null != objParent)

@@ -27,7 +27,7 @@ public class HelpPanel : BasePanel {
         // The panel is shrunk to near zero so it stays invisible until the open-title event
         // restores its scale.
         this.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent((int)tagEventData.emEventType.tagMainBgPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         
     }
 
@@ -36,7 +36,7 @@ public class HelpPanel : BasePanel {
         this.gameObject.transform.localScale = Vector3.one;
         // Unsubscribing here makes the handler one-shot, so a later event does not rebuild the
         // lists.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagEventData.emEventType.tagMainBgPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // The coroutine runs on another object, so the this != null check is needed in case the
         // panel is destroyed during the one-frame wait.
         GameMainObj.GetSingel().StartCoroutine(Initialization());
@@ -404,7 +404,7 @@ public class HelpPanel : BasePanel {
     void OnDestroy()
     {
         // Unsubscribing here covers a panel destroyed before the open-title event ever fired.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagEventData.emEventType.tagMainBgPanelOpenTitelEvent, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
     #endregion
 }

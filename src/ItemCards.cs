@@ -27,7 +27,7 @@ public class ItemCards : Cards
         base.Init();
         if (m_BaseProperty != null)
         {
-            m_BaseProperty.SetProperty<int>((uint)ePropertyDefine.CARDS_BASE_TYPE, 5);
+            m_BaseProperty.SetProperty<int>((uint)eCardsBaseProperty.CardsType, 5);
         }
     }
 }

@@ -414,12 +414,12 @@ public class LadderMatchPanel : BasePanel
         if (uiRollInforMent != null)
         {
             string pstrEnter = DataManager.GetLanguage(4942);
-            DateTime dTime = TimeKit.getDateTime2(ladderMatchEntitySys.m_nBeginSecond);
+            DateTime dTime = Utils.GetTime(ladderMatchEntitySys.m_nBeginSecond);
             int nStartYear = dTime.Year;
             int nStartMonth = dTime.Month;
             int nStartDay = dTime.Day;
 
-            DateTime dTimeEnd = TimeKit.getDateTime2(ladderMatchEntitySys.m_nEndSecond);
+            DateTime dTimeEnd = Utils.GetTime(ladderMatchEntitySys.m_nEndSecond);
             int nEndYear = dTimeEnd.Year;
             int nEndMonth = dTimeEnd.Month;
             int nEndDay = dTimeEnd.Day;

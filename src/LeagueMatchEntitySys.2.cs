@@ -139,7 +139,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //初始化联赛
     public void SendInitLeagueMatchMsg()
     {
-        ErlKVMessage kv = new ErlKVMessage((ushort)SMutual2CMsgCMD.INIT_LEAGUE);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE);
         MsgManager.GetSingel().SendMsg(kv, OnRecInitLeagueMatchMsg);
     }
 
@@ -148,7 +148,7 @@ public class LeagueMatchEntitySys : BaseSystem
     {
         onChangeLeagueTypeCallBack = callBack;
 
-        ErlKVMessage kv = new ErlKVMessage((ushort)SMutual2CMsgCMD.INIT_LEAGUE);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE);
         kv.addValue("type", new ErlInt(leagueId));
         MsgManager.GetSingel().SendMsg(kv, OnRecInitLeagueMatchMsg);
     }
@@ -156,7 +156,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //联赛切换联赛小组
     public void LeagueChangeGroupTypeMsg(int leagueId,int groupId)
     {
-        ErlKVMessage kv = new ErlKVMessage((ushort)SMutual2CMsgCMD.INIT_LEAGUE);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE);
         kv.addValue("type", new ErlInt(leagueId));
         kv.addValue("group",new ErlInt(groupId));
         MsgManager.GetSingel().SendMsg(kv, OnRecInitLeagueMatchMsg);
@@ -166,7 +166,7 @@ public class LeagueMatchEntitySys : BaseSystem
     public void LeagueChangeWeekTypeMsg(int leagueId, int groupId, int weekId,OnChangeWeekType callBack)
     {
         onChangeWeekTypeCallBack = callBack;
-        ErlKVMessage kv = new ErlKVMessage((ushort)SMutual2CMsgCMD.INIT_LEAGUE);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE);
         kv.addValue("type", new ErlInt(leagueId));
         kv.addValue("group", new ErlInt(groupId));
         kv.addValue("week",new ErlInt(weekId));
@@ -399,7 +399,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //初始化联赛战况
     public void SendInitMyMatchMsg()
     {
-        ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_LEAGUE_MYMATCH);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE_MYMATCH);
         MsgManager.GetSingel().SendMsg(kv, OnRecInitLeagueMyMatchMsg);
     }
 
@@ -465,7 +465,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //初始化我的竞猜
     public void SendInitMyGuessMsg()
     {
-        ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_LEAGUE_MYGUESS);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE_MYGUESS);
         MsgManager.GetSingel().SendMsg(kv, OnRecInitLeagueMyGuessMsg);
     }
 
@@ -534,7 +534,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //发送请求参与竞猜
     public void SendInitGuessPanelMsg(int turnNum, int times)
     {
-        ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_LEAGUE_CLICK_GUESS);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE_CLICK_GUESS);
         kv.addValue("type",new ErlInt(m_nLeagueId));
         kv.addValue("group", new ErlInt(m_nGroupId));
         kv.addValue("week", new ErlInt(m_nWeekId));
@@ -588,7 +588,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //发送请求确认竞猜
     public void SendSubmitGuessMsg(int turnNum, int times, int choose, int money)
     {
-        ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.INIT_LEAGUE_CONFIRM_GUESS);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE_CONFIRM_GUESS);
         kv.addValue("type", new ErlInt(m_nLeagueId));
         kv.addValue("group", new ErlInt(m_nGroupId));
         kv.addValue("week", new ErlInt(m_nWeekId));
@@ -634,7 +634,7 @@ public class LeagueMatchEntitySys : BaseSystem
     //战场ID
     public void SendLookBattleVideoMsg(string battleId)
     {
-        ErlKVMessage kv = new ErlKVMessage((int)SMutual2CMsgCMD.LEAGUE_BATTLE_REVIEW);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.LEAGUE_BATTLE_REVIEW);
         kv.addValue("id",new ErlString(battleId));
 
         MatchEntitySys sys =  Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MATCH) as MatchEntitySys;

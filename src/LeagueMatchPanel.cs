@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using zlib;
 using UnityEngine;
 
 /// <summary>
@@ -71,12 +70,12 @@ public class LeagueMatchPanel : BasePanel
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
         //订阅事件
-        Global.GetSingel().eventSrv.SubscribeEvent(eGameEventType.GameEvent_LOGIN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // 取消interest.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEventType.GameEvent_LOGIN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
 
         // The coroutine is started on GameMainObj, so running it does not depend on this panel's
         // own GameObject being active.
@@ -348,7 +347,7 @@ public class LeagueMatchPanel : BasePanel
             UITexture uiHeadIcon = GuiMgr.GetComponentOnParent<UITexture>(gameObject, "SpriteHeadPhoto");
             if (null != uiHeadIcon)
             {
-                GuiMgr.SetTeamIconTexture(ref uiHeadIcon, Global.GetMainPlayer().itfBaseProperty.ToString((uint)eRoleBaseProperty.TEAM_ICON));
+                GuiMgr.SetTeamIconTexture(ref uiHeadIcon, Global.GetMainPlayer().itfBaseProperty.ToString((uint)eRoleBaseProperty.LOGO));
             }
 
             UILabel uiMyLevelLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelLevelNum");
@@ -369,12 +368,12 @@ public class LeagueMatchPanel : BasePanel
                 string strSeason = DataManager.GetLanguage((int)eLanguage.E_LEAGUE_SEASON);
                 // Season start and end are stored as seconds and converted for display. The date
                 // pieces are joined with localized year, month and day suffixes.
-                System.DateTime dataTime = TimeKit.getDateTime2(leagueSys.m_nSeasonBeginSecond);
+                System.DateTime dataTime = Utils.GetTime(leagueSys.m_nSeasonBeginSecond);
                 int nStartBeginYear = dataTime.Year;
                 int nStartBeginMonth = dataTime.Month;
                 int nStartBeginDay = dataTime.Day;
 
-                System.DateTime dataEndTime = TimeKit.getDateTime2(leagueSys.m_nSeasonEndSecond);
+                System.DateTime dataEndTime = Utils.GetTime(leagueSys.m_nSeasonEndSecond);
                 int nStartEndYear = dataEndTime.Year;
                 int nStartEndMonth = dataEndTime.Month;
                 int nStartEndDay = dataEndTime.Day;
@@ -436,7 +435,7 @@ public class LeagueMatchPanel : BasePanel
             // by day. Unknown ids highlight nothing.
             switch (leagueSys.m_nWeekId)
             {
-                case (int)eLeagueWeekType.E_Week_Monday:
+                case (int)eWeekType.E_Week_Monday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day1");
                         if (null != DayWeek)
@@ -445,7 +444,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Tuesday:
+                case (int)eWeekType.E_Week_Tuesday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day2");
                         if (null != DayWeek)
@@ -454,7 +453,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Wednesday:
+                case (int)eWeekType.E_Week_Wednesday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day3");
                         if (null != DayWeek)
@@ -463,7 +462,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Thursday:
+                case (int)eWeekType.E_Week_Thursday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day4");
                         if (null != DayWeek)
@@ -472,7 +471,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Friday:
+                case (int)eWeekType.E_Week_Friday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day5");
                         if (null != DayWeek)
@@ -481,7 +480,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Saturday:
+                case (int)eWeekType.E_Week_Saturday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day6");
                         if (null != DayWeek)
@@ -490,7 +489,7 @@ public class LeagueMatchPanel : BasePanel
                         }
                     }
                     break;
-                case (int)eLeagueWeekType.E_Week_Sunday:
+                case (int)eWeekType.E_Week_Sunday:
                     {
                         GameObject DayWeek = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "Day57");
                         if (null != DayWeek)
@@ -1224,7 +1223,7 @@ public class LeagueMatchPanel : BasePanel
                         uiLeagueName.text = "@{4947}@";
                     }
                     break;
-                case (int)eLeagueType.E_League_Null:
+                case (int)eLeagueType.E_League_NONE:
                     {
                         uiLeagueName.text = "@{762}@";
                     }
@@ -2208,7 +2207,7 @@ public class LeagueMatchPanel : BasePanel
                 {
                     uiShowIndexLabel.text = leagueSys.m_nAMTurnNum.ToString();
 
-                    System.DateTime dataTime = TimeKit.getDateTime2(leagueSys.m_nAmSecond);
+                    System.DateTime dataTime = Utils.GetTime(leagueSys.m_nAmSecond);
                     int nStartBeginYear = dataTime.Year;
                     int nStartBeginMonth = dataTime.Month;
                     int nStartBeginDay = dataTime.Day;
@@ -2226,7 +2225,7 @@ public class LeagueMatchPanel : BasePanel
                     uiShowIndexLabel.text = leagueSys.m_nPMTurnNum.ToString();
 
 
-                    System.DateTime dataTime = TimeKit.getDateTime2(leagueSys.m_nPmSecond);
+                    System.DateTime dataTime = Utils.GetTime(leagueSys.m_nPmSecond);
                     int nStartBeginYear = dataTime.Year;
                     int nStartBeginMonth = dataTime.Month;
                     int nStartBeginDay = dataTime.Day;
@@ -2243,7 +2242,7 @@ public class LeagueMatchPanel : BasePanel
     void OnDestroy()
     {
         // Also unsubscribes here, for a panel destroyed before the login event ever fired.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(eGameEventType.GameEvent_LOGIN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     /// <summary>

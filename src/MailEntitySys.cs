@@ -22,8 +22,8 @@ public class MailEntitySys:BaseSystem
         {
             // One list per eMailType value up to E_MT_NUM, so a byte-cast type indexes its list
             // directly; E_MT_ALL holds a second reference to every mail filed under another type.
-            m_listMailData = new List<tagMailData>[(byte)eMailType.E_MT_NUM];
-            for (int i = 0; i != (byte)eMailType.E_MT_NUM; ++i)
+            m_listMailData = new List<tagMailData>[(byte)eMailType.E_MT_MAX];
+            for (int i = 0; i != (byte)eMailType.E_MT_MAX; ++i)
             {
                 m_listMailData[i] = new List<tagMailData>();
             }
@@ -41,7 +41,7 @@ public class MailEntitySys:BaseSystem
 
         // Pushed mails arrive through this subscription; Destory removes it, so the two must
         // always be paired.
-        MsgManager.GetSingel().eventSrv.SubscribeEvent((uint)S2CMsgCMD.MAIL, OnAddMailMsg);
+        MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.MAIL, OnAddMailMsg);
 
         return true;
     }
@@ -68,7 +68,7 @@ public class MailEntitySys:BaseSystem
     //消亡
     public override void Destory()
     {
-        MsgManager.GetSingel().eventSrv.UnSubscribeEvent((uint)S2CMsgCMD.MAIL, OnAddMailMsg);
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.MAIL, OnAddMailMsg);
     }
 
 
@@ -274,7 +274,7 @@ public class MailEntitySys:BaseSystem
     public List<tagMailData> GetListData(eMailType eType)
     {
         // Out-of-range types return null rather than throwing; callers must check for it.
-        if (eType >= eMailType.E_MT_SYSTEM && eType < eMailType.E_MT_NUM)
+        if (eType >= eMailType.E_MT_SYS && eType < eMailType.E_MT_MAX)
         {
             return m_listMailData[(byte)eType];
         }
@@ -340,7 +340,7 @@ public class MailEntitySys:BaseSystem
                 if (mailEvent != null)
                 {
                     mailEvent.eTitelType = eType;
-                    Global.GetMainPlayer().eventSrv.FireEvent((uint)GameLogicDefine.ENTITY_MAIL_UPDATE_PANEL, mailEvent);
+                    Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_NEEDUPDATAPANEL, mailEvent);
                 }
             }
         }
@@ -365,7 +365,7 @@ public class MailEntitySys:BaseSystem
     /// </summary>
     public tagMailData GetMail(string nMailGuid)
     { 
-        for (int i = 0; i !=(byte)eMailType.E_MT_NUM; i++)
+        for (int i = 0; i !=(byte)eMailType.E_MT_MAX; i++)
         {
             var pdata = GetMail((eMailType)(byte)i, nMailGuid);
             if (pdata != null)
@@ -418,7 +418,7 @@ public class MailEntitySys:BaseSystem
             tagEntityMailReadEvent mailEvent = new tagEntityMailReadEvent();
             mailEvent.mailData = data;
             mailEvent.mailDataAll = data01;
-            Global.GetMainPlayer().eventSrv.FireEvent((uint)GameLogicDefine.ENTITY_MAIL_READ, mailEvent);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, mailEvent);
         }
     }
 
@@ -451,7 +451,7 @@ public class MailEntitySys:BaseSystem
             tagEntityMailReadEvent mailEvent = new tagEntityMailReadEvent();
             mailEvent.mailData = data;
             mailEvent.mailDataAll = data01;
-            Global.GetMainPlayer().eventSrv.FireEvent((uint)GameLogicDefine.ENTITY_MAIL_READ, mailEvent);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, mailEvent);
         }        
     }
 
@@ -520,7 +520,7 @@ public class MailEntitySys:BaseSystem
             Property cardProp = DataManager.GetSingel().itfItemCardsPropertyLoader.GetProperty(int.Parse(cardName));
             if (cardProp != null)
             {
-                cardName = cardProp.ToString((uint)PropField.PROP_STR_NAME);
+                cardName = cardProp.ToString((uint)eItemDataProperty.NAME);
             }
 
             strInfo = string.Format(strInfo, mailData.listVal[0], mailData.listVal[1], cardName);
@@ -536,7 +536,7 @@ public class MailEntitySys:BaseSystem
             Property cardProp = DataManager.GetSingel().itfItemCardsPropertyLoader.GetProperty(int.Parse(cardName));
             if (cardProp != null)
             {
-                cardName = cardProp.ToString((uint)PropField.PROP_STR_NAME);
+                cardName = cardProp.ToString((uint)eItemDataProperty.NAME);
             }
 
             strInfo = string.Format(strInfo, mailData.listVal[0], mailData.listVal[1], cardName);

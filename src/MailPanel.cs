@@ -45,7 +45,7 @@ public class MailPanel : BasePanel
     void Start () 
     {
         this.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent(tagEventType.MainBgPanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         MailEntitySys mailSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MAIL) as MailEntitySys;
         if (mailSys == null)
         {
@@ -59,7 +59,7 @@ public class MailPanel : BasePanel
     /// <param name="baseEvent"></param>
     private void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(tagEventType.MainBgPanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
 
@@ -108,8 +108,8 @@ public class MailPanel : BasePanel
         UpdateTitelBtnPendingNum();
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventType.PlayerMailUpdatePanel, OnMailUpdatePanelEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventType.PlayerMailRead, OnMailReadEvent); 
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_NEEDUPDATAPANEL, OnMailUpdatePanelEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, OnMailReadEvent); 
         }
         this.gameObject.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
     }
@@ -122,11 +122,11 @@ public class MailPanel : BasePanel
 
     private void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(tagEventType.MainBgPanelOpenTitel, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventType.PlayerMailUpdatePanel, OnMailUpdatePanelEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventType.PlayerMailRead, OnMailReadEvent); 
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_NEEDUPDATAPANEL, OnMailUpdatePanelEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, OnMailReadEvent); 
         }
         AutoSetMailType();
     }
@@ -407,13 +407,13 @@ public class MailPanel : BasePanel
        UILabel uilabelTime = GuiMgr.GetComponentOnParent<UILabel>(objItem, "LabelTime");
        if (uilabelTime != null)
        {
-           DateTime time = TimeKit.getDateTime2(mailData.nTime);
+           DateTime time = Utils.GetTime(mailData.nTime);
            uilabelTime.text = time.ToString();
        }
        UISprite uisprTpye = GuiMgr.GetComponentOnParent<UISprite>(objItem, "SpriteType");
        if (uisprTpye != null)
        {
-           if (mailData.mailType == eMailType.E_MT_ADMIN)
+           if (mailData.mailType == eMailType.E_MT_Special)
            {
                uisprTpye.spriteName = "zhu_8";
            }

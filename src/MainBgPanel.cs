@@ -40,7 +40,7 @@ public class MainBgPanel : BasePanel
         BagEntitySys bag_sys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
         // Sorts every card type from ECT_EQUIP up to but not including ECT_MAX. A byte counter is
         // enough as long as ECT_MAX stays below 256.
-        for (byte i = (byte)eCardsType.ECT_EQUIP; i < (byte)eCardsType.ECT_MAX; ++i)
+        for (byte i = (byte)eCardsType.E_CARDS_EQUIP; i < (byte)eCardsType.E_CARDS_MAX; ++i)
         {
             bag_sys.CardsSort((eCardsType)i);
         }
@@ -65,8 +65,8 @@ public class MainBgPanel : BasePanel
         if (this != null)
         {
             if (Global.GetMainPlayer() != null)
-                Global.GetMainPlayer().eventSrv.SubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_PROPERTY, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
-            Global.GetSingel().eventSrv.SubscribeEvent((uint)enGlobalEvent.ET_GLOBAL_CLOSE_PANEL, new tagEventData.CallBackFuntion(PanelCloseOnEffectBegin));
+                Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
+            Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_DDESTORY_ON_EFFECT_BEGIN, new tagEventData.CallBackFuntion(PanelCloseOnEffectBegin));
 
             UpdateRoleInfo();
             Init();
@@ -134,26 +134,26 @@ public class MainBgPanel : BasePanel
             }
         }
 
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_MAIL, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_MAIL_DELETE, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_NEEDUPDATAPANEL, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
 
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_FREEGOOD, new tagEventData.CallBackFuntion(OnRestFreeGoodEvent));
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MALL_FREEGOOD, new tagEventData.CallBackFuntion(OnRestFreeGoodEvent));
         
-        Global.GetMainPlayer().eventSrv.SubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_ADD_CHAT, new tagEventData.CallBackFuntion(OnChatRestStutsEvent));
+        Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, new tagEventData.CallBackFuntion(OnChatRestStutsEvent));
     }
 
     void OnDestroy()
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_PROPERTY, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_MAIL, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_MAIL_DELETE, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_FREEGOOD, new tagEventData.CallBackFuntion(OnRestFreeGoodEvent));
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((uint)enEntityEvent.ENTITY_EVENT_ADD_CHAT, new tagEventData.CallBackFuntion(OnChatRestStutsEvent));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, new tagEventData.CallBackFuntion(MainPlayerPropertChange));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_NEEDUPDATAPANEL, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MAIL_READONE, new tagEventData.CallBackFuntion(OnUpdateMailNumEvent));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_MALL_FREEGOOD, new tagEventData.CallBackFuntion(OnRestFreeGoodEvent));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, new tagEventData.CallBackFuntion(OnChatRestStutsEvent));
         }
 
-        Global.GetSingel().eventSrv.UnSubscribeEvent((uint)enGlobalEvent.ET_GLOBAL_CLOSE_PANEL, new tagEventData.CallBackFuntion(PanelCloseOnEffectBegin));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_DDESTORY_ON_EFFECT_BEGIN, new tagEventData.CallBackFuntion(PanelCloseOnEffectBegin));
     }
     void UpdateRoleInfo()
     {
@@ -162,7 +162,7 @@ public class MainBgPanel : BasePanel
             UILabel MainPlayerNameLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelRoleName");
             if (MainPlayerNameLabel != null)
             {
-                MainPlayerNameLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.NAME);
+                MainPlayerNameLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.NAME);
             }
             UILabel MainPlayerLevelLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelLevel");
             if (MainPlayerLevelLabel != null)
@@ -173,27 +173,27 @@ public class MainBgPanel : BasePanel
             UILabel MainPlayerMoneyLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelMoney");
             if (MainPlayerMoneyLabel != null)
             {
-                MainPlayerMoneyLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.GOLD);
+                MainPlayerMoneyLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.MONEY);
             }
             UILabel MainPlayerRMBLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelRmb");
             if (MainPlayerRMBLabel != null)
             {
-                MainPlayerRMBLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.RMB);
+                MainPlayerRMBLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.RMB);
             }
 
             UILabel MainPlayerTiliLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelTili");
             if (MainPlayerTiliLabel != null)
             {
                 // Shows as "current/max", for example "35/120".
-                MainPlayerTiliLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.SP_VALUE)
-                    +"/"+Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.SP_VALUE_MAX);
+                MainPlayerTiliLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.ENERGY)
+                    +"/"+Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.ENERGY_MAX);
             }
 
             UILabel MainPlayerHuoliLabel = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelHuoli");
             if (MainPlayerHuoliLabel != null)
             {
-                MainPlayerHuoliLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.VIGOR)
-                    +"/"+Global.GetMainPlayer().itfBaseProperty.ToString((int)ePlayerBaseProp.VIGOR_MAX);
+                MainPlayerHuoliLabel.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.POWER)
+                    +"/"+Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.POWER_MAX);
             }
 
             // The bar shows progress within the current level only. The level's minimum is the
@@ -201,7 +201,7 @@ public class MainBgPanel : BasePanel
             UISlider sliderExp=GuiMgr.GetComponentOnParent<UISlider>(gameObject, "Progress BarExp");
             if (sliderExp != null) 
             {
-                int iExp = Global.GetMainPlayer().itfBaseProperty.ToInt((int)ePlayerBaseProp.EXP);
+                int iExp = Global.GetMainPlayer().itfBaseProperty.ToInt((int)eRoleBaseProperty.EXP);
                 int iMaxExp = DataManager.GetSingel().itfRoleExpDataPropertyLoader.GetMinExp(Global.GetMainPlayer().GetLevel() + 1);
                 int iMinExp = DataManager.GetSingel().itfRoleExpDataPropertyLoader.GetMinExp(Global.GetMainPlayer().GetLevel());
                 
@@ -273,7 +273,7 @@ public class MainBgPanel : BasePanel
 						{
 							tagGlobalPanelEvent globalEvent = new tagGlobalPanelEvent();
 							globalEvent.strPanelName = gameObject.name;	
-							Global.GetSingel().eventSrv.FireEvent((uint)enGlobalEvent.ET_GLOBAL_OPEN_PANEL, globalEvent);
+							Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, globalEvent);
 						}						
 					}
                 };

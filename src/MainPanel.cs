@@ -64,7 +64,7 @@ public class MainPanel : BasePanel
         {
             m_objHelpButton = GuiMgr.GetSingel().GetPanelObj(this.gameObject, "1HelpBtn");
             // Help shortcut shows only below level 15.
-            if (Global.GetMainPlayer().itfBaseProperty.ToInt(tagBaseProperty.emBaseProperty_Level) >= 15)
+            if (Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.LEVEL) >= 15)
             {
                 m_objHelpButton.SetActive(false);
             }
@@ -88,7 +88,7 @@ public class MainPanel : BasePanel
             }
             // Achievement shortcut appears from level 5; its tip background follows whether a
             // reward can be collected.
-            if (Global.GetMainPlayer().itfBaseProperty.ToInt(tagBaseProperty.emBaseProperty_Level) >= 5)
+            if (Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.LEVEL) >= 5)
             {
 
                 m_ObjBtnAchieve.SetActive(true);
@@ -160,13 +160,13 @@ public class MainPanel : BasePanel
 
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_ACTIVITY_CHAT_REST_STATUS, OnChatRestStutsEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_ACTIVITY_ACTIVE_NUM, OnUpdateActivityNumEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_SYSTEM_AUCTION_CHANGE, OnUpdateAuctionChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_ENTITY_CARD, OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_ENTITY_RECHARGE_SUCCESS, OnUpdateRechargeSuccessEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, OnChatRestStutsEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE, OnUpdateActivityNumEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_AUCTION_CHANGE, OnUpdateAuctionChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.Entity_EVENT_RECHARGE_SUCCESS, OnUpdateRechargeSuccessEvent);
 
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(tagEventData.ET_ENTITY_LEVEL, OnRoleLevelChange);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE, OnRoleLevelChange);
 
 
         }
@@ -178,14 +178,14 @@ public class MainPanel : BasePanel
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_ACTIVITY_CHAT_REST_STATUS, OnChatRestStutsEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_ACTIVITY_ACTIVE_NUM, OnUpdateActivityNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CHAT_ADD, OnChatRestStutsEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE, OnUpdateActivityNumEvent);
             // Must mirror every SubscribeEvent in Start, otherwise the player's event service
             // keeps calling into a destroyed panel.
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_ENTITY_RECHARGE_SUCCESS, OnUpdateRechargeSuccessEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_SYSTEM_AUCTION_CHANGE, OnUpdateAuctionChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_ENTITY_CARD, OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(tagEventData.ET_ENTITY_LEVEL, OnRoleLevelChange);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.Entity_EVENT_RECHARGE_SUCCESS, OnUpdateRechargeSuccessEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_AUCTION_CHANGE, OnUpdateAuctionChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE, OnRoleLevelChange);
         }
     }
 
@@ -203,7 +203,7 @@ public class MainPanel : BasePanel
             tagGuiInitEvent eventInit = new tagGuiInitEvent();
             eventInit.objWidget = this.gameObject;
             eventInit.strWidgetName = this.gameObject.name;
-            GuiMgr.GetSingel().eventSrv.FireEvent(tagEventData.ET_GUI_INIT_START, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
 
             Init();
 
@@ -211,7 +211,7 @@ public class MainPanel : BasePanel
             // Centres the second button (index 1) on first show.
             Recenter(1);
 
-            GuiMgr.GetSingel().eventSrv.FireEvent(tagEventData.ET_GUI_INIT_END, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
         }
     }
 
@@ -735,7 +735,7 @@ public class MainPanel : BasePanel
         BasePanel pPanel = GuiMgr.GetSingel().GetBasePanelOnList("ActivityAnchor");
         if (pPanel != null)
         {
-            pPanel.OpenTitel((int)ActivityTitelTypeDef.ACTIVITY_FRIEND_CHARG);
+            pPanel.OpenTitel((int)eActivityType.E_Activity_FirstRecharge);
         }
     }
     private void OnSpeculateBtnClick(GameObject btn)

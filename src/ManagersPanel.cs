@@ -43,7 +43,7 @@ public class ManagersPanel : BasePanel
         {
             // Update events refresh only the energy and stamina countdowns. The other sections
             // change only in Start or on reconnection.
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEventType.ET_RESTMANAGERPANEL, new tagEventData.CallBackFuntion(OnUpdateMgrPanel));
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, new tagEventData.CallBackFuntion(OnUpdateMgrPanel));
         }
     }
 
@@ -58,7 +58,7 @@ public class ManagersPanel : BasePanel
         {
             // A new delegate for the same method on the same instance compares equal, so this
             // removes the subscription made in Start.
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEventType.ET_RESTMANAGERPANEL, new tagEventData.CallBackFuntion(OnUpdateMgrPanel));
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_UPDATA_MGRPANEL, new tagEventData.CallBackFuntion(OnUpdateMgrPanel));
         }
     }
 
@@ -198,7 +198,7 @@ public class ManagersPanel : BasePanel
 
         if (proLineUpProperty != null)
         {
-            labLineup.text = proLineUpProperty.ToString((uint)eLineUpTactics.AttStrenth);
+            labLineup.text = proLineUpProperty.ToString((uint)eLineUpDataProperty.NAME);
         }
 
         // 战术的
@@ -219,7 +219,7 @@ public class ManagersPanel : BasePanel
 
         if (proTactics != null)
         {
-            labTactice.text = proTactics.ToString((uint)eTactics.ComplexVal);
+            labTactice.text = proTactics.ToString((uint)eTacticsDataProperty.TacticsNAME);
         }
 
         // 进攻的
@@ -276,7 +276,7 @@ public class ManagersPanel : BasePanel
 
         if (proLineUpProperty != null)
         {
-            labNumber.text = proLineUpProperty.ToString((uint)eLineUpTactics.AttStrenth);
+            labNumber.text = proLineUpProperty.ToString((uint)eLineUpDataProperty.NAME);
         }
 
         Dictionary<int, Property> dictTacticsProperty = DataManager.GetSingel().itfTacticsPropertyLoader.GetDictionary();
@@ -290,7 +290,7 @@ public class ManagersPanel : BasePanel
 
         if (proTacticsProperty != null)
         {
-            labOperation.text = proTacticsProperty.ToString((uint)eTactics.ComplexVal);
+            labOperation.text = proTacticsProperty.ToString((uint)eTacticsDataProperty.TacticsNAME);
         }
 
         Global.GetMainPlayer().CountTeaamComplexVal(ref labAttack, ref labCommand, ref labDefen);
@@ -357,7 +357,7 @@ public class ManagersPanel : BasePanel
 
             foreach (Cards card in tmpListCards)
             {
-                int iQualityCounts = card.itfDataProperty.ToInt((uint)eCardBaseProperty.CARD_QUALITY);
+                int iQualityCounts = card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.SPECIAL_STAR);
 
                 // A quality of 1 is counted as six-star whatever the card's level. Other cards are
                 // counted by level.
@@ -367,7 +367,7 @@ public class ManagersPanel : BasePanel
                     continue;
                 }
 
-                int iCardLvlData = card.itfDataProperty.ToInt((uint)eCardBaseProperty.CARD_LEVEL);
+                int iCardLvlData = card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
 
                 switch (iCardLvlData)
                 {

@@ -120,7 +120,7 @@ public class MatchEntitySys : BaseSystem
             Global.GetMainPlayer().eventSrv.SubscribeEvent(FINISH_MATCH_EVENT, OnFinishMatchEvent);
             Global.GetMainPlayer().eventSrv.SubscribeEvent(FOOTBALL_MATCH_EVENT, OnFootBallMatch);
         }
-        MsgManager.GetSingel().eventSrv.SubscribeEvent((uint)S2CMsgCMD.MATCH, OnRecMatchMsg);
+        MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.MATCH, OnRecMatchMsg);
         return true;
 		
     }
@@ -159,7 +159,7 @@ public class MatchEntitySys : BaseSystem
             Global.GetMainPlayer().eventSrv.UnSubscribeEvent(FINISH_MATCH_EVENT, OnFinishMatchEvent);
             Global.GetMainPlayer().eventSrv.UnSubscribeEvent(FOOTBALL_MATCH_EVENT, OnFootBallMatch);
         }
-        MsgManager.GetSingel().eventSrv.UnSubscribeEvent((uint)S2CMsgCMD.MATCH, OnRecMatchMsg); 
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.MATCH, OnRecMatchMsg); 
         m_fAddationMatchPercent = 0;
     }
 
@@ -978,8 +978,8 @@ public class MatchEntitySys : BaseSystem
     /// </summary>
     public void SendMatch()
     {
-        ErlKVMessage kv = new ErlKVMessage((UInt16)(SMutual2CMsgCMD.FIGHT));
-        MsgManager.GetSingel().SendMsg(kv);
+        ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.FIGHT);
+        MsgManager.GetSingel().SendMsg(kv, null);
     }
 
     /// <summary>
@@ -1174,7 +1174,7 @@ public class tagPassiveMethod
 public class tagEventEntity
 {
     /// <summary> 事件类型 </summary>
-    public eEventType evnetType = eEventType.eEventType_NONE;
+    public eEventType evnetType = eEventType.EVENT_TYPE_NONE;
 
     /// <summary> UI消息时时ID号 </summary>
     public int eventId = -1;

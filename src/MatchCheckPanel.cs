@@ -20,14 +20,14 @@ public class MatchCheckPanel : MonoBehaviour
         // template is never seen; it goes back to full size at the end of Initialization.
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
-        Global.GetSingel().eventSrv.SubscribeEvent((int)tagCliebtEvent.EVENT_MATCHCHCEK, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // The subscription is dropped on the first event, so the list is built once; m_bInit
         // guards the same thing.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagCliebtEvent.EVENT_MATCHCHCEK, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 
         // The coroutine runs on GameMainObj, not on this object, so it is not stopped if this
         // object is disabled; "this != null" then checks that the panel was not destroyed
@@ -37,7 +37,7 @@ public class MatchCheckPanel : MonoBehaviour
 
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)tagCliebtEvent.EVENT_MATCHCHCEK, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     private IEnumerator Initialization()
@@ -66,9 +66,9 @@ public class MatchCheckPanel : MonoBehaviour
 
             // Init runs between the begin and finish events, so listeners see the whole build of
             // the list.
-            GuiMgr.GetSingel().eventSrv.FireEvent((int)tagClientGuiEvent.EVENT_GUIBEGININIT, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
             Init();
-            GuiMgr.GetSingel().eventSrv.FireEvent((int)tagClientGuiEvent.EVENT_GUIFINISINIT, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         }

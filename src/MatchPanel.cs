@@ -299,7 +299,7 @@ public class MatchPanel : MonoBehaviour
         // Both branches pick the same teams, so the lists are never swapped by match state here,
         // unlike in UpdateMatchInfo.
         eMatchStates eState = matchInfoSys.itfMatchStates;
-        if (eState <= eMatchStates.E_MATCHSTATE_3)
+        if (eState <= eMatchStates.E_MS_FIRSTHALF)
         {
             teamSelf = matchInfoSys.itfTeamSelf;
             teamEnemy = matchInfoSys.itfTeamEnemy;
@@ -386,7 +386,7 @@ public class MatchPanel : MonoBehaviour
         UILabel labelName = GuiMgr.GetComponentOnParent<UILabel>(objPlayerInfo, "LabelName");
         if (labelName != null)
         {
-            labelName.text = property.ToString(eProperty.Name);
+            labelName.text = property.ToString((uint)ePlayerCardsDataProperty.NAME);
         }
 
         UILabel labelScore = GuiMgr.GetComponentOnParent<UILabel>(objPlayerInfo, "LabelScore");
@@ -407,7 +407,7 @@ public class MatchPanel : MonoBehaviour
         UISprite spriteState = GuiMgr.GetComponentOnParent<UISprite>(objPlayerInfo, "SpriteState");
         if (spriteState != null)
         {
-            float fEnergy = property.ToFloat(eProperty.EnergyGrade);
+            float fEnergy = property.ToFloat((uint)ePlayerCardsDataProperty.PHYSICAL);
         }
 
         UISprite spriteCard1 = GuiMgr.GetComponentOnParent<UISprite>(objPlayerInfo, "SpriteCard1");
@@ -454,10 +454,10 @@ public class MatchPanel : MonoBehaviour
         UITexture uiTexSpriteHead = GuiMgr.GetComponentOnParent<UITexture>(objCard, "SpriteHead");
         if (uiTexSpriteHead != null)
         {
-            GuiMgr.SetPlayerHalfTexture(ref uiTexSpriteHead, property.ToString(eProperty.PortraitId));
+            GuiMgr.SetPlayerHalfTexture(ref uiTexSpriteHead, property.ToString((uint)ePlayerCardsDataProperty.PIC));
         }
 
-		int nStar = property.ToInt(eProperty.StarLevel);
+		int nStar = property.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
         UISprite uiSpriteHeadBg = GuiMgr.GetComponentOnParent<UISprite>(objCard, "SpriteHeadBg");
         if (uiSpriteHeadBg != null)
         {
@@ -473,7 +473,7 @@ public class MatchPanel : MonoBehaviour
         UILabel labelCardName = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelCardName");
         if (labelCardName != null)
         {
-            labelCardName.text = property.ToString(eProperty.Name);
+            labelCardName.text = property.ToString((uint)ePlayerCardsDataProperty.NAME);
         }
 
         UILabel labelCardTypeName = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelCardTypeName");
@@ -485,7 +485,7 @@ public class MatchPanel : MonoBehaviour
 
 		// Profession values 1 to 4 choose the localized type text and sprite. Any other value
 		// leaves whatever the template had.
-		int native = property.ToInt(eProperty.Profession);
+		int native = property.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
         if (native == 1)
         {
             labelCardTypeName.text = "@{996}@";
@@ -546,7 +546,7 @@ public class MatchPanel : MonoBehaviour
         tagMatchTeam teamEnemy = null;
 
         eMatchStates eState = matchInfoSys.itfMatchStates;
-        if(eState <= eMatchStates.E_MATCHSTATE_3)
+        if(eState <= eMatchStates.E_MS_FIRSTHALF)
         {
             teamSelf = matchInfoSys.itfTeamSelf;
             teamEnemy = matchInfoSys.itfTeamEnemy;
@@ -671,7 +671,7 @@ public class MatchPanel : MonoBehaviour
 
 			// bTeamSelf is false from E_MATCHSTATE_3 onward. The side that counts as "own" for
 			// placement flips at that state.
-			bool bTeamSelf = (eState >= eMatchStates.E_MATCHSTATE_3) ? false : true; 
+			bool bTeamSelf = (eState >= eMatchStates.E_MS_FIRSTHALF) ? false : true; 
 
             GameObject objCardClone = Instantiate(m_objCardTemp) as GameObject;
             if (objCardClone != null)
@@ -809,7 +809,7 @@ public class MatchPanel : MonoBehaviour
             if (matchInfoSys != null)
             {
 				eMatchStates eState = matchInfoSys.itfMatchStates;
-				bool bTeamSelf = (eState >= eMatchStates.E_MATCHSTATE_3) ? false : true; 
+				bool bTeamSelf = (eState >= eMatchStates.E_MS_FIRSTHALF) ? false : true; 
 
 				if((bTeamSelf && member.teamPtr == matchInfoSys.itfTeamSelf) ||
                    (!bTeamSelf && member.teamPtr == matchInfoSys.itfTeamEnemy))
@@ -842,7 +842,7 @@ public class MatchPanel : MonoBehaviour
         {
             finishMatchEvent.matchEvent = m_eventLastDo;
             m_eventLastDo = null;
-            Global.GetMainPlayer().eventSrv.FireEvent((int)EntityEventType.ENTITY_EVENT_FINISHMATCH, finishMatchEvent);
+            Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_FINISH_MATCHEVENT, finishMatchEvent);
         }
     }
 
@@ -888,7 +888,7 @@ public class MatchPanel : MonoBehaviour
             if (matchInfoSys != null)
             {
                 eMatchStates eState = matchInfoSys.itfMatchStates;
-                bool bTeamSelf = (eState >= eMatchStates.E_MATCHSTATE_3) ? false : true;
+                bool bTeamSelf = (eState >= eMatchStates.E_MS_FIRSTHALF) ? false : true;
 
                 UILabel labelGongFangTem1 = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelGongFangTem1");
                 UILabel labelGongFangTem2 = GuiMgr.GetComponentOnParent<UILabel>(gameObject, "LabelGongFangTem2");
@@ -938,7 +938,7 @@ public class MatchPanel : MonoBehaviour
             if (matchInfoSys != null)
             {
                 eMatchStates eState = matchInfoSys.itfMatchStates;
-                bool bTeamSelf = (eState >= eMatchStates.E_MATCHSTATE_3) ? false : true;
+                bool bTeamSelf = (eState >= eMatchStates.E_MS_FIRSTHALF) ? false : true;
                 bool bSelf = false;
 
                 if ((bTeamSelf && member.teamPtr == matchInfoSys.itfTeamSelf) ||
@@ -1040,7 +1040,7 @@ public class MatchPanel : MonoBehaviour
         m_eventLastDo = matchEvent;
 
         eMatchStates eState = matchInfoSys.itfMatchStates;
-        bool bTeamSelf = (eState >= eMatchStates.E_MATCHSTATE_3) ? false : true; 
+        bool bTeamSelf = (eState >= eMatchStates.E_MS_FIRSTHALF) ? false : true; 
 
         // The visible info view is refreshed before the event plays. The statistics are refreshed
         // again after it, at the end of this method.
@@ -1050,7 +1050,7 @@ public class MatchPanel : MonoBehaviour
         else
             RestTeamStatices();
 
-        if (matchEvent.eType == eMatchEventType.E_MET_NULL)
+        if (matchEvent.eType == eMatchEventType.E_MET_NONE)
         {
             FireFinishMatchEvent();
         }
@@ -1650,7 +1650,7 @@ public class MatchPanel : MonoBehaviour
                 tagMatchTeam teamEnemy = null;
 
                 eMatchStates eState = matchInfoSys.itfMatchStates;
-                if (eState <= eMatchStates.E_MATCHSTATE_3)
+                if (eState <= eMatchStates.E_MS_FIRSTHALF)
                 {
                     teamSelf = matchInfoSys.itfTeamSelf;   
                     teamEnemy = matchInfoSys.itfTeamEnemy;
@@ -1890,107 +1890,107 @@ public class MatchPanel : MonoBehaviour
             }
             else if (nID == 329)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1!=null ? property1.ToString(eProperty.Name) : string.Empty), (property3 != null ? property3.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property3 != null ? property3.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1!=null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property3 != null ? property3.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property3 != null ? property3.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 330)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property3 != null ? property3.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property3 != null ? property3.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 331)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property3 != null ? property3.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property3 != null ? property3.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 332)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property3 != null ? property3.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property3 != null ? property3.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 333)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 334)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 335)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 336)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 337)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 338)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 339)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 340)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 341)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 342)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 343)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 344)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 345)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 346)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 347)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 348)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 349)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 350)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 351)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 352)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 353)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 354)
             {
-                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property2 != null ? property2.ToString(eProperty.Name) : string.Empty), (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, m_strLastSkillName, (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property2 != null ? property2.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty), (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 355)
             {
@@ -2006,27 +2006,27 @@ public class MatchPanel : MonoBehaviour
             }
             else if (nID == 358)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 359)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 360)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 361)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 362)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
             else if (nID == 363)
             {
-                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString(eProperty.Name) : string.Empty));
+                strTemp = string.Format(strDesc, string.Empty, (property1 != null ? property1.ToString((uint)ePlayerCardsDataProperty.NAME) : string.Empty));
             }
 
             if (m_uiLabelMatchInfo != null)
@@ -2103,7 +2103,7 @@ public class MatchPanel : MonoBehaviour
                 Property skillProperty = DataManager.GetSingel().itfSkillPropertLoader.GetProperty(nSkillId);
                 if (skillProperty != null)
                 {
-                    uiLabelSkillName.text = skillProperty.ToString(eProperty.Name);
+                    uiLabelSkillName.text = skillProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
                 }
                 else
                 {

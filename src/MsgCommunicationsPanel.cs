@@ -37,7 +37,7 @@ public class MsgCommunicationsPanel : MonoBehaviour
 		// Starts near-invisible; UpdateData scales it to full size only after 1.5 s, so quick
 		// replies show no spinner.
 		this.gameObject.transform.localScale = new Vector3(0.001f,0.001f,0.001f);
-		Global.GetSingel().eventSrv.SubscribeEvent(tagEventData.ET_MSG_REC_MSG, OnRecMsgEvent);
+		Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_REC_MSG, OnRecMsgEvent);
     }
 
     void Start()
@@ -150,7 +150,7 @@ public class MsgCommunicationsPanel : MonoBehaviour
             // Clearing the singleton makes the next GetSingel create the anchor again.
             g_Instance = null;
 
-		Global.GetSingel().eventSrv.UnSubscribeEvent(tagEventData.ET_MSG_REC_MSG, OnRecMsgEvent);
+		Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_REC_MSG, OnRecMsgEvent);
 		GuiMgr.GetSingel().ShowPanelObj("MsgCommunicationsAnchor",false,true);
 	
 		if (m_listReceiveFun != null && m_listReceiveFun.Count > 0)

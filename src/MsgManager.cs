@@ -259,7 +259,7 @@ public class MsgManager : ITimer
             msgEvent.msg = msg;
             // The message command number is used directly as the event id, so subscribers register
             // by command.
-            m_EventSrv.FireEvent((uint)msg.Cmd, msgEvent);             
+            m_EventSrv.FireEvent(msg.Cmd, msgEvent);             
         }
 	}
 	

@@ -93,7 +93,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 if (!string.IsNullOrEmpty(strOpenEvents))//事件不为null就填充对象
                 {
                     // Open events are "&"-separated entries of the form type:id or type:id:name.
-                    // For example "GUI:SYS_GUI_EVENT_CLICK:BtnOk" becomes EVENT_TYPE_GUI, the
+                    // For example "GUI:GUI_EVENT_CLICK:BtnOk" becomes EVENT_TYPE_GUI, the
                     // click id, and the widget name "BtnOk".
                     string[] openEvents = strOpenEvents.Split(new string[] { ("&") }, StringSplitOptions.None);
                     // Split always returns at least one element, so this early return never fires.
@@ -480,7 +480,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 {
                     int enumEvent = baseEvent.nEventId ;
                     eGuiEvent Eventtype = (eGuiEvent)(System.Byte)enumEvent;
-                    if (Eventtype == eGuiEvent.SYS_GUI_EVENT_CLICK)
+                    if (Eventtype == eGuiEvent.GUI_EVENT_CLICK)
                     {
                         tagGuiClickEvent guiEvent = (tagGuiClickEvent)baseEvent;
                         if (guiEvent != null && guiEvent.strWidgetName.CompareTo(ptrEvent.openPanelName) != 0)
@@ -502,7 +502,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 {
                     // Global-event mismatches skip only this entry, unlike GUI and entity
                     // mismatches, which return.
-                    if (baseEvent.nEventId == (int)eGlobalEvent.GLOBAL_EVENT_OPEN_SYSTEM)
+                    if (baseEvent.nEventId == (int)eGlobalEvent.GLOBAL_EVENT_PANEL_SHOW)
                     {
                         tagGlobalPanelEvent globalEvent = (tagGlobalPanelEvent)baseEvent;
                         if (globalEvent != null && globalEvent.strPanelName.CompareTo(ptrEvent.openPanelName) != 0)
@@ -510,7 +510,7 @@ public class NoviceGuideEntitySys : BaseSystem
                             continue;
                         }
                     }
-                    if (baseEvent.nEventId == (int)eGlobalEvent.GLOBAL_EVENT_GUIDE_WIDGET_CLOSE)
+                    if (baseEvent.nEventId == (int)eGlobalEvent.GLOBAL_EVENT_CLOSE_WIDGET)
                     {
                         tagGlobalGuideWidgetCloseEvent openPanelEvent = (tagGlobalGuideWidgetCloseEvent)baseEvent;
                         if (openPanelEvent != null)
@@ -676,7 +676,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 {
                     int enumEvent = baseEvent.nEventId;
                     eGuiEvent Eventtype = (eGuiEvent)(System.Byte)enumEvent;
-                    if (Eventtype == eGuiEvent.SYS_GUI_EVENT_CLICK)
+                    if (Eventtype == eGuiEvent.GUI_EVENT_CLICK)
                     {
                         tagGuiClickEvent guiEvent = (tagGuiClickEvent)baseEvent;
                         if (guiEvent != null && guiEvent.strWidgetName.CompareTo(ptrEvnetId.openPanelName) != 0)

@@ -508,7 +508,7 @@ public class PlayerCards : Cards
     public int GetPosVal(ePlayerCardsBigStations bigStations, ePlayerCardsSmallStations smallStations)
     {
         ePlayerCardsBigStations nBigStations = bigStations;
-        if (nBigStations == ePlayerCardsBigStations.NULL)
+        if (nBigStations == ePlayerCardsBigStations.NONE)
         {
             // Without an explicit big station, the card's own data property 10 is used. A small
             // station that falls in a known range overrides this just below.
@@ -516,9 +516,9 @@ public class PlayerCards : Cards
         }
 
         //如果选择的位置为 NULL
-        if (bigStations == ePlayerCardsBigStations.NULL)
+        if (bigStations == ePlayerCardsBigStations.NONE)
         {
-            if (smallStations >= ePlayerCardsSmallStations.STRIKER &&
+            if (smallStations >= ePlayerCardsSmallStations.ZHANZHUANGSTRIKER &&
                 smallStations <= ePlayerCardsSmallStations.WINGERSTRIKER)
             {
                 nBigStations = ePlayerCardsBigStations.FORWARD;
@@ -546,7 +546,7 @@ public class PlayerCards : Cards
         {
             bool bComm = true;
             // Small stations outside the forward range use the generic forward formula.
-            if (smallStations >= ePlayerCardsSmallStations.STRIKER && smallStations <= ePlayerCardsSmallStations.WINGERSTRIKER)
+            if (smallStations >= ePlayerCardsSmallStations.ZHANZHUANGSTRIKER && smallStations <= ePlayerCardsSmallStations.WINGERSTRIKER)
             {
                 bComm = false;
             }
@@ -1186,13 +1186,13 @@ public class PlayerCards : Cards
         //装配属性有改变重新 计算
 
         //如果没有属性改变，不是计算总属性
-        if (!m_bAbilityValChange && smallStations == ePlayerCardsSmallStations.NULL)
+        if (!m_bAbilityValChange && smallStations == ePlayerCardsSmallStations.NONE)
         {
             return m_nAbilityVal;
         }
         float fHeartAttr = 0;
         //如果选择的位置为 NULL
-        if (smallStations == ePlayerCardsSmallStations.NULL)
+        if (smallStations == ePlayerCardsSmallStations.NONE)
         {
             // NULL resolves to the card's own position from data property 11. nSmallStations still
             // holds NULL, so the result is cached.
@@ -1200,7 +1200,7 @@ public class PlayerCards : Cards
         }
 
         //位置偏向是攻击
-        if (smallStations >= ePlayerCardsSmallStations.STRIKER &&
+        if (smallStations >= ePlayerCardsSmallStations.ZHANZHUANGSTRIKER &&
             smallStations <= ePlayerCardsSmallStations.WINGERSTRIKER)
         {
             if (smallStations == ePlayerCardsSmallStations.WINGERSTRIKER)
@@ -1247,7 +1247,7 @@ public class PlayerCards : Cards
             fHeartAttr = GetGoalkeepingVal(smallStations) * 0.9f + GetDefendVal(smallStations) * 0.1f;
         }
 
-		if(nSmallStations == ePlayerCardsSmallStations.NULL)
+		if(nSmallStations == ePlayerCardsSmallStations.NONE)
 		{
             // The cache is cleared only here. Equipment setters, the team icon setter and
             // PropertyChange set it dirty again.

@@ -103,10 +103,10 @@ public class RankEntitySys : BaseSystem
         {
             Property pProperty = kp.Value;
             tagRankDataInfo data_model = new tagRankDataInfo();
-            data_model.sid = pProperty.ToInt((uint)RankConfigId.emRankConfigId_SID);
-            data_model.rankType = (eRankType)(byte)pProperty.ToInt((uint)RankConfigId.emRankConfigId_RANKTYPE);
-            data_model.orderNum = pProperty.ToInt((uint)RankConfigId.emRankConfigId_ORDERNUM);
-            data_model.rewardName = pProperty.ToString((uint)RankConfigId.emRankConfigId_REWARDNAME);
+            data_model.sid = pProperty.ToInt((uint)eRankDataProperty.INDEX_ID);
+            data_model.rankType = (eRankType)(byte)pProperty.ToInt((uint)eRankDataProperty.RANK_TYPE);
+            data_model.orderNum = pProperty.ToInt((uint)eRankDataProperty.RANK_ORDER);
+            data_model.rewardName = pProperty.ToString((uint)eRankDataProperty.RANK_REWARD_NAME);
 
             m_rankData.Add(data_model);
         }

@@ -78,7 +78,7 @@ public class RuleAndAwardPanel : BasePanel
     void OnDestroy()
     {
         // Unsubscribing is harmless here even though this class never subscribes to the event.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eEventDef.MAIN_BG_PANEL_OPEN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     /// <summary>

@@ -15,13 +15,13 @@ public class SettingPanel : MonoBehaviour
         // The panel starts almost invisible and grows to full size one frame after the main
         // background opens.
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent((int)eEventDef.MAIN_BG_PANEL_OPEN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
         InitPanel();
 	}
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // Unsubscribes itself, so the resize runs only once per panel.
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eEventDef.MAIN_BG_PANEL_OPEN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
         // The coroutine runs on GameMainObj, so it keeps going even if this object is disabled,
         // and line 223 guards against it being destroyed.
         GameMainObj.GetSingel().StartCoroutine(Initialization());
@@ -42,7 +42,7 @@ public class SettingPanel : MonoBehaviour
 
     void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eEventDef.MAIN_BG_PANEL_OPEN, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     void InitPanel()

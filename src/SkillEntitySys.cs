@@ -73,7 +73,7 @@ public class tagSkill
             // The table is "level:exp" pairs joined by "&", in ascending order. With
             // "1:100&2:300": nExp 50 gives level 1, nExp 100 or 150 gives level 2, and nExp 400
             // gives level 2 with nExp clamped down to 300.
-            string[] tempString = dataProperty.ToMultiString((uint)eSkillDataProperty.SKILL_LEVEL_EXP, "&");
+            string[] tempString = dataProperty.ToMultiString((uint)eSkillDataProperty.LEVEL_EXP, "&");
             if (tempString != null)
             {
                 int tLevel = 0;//技能等级  
@@ -126,9 +126,9 @@ public class tagSkill
             return null;
         }
         //被动技能  
-        int tSkillType = dataProperty.ToInt((uint)eSkillDataProperty.SKILL_TYPE);
+        int tSkillType = dataProperty.ToInt((uint)eSkillDataProperty.TYPE);
         // Passive skills always yield null, so the getters below return 0 for them.
-        if (tSkillType == (int)eSkillType.ST_PASSIVESKILL)//被动技能没有附加属性
+        if (tSkillType == (int)eSkillType.EST_PASSIVE)//被动技能没有附加属性
         {
             return null;
         }
@@ -143,9 +143,9 @@ public class tagSkill
             }
             // All three addition kinds go into the same list, in this order. The Find-based
             // getters below tell them apart by eType.
-            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.BASE_VAL_ADDITION, ref dataProperty, nLevel, ref listAddition);
-            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.BASE_PERCENT_ADDITION, ref dataProperty, nLevel, ref listAddition);
-            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.COMPLEX_PERCENT_ADDITION, ref dataProperty, nLevel, ref listAddition);
+            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.PROPERTY_VAL, ref dataProperty, nLevel, ref listAddition);
+            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.PROPERTY_PERCENT, ref dataProperty, nLevel, ref listAddition);
+            DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.COMPLEX_PERCENT, ref dataProperty, nLevel, ref listAddition);
         }
 		return listAddition;
 	}
@@ -426,7 +426,7 @@ public class SkillEntitySys : BaseSystem
                 evt.nNewExp = nExp;
 				evt.nPlayerGuid = nPlayerId;
                 evt.nSkillId = nSkillId;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)EntityEventType.EET_SKILL_EXP_CHANGE, evt);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_EXPCHANGE, evt);
             }
         }
     }
@@ -444,7 +444,7 @@ public class SkillEntitySys : BaseSystem
 				evt.nPlayerGuid = nPlayerId;
                 evt.nSkillId = nSkillId;
                 evt.bLock = bLock;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)EntityEventType.EET_SKILL_LOCK_CHANGE, evt);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_LOCKCHANGE, evt);
             }
         }
 
@@ -465,7 +465,7 @@ public class SkillEntitySys : BaseSystem
 				evt.nPlayerGuid = nPlayerId;
                 evt.nOldSkillId = nOldSkillId;
                 evt.nNewSkillId = nNewSkillId;
-                Global.GetMainPlayer().eventSrv.FireEvent((int)EntityEventType.EET_SKILL_REFRESH, evt);
+                Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_REFRESH, evt);
             }
         }
     }
@@ -611,7 +611,7 @@ public class SkillEntitySys : BaseSystem
         }
 
         //获取该球员卡所有的技能组合id
-        string[] szCombSkId = cards.itfDataProperty.ToMultiString((uint)eCardsDataProperty.IDX_JOINABILITIES, "&");
+        string[] szCombSkId = cards.itfDataProperty.ToMultiString((uint)ePlayerCardsDataProperty.SKILLCOMBINATION, "&");
         if (szCombSkId != null)
         {
             // Entries without config are skipped without adding a line.
@@ -622,7 +622,7 @@ public class SkillEntitySys : BaseSystem
                 {
                     string strCombSkillInfo = string.Empty;
                     //+0～+w   2：撑个数满足条件的技能组合加成（满足n名队友条件）。3：撑个数满足条件的技能组合加成（不满足n名队友条件）
-                    int nIndex = PropertyCombSkillInfo.ToInt((uint)eCardsDataProperty.IDX_NUMBERSKILLGROUP);
+                    int nIndex = PropertyCombSkillInfo.ToInt((uint)eSkillCombinationDataProperty.TYPE);
                     // Type 1 lists named teammates. Types 2 and 3 set a count condition with a
                     // position. Type 4 is an equipment condition for player cards. Other values
                     // add nothing.
@@ -631,14 +631,14 @@ public class SkillEntitySys : BaseSystem
                         //依次读取 指定的队友id列表  
                         string strPlayInfo = string.Empty;
                         bool bAllPlay = true;//是否所有配置列表中的队员都上场了
-                        string[] szPlayId = PropertyCombSkillInfo.ToMultiString((uint)eCardsDataProperty.IDX_TEAMMATES_ID, "&");
+                        string[] szPlayId = PropertyCombSkillInfo.ToMultiString((uint)eSkillCombinationDataProperty.ARRYPLAYER, "&");
                         if (szPlayId != null)
                         {
                             for (int j = 0; j != szPlayId.Length; ++j)
                             {
                                 // The card's own config id is skipped, so it never shows up in its
                                 // own teammate list.
-                                if (cards.itfDataProperty.ToString((uint)eCardsDataProperty.IDX_ID) != szPlayId[j])
+                                if (cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.INDEX_ID) != szPlayId[j])
                                 {
                                     //服务器配置中存在 但资源中找不到这个卡片信息   则不存储
                                     Property PropertyPlayerSid = DataManager.GetSingel().itfPlayerCardsPropertyLoader.GetProperty(int.Parse(szPlayId[j]));
@@ -664,13 +664,13 @@ public class SkillEntitySys : BaseSystem
 
                                         // Teammates who are playing are wrapped in NGUI colour
                                         // markup [8d1818]...[-], so they show up highlighted.
-                                        strPlayInfo = strPlayInfo + (bIsPlay ? "[8d1818]" : string.Empty) + DataManager.GetLanguage(PropertyPlayerSid.ToString((uint)eCardsDataProperty.IDX_NAME)) + (bIsPlay ? "[-]" : string.Empty);
+                                        strPlayInfo = strPlayInfo + (bIsPlay ? "[8d1818]" : string.Empty) + DataManager.GetLanguage(PropertyPlayerSid.ToString((uint)ePlayerCardsDataProperty.NAME)) + (bIsPlay ? "[-]" : string.Empty);
                                     }
                                 }
                             }
                         } 
 
-                        string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eCardsDataProperty.IDX_AFTER_SKILL_ADDITION, "&");
+                        string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eSkillCombinationDataProperty.GIFT_INFO, "&");
                         // The field must be exactly "gap&value".
                         if (szPlayerInfo == null || szPlayerInfo.Length != 2)
                         {
@@ -700,12 +700,12 @@ public class SkillEntitySys : BaseSystem
                         }
 
                         //是否上阵
-                        bool bCheck = teamSys.IsPlay(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.IDX_ENTITY_ID));
+                        bool bCheck = teamSys.IsPlay(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID));
                         if (!bCheck)
                         {
-                            bCheck = teamSys.IsSubPlayer(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.IDX_ENTITY_ID));
+                            bCheck = teamSys.IsSubPlayer(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID));
                         }
-                        int nSkId = PropertyCombSkillInfo.ToInt((uint)eCardsDataProperty.IDX_SKILL_ID);
+                        int nSkId = PropertyCombSkillInfo.ToInt((uint)eSkillCombinationDataProperty.NAME);
                         string strSkillName = DataManager.GetLanguage((uint)nSkId);
                         // The language texts are format templates: {0} is the teammate names (or
                         // the position for types 2 and 3), {1} is the gap text, and {2} is the
@@ -734,13 +734,13 @@ public class SkillEntitySys : BaseSystem
                     }
                     else if (nIndex == 2 || nIndex == 3)
                     {
-                        string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eCardsDataProperty.IDX_AFTER_SKILL_ADDITION, "&");
+                        string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eSkillCombinationDataProperty.GIFT_INFO, "&");
                         if (szPlayerInfo == null || szPlayerInfo.Length != 2)
                         {
                             return false;
                         }
                         //去掉'@{' '}@'
-                        string strPos = PropertyCombSkillInfo.ToString((uint)eCardsDataProperty.IDX_POSITION);
+                        string strPos = PropertyCombSkillInfo.ToString((uint)eSkillCombinationDataProperty.OTHER_ID);
                         // Turns the "@{...}@" key stored in config into readable text.
                         strPos = DataManager.GetLanguage(strPos);
                         string strGap = string.Empty;
@@ -766,13 +766,13 @@ public class SkillEntitySys : BaseSystem
                         }
 
                         //是否上阵
-                        bool bCheck = teamSys.IsPlay(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.IDX_ENTITY_ID));
+                        bool bCheck = teamSys.IsPlay(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID));
                         if (!bCheck)
                         {
-                            bCheck = teamSys.IsSubPlayer(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.IDX_ENTITY_ID));
+                            bCheck = teamSys.IsSubPlayer(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID));
                         }
 
-                        int nSkId = PropertyCombSkillInfo.ToInt((uint)eCardsDataProperty.IDX_SKILL_ID);
+                        int nSkId = PropertyCombSkillInfo.ToInt((uint)eSkillCombinationDataProperty.NAME);
                         string strSkillName = DataManager.GetLanguage((uint)nSkId);
                         if (nIndex == 2)
                         {
@@ -803,7 +803,7 @@ public class SkillEntitySys : BaseSystem
                             // {0} is the equipment names, {1} is the gap text, and {2} is the
                             // percentage.
                             string showStr = "穿戴{0}上场,{1}+{2}%";
-                            string strSkName = DataManager.GetLanguage("@{"+PropertyCombSkillInfo.ToString((uint)eCardsDataProperty.IDX_SKILL_ID)+"}@");
+                            string strSkName = DataManager.GetLanguage("@{"+PropertyCombSkillInfo.ToString((uint)eSkillCombinationDataProperty.NAME)+"}@");
                             // result 1 means the condition is met. 0 means the card's equipped
                             // items do not match. 2 means there is no match, but the required item
                             // is in the bag.
@@ -812,13 +812,13 @@ public class SkillEntitySys : BaseSystem
                             //1：满足条件，技能组合加成生效 
                             //2：当前球员没有穿着其他t恤
                             BagEntitySys pBagSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
-                            string[] szCardList = PropertyCombSkillInfo.ToMultiString((uint)eCardsDataProperty.IDX_TEAMMATES_ID, "&");           
+                            string[] szCardList = PropertyCombSkillInfo.ToMultiString((uint)eSkillCombinationDataProperty.ARRYPLAYER, "&");           
                             for (int k = 0; k < szCardList.Length; k++)
                             {
                                 Property CardData = DataManager.GetSingel().itfEquipCardsPropertyLoader.GetProperty(int.Parse(szCardList[k]));
                                 // szCardList is overwritten in place with names, which are then
                                 // joined into the display text.
-                                szCardList[k] = CardData.ToString((uint)eCardsDataProperty.IDX_NAME);
+                                szCardList[k] = CardData.ToString((uint)eEquipCardsDataProperty.NAME);
                                 //确保 1  2 
                                 if (result == 1)
                                 {
@@ -831,20 +831,20 @@ public class SkillEntitySys : BaseSystem
                                     }
                                     else if (((PlayerCards)cards).itfEquipClothesGUID != "0" && 
                                         pBagSys.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP,((PlayerCards)cards).itfEquipClothesGUID)
-                                        .itfDataProperty.ToString((uint)eCardsDataProperty.IDX_ID) != CardData.ToString((uint)eCardsDataProperty.IDX_ID))
+                                        .itfDataProperty.ToString((uint)eEquipCardsDataProperty.INDEX_ID) != CardData.ToString((uint)eEquipCardsDataProperty.INDEX_ID))
                                     {
                                         result = 0;                                        
                                     }
                                     else if (((PlayerCards)cards).itfEquipShoesGUID != "0" && 
                                         pBagSys.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP,((PlayerCards)cards).itfEquipShoesGUID)
-                                        .itfDataProperty.ToString((uint)eCardsDataProperty.IDX_ID) != CardData.ToString((uint)eCardsDataProperty.IDX_ID))
+                                        .itfDataProperty.ToString((uint)eEquipCardsDataProperty.INDEX_ID) != CardData.ToString((uint)eEquipCardsDataProperty.INDEX_ID))
                                     {
                                         result = 0;
                                     }
 
                                     // Finding the required item in the bag turns "not equipped"
                                     // into the "could equip" state.
-                                    if (result == 0 && pBagSys.itfCardsMgr.GetCardsBySid(eCardsType.E_CARDS_EQUIP, CardData.ToString((uint)eCardsDataProperty.IDX_ID)) != null)
+                                    if (result == 0 && pBagSys.itfCardsMgr.GetCardsBySid(eCardsType.E_CARDS_EQUIP, CardData.ToString((uint)eEquipCardsDataProperty.INDEX_ID)) != null)
                                     {
                                         result = 2;
                                     }
@@ -852,7 +852,7 @@ public class SkillEntitySys : BaseSystem
                                 
                             }
 
-                            string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eCardsDataProperty.IDX_AFTER_SKILL_ADDITION, "&");                                        
+                            string[] szPlayerInfo = PropertyCombSkillInfo.ToMultiString((uint)eSkillCombinationDataProperty.GIFT_INFO, "&");                                        
                             if (szPlayerInfo[0].CompareTo("1") == 0)
                             {
                                 szPlayerInfo[0] = "@{6409}@";
@@ -1045,8 +1045,8 @@ public class StrengthenEntitySys : BaseSystem
         // empty message name.
         if (m_StrengthenCard != null)
         {
-            eCardsType temptype = (eCardsType)(byte)m_StrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.IDX_CARD_TYPE);
-            string strGuid = m_StrengthenCard.itfBaseProperty.ToString((uint)eCardsBaseProperty.IDX_ENTITY_ID);
+            eCardsType temptype = (eCardsType)(byte)m_StrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
+            string strGuid = m_StrengthenCard.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
             string strMsgName = string.Empty;
             if (temptype == eCardsType.E_CARDS_PLAYER)
             {
@@ -1126,7 +1126,7 @@ public class StrengthenEntitySys : BaseSystem
                             Cards TempCard = bagSys.itfCardsMgr.GetCards(eCardType, strGuid);
                             if (TempCard != null)
                             {
-                                TempCard.SetBaseProperty<int>((uint)eCardsBaseProperty.IDX_STRENGTH, nLevel);
+                                TempCard.SetBaseProperty<int>((uint)eCardsBaseProperty.LEVEL, nLevel);
                             }
                         }
                     }//if (temp != null) 

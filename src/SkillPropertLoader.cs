@@ -51,7 +51,7 @@ public class SkillPropertLoader : PropertyLoader<Property>
                 }
                 // Dictionary.Add throws on a duplicate skill ID rather than overwriting the
                 // earlier entry.
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eSkillDataProperty.SKILL_ID), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eSkillDataProperty.INDEX_ID), tempInfo);
             }
             tableFile.CloseFile();
             return true;
@@ -80,7 +80,7 @@ public class SkillPropertLoader : PropertyLoader<Property>
         Property data = GetProperty(nSid);
         if( data != null )
         {
-            string[] aval = data.ToMultiString((UInt32)eSkillDataProperty.LAEVL_MIN_EXP , "&");
+            string[] aval = data.ToMultiString((UInt32)eSkillDataProperty.LEVEL_EXP , "&");
             if( aval != null && ((nLevel-1)  < aval.Length))
             {
                 // Example: "1:0&2:120&3:300" with level 3 picks "3:300" and returns 300. A pair
@@ -134,7 +134,7 @@ public class SkillPropertLoader : PropertyLoader<Property>
         }
         
         //! 检查技能属性有无效果
-        int nOpenType = pptSkillData.ToInt( (UInt32)eSkillDataProperty.OPENEFFECT );
+        int nOpenType = pptSkillData.ToInt( (UInt32)eSkillDataProperty.TYPE );
         // OPENEFFECT 1 means the description is shown as written, so no bonus values are gathered.
         if( nOpenType == 1 )
         {
@@ -211,11 +211,11 @@ public class SkillPropertLoader : PropertyLoader<Property>
 	public string GetSkillInfo(ref Property pptSkillData , ref List<tagSkillAddition> listAddition)
 	{
 		//! 技能id
-		int nSkillId = pptSkillData.ToInt( (UInt32)eSkillDataProperty.SKILL_ID );
+		int nSkillId = pptSkillData.ToInt( (UInt32)eSkillDataProperty.INDEX_ID );
 		//! 效果开启类型  0：同属性网络通知类型，1：UI解析属性
-        int nOpenType = pptSkillData.ToInt( (UInt32)eSkillDataProperty.OPENEFFECT );   
+        int nOpenType = pptSkillData.ToInt( (UInt32)eSkillDataProperty.TYPE );   
         //! 效果显示文本，其中属性用大括号[...]表示
-        string strInfo = pptSkillData.ToString( (UInt32)eSkillDataProperty.CONTEXT );
+        string strInfo = pptSkillData.ToString( (UInt32)eSkillDataProperty.PROPERTYINFO );
 		// With OPENEFFECT 1 the raw CONTEXT value is returned without language lookup or
 		// formatting.
 		if( nOpenType == 1 )

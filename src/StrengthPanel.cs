@@ -64,15 +64,15 @@ public class StrengthPanel : BasePanel
         tagGuiInitEvent stInitEvent = new tagGuiInitEvent();
         stInitEvent.objWidget = this.gameObject;
         stInitEvent.strWidgetName = this.gameObject.name;
-        GuiMgr.GetSingel().eventSrv.FireEvent((int)GUI_EVETN_TYPE.GUI_INIT, stInitEvent);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, stInitEvent);
         this.Init();
         if (Global.GetMainPlayer() != null)
         {
             // These subscriptions are matched by the unsubscriptions in OnDestroy, so the handlers
             // stop firing after the panel is gone.
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_BASEPROPERTY_CHANGE, this.OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_ADD, this.OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_DEL, this.OnCardsDelEvent); 
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, this.OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_ADD_MSG_END, this.OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, this.OnCardsDelEvent); 
         }
 
         // 未进行合法性验证
@@ -83,7 +83,7 @@ public class StrengthPanel : BasePanel
         {
             return;
         }
-        GuiMgr.GetSingel().eventSrv.FireEvent((int)GUI_EVETN_TYPE.GUI_SHOW, stInitEvent);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, stInitEvent);
     }
 
     void Update()
@@ -97,9 +97,9 @@ public class StrengthPanel : BasePanel
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_BASEPROPERTY_CHANGE, this.OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_ADD, this.OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eGameEntityEventType.EGEET_CARDS_DEL, this.OnCardsDelEvent); 
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, this.OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_ADD_MSG_END, this.OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ON_DESTORY_MSG_END, this.OnCardsDelEvent); 
         }
     }
 
@@ -122,7 +122,7 @@ public class StrengthPanel : BasePanel
                 this.UpdateCardsInfoPanel(_StrengthenEntitySys.itfStrengthenCard);
                 // The byte cast keeps only the low 8 bits of the stored type before it is
                 // converted to eCardsType.
-                eCardsType cardsType = (eCardsType)(byte)_StrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
+                eCardsType cardsType = (eCardsType)(byte)_StrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
                 this.RestScorllViewPanel(cardsType);
                 itfShowStrengthPanelType = cardsType;
             }
@@ -345,12 +345,12 @@ public class StrengthPanel : BasePanel
                     continue;
                 }
                 // 如果是已经出战过的卡牌则不能强化
-                if (cardsType == eCardsType.E_CARDS_PLAYER && listCardsList[i].itfBaseProperty.ToInt((uint)eBasePlayerCardsProperty.E_EBP_FIGHT_FLAG) != 0)
+                if (cardsType == eCardsType.E_CARDS_PLAYER && listCardsList[i].itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState) != 0)
                 {
                     continue;
                 }
                 // 锁定的卡牌不能当料用
-                if (listCardsList[i].itfBaseProperty.ToInt((uint)eBasePlayerCardsProperty.E_EBP_LOCK) != 0)
+                if (listCardsList[i].itfBaseProperty.ToInt((uint)eCardsBaseProperty.Use) != 0)
                 {
                     continue;
                 }
@@ -403,7 +403,7 @@ public class StrengthPanel : BasePanel
                 // A non-zero E_EDP_SECENT value on a player card overrides its star level and
                 // always uses the "ka_6" backs. Otherwise the sprite names are built from the star
                 // level, for example star 3 gives "ka_3s" and "ka_3x".
-                _nNum = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.E_EDP_SECENT);
+                _nNum = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.SPECIAL_STAR);
                 if (_nNum > 0)
                 {
                     spriteNameBack.spriteName = "ka_6s";
@@ -411,14 +411,14 @@ public class StrengthPanel : BasePanel
                 }
                 else
                 {
-                    _nStar = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.E_EDP_STARLEVEL);
+                    _nStar = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                     spriteNameBack.spriteName = "ka_" + _nStar.ToString() + "s";
                     spriteStarBack.spriteName = "ka_" + _nStar.ToString() + "x";
                 }
             }
             else if (type == eCardsType.E_CARDS_EQUIP)
             {
-                _nStar = cards.itfDataProperty.ToInt((uint)eEquipDataProperty.E_EDP_STARLEVEL);
+                _nStar = cards.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
                 spriteNameBack.spriteName = "ka_" + _nStar.ToString() + "s";
                 spriteStarBack.spriteName = "ka_" + _nStar.ToString() + "x";
             }
@@ -426,13 +426,13 @@ public class StrengthPanel : BasePanel
             {
                 // Team-icon cards read their star level through the equip property key, not
                 // through eTeamIconDataProperty.
-                _nStar = cards.itfDataProperty.ToInt((uint)eEquipDataProperty.E_EDP_STARLEVEL);
+                _nStar = cards.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
                 spriteNameBack.spriteName = "ka_" + _nStar.ToString() + "s";
                 spriteStarBack.spriteName = "ka_" + _nStar.ToString() + "x";
             }
             else if (type == eCardsType.E_CARDS_BABY)
             {
-                _nStar = cards.itfDataProperty.ToInt((uint)eBabyDataProperty.E_ECTP_STRARLEVEL);
+                _nStar = cards.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL);
                 spriteNameBack.spriteName = "ka_" + _nStar.ToString() + "s";
                 spriteStarBack.spriteName = "ka_" + _nStar.ToString() + "x";
             }
@@ -450,7 +450,7 @@ public class StrengthPanel : BasePanel
             {
                 return;
             }
-            eCardsType type = (eCardsType)(byte)cards.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
+            eCardsType type = (eCardsType)(byte)cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
             int nLevel = cards.GetLevel();
             uint nUper = 0;
             uint nStar = 0;
@@ -485,46 +485,46 @@ public class StrengthPanel : BasePanel
 
             if (type == eCardsType.E_CARDS_PLAYER)
             {
-                nUper = (uint)ePlayerCardsDataProperty.E_EDP_UPER;
-                nStar = (uint)ePlayerCardsDataProperty.E_EDP_STARLEVEL;
+                nUper = (uint)ePlayerCardsDataProperty.NAME;
+                nStar = (uint)ePlayerCardsDataProperty.STAR_LEVEL;
                 // uiLabelCardsAbility can be null at this point, because only the pic sprites were
                 // null-checked above.
                 uiLabelCardsAbility.text = "@{113}@: " + ((PlayerCards)cards).GetAbilityVal(ePlayerCardsSmallStations.NONE).ToString();
-                GuiMgr.SetPlayerHalfTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.E_EDP_CODE));
-                uiCardsPicBack.spriteName = "tou_" + cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.E_EDP_STARLEVEL).ToString();
+                GuiMgr.SetPlayerHalfTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
+                uiCardsPicBack.spriteName = "tou_" + cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL).ToString();
             } 
             else if (type == eCardsType.E_CARDS_EQUIP)
             {
-                nUper = (uint)eEquipDataProperty.E_EDP_UPER;
-                nStar = (uint)eEquipDataProperty.E_EDP_STARLEVEL;
+                nUper = (uint)eEquipCardsDataProperty.NAME;
+                nStar = (uint)eEquipCardsDataProperty.STAR_LEVEL;
                 if (uiCardsPic != null)
                 {
-                	GuiMgr.SetEquipTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eEquipDataProperty.E_EDP_CODE));
+                	GuiMgr.SetEquipTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eEquipCardsDataProperty.PIC));
                 }
             }
             else if (type == eCardsType.E_CARDS_TEAMICON)
             {
-                nUper = (uint)eTeamIconDataProperty.E_EDP_UPER;
-                nStar = (uint)eTeamIconDataProperty.E_EDP_STARLEVEL;
+                nUper = (uint)eTeamIconDataProperty.NAME;
+                nStar = (uint)eTeamIconDataProperty.STAR_LEVEL;
                 if (uiCardsPic != null)
                 {
-                    GuiMgr.SetTeamIconTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eTeamIconDataProperty.E_EDP_CODE));
+                    GuiMgr.SetTeamIconTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eTeamIconDataProperty.PIC));
                 }
             }
             else if (type == eCardsType.E_CARDS_BABY)
             {
-                nUper = (uint)eBabyDataProperty.E_ECTP_UPER;
-                nStar = (uint)eBabyDataProperty.E_ECTP_STRARLEVEL;
+                nUper = (uint)eBabyCardsDataProperty.NAME;
+                nStar = (uint)eBabyCardsDataProperty.STAR_LEVEL;
                 if (uiCardsPic != null)
                 {
-                    GuiMgr.SetBabyHalfTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eBabyDataProperty.E_ECTP_CODE));
+                    GuiMgr.SetBabyHalfTexture(ref uiCardsPic, cards.itfDataProperty.ToString((uint)eBabyCardsDataProperty.PIC));
                 }
             }
             int nStarLevel = cards.itfDataProperty.ToInt(nStar);
             // The star level is cached in a field on every info refresh.
             nStarLevelValue = nStarLevel;
-            int nExp = cards.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_ALREADY_EXP);
-            int nNowLevelUperCount = cards.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_NOW_LEVEL_HAVE_UP_COUNT);
+            int nExp = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.EXP);
+            int nNowLevelUperCount = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.MAX_LEVEL);
             UILabel uiCardsLevel = GuiMgr.GetComponentOnParent<UILabel>(m_objCardsInfoPanel, "LabelCardsLevel");
             if (uiCardsLevel != null)
             {
@@ -602,19 +602,19 @@ public class StrengthPanel : BasePanel
         }
         if (cardsType == eCardsType.E_CARDS_PLAYER)
         {
-            nStUper = (uint)ePlayerCardsDataProperty.E_EDP_STARLEVEL;
+            nStUper = (uint)ePlayerCardsDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_EQUIP)
         {
-            nStUper = (uint)eEquipDataProperty.E_EDP_STARLEVEL;
+            nStUper = (uint)eEquipCardsDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_TEAMICON)
         {
-            nStUper = (uint)eTeamIconDataProperty.E_EDP_STARLEVEL;
+            nStUper = (uint)eTeamIconDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_BABY)
         {
-            nStUper = (uint)eBabyDataProperty.E_ECTP_STRARLEVEL;
+            nStUper = (uint)eBabyCardsDataProperty.STAR_LEVEL;
         }
         int nGetExp = 0;
         int nGetMaxExp = 0;
@@ -625,7 +625,7 @@ public class StrengthPanel : BasePanel
         {
             for (int i = 0; i < scriptStrengthenEntitySys.itfSelectMaterialCards.Count; i++)
             {
-                int nExp = scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_ALREADY_EXP);
+                int nExp = scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToInt((uint)eCardsBaseProperty.EXP);
                 int nMaterialCardsStarLevel = scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfDataProperty.ToInt(nStUper);
                 Property scriptProperty = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetProperty((byte)cardsType);
                 if (scriptProperty != null)
@@ -634,7 +634,7 @@ public class StrengthPanel : BasePanel
                     // offset minus 1. The row is a '&'-separated pair: [0] is the minimum and [1]
                     // the maximum experience. The material's own stored experience is added to
                     // both.
-                    string[] strExpList = scriptProperty.ToMultiString((uint)(nMaterialCardsStarLevel + (int)ePlayerCardsEXpStarLevel.EPCE_FORTH - 1), "&");
+                    string[] strExpList = scriptProperty.ToMultiString((uint)(nMaterialCardsStarLevel + (int)eCardsExpDataProperty.GROUND_GETEXP_STAR1 - 1), "&");
                     if (strExpList != null)
                     {
                         // 不算牌子等级
@@ -650,7 +650,7 @@ public class StrengthPanel : BasePanel
                     // The cost row is the material's star plus the EPCE_TOWEND offset minus 1. The
                     // row lists one cost per star of the target card, and the target's star picks
                     // entry star-1.
-                    string[] strMoneyList = scriptProperty.ToMultiString((uint)(nMaterialCardsStarLevel + (int)ePlayerCardsEXpStarLevel.EPCE_TOWEND - 1), "&");
+                    string[] strMoneyList = scriptProperty.ToMultiString((uint)(nMaterialCardsStarLevel + (int)eCardsExpDataProperty.GROUND_CONSUMEMONEY_STAR1 - 1), "&");
                     if (strMoneyList != null)
                     {
                         int nSelectCardStar = scriptStrengthenEntitySys.itfStrengthenCard.itfDataProperty.ToInt(nStUper);
@@ -705,7 +705,7 @@ public class StrengthPanel : BasePanel
                 return;
             }
             UILabel uiGUID = GuiMgr.GetComponentOnParent<UILabel>(objBtn, "LabelGUID");
-            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBasePlayerCardsProperty.E_EBP_TYPE);
+            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
             Cards cards = new Cards();
             if (cardsType == eCardsType.E_CARDS_PLAYER)
             {
@@ -795,7 +795,7 @@ public class StrengthPanel : BasePanel
         {
             return;
         }
-        eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
+        eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
         List<Cards> listCardsList = null;
         uint nStarProperty = 0;
         if (Global.GetMainPlayer() == null)
@@ -810,22 +810,22 @@ public class StrengthPanel : BasePanel
         if (cardsType == eCardsType.E_CARDS_PLAYER)
         {
             listCardsList = scriptBagEntitySys.itfCardsMgr.itfListPlayerCrads;
-            nStarProperty = (uint)ePlayerCardsDataProperty.E_EDP_STARLEVEL;
+            nStarProperty = (uint)ePlayerCardsDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_EQUIP)
         {
             listCardsList = scriptBagEntitySys.itfCardsMgr.itfListEquipCrads;
-            nStarProperty = (uint)eEquipDataProperty.E_EDP_STARLEVEL;
+            nStarProperty = (uint)eEquipCardsDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_TEAMICON)
         {
             listCardsList = scriptBagEntitySys.itfCardsMgr.itfListTeamIconCrads;
-            nStarProperty = (uint)eTeamIconDataProperty.E_EDP_STARLEVEL;
+            nStarProperty = (uint)eTeamIconDataProperty.STAR_LEVEL;
         }
         else if (cardsType == eCardsType.E_CARDS_BABY)
         {
             listCardsList = scriptBagEntitySys.itfCardsMgr.itfListBabyCrads;
-            nStarProperty = (uint)eBabyDataProperty.E_ECTP_STRARLEVEL;
+            nStarProperty = (uint)eBabyCardsDataProperty.STAR_LEVEL;
         }
         foreach (Transform childPage in m_uiScorllView.ObjGrid.transform)
         {
@@ -919,7 +919,7 @@ public class StrengthPanel : BasePanel
             {
                 if (scriptStrengthenEntitySys.itfStrengthenCard != null)
                 {
-                    uint _nCardsType = (uint)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
+                    uint _nCardsType = (uint)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
                     bool bResult = false;
                     UILabel scriptSelectType = GuiMgr.GetComponentOnParent<UILabel>(objBtn, "LabelType");
                     if (scriptSelectType != null)
@@ -1059,9 +1059,9 @@ public class StrengthPanel : BasePanel
                 return;
             }
             string strMaterialCardsListStr= string.Empty;
-            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBasePlayerCardsProperty.E_EBP_TYPE);
+            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
             int nLevel = scriptStrengthenEntitySys.itfStrengthenCard.GetLevel();
-            int nSecNextIndex = scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_NOW_LEVEL_HAVE_UP_COUNT);
+            int nSecNextIndex = scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.MAX_LEVEL);
             // A card already at its level cap is refused before anything is recorded or sent.
             if (nLevel >= nSecNextIndex)
             {
@@ -1113,11 +1113,11 @@ public class StrengthPanel : BasePanel
 				// the first one.
 				if (strMaterialCardsListStr == string.Empty)
 				{
-					strMaterialCardsListStr += scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToString((uint)eBaseProperty.E_EBP_GUID);
+					strMaterialCardsListStr += scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
 				}
 				else 
 				{
-					strMaterialCardsListStr = strMaterialCardsListStr + "," + scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToString((uint)eBaseProperty.E_EBP_GUID); 
+					strMaterialCardsListStr = strMaterialCardsListStr + "," + scriptStrengthenEntitySys.itfSelectMaterialCards[i].itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID); 
 				}
             }
             // Nothing is sent when no materials are selected.
@@ -1236,8 +1236,8 @@ public class StrengthPanel : BasePanel
         StrengthenEntitySys scriptStrengthenEntitySys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_STRENGTHEN) as StrengthenEntitySys;
         if (scriptStrengthenEntitySys != null && scriptStrengthenEntitySys.itfStrengthenCard != null)
         {
-            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
-            string strGUID = scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToString((uint)eBaseProperty.E_EBP_GUID);
+            eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
+            string strGUID = scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
             tagEntityCardsBasePropertyChangeEvent scriptData = baseEvent as tagEntityCardsBasePropertyChangeEvent;
             if (scriptData != null)
             {
@@ -1245,11 +1245,11 @@ public class StrengthPanel : BasePanel
                 // and GUID. Of those, only an experience change refreshes the info panel.
                 if (scriptData.cardsType == cardsType && scriptData.nGUID.CompareTo(strGUID) == 0)
                 {
-                    if (scriptData.uProperty == (uint)eBaseProperty.E_EBP_ALREADY_EXP)
+                    if (scriptData.uProperty == (uint)eCardsBaseProperty.EXP)
                     {
                         this.UpdateCardsInfoPanel(scriptStrengthenEntitySys.itfStrengthenCard);
                     }
-                    else if (scriptData.uProperty == (uint)eBaseProperty.E_EBP_STATE)
+                    else if (scriptData.uProperty == (uint)eCardsBaseProperty.PlayerCradsState)
                     {
                     }
                 }
@@ -1280,7 +1280,7 @@ public class StrengthPanel : BasePanel
         this.UpdateCardsInfoPanel(scriptStrengthenEntitySys.itfStrengthenCard);
         // This reads itfStrengthenCard without a null check. UpdateCardsInfoPanel above returns
         // early on null, but this line does not.
-        eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eBaseProperty.E_EBP_TYPE);
+        eCardsType cardsType = (eCardsType)(byte)scriptStrengthenEntitySys.itfStrengthenCard.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
 
         this.RestScorllViewPanel(cardsType);
     }

@@ -44,7 +44,7 @@ public class TacticsPropertyLoader : PropertyLoader<Property>
                     NGUIDebug.Log(strPath + (i + 1).ToString("D") + "数据项解析错误！");
                     return false;
                 }
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTacticsDataProperty.TACTICS_ID), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTacticsDataProperty.INDEX_ID), tempInfo);
             }
             tableFile.CloseFile();
             return true;

@@ -1,4 +1,3 @@
-using GalroNia.Net.ErlProtocol;
 using UnityEngine;
 
 /// <summary>
@@ -49,8 +48,8 @@ public class TeamEntitySys : BaseSystem
         Property ly2 = DataManager.GetSingel().itfLineUpPropertyLoader.GetProperty(nLineUpId2);
 
         int ret = 0;
-        int n1 = ly1.ToInt((uint)eLineUpTable.E_EMBATTLE);
-        int n2 = ly2.ToInt((uint)eLineUpTable.E_EMBATTLE);
+        int n1 = ly1.ToInt((uint)eLineUpDataProperty.Sort_ID);
+        int n2 = ly2.ToInt((uint)eLineUpDataProperty.Sort_ID);
         if(n1 > n2)
         {
             ret = 1;
@@ -138,7 +137,7 @@ public class TeamEntitySys : BaseSystem
             Cards cards = (bagsys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, m_arryLineUpPlayerTemp[i]));
             if(cards != null)
             {
-                int nCardsId = cards.itfDataProperty.ToInt((uint)eCardsTable.E_SID);
+                int nCardsId = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID);
                 if(nCardsId == nSid)
                 {
                     return true;
@@ -164,7 +163,7 @@ public class TeamEntitySys : BaseSystem
 			Cards cards = (bagsys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, m_arryLineUpSubstitutePlayerTemp [i]));
 			if(cards != null)
 			{
-				int nCardsId = cards.itfDataProperty.ToInt((uint)eCardsTable.E_SID);
+				int nCardsId = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID);
 				if(nCardsId == nSid)
 				{
 					return true;
@@ -807,7 +806,7 @@ public class TeamEntitySys : BaseSystem
 						PlayerCards lm_Array=(PlayerCards)bagsys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, m_nDeleteSubstitutePlayerTemp);					
 						if (lm_Array != null)
 						{
-							lm_Array.SetBaseProperty<int>((uint)ePlayerCardsTable.E_IS_LINE_UP, (int)ePlayerCardsLineUpStatus.OUT_LINE_UP);
+							lm_Array.SetBaseProperty<int>((uint)eCardsBaseProperty.PlayerCradsState, (int)ePlayerCradsState.E_PCS_NONE);
 						}
 					}
 					// The team is reloaded from the server after a save, so that local state
@@ -932,19 +931,19 @@ public class TeamEntitySys : BaseSystem
 			// This has no null check, so every guid before the first "0" must resolve to a player
 			// card in the bag. The lists are only appended to here and never cleared, so repeated
 			// calls add duplicates.
-			if(card.itfDataProperty.ToInt((uint)ePlayerCardsTable.E_DEFAULT_POS).CompareTo((int)ePlayerCardsBigStations.FORWARD) == 0)
+			if(card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC).CompareTo((int)ePlayerCardsBigStations.FORWARD) == 0)
 			{
 				m_ListFowardPlayerGuid.Add(m_arryAllPlayerTemp[i]);
 			}
-            else if (card.itfDataProperty.ToInt((uint)ePlayerCardsTable.E_DEFAULT_POS).CompareTo((int)ePlayerCardsBigStations.MIDFIELDER) == 0)
+            else if (card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC).CompareTo((int)ePlayerCardsBigStations.MIDFIELDER) == 0)
             {
                 m_ListMiddlePlayerGuid.Add(m_arryAllPlayerTemp[i]);
             }
-			else if(card.itfDataProperty.ToInt((uint)ePlayerCardsTable.E_DEFAULT_POS).CompareTo((int)ePlayerCardsBigStations.BACKCOURT) == 0)
+			else if(card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC).CompareTo((int)ePlayerCardsBigStations.BACKCOURT) == 0)
 			{
 				m_ListBackPlayerGuid.Add(m_arryAllPlayerTemp[i]);
 			}
-			else if(card.itfDataProperty.ToInt((uint)ePlayerCardsTable.E_DEFAULT_POS).CompareTo((int)ePlayerCardsBigStations.GOALKEEPER) == 0)
+			else if(card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC).CompareTo((int)ePlayerCardsBigStations.GOALKEEPER) == 0)
 			{
 				m_ListGoalKeeperPlayerGuid.Add(m_arryAllPlayerTemp[i]);
 			}
@@ -1014,7 +1013,7 @@ public class TeamEntitySys : BaseSystem
             PlayerCards lm_Array = (PlayerCards)bagsys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, itfArryLineUpPlayerTemp[i]);
 			if (lm_Array != null)
 			{
-				lm_Array.itfBaseProperty.SetProperty<int>((uint)ePlayerCardsTable.E_IS_LINE_UP, (int)ePlayerCardsLineUpStatus.OUT_LINE_UP);
+				lm_Array.itfBaseProperty.SetProperty<int>((uint)eCardsBaseProperty.PlayerCradsState, (int)ePlayerCradsState.E_PCS_NONE);
 			}
 
         }
@@ -1025,7 +1024,7 @@ public class TeamEntitySys : BaseSystem
             PlayerCards lm_Array = (PlayerCards)bagsys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, itfArryLineUpSubstitutePlayerTemp[i]);
 			if(lm_Array != null)
 			{
-				lm_Array.itfBaseProperty.SetProperty<int>((uint)ePlayerCardsTable.E_IS_LINE_UP, (int)ePlayerCardsLineUpStatus.OUT_LINE_UP);
+				lm_Array.itfBaseProperty.SetProperty<int>((uint)eCardsBaseProperty.PlayerCradsState, (int)ePlayerCradsState.E_PCS_NONE);
 			}
         }
         bagsys.UpdatePlayerCardState();

@@ -14,7 +14,7 @@ public class TeamIconCards : Cards
         base.Init();
         if (m_BaseProperty != null)
         {
-            m_BaseProperty.SetProperty<int>((uint)ePropertyDefine.CARDS_BASE_TYPE, 3);
+            m_BaseProperty.SetProperty<int>((uint)eCardsBaseProperty.CardsType, 3);
         }
     }
     /// <summary>
@@ -29,11 +29,11 @@ public class TeamIconCards : Cards
         {
             // The experience row is looked up by this card's base type, so the table needs a row
             // keyed by that type.
-            int nExpId = itfBaseProperty.ToInt((uint)ePropertyDefine.CARDS_BASE_TYPE);
+            int nExpId = itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
             Property expProperty = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetProperty(nExpId);
             if (expProperty != null)
             {
-                string[] strRate = expProperty.ToMultiString((uint)ePlayerExpDataDefine.CARDS_EXPPROPERTY_ERA_ATTRIBUTE, "&");
+                string[] strRate = expProperty.ToMultiString((uint)eCardsExpDataProperty.GROUND_ADDITIONPROPERTY_PERCENT, "&");
                 // The bonus for level n is the sum of the first n - 1 "&"-separated rates.
                 // Example: rates "1&2&3" at level 3 give 1 + 2 = 3. A level whose rate list is too
                 // short gets 0 rather than a partial sum.
@@ -62,7 +62,7 @@ public class TeamIconCards : Cards
     {
         // Only indices from TEAMICON_CARDS_PRO_ATK up to, but not including,
         // TEAMICON_CARDS_PRO_CONVERT count as emblem stats; the rest give 0.
-        if (uDataPropertIndex < (uint)ePropertyDefine.TEAMICON_CARDS_PRO_ATK || uDataPropertIndex >= (uint)ePropertyDefine.TEAMICON_CARDS_PRO_CONVERT)
+        if (uDataPropertIndex < (uint)eTeamIconDataProperty.ORGANIZATIOR || uDataPropertIndex >= (uint)eTeamIconDataProperty.MAX)
         {
             return 0;
         }
@@ -87,7 +87,7 @@ public class TeamIconCards : Cards
         {
             // The list stops three below TEAMICON_CARDS_PRO_CONVERT, so the last two indices that
             // GetDataPropertAdditionVal accepts are never listed.
-            for (uint idx = (uint)ePropertyDefine.TEAMICON_CARDS_PRO_ATK; idx <= ((uint)ePropertyDefine.TEAMICON_CARDS_PRO_CONVERT-3u); ++idx)
+            for (uint idx = (uint)eTeamIconDataProperty.ORGANIZATIOR; idx <= ((uint)eTeamIconDataProperty.MAX-3u); ++idx)
             {
                 float val = GetDataPropertAdditionVal(idx);
                 if (val != 0)
@@ -98,7 +98,7 @@ public class TeamIconCards : Cards
                     // The name string id is the ATK name id plus the index's offset from
                     // TEAMICON_CARDS_PRO_ATK, so the name ids must follow the same order as the
                     // stat indices.
-                    data.strName = "@{"+((uint)StringDefine.TeamIconDataProperty_NameAtk + idx - (uint)ePropertyDefine.TEAMICON_CARDS_PRO_ATK).ToString() + "}@  ";
+                    data.strName = "@{"+((uint)StringDefine.TeamIconDataProperty_NameAtk + idx - (uint)eTeamIconDataProperty.ORGANIZATIOR).ToString() + "}@  ";
                     listData.Add(data);
                 }
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using SPacketType;
 
 //! 球队图标属性
 public class TeamIconCardsPropertyLoader : PropertyLoader<Property>
@@ -44,7 +43,7 @@ public class TeamIconCardsPropertyLoader : PropertyLoader<Property>
                     NGUIDebug.Log(strPath + (i + 1).ToString("D") + "数据项解析错误！");
                     return false;
                 }
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTeamIconDataProperty.ICON_ID), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTeamIconDataProperty.INDEX_ID), tempInfo);
             }
             tableFile.CloseFile();
             return true;

@@ -102,7 +102,7 @@ public class TeamPanel : BasePanel
         base.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 		// The subscription here is matched by the unsubscribe in the handler and again in
 		// OnDestroy, so the callback fires at most once per panel.
-		Global.GetSingel().eventSrv.SubscribeEvent((UInt32)eLogicEventDef.Event_Init_Main_Bg_Finished ,new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+		Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL ,new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
 
 		Init();
 	}
@@ -110,7 +110,7 @@ public class TeamPanel : BasePanel
 	void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
 	{
 		// Unsubscribes first so a repeated background event cannot restart the reveal coroutine.
-		Global.GetSingel().eventSrv.UnSubscribeEvent((UInt32)eLogicEventDef.Event_Init_Main_Bg_Finished, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+		Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
 		// The coroutine runs on GameMainObj rather than on this panel, so it keeps running while
 		// this object is inactive; that is why the coroutine checks this for null.
 		GameMainObj.GetSingel().StartCoroutine(Initialization());
@@ -435,7 +435,7 @@ public class TeamPanel : BasePanel
 		
 
 		
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -575,7 +575,7 @@ public class TeamPanel : BasePanel
 		// The card id is read from the button's LabelIndex text and looks up the tactics table row
 		// for that card.
 		Property pro = DataManager.GetSingel().itfTacticsPropertyLoader.GetProperty( (int)uint.Parse(label.text) );
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -590,7 +590,7 @@ public class TeamPanel : BasePanel
 		
 		// The type is read from the table row, not from the open category, so the request always
 		// carries the card's own type.
-		int typeTactics = int.Parse( pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_TYPE ) );			// 战术类型
+		int typeTactics = int.Parse( pro.ToString( (UInt32)eTacticsDataProperty.TacticsType ) );			// 战术类型
 		nId = int.Parse(label.text);
 		m_objNowClickTacticsCardButton = objBtn;
 		
@@ -617,7 +617,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void OnUpdateTacticsSuccess()
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -700,11 +700,11 @@ public class TeamPanel : BasePanel
 				}
 				if(labelTacticsName != null)
 				{
-					labelTacticsName.text = pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_NAME );
+					labelTacticsName.text = pro.ToString( (UInt32)eTacticsDataProperty.TacticsNAME );
 				}
-				labelLabelText.text = pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_DES );
+				labelLabelText.text = pro.ToString( (UInt32)eTacticsDataProperty.Tactics_text );
 				// 替换新的选中点
-				eTacticsType eTypeTacitc = (eTacticsType)(byte)pro.ToInt( (UInt32)tagTacticsItemPropertyDef.PPD_TYPE);
+				eTacticsType eTypeTacitc = (eTacticsType)(byte)pro.ToInt( (UInt32)eTacticsDataProperty.TacticsType);
 				UIScorllViewEx uiTacticsScorllView = null;
 				if( eTypeTacitc == eTacticsType.E_Tactics_Attack )
 				{
@@ -855,16 +855,16 @@ public class TeamPanel : BasePanel
 			{
 				// The player is read on every pass; losing it partway leaves the list filled only
 				// in part and without a layout pass.
-				EntityFactory factory = Global.GetMainPlayer();
+				Entity factory = Global.GetMainPlayer();
 				if(factory == null)
 				{
 					return;
 				}
-				int nOwnerLevel = factory.itfBaseProperty.ToInt((UInt32)tagPlayerPropertyDef.PPD_LEVEL);
-				if( ((UInt32)labelType) == item.Value.ToInt((UInt32)tagTacticsItemPropertyDef.PPD_TYPE) )
+				int nOwnerLevel = factory.itfBaseProperty.ToInt((UInt32)eRoleBaseProperty.LEVEL);
+				if( ((UInt32)labelType) == item.Value.ToInt((UInt32)eTacticsDataProperty.TacticsType) )
 				{
 					// 需要等级
-					int nNeedLevel =  item.Value.ToInt((UInt32)tagTacticsItemPropertyDef.PPD_NEEDLEVEL);
+					int nNeedLevel =  item.Value.ToInt((UInt32)eTacticsDataProperty.TacticsUnLockLevel);
 					// A card at or below the player's level is added, and the category is
 					// unlocked.
 					if(nOwnerLevel>= nNeedLevel)
@@ -913,13 +913,13 @@ public class TeamPanel : BasePanel
 							UILabel labelName = GuiMgr.GetComponentOnParent<UILabel>( objButtonTacticsDefendScorllItemClone,"Label" );
 							if(labelName != null)
 							{
-								labelName.text = item.Value.ToString((UInt32)tagTacticsItemPropertyDef.PPD_NAME);
+								labelName.text = item.Value.ToString((UInt32)eTacticsDataProperty.TacticsNAME);
 							}
 							// 战术介绍
 							UILabel labelText = GuiMgr.GetComponentOnParent<UILabel>( objButtonTacticsDefendScorllItemClone,"LabelText" );
 							if(labelText != null)
 							{
-								labelText.text = item.Value.ToString((UInt32)tagTacticsItemPropertyDef.PPD_DES);
+								labelText.text = item.Value.ToString((UInt32)eTacticsDataProperty.Tactics_text);
 							}
 							// 战术Index
 							UILabel labelIndex = GuiMgr.GetComponentOnParent<UILabel>( objButtonTacticsDefendScorllItemClone,"LabelIndex" );
@@ -931,7 +931,7 @@ public class TeamPanel : BasePanel
 							UITexture labelHeadIcon = GuiMgr.GetComponentOnParent<UITexture>( objButtonTacticsDefendScorllItemClone,"SpriteHead" );
 							if(labelHeadIcon != null)
 							{
-								GuiMgr.SetTacticsTexture(ref labelHeadIcon,item.Value.ToString((UInt32)tagTacticsItemPropertyDef.PPD_TEXTURE) );
+								GuiMgr.SetTacticsTexture(ref labelHeadIcon,item.Value.ToString((UInt32)eTacticsDataProperty.TacticsPic) );
 							}
 							// 判断是否需要打勾
 							if(item.Key == nSelectedId)
@@ -1002,12 +1002,12 @@ public class TeamPanel : BasePanel
 				{
 					return ;
 				}
-				labelLabelText.text = pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_DES );
+				labelLabelText.text = pro.ToString( (UInt32)eTacticsDataProperty.Tactics_text );
 				
 				// 装配上未装配的战术卡
-				labelTacticsName.text = pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_NAME );
+				labelTacticsName.text = pro.ToString( (UInt32)eTacticsDataProperty.TacticsNAME );
 				labelHeadIcon.gameObject.SetActive(true);
-				GuiMgr.SetTacticsTexture(ref labelHeadIcon,pro.ToString( (UInt32)tagTacticsItemPropertyDef.PPD_TEXTURE) );
+				GuiMgr.SetTacticsTexture(ref labelHeadIcon,pro.ToString( (UInt32)eTacticsDataProperty.TacticsPic) );
 				GameObject objSpriteAddBack = GuiMgr.GetSingel().GetPanelObj(objMode,"objAddBackWidget");
 				if(objSpriteAddBack != null)
 				{
@@ -1249,7 +1249,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	private void OnSaveLineUp()
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -1282,7 +1282,7 @@ public class TeamPanel : BasePanel
 			m_objSpritePopPanelBackCollider.SetActive(false);
 		}		
 		
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -1331,7 +1331,7 @@ public class TeamPanel : BasePanel
 	/// <param name="uLineUpIndex"></param>
 	public void UpdateLineUpPanel(uint uLineUpIndex)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -1368,20 +1368,20 @@ public class TeamPanel : BasePanel
 				}
 			}
 			///////////从阵容表的取得数据///////////
-			string[] strArrayForward = pro.ToMultiString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPONESTATIONS,"&");
-			string[] strArrayMidfield = pro.ToMultiString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPTWOSTATIONS,"&");
-			string[] strArrayBackfield = pro.ToMultiString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPTHREESTATIONS,"&");
-			string[] strArrayGoalkeeper = pro.ToMultiString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPFOURSTATIONS,"&");
+			string[] strArrayForward = pro.ToMultiString((UInt32)eLineUpDataProperty.FORWARD_POS,"&");
+			string[] strArrayMidfield = pro.ToMultiString((UInt32)eLineUpDataProperty.MIDFIELDER_POS,"&");
+			string[] strArrayBackfield = pro.ToMultiString((UInt32)eLineUpDataProperty.BACKCOURT_POS,"&");
+			string[] strArrayGoalkeeper = pro.ToMultiString((UInt32)eLineUpDataProperty.GOALKEEPER_POS,"&");
 			// Fields five to eight list the allowed small positions per slot, in the same line
 			// order; each entry can hold several values separated by commas, which
 			// UpdateAbilityVal splits.
-			string strForwardSmall = pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPFIVESTATIONS);
+			string strForwardSmall = pro.ToString((UInt32)eLineUpDataProperty.FORWARD_POS_SMALL);
 			string[] strArrayForwardSmall = strForwardSmall.Split("&".ToCharArray());
-			string strMideldSmall = pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPSIXSTATIONS);
+			string strMideldSmall = pro.ToString((UInt32)eLineUpDataProperty.MIDFIELDER_POS_SMALL);
 			string[] strArrayMideldSmall = strMideldSmall.Split("&".ToCharArray());
-			string strBackSmall = pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPSEVENSTATIONS);
+			string strBackSmall = pro.ToString((UInt32)eLineUpDataProperty.BACKCOURT_POS_SMALL);
 			string[] strArrayBackSmall = strBackSmall.Split("&".ToCharArray());
-			string strGoalkeeperSmall = pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_LINEUPEIGHTSTATIONS);
+			string strGoalkeeperSmall = pro.ToString((UInt32)eLineUpDataProperty.GOALKEEPER_POS_SMALL);
 			string[] strArrayGoalkeeperSmall = strGoalkeeperSmall.Split("&".ToCharArray());
 			
 			// 前
@@ -1428,14 +1428,14 @@ public class TeamPanel : BasePanel
 			// 检查数据是否正确
 			if( strArrayForward == null || strArrayMidfield == null || strArrayBackfield == null || strArrayGoalkeeper == null)
 			{
-				NGUIDebug.Log("阵容数据" + pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_NAME) +"【球员占位有空位】配置错误");
+				NGUIDebug.Log("阵容数据" + pro.ToString((UInt32)eLineUpDataProperty.NAME) +"【球员占位有空位】配置错误");
 				return;
 			}
 			
 			// The four lines must add up to exactly eleven cells.
 			if(strArrayForward.Length + strArrayMidfield.Length + strArrayBackfield.Length + strArrayGoalkeeper.Length != LINEUPPLAYER_MAX)
 			{
-				NGUIDebug.Log("阵容数据" + pro.ToString((UInt32)tagLineUpItemPropertyDef.PPD_NAME) +"【球员分配数量】配置错误");
+				NGUIDebug.Log("阵容数据" + pro.ToString((UInt32)eLineUpDataProperty.NAME) +"【球员分配数量】配置错误");
 				return;
 			}
 			
@@ -1609,7 +1609,7 @@ public class TeamPanel : BasePanel
 		tagGuiInitEvent evt = new tagGuiInitEvent();
 		evt.objWidget = objBtn;
 		evt.strWidgetName = objBtn.name;
-		GuiMgr.GetSingel().eventSrv.FireEvent((UInt32)eGuiUiEventid.GS_GUIUIEVENTID_RECRUIT, evt);
+		GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_LINEUP_PRESSBTN_RELEASE, evt);
 	}
 	/// <summary>
 	/// 点击BTN
@@ -1706,7 +1706,7 @@ public class TeamPanel : BasePanel
 			}
 			m_objLastSelectPlayer = objHit;
 			
-			EntityFactory factory = Global.GetMainPlayer();
+			Entity factory = Global.GetMainPlayer();
 			if(factory == null)
 			{
 				return;
@@ -1803,14 +1803,14 @@ public class TeamPanel : BasePanel
 						UITexture SourceTexture = GuiMgr.GetComponentOnParent<UITexture>( objBtn, "SpriteHead" );
 						UITexture DestTexture = GuiMgr.GetComponentOnParent<UITexture>( objHit, "SpriteHead" ); 
 						
-						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
-						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
+						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
+						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
 						// 交换等级
 						UISlider DestSlider = GuiMgr.GetComponentOnParent<UISlider>( objHit,"Progress Bar" );
 						// Star level fills the slider as a share of five; for example, 3 stars
 						// gives 0.6.
-						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
-						DestSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
+						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
+						DestSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
 						// 换背景
 						UISprite DestSprite = GuiMgr.GetComponentOnParent<UISprite>( objHit, "Background" );
 						GuiMgr.SetTeamPanelPlayerCardsStarLevelBg(ref SourceSprite,ref cardsDest);
@@ -1874,19 +1874,19 @@ public class TeamPanel : BasePanel
 						UITexture SourceTexture = GuiMgr.GetComponentOnParent<UITexture>( objBtn, "SpriteHead" );
 						UITexture DestTexture = GuiMgr.GetComponentOnParent<UITexture>( objHit, "SpriteHead" );
 						
-						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
-						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
+						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
+						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
 						// 交换等级
 						UISlider desSlider = GuiMgr.GetComponentOnParent<UISlider>( GuiMgr.GetSingel().GetPanelObj(objHit,"SubstitutePlayer"),"Progress Bar" );
-						desSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5;
-						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
+						desSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5;
+						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
 						// 换背景
 						UISprite desSpriteIcon = GuiMgr.GetComponentOnParent<UISprite>( GuiMgr.GetSingel().GetPanelObj(objHit,"SubstitutePlayer"),"SpriteBack" );
 						if(desSpriteIcon != null)
 						{
 							// The bench card background sprite name is built from the star value,
 							// as tou_ followed by the number.
-							desSpriteIcon.spriteName = "tou_" + cardsSource.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ).ToString();
+							desSpriteIcon.spriteName = "tou_" + cardsSource.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ).ToString();
 						}
 					}
 					
@@ -1911,10 +1911,10 @@ public class TeamPanel : BasePanel
 					UISprite srcSpriteStarBack = GuiMgr.GetComponentOnParent<UISprite>( objBtn,"SpriteStarBack" );
 					UISprite sourceStarSprite = GuiMgr.GetComponentOnParent<UISprite>( objBtn,"StarBackground" );
 
-					string strPlayerType = cardsSource.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_SMALLPOS);
+					string strPlayerType = cardsSource.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.SMALL_LOC);
 					// The player's big position code maps 1 to forward, 2 to midfielder, 3 to back
 					// and 4 to goalkeeper.
-					int nPlayerBigPos = cardsSource.itfDataProperty.ToInt((UInt32)Cards.tagCardsPropertyDef.PPD_BIGPOS);
+					int nPlayerBigPos = cardsSource.itfDataProperty.ToInt((UInt32)ePlayerCardsDataProperty.GOOD_LOC);
 					if(nPlayerBigPos == 1)
 					{
 						srcBig = ePlayerCardsBigStations.FORWARD;
@@ -1969,8 +1969,8 @@ public class TeamPanel : BasePanel
 						UITexture SourceTexture = GuiMgr.GetComponentOnParent<UITexture>( objBtn, "SpriteHead" );
 						UITexture DestTexture = GuiMgr.GetComponentOnParent<UITexture>( objHit, "SpriteHead" );
 						
-						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
-						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)Cards.tagCardsPropertyDef.PPD_ICON ) );
+						GuiMgr.SetPlayerHeadTexture(ref SourceTexture, ((PlayerCards)cardsDest).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
+						GuiMgr.SetPlayerHeadTexture(ref DestTexture, ((PlayerCards)cardsSource).itfDataProperty.ToString( (UInt32)ePlayerCardsDataProperty.PIC ) );
 						// 交换战力值
 						labelSourceAbility.text = ((PlayerCards)cardsDest).GetAbilityVal( ePlayerCardsSmallStations.NONE ).ToString();
 						labelSourceAttack.text = ((PlayerCards)cardsDest).GetAttackVal( ePlayerCardsSmallStations.NONE ).ToString();
@@ -1981,13 +1981,13 @@ public class TeamPanel : BasePanel
 						teamEntitySys.itfArryLineUpPlayerTemp[int.Parse(desLabelGuidArrayIndex.text)] = PressPlayerGuid;
 						// 交换等级
 						UISlider DestSlider = GuiMgr.GetComponentOnParent<UISlider>( objHit,"Progress Bar" );
-						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5;
-						DestSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
+						sourceSlider.sliderValue = cardsDest.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5;
+						DestSlider.sliderValue = cardsSource.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
 						// 换背景
 						UISprite SourceSprite = GuiMgr.GetComponentOnParent<UISprite>( GuiMgr.GetSingel().GetPanelObj(objBtn,"SubstitutePlayer"),"SpriteBack" );
 						if(SourceSprite != null)
 						{
-							SourceSprite.spriteName = "tou_" + cardsDest.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ).ToString();
+							SourceSprite.spriteName = "tou_" + cardsDest.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ).ToString();
 						}
 						
 						UISprite srcSpriteStarlevelBack = GuiMgr.GetComponentOnParent<UISprite>( objHit,"SpriteNameBack" );
@@ -2250,12 +2250,12 @@ public class TeamPanel : BasePanel
 		
 		
 		tagEntityTeamChangeEvent evtSearch = new tagEntityTeamChangeEvent();
-		evtSearch.nEventId = (UInt32)eTeamEventID.Event_AttributeIncrease;
+		evtSearch.nEventId = (int)eEntityEvent.ENTITY_EVENT_TEAM_CHANGE;
 		evtSearch.attack = strAttack;
 		evtSearch.organize = strOrganize;
 		evtSearch.defend = strDefend;
 				
-		if((EntityFactory)Global.GetMainPlayer()!=null)
+		if((Entity)Global.GetMainPlayer()!=null)
 		{
 			Global.GetMainPlayer().eventSrv.FireEvent(evtSearch.nEventId,evtSearch);
 		}	
@@ -2270,7 +2270,7 @@ public class TeamPanel : BasePanel
 		UILabel labelIndex = GuiMgr.GetComponentOnParent<UILabel>(objBtn,"LabelType");
 		UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(objBtn,"LabelGuidArrayIndex");
 		PlayerCards playerInfo = null;
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2364,7 +2364,7 @@ public class TeamPanel : BasePanel
 	{
 		UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>( objPlayer,"LabelGuidArrayIndex" );
 		UILabel labelPlayerType = GuiMgr.GetComponentOnParent<UILabel>( objPlayer,"LabelType" );
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2402,7 +2402,7 @@ public class TeamPanel : BasePanel
 		UILabel labelOwnName = GuiMgr.GetComponentOnParent<UILabel>(objPropertyPanel,"LabelOwnName");
 		if(labelOwnName != null)
 		{
-			labelOwnName.text = playerInfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
+			labelOwnName.text = playerInfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
 		}
 		
 		UILabel labelPosition = GuiMgr.GetComponentOnParent<UILabel>(objPropertyPanel,"LabelPosition");
@@ -2417,7 +2417,7 @@ public class TeamPanel : BasePanel
 		}
 		else
 		{
-			nStations = playerInfo.itfDataProperty.ToInt( (UInt32)Cards.tagCardsPropertyDef.PPD_BIGPOS);
+			nStations = playerInfo.itfDataProperty.ToInt( (UInt32)ePlayerCardsDataProperty.GOOD_LOC);
 		}
 		
 		if(nStations == (int)ePlayerCardsBigStations.FORWARD)
@@ -2493,7 +2493,7 @@ public class TeamPanel : BasePanel
 		{
 			return ;
 		}
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2537,7 +2537,7 @@ public class TeamPanel : BasePanel
 		UILabel labelOwnName = GuiMgr.GetComponentOnParent<UILabel>(m_objLeftComparePlayerInforPanel,"LabelOwnName");
 		if(labelOwnName != null)
 		{
-			labelOwnName.text = playerInfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
+			labelOwnName.text = playerInfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
 		}
 		
 		UILabel labelPosition = GuiMgr.GetComponentOnParent<UILabel>(m_objLeftComparePlayerInforPanel,"LabelPosition");
@@ -2762,7 +2762,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void OnLongPressLineUpPlayerCallBack(string srcGuid,string desGuid, eVirtualBagPanelOpenEvent openEvent)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2795,7 +2795,7 @@ public class TeamPanel : BasePanel
 					}
 					// Lock value 0 releases the old card; lineup cards get 2 and bench cards get 1
 					// when they are displayed.
-					theOldCard.itfBaseProperty.SetProperty<int>((UInt32)Cards.tagCardsbasePropertyDef.PBD_LOCKED, 0);
+					theOldCard.itfBaseProperty.SetProperty<int>((UInt32)eCardsBaseProperty.PlayerCradsState, 0);
 					PlayerCards theNewCard = (PlayerCards)bag.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, desGuid );
 					
 					if(theNewCard == null)
@@ -2820,7 +2820,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void OnLongPressLineUpSubPlayerCallBack(string srcGuid,string desGuid, eVirtualBagPanelOpenEvent openEvent)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2852,7 +2852,7 @@ public class TeamPanel : BasePanel
 						{
 							return ;
 						}
-						theOldCard.itfBaseProperty.SetProperty<int>((UInt32)Cards.tagCardsbasePropertyDef.PBD_LOCKED, 0);
+						theOldCard.itfBaseProperty.SetProperty<int>((UInt32)eCardsBaseProperty.PlayerCradsState, 0);
 						PlayerCards theNewCard = (PlayerCards)bag.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, desGuid );
 						if(theNewCard == null)
 						{
@@ -2904,7 +2904,7 @@ public class TeamPanel : BasePanel
 		// The block is turned on before the card lookup, so a missing card leaves a visible block
 		// with old contents.
 		m_arryLineUpBlock[index].SetActive(true);
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -2926,11 +2926,11 @@ public class TeamPanel : BasePanel
 		{
 			return ;
 		}
-		cards.itfBaseProperty.SetProperty<int>((UInt32)Cards.tagCardsbasePropertyDef.PBD_LOCKED, 2);
+		cards.itfBaseProperty.SetProperty<int>((UInt32)eCardsBaseProperty.PlayerCradsState, 2);
 		
 		UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(m_arryLineUpBlock[index],"LabelGuidArrayIndex");
 		labelGuidArrayIndex.text = index.ToString();
-		GuiMgr.SetPlayerHeadTexture(ref objHead, cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_ICON) );
+		GuiMgr.SetPlayerHeadTexture(ref objHead, cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.PIC) );
 		
 		objAttackValue.text = ((int)((PlayerCards)cards).GetAttackVal( ePlayerCardsSmallStations.NONE )).ToString();
 		objDefendValue.text = ((int)((PlayerCards)cards).GetDefendVal( ePlayerCardsSmallStations.NONE )).ToString();
@@ -2938,19 +2938,19 @@ public class TeamPanel : BasePanel
 
 		UpdatePlayerPosPicAndPosName(objPos,objPosLable,cards);
 
-		objName.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
-		objNation.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_CLUB);
-		objClub.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_COUNTRY);
+		objName.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
+		objNation.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.CLUB);
+		objClub.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NATION);
 		
 		GuiMgr.SetTeamPanelPlayerCardsStarLevelBg(ref objBackGround,ref cards );
 		UpdateAbilityVal(index,cards,m_arryLineUpBlock[index]);
 
 		
 		UpdateNameAndStarSmallBack(objSpriteNameBack,objSpriteStarBack,cards);
-		objStar.sliderValue = cards.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
+		objStar.sliderValue = cards.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
 
 		// An evolution value of zero shows no text instead of "+0".
-		labelEvolutionValue.text = "+" + cards.itfBaseProperty.ToInt((UInt32)Cards.tagCardsbasePropertyDef.PBD_EvolutionVal).ToString();
+		labelEvolutionValue.text = "+" + cards.itfBaseProperty.ToInt((UInt32)eCardsBaseProperty.ADVANCED_NUM).ToString();
 
 		if(labelEvolutionValue.text == "+0")
 		{
@@ -2982,7 +2982,7 @@ public class TeamPanel : BasePanel
 		UILabel labelEvolutionValue = GuiMgr.GetComponentOnParent<UILabel>(m_objArrySubstitute[index], "EvolutionValue");
 		UILabel objLabelPosName = GuiMgr.GetComponentOnParent<UILabel>(m_objArrySubstitute[index],"LabelPosName");
 		UISprite objSpriteGreen = GuiMgr.GetComponentOnParent<UISprite>(m_objArrySubstitute[index],"SpriteGreen");
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3041,24 +3041,24 @@ public class TeamPanel : BasePanel
 		if(cards != null)
 		{				
 			// Lock value 1 marks a card shown on the bench.
-			cards.itfBaseProperty.SetProperty<int>((UInt32)Cards.tagCardsbasePropertyDef.PBD_LOCKED, 1);
-			GuiMgr.SetPlayerHeadTexture(ref objSpriteHead,cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_ICON) );
+			cards.itfBaseProperty.SetProperty<int>((UInt32)eCardsBaseProperty.PlayerCradsState, 1);
+			GuiMgr.SetPlayerHeadTexture(ref objSpriteHead,cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.PIC) );
 			
-			objLabelName.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
-			objLabelClub.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_CLUB);
-			objLabelNation.text = cards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_COUNTRY);
+			objLabelName.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
+			objLabelClub.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.CLUB);
+			objLabelNation.text = cards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NATION);
 			objLabelAblity.text = ((PlayerCards)cards).GetAbilityVal( ePlayerCardsSmallStations.NONE ).ToString();
 			objLabelAttack.text = ((int)((PlayerCards)cards).GetAttackVal( ePlayerCardsSmallStations.NONE )).ToString();
 			objLabelDefend.text = ((int)((PlayerCards)cards).GetDefendVal( ePlayerCardsSmallStations.NONE )).ToString();
 			objLabelOrganize.text = ((int)((PlayerCards)cards).GetOrganizationVal( ePlayerCardsSmallStations.NONE )).ToString();
-			objSpriteStar.sliderValue = cards.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
+			objSpriteStar.sliderValue = cards.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
 			
 			GuiMgr.SetTeamPanelPlayerCardsStarLevelBg(ref objSpriteBackGround,ref cards );
 			// 显示/取代添加
 			objSpriteBackGround.gameObject.SetActive(true);
 			if( objSpriteIcon != null)
 			{
-				objSpriteIcon.spriteName = "tou_" + cards.itfDataProperty.ToInt((UInt32)Cards.tagCardsPropertyDef.PPD_STAR).ToString();
+				objSpriteIcon.spriteName = "tou_" + cards.itfDataProperty.ToInt((UInt32)ePlayerCardsDataProperty.STAR_LEVEL).ToString();
 			}	
 			UpdatePlayerPosPicAndPosName(objSpriteGreen,objLabelPosName,cards);
 			
@@ -3070,7 +3070,7 @@ public class TeamPanel : BasePanel
 			}
 		
 			UpdateNameAndStarSmallBack(objSpriteNameBack,objSpriteStarBack,cards);
-			labelEvolutionValue.text = "+" + cards.itfBaseProperty.ToFloat((UInt32)Cards.tagCardsbasePropertyDef.PBD_EvolutionVal).ToString();
+			labelEvolutionValue.text = "+" + cards.itfBaseProperty.ToFloat((UInt32)eCardsBaseProperty.ADVANCED_NUM).ToString();
 			if(labelEvolutionValue.text == "+0")
 			{
 				labelEvolutionValue.text = string.Empty;
@@ -3088,7 +3088,7 @@ public class TeamPanel : BasePanel
 	{
 		// The slot's allowed small positions come from the formation row, separated by commas.
 		string[] strArraySmallPos = arrayStrAllSmallPos[nGuidIndex].Split(",".ToCharArray());
-		string strPlayerType = ((PlayerCards)playercards).itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_BIGPOS);
+		string strPlayerType = ((PlayerCards)playercards).itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.GOOD_LOC);
 
 		UISprite objSpriteIcon = GuiMgr.GetComponentOnParent<UISprite>(objPlayer,"PosIcon");
 		if(objSpriteIcon != null)
@@ -3111,7 +3111,7 @@ public class TeamPanel : BasePanel
 			}
 		}
 		
-		string strSamall = ((PlayerCards)playercards).itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_SMALLPOS);
+		string strSamall = ((PlayerCards)playercards).itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.SMALL_LOC);
 		
 		string strSmallPos = string.Empty;
 		bool bFind = false;
@@ -3208,7 +3208,7 @@ public class TeamPanel : BasePanel
 
 		uiScorllView.ClearAllItem();
 		
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3269,7 +3269,7 @@ public class TeamPanel : BasePanel
 	}
 	public void UpdateMiddleCardPropert(int nIndex,GameObject objItem,string nGuid)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3299,23 +3299,23 @@ public class TeamPanel : BasePanel
 		UISprite objSpritePos = GuiMgr.GetComponentOnParent<UISprite>(objItem,"SpriteGreen");
 						
 		PlayerCards playercardsinfo = (PlayerCards)bag.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, nGuid);
-		labelName.text = playercardsinfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
+		labelName.text = playercardsinfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
 		
-		GuiMgr.SetPlayerHalfTexture(ref objSpriteHead,playercardsinfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_ICON) );
+		GuiMgr.SetPlayerHalfTexture(ref objSpriteHead,playercardsinfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.PIC) );
 		
 		Cards cards = (Cards)bag.itfCardsMgr.GetCards( eCardsType.E_CARDS_PLAYER, nGuid );
 		
 		GuiMgr.SetPlayerCardsStarLevelBg(ref objBackgroundStar,ref cards );
 		
-		objStar.sliderValue = playercardsinfo.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5 ;
-		labelClub.text = playercardsinfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_CLUB);
+		objStar.sliderValue = playercardsinfo.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5 ;
+		labelClub.text = playercardsinfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.CLUB);
 		
-		labelCountry.text = playercardsinfo.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_COUNTRY);
+		labelCountry.text = playercardsinfo.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NATION);
 		
 		labelLevel.text = playercardsinfo.GetLevel().ToString();
-		labelExp.text = playercardsinfo.itfBaseProperty.ToString((UInt32)Cards.tagCardsbasePropertyDef.PBD_EXP);
+		labelExp.text = playercardsinfo.itfBaseProperty.ToString((UInt32)eCardsBaseProperty.EXP);
 		// 根据策划案
-		labelTotalExp.text = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetMinExp(eCardsType.E_CARDS_PLAYER, playercardsinfo.GetLevel()+1, playercardsinfo.itfDataProperty.ToInt( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) ).ToString();
+		labelTotalExp.text = DataManager.GetSingel().itfCardsExpDataPropertyLoader.GetMinExp(eCardsType.E_CARDS_PLAYER, playercardsinfo.GetLevel()+1, playercardsinfo.itfDataProperty.ToInt( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) ).ToString();
 		// Experience fills the slider as current experience over the minimum for the next level at
 		// this star count.
 		objLevel.sliderValue = float.Parse(labelExp.text) / float.Parse(labelTotalExp.text);
@@ -3402,7 +3402,7 @@ public class TeamPanel : BasePanel
 	
 	private void OnAdvanClick(GameObject btn)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory != null)
 		{
 			UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(m_objPopPanel,"LabelGuidArrayIndex");
@@ -3440,7 +3440,7 @@ public class TeamPanel : BasePanel
 	
 	void OnDestroy()
     {
-		Global.GetSingel().eventSrv.UnSubscribeEvent((UInt32)eLogicEventDef.Event_Init_Main_Bg_Finished ,new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+		Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL ,new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 	
 	/// <summary>
@@ -3454,7 +3454,7 @@ public class TeamPanel : BasePanel
 			OnClosePopPanelBtnClick();
 		}
 		
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3480,7 +3480,7 @@ public class TeamPanel : BasePanel
 	{
 		if( spriteNameBack != null && spriteStarBack != null && cards != null)
 		{
-			int nByte = cards.itfDataProperty.ToInt((UInt32)Cards.tagCardsPropertyDef.PPD_QUALIFICATION);
+			int nByte = cards.itfDataProperty.ToInt((UInt32)ePlayerCardsDataProperty.SPECIAL_STAR);
 			if( nByte > 0)
 			{
 				spriteNameBack.spriteName = "ka_6s";
@@ -3488,7 +3488,7 @@ public class TeamPanel : BasePanel
 			}
 			else
 			{
-				int nLevel = cards.itfDataProperty.ToInt((UInt32)Cards.tagCardsPropertyDef.PPD_STAR);
+				int nLevel = cards.itfDataProperty.ToInt((UInt32)ePlayerCardsDataProperty.STAR_LEVEL);
 				spriteNameBack.spriteName = "ka_" + nLevel.ToString() + "s";
 				spriteStarBack.spriteName = "ka_" + nLevel.ToString() + "x";
 			}
@@ -3500,7 +3500,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void UpdatePlayerPosPicAndPosName(UISprite SpritePos,UILabel LabelPos,Cards cards)
 	{
-		int namePlayerType = cards.itfDataProperty.ToInt((UInt32)Cards.tagCardsPropertyDef.PPD_BIGPOS );
+		int namePlayerType = cards.itfDataProperty.ToInt((UInt32)ePlayerCardsDataProperty.GOOD_LOC );
 		if( namePlayerType == 1 )
 		{
 			LabelPos.text = "@{996}@";
@@ -3536,7 +3536,7 @@ public class TeamPanel : BasePanel
 			labGuidArrayIndex.text = labelGuidArrayIndex.text;
 		}
 		
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3600,7 +3600,7 @@ public class TeamPanel : BasePanel
 		UITexture spritePlayerHeadPic = GuiMgr.GetComponentOnParent<UITexture>(objPopPanel,"SpriteHead");
 		if( spritePlayerHeadPic != null )
 		{
-			GuiMgr.SetPlayerHalfTexture(ref spritePlayerHeadPic, pCards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_ICON) );
+			GuiMgr.SetPlayerHalfTexture(ref spritePlayerHeadPic, pCards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.PIC) );
 		}
 		// 替换球员站位
 		UISprite spritePlayerPosPic = GuiMgr.GetComponentOnParent<UISprite>( objPopPanel,"SpriteGreen" );
@@ -3613,13 +3613,13 @@ public class TeamPanel : BasePanel
 		UILabel playerName = GuiMgr.GetComponentOnParent<UILabel>( objPopPanel,"LabelName" );
 		if(playerName !=null )
 		{
-			playerName.text = pCards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_NAME);
+			playerName.text = pCards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.NAME);
 		}
 		// 球队名
 		UILabel playerFrom = GuiMgr.GetComponentOnParent<UILabel>( objPopPanel,"LabelClub" );
 		if(playerFrom!=null)
 		{
-			playerFrom.text = pCards.itfDataProperty.ToString((UInt32)Cards.tagCardsPropertyDef.PPD_CLUB);
+			playerFrom.text = pCards.itfDataProperty.ToString((UInt32)ePlayerCardsDataProperty.CLUB);
 		}
 		// 战力值
 		UILabel playerCba = GuiMgr.GetComponentOnParent<UILabel>( objPopPanel,"LabelCapacityNum" );
@@ -3637,7 +3637,7 @@ public class TeamPanel : BasePanel
 		UISlider playerStar = GuiMgr.GetComponentOnParent<UISlider>( objPopPanel,"Progress Bar" );
 		if(playerStar != null)
 		{
-			playerStar.sliderValue = pCards.itfDataProperty.ToFloat( (UInt32)Cards.tagCardsPropertyDef.PPD_STAR ) / 5;
+			playerStar.sliderValue = pCards.itfDataProperty.ToFloat( (UInt32)ePlayerCardsDataProperty.STAR_LEVEL ) / 5;
 		}
 		// 阵容下阵是否出现删除
 		GameObject objDeleteButton = GuiMgr.GetSingel().GetPanelObj(objPopPanel,"DeleteButton");
@@ -3671,7 +3671,7 @@ public class TeamPanel : BasePanel
 		GuiMgr.GetSingel().ShowPanelObj("TeamAnchor",false);
 		GameObject objBigCardAnchor = GuiMgr.GetSingel().ShowPanelObj("BigCardAnchor",true);
 
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		// 取得背包系统
 		BagEntitySys bag = (BagEntitySys)factory.GetSystem(EntitySystemType.EST_BAG);
 		
@@ -3716,7 +3716,7 @@ public class TeamPanel : BasePanel
 	/// <param name="objBtn"></param>
 	public void OnBtnStrengthenClick(GameObject objBtn)
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory != null)
 		{
 			UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(m_objPopPanel,"LabelGuidArrayIndex");
@@ -3762,7 +3762,7 @@ public class TeamPanel : BasePanel
 		UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(m_objPopPanel,"LabelGuidArrayIndex");
 		UILabel labelPlayerType = GuiMgr.GetComponentOnParent<UILabel>(m_objPopPanel,"LabelPlayerType");
 
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		BagEntitySys bag = (BagEntitySys)factory.GetSystem(EntitySystemType.EST_BAG);
 		
 		string strGuid = "0";
@@ -3817,7 +3817,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void OnBtnDeletePlayerClick()
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory != null)
 		{
 			UILabel labelGuidArrayIndex = GuiMgr.GetComponentOnParent<UILabel>(m_objPopPanel,"LabelGuidArrayIndex");
@@ -3854,7 +3854,7 @@ public class TeamPanel : BasePanel
 	public void OnBtnMainPanelClick()
 	{		
 		// 没有出战球员或非阵容队员设置为出战球员
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		TeamEntitySys teamEntitySys = (TeamEntitySys)factory.GetSystem(EntitySystemType.EST_TEAM);
 		if(teamEntitySys == null)
 		{
@@ -3909,7 +3909,7 @@ public class TeamPanel : BasePanel
 		}
 		else
 		{
-			EntityFactory factory = Global.GetMainPlayer();
+			Entity factory = Global.GetMainPlayer();
 			if(factory == null)
 			{
 				return;
@@ -3937,7 +3937,7 @@ public class TeamPanel : BasePanel
 			uiCenterOnChild.Recenter( GuiMgr.GetSingel().GetPanelObj(base.gameObject, "ButtonLineUpScorllItem1") );
     	}	
 
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -3955,7 +3955,7 @@ public class TeamPanel : BasePanel
 	public void ResetSelectLineUpPanelScrollView()
 	{
 		m_uiSelectLineUpPlaneScorllView.ClearAllItem();
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		// 取得球队系统
 		TeamEntitySys teamEntitySys = (TeamEntitySys)factory.GetSystem(EntitySystemType.EST_TEAM);
 		if(teamEntitySys == null)
@@ -4016,13 +4016,13 @@ public class TeamPanel : BasePanel
 		
 		if(labelLineUpName != null)
 		{
-			labelLineUpName.text = child.ToString((UInt32)tagLineUpItemPropertyDef.PPD_NAME);
+			labelLineUpName.text = child.ToString((UInt32)eLineUpDataProperty.NAME);
 		}
 		
 		UISprite labelBackTexture = GuiMgr.GetComponentOnParent<UISprite>(objItem,"SpriteBack");
 		if(labelBackTexture != null)
 		{
-			labelBackTexture.spriteName = child.ToString( (UInt32)tagLineUpItemPropertyDef.PPD_BACKGROUND );
+			labelBackTexture.spriteName = child.ToString( (UInt32)eLineUpDataProperty.Pic );
 		}
 		
 		UILabel LabelIndex = GuiMgr.GetComponentOnParent<UILabel>(objItem,"LabelIndex");
@@ -4030,14 +4030,14 @@ public class TeamPanel : BasePanel
 		{
 			LabelIndex.text = (index-1).ToString();
 		}
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		// 取得球队系统
 		TeamEntitySys teamEntitySys = (TeamEntitySys)factory.GetSystem(EntitySystemType.EST_TEAM);
 		if(teamEntitySys == null)
 		{
 			return ;
 		}
-		if( child.ToInt((UInt32)tagLineUpItemPropertyDef.PPD_ID) == teamEntitySys.getLineUpIdTemp() )
+		if( child.ToInt((UInt32)eLineUpDataProperty.INDEX_ID) == teamEntitySys.getLineUpIdTemp() )
 		{
 			GameObject objbackSelect = GuiMgr.GetSingel().GetPanelObj(objItem,"SpriteSelectCheck");
 			if( objbackSelect != null )
@@ -4260,7 +4260,7 @@ public class TeamPanel : BasePanel
 	/// </summary>
 	public void CreateLineUp()
 	{
-		EntityFactory factory = Global.GetMainPlayer();
+		Entity factory = Global.GetMainPlayer();
 		if(factory == null)
 		{
 			return;
@@ -4314,7 +4314,7 @@ public class TeamPanel : BasePanel
 				UILabel label = GuiMgr.GetComponentOnParent<UILabel>(objectButtonLineUpScorllItem,"Label");
 				if(label != null)
 				{
-					label.text = pro.ToString( (UInt32)tagLineUpItemPropertyDef.PPD_NAME );
+					label.text = pro.ToString( (UInt32)eLineUpDataProperty.NAME );
 				}
 				UILabel labelIndex = GuiMgr.GetComponentOnParent<UILabel>(objectButtonLineUpScorllItem,"LabelIndex");	// ID=0
 				UILabel labelSequenceNum = GuiMgr.GetComponentOnParent<UILabel>(objectButtonLineUpScorllItem,"LabelSequenceNum");	// 序列表明第几个Item

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using zlib;
 
 /// <summary>
 /// Client side of the team fragment mode. It keeps the fragment and opponent lists, the immunity

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using SPacketType;
 
 //! 球队精神配置
 public class TeamSpiritMatchPropertyLoader : PropertyLoader<Property>
@@ -44,7 +43,7 @@ public class TeamSpiritMatchPropertyLoader : PropertyLoader<Property>
                     NGUIDebug.Log(strPath + (i + 1).ToString("D") + "数据项解析错误！");
                     return false;
                 }
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTeamSpiritMatchDataProperty.SPIRIT_ID), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTeamSpiritMatchDataProperty.TEAMSPIRIT_INDEX_ID), tempInfo);
             }
             tableFile.CloseFile();
             return true;

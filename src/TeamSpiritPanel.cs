@@ -23,13 +23,13 @@ public class TeamSpiritPanel : BasePanel
         // The panel is shrunk to near zero scale so it stays invisible until the deferred
         // initialization finishes and restores scale 1.
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
-        Global.GetSingel().eventSrv.SubscribeEvent(Global.eGlobalEventType.CHANGE_BY_MOVIESHOW, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     private void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         // Unsubscribes at once, so initialization runs only on the first movie-show change event.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(Global.eGlobalEventType.CHANGE_BY_MOVIESHOW, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
         // The coroutine runs on the game's main object, not on this panel.
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
@@ -41,16 +41,16 @@ public class TeamSpiritPanel : BasePanel
         yield return null;
         if (this != null && Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_ADD_ITEMNUM, OnTeamIconFragmentCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_DEL_ITEMNUM, OnTeamIconFragmentCardsDelEvent);    
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_ADD, OnTeamIconCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_PLAYER_PROPERTY_CHANGE, MainPlayerPropertChange);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnTeamIconFragmentCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnTeamIconFragmentCardsDelEvent);    
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnTeamIconCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, MainPlayerPropertChange);
         }
 
         tagGuiInitEvent eventInit = new tagGuiInitEvent();
         eventInit.objWidget      = gameObject;
         eventInit.strWidgetName  = gameObject.name;
-        GuiMgr.GetSingel().eventSrv.FireEvent(tagBaseEvent.GameEventType.GUI_INIT_START_MSG, eventInit);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
         
         InitTemp();
         InitPanelWidget();
@@ -73,7 +73,7 @@ public class TeamSpiritPanel : BasePanel
         }
         
 
-        GuiMgr.GetSingel().eventSrv.FireEvent(tagBaseEvent.GameEventType.GUI_INIT_END_MSG, eventInit);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
         // Restores full scale only after the init-end event has been fired.
         gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
     }
@@ -91,13 +91,13 @@ public class TeamSpiritPanel : BasePanel
         // movie-show subscription is removed separately below in case initialization never ran.
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_ADD_ITEMNUM, OnTeamIconFragmentCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_DEL_ITEMNUM, OnTeamIconFragmentCardsDelEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_CARDS_ADD, OnTeamIconCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(Entity.tagEntityBaseEvent.eGameEvent.ENTITY_EVENT_PLAYER_PROPERTY_CHANGE, MainPlayerPropertChange);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnTeamIconFragmentCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnTeamIconFragmentCardsDelEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnTeamIconCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, MainPlayerPropertChange);
         }
 
-        Global.GetSingel().eventSrv.UnSubscribeEvent(Global.eGlobalEventType.CHANGE_BY_MOVIESHOW, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     private void MainPlayerPropertChange(tagBaseEvent baseEvent)
@@ -117,9 +117,9 @@ public class TeamSpiritPanel : BasePanel
 			ItemCards cards = castEvent.cardsItem;
 			// Only card items whose base TYPE is 5 and data SUBTYPE is 2 trigger a rebuild. Any
 			// other item change is ignored.
-			if ((byte)cards.itfBaseProperty.ToInt((uint)ItemCards.PropertyEnum.TYPE) == 5)
+			if ((byte)cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType) == 5)
 			{
-				if (cards.itfDataProperty.ToInt((uint)ItemCards.PropertyEnum.SUBTYPE) == 2)
+				if (cards.itfDataProperty.ToInt((uint)eItemDataProperty.TYPE) == 2)
 				{
 					RestScorllViewPanel();
 				}
@@ -133,9 +133,9 @@ public class TeamSpiritPanel : BasePanel
         if (castEvent != null)
         {
             ItemCards cards = castEvent.cardsItem;
-            if ((byte)cards.itfBaseProperty.ToInt((uint)ItemCards.PropertyEnum.TYPE) == 5)
+            if ((byte)cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType) == 5)
             {
-                if (cards.itfDataProperty.ToInt((uint)ItemCards.PropertyEnum.SUBTYPE) == 2)
+                if (cards.itfDataProperty.ToInt((uint)eItemDataProperty.TYPE) == 2)
                 {
                     TeamSpiritMatchEntitySys teamSpiritSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_TEAMSPIRIT) as TeamSpiritMatchEntitySys;
                     if (teamSpiritSys == null)
@@ -344,13 +344,13 @@ public class TeamSpiritPanel : BasePanel
         }
 
         uiLabelTeamIconId.text = itemList.nTeamSpiritId.ToString();
-        uiLabelName.text = itemList.pTeamScriptProperty.ToString((uint)TeamIconTable.eTeamIconField.TEAMICON_NAME);
+        uiLabelName.text = itemList.pTeamScriptProperty.ToString((uint)eTeamSpiritMatchDataProperty.TEAMSPIRIT_NAME);
         
         int nTeamSpiritNum = 0;
         int nFragmentNum = 0;
-        GuiMgr.SetTeamIconTexture(ref uiTextureHeadIcon, itemList.pTeamScriptProperty.ToString((uint)TeamIconTable.eTeamIconField.TEAMICON_PICTURE_SMALL));
+        GuiMgr.SetTeamIconTexture(ref uiTextureHeadIcon, itemList.pTeamScriptProperty.ToString((uint)eTeamSpiritMatchDataProperty.TEAMSPIRIT_PIC));
         //设置碎片信息(6个)
-        string[] arrFragmentInfo = itemList.pTeamScriptProperty.ToMultiString((uint)TeamIconTable.eTeamIconField.TEAMICON_FRAGMENT, ",");
+        string[] arrFragmentInfo = itemList.pTeamScriptProperty.ToMultiString((uint)eTeamSpiritMatchDataProperty.TEAMSPIRIT_FRAGMENT, ",");
         // Every team icon must list at least six comma-separated fragments in the form
         // "id&...&texture". Field 0 is the item id and field 2 is used as both the texture and the
         // outline sprite name. Fewer fields make the indexing throw.

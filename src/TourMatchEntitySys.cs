@@ -38,7 +38,7 @@ public class TourMatchEntitySys : BaseSystem
         // removal there.
         MsgManager.GetSingel().eventSrv.SubscribeEvent(S2CMsgCMD.TOUR_EVENT_MSG, OnRecStartGameMsg);
 
-        GuiMgr.GetSingel().eventSrv.SubscribeEvent(EGCMD.NGC_INIT_OK, OnMainAnchorInitOkEvent);
+        GuiMgr.GetSingel().eventSrv.SubscribeEvent((int)eGuiEvent.GUI_EVENT_INIT_END, OnMainAnchorInitOkEvent);
 
         SendInitTourMatchMsg();
         return true;
@@ -54,7 +54,7 @@ public class TourMatchEntitySys : BaseSystem
 
         MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.TOUR_EVENT_MSG, OnRecStartGameMsg);
 
-        GuiMgr.GetSingel().eventSrv.UnSubscribeEvent(EGCMD.NGC_INIT_OK, OnMainAnchorInitOkEvent);
+        GuiMgr.GetSingel().eventSrv.UnSubscribeEvent((int)eGuiEvent.GUI_EVENT_INIT_END, OnMainAnchorInitOkEvent);
     }
 
     public List<tagRaidsInfor> itfListRaidsInfor
@@ -98,7 +98,7 @@ public class TourMatchEntitySys : BaseSystem
     //发送进入赛场游戏消息
     public void SendInitTourMatchMsg()
     {
-        ErlKVMessage kvMsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.INIT_TOUR);
+        ErlKVMessage kvMsg = new ErlKVMessage(SMutual2CMsgCMD.INIT_TOUR);
         MsgManager.GetSingel().SendMsg(kvMsg, OnRecInitTourMatchMsg);
     }
     //接收进入赛场消息
@@ -209,7 +209,7 @@ public class TourMatchEntitySys : BaseSystem
             OnMatchScriptSuccessCallBack = onMatchScriptSuccess;
         }
 
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.START_TOUR);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.START_TOUR);
         kvmsg.addValue("id", new ErlInt(id));
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecStartScriptGameMsg);
 
@@ -256,14 +256,14 @@ public class TourMatchEntitySys : BaseSystem
         {
             BeginRaidsSucessCallBack = onBeginRaidsSuccess;
         }
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.TOUR_RAIDS);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.TOUR_RAIDS);
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecRaidsMsg);
     }
 
     //触发扫荡消息
     public void TriggerRaidsMsg()
     {
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.TOUR_RAIDS);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.TOUR_RAIDS);
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecRaidsMsg);
     }
 
@@ -433,7 +433,7 @@ public class TourMatchEntitySys : BaseSystem
     //停止扫荡消息
     public void OnRaidsStopMsg()
     {
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.TOUR_STOP_RAIDS);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.TOUR_STOP_RAIDS);
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecStopRaidsMsg);
     }
 
@@ -482,7 +482,7 @@ public class TourMatchEntitySys : BaseSystem
     //完成扫荡
     public void OverRaidsMsg()
     {
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.TOUR_OVER_RAIDS);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.TOUR_OVER_RAIDS);
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecOverRaidsMsg);
     }
 
@@ -575,7 +575,7 @@ public class TourMatchEntitySys : BaseSystem
     //刷新脚本
     public void RefreshScriptMsg()
     {
-        ErlKVMessage kvmsg = new ErlKVMessage((ushort)SMutual2CMsgCMD.TOUR_REFRESH);
+        ErlKVMessage kvmsg = new ErlKVMessage(SMutual2CMsgCMD.TOUR_REFRESH);
         MsgManager.GetSingel().SendMsg(kvmsg, OnRecRefreshScriptMsg);
     }
 

@@ -369,17 +369,17 @@ public class TourMatchPanel : BasePanel {
                         // The icon field holds two sprite names joined by '&'. [0] is the card
                         // background and [1] is the league logo. A field with no '&' would make
                         // index 1 out of range.
-                        string strProMatthId = objItemPer.Value.ToString((int)Tourmatch.TourmatchId.ID_MATCH_ICON);
+                        string strProMatthId = objItemPer.Value.ToString((int)eTourMatchDataProperty.TOUR_PIC);
                         string[] sArrayCsvIcon = strProMatthId.Split("&".ToCharArray());
 
-                        objUiName.text = objItemPer.Value.ToString((int)Tourmatch.TourmatchId.ID_MATCH_NAME);
-                        int nBackTypeVal = objItemPer.Value.ToInt((int)Tourmatch.TourmatchId.ID_MATCH_TYPE);
+                        objUiName.text = objItemPer.Value.ToString((int)eTourMatchDataProperty.TOUR_NAME);
+                        int nBackTypeVal = objItemPer.Value.ToInt((int)eTourMatchDataProperty.TOUR_Type);
                         // The type badge shows for any match type of 1 or more and is hidden for 0
                         // or negative values.
                         bool bShow = (nBackTypeVal - 1) >= 0 ? true : false;
                         objUiBackTypeSprite.SetActive(bShow);
 
-                        objUiIndex.text = objItemPer.Value.ToString((int)Tourmatch.TourmatchId.ID_MATCH_INDEX);
+                        objUiIndex.text = objItemPer.Value.ToString((int)eTourMatchDataProperty.TOUR_INDEX_ID);
                         objUiBack.spriteName = sArrayCsvIcon[0];
                         objUiLogoSprite.spriteName = sArrayCsvIcon[1];
                         objUiLogoSprite.MakePixelPerfect();
@@ -392,11 +392,11 @@ public class TourMatchPanel : BasePanel {
                     // id, [1] the team icon, [2] the team name, [3] the level, [4] the lineup, and
                     // [5] to [7] attack, defend and organize. Only the ids are needed for the lock
                     // check here.
-                    string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT1, "&");
-                    string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT2, "&");
-                    string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT3, "&");
-                    string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT4, "&");
-                    string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT5, "&");
+                    string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_1, "&");
+                    string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_2, "&");
+                    string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_3, "&");
+                    string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_4, "&");
+                    string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_5, "&");
 
                     // Holds the five script ids of this league as numbers. int.Parse throws on a
                     // non-numeric id in the config.
@@ -546,11 +546,11 @@ public class TourMatchPanel : BasePanel {
                 // that number.
                 Property objProperty = DataManager.GetSingel().itfTourMatchPropertyLoader.GetProperty(int.Parse(objLabelId.text));
 
-                string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT1, "&");
-                string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT2, "&");
-                string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT3, "&");
-                string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT4, "&");
-                string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT5, "&");
+                string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_1, "&");
+                string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_2, "&");
+                string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_3, "&");
+                string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_4, "&");
+                string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_5, "&");
 
                 //获取挑战的阵型列表
                 GameObject[] objScriptList = new GameObject[5];
@@ -1028,7 +1028,7 @@ public class TourMatchPanel : BasePanel {
         int nNextRefrshCost = nCost * 50;
 
         //获取玩家金钱
-        int nMainPlayerJbVal = Global.GetMainPlayer().itfBaseProperty.ToInt((int)Player.PlayerId.PlayerUMoney);
+        int nMainPlayerJbVal = Global.GetMainPlayer().itfBaseProperty.ToInt((int)eRoleBaseProperty.MONEY);
 
         // The refresh is only offered when the player's money covers it. The server does the
         // actual refresh after RefreshScriptCallBack.
@@ -1159,7 +1159,7 @@ public class TourMatchPanel : BasePanel {
                     }
 
                     //获取"玩家"自身的阵型
-                    Player playerSelf = Global.GetMainPlayer();
+                    Entity playerSelf = Global.GetMainPlayer();
                     // Fills the player's attack, organize and defend labels through the ref
                     // parameters.
                     playerSelf.CountTeaamComplexVal(
@@ -1169,10 +1169,10 @@ public class TourMatchPanel : BasePanel {
 
 
                     GuiMgr.SetTeamIconTexture(ref objComparActionPlayerTexture,
-                        Global.GetMainPlayer().itfBaseProperty.ToString((int)Player.PlayerId.PlayerIcon));
+                        Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.LOGO));
 
                     //修改玩家姓名
-                    objComparActionLabelPlayerName.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)Player.PlayerId.PlayerName);
+                    objComparActionLabelPlayerName.text = Global.GetMainPlayer().itfBaseProperty.ToString((int)eRoleBaseProperty.NAME);
 
                     //修改玩家的阵型名
                     TeamEntitySys objTeamEntitySys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_TEAM) as TeamEntitySys;
@@ -1183,7 +1183,7 @@ public class TourMatchPanel : BasePanel {
                     }
 
                     Property objTeamProperty = DataManager.GetSingel().itfLineUpPropertyLoader.GetProperty(objTeamEntitySys.getLineUpId());
-                    objComparActionLabelPlayerLineUp.text = objTeamProperty.ToString((int)LineUp.LineUpId.Name);
+                    objComparActionLabelPlayerLineUp.text = objTeamProperty.ToString((int)eLineUpDataProperty.NAME);
 
                     //修改双方的队徽
                     UITexture objComparActionSelfTexture = GuiMgr.GetComponentOnParent<UITexture>(
@@ -1316,11 +1316,11 @@ public class TourMatchPanel : BasePanel {
         {
             Property objProperty = DataManager.GetSingel().itfTourMatchPropertyLoader.GetProperty(int.Parse(objLabelId.text));
 
-            string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT1, "&");
-            string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT2, "&");
-            string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT3, "&");
-            string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT4, "&");
-            string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT5, "&");
+            string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_1, "&");
+            string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_2, "&");
+            string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_3, "&");
+            string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_4, "&");
+            string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_5, "&");
 
             //获取挑战的阵型列表
             GameObject[] objScriptList = new GameObject[5];
@@ -1535,11 +1535,11 @@ public class TourMatchPanel : BasePanel {
 
                 //修改锁的状态
                 Property objProperty = DataManager.GetSingel().itfTourMatchPropertyLoader.GetProperty(int.Parse(objUiIndex.text));
-                string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT1, "&");
-                string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT2, "&");
-                string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT3, "&");
-                string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT4, "&");
-                string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT5, "&");
+                string[] objScriptIdPropertyStr1 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_1, "&");
+                string[] objScriptIdPropertyStr2 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_2, "&");
+                string[] objScriptIdPropertyStr3 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_3, "&");
+                string[] objScriptIdPropertyStr4 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_4, "&");
+                string[] objScriptIdPropertyStr5 = objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_5, "&");
 
                 int[] nScriptIdPropertyStr = new int[5];
 
@@ -1586,7 +1586,7 @@ public class TourMatchPanel : BasePanel {
                         if (Array.Exists(nScriptIdPropertyStr,
                             child => child == objTourMatchEntitySys.m_ListHadBattleScriptId[i]))
                         {
-                            string strProMatthIdModify = objProperty.ToString((int)Tourmatch.TourmatchId.ID_MATCH_ICON);
+                            string strProMatthIdModify = objProperty.ToString((int)eTourMatchDataProperty.TOUR_PIC);
                             string[] sArrayCsvIconModify = strProMatthIdModify.Split("&".ToCharArray());
                             objUiLogoSprite.spriteName = sArrayCsvIconModify[1];
                             objUiLogoSprite.MakePixelPerfect();
@@ -1611,7 +1611,7 @@ public class TourMatchPanel : BasePanel {
 
                                 if ((nScriptIdPropertyStr[j] <= objTourMatchEntitySys.m_nAllUnLockScriptId))
                                 {
-                                    string strProMatthIdModify = objProperty.ToString((int)Tourmatch.TourmatchId.ID_MATCH_ICON);
+                                    string strProMatthIdModify = objProperty.ToString((int)eTourMatchDataProperty.TOUR_PIC);
                                     string[] sArrayCsvIconModify = strProMatthIdModify.Split("&".ToCharArray());
                                     objUiLogoSprite.spriteName = sArrayCsvIconModify[1];
                                     objUiLogoSprite.MakePixelPerfect();
@@ -1633,7 +1633,7 @@ public class TourMatchPanel : BasePanel {
 
                         if ((nScriptIdPropertyStr[j] <= objTourMatchEntitySys.m_nAllUnLockScriptId))
                         {
-                            string strProMatthIdModify = objProperty.ToString((int)Tourmatch.TourmatchId.ID_MATCH_ICON);
+                            string strProMatthIdModify = objProperty.ToString((int)eTourMatchDataProperty.TOUR_PIC);
                             string[] sArrayCsvIconModify = strProMatthIdModify.Split("&".ToCharArray());
                             objUiLogoSprite.spriteName = sArrayCsvIconModify[1];
                             objUiLogoSprite.MakePixelPerfect();
@@ -1949,15 +1949,15 @@ public class TourMatchPanel : BasePanel {
                         itfTourMatchPropertyLoader.GetProperty(objItemPropertyPer.Key);
 
                     string[] objScriptIdPropertyStr1 =
-                        objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT1, "&");
+                        objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_1, "&");
                     string[] objScriptIdPropertyStr2 =
-                        objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT2, "&");
+                        objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_2, "&");
                     string[] objScriptIdPropertyStr3 =
-                        objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT3, "&");
+                        objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_3, "&");
                     string[] objScriptIdPropertyStr4 =
-                        objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT4, "&");
+                        objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_4, "&");
                     string[] objScriptIdPropertyStr5 =
-                        objProperty.ToMultiString((int)Tourmatch.TourmatchId.ID_MATCH_SCRIPT5, "&");
+                        objProperty.ToMultiString((int)eTourMatchDataProperty.TOURSCRIPT_5, "&");
 
                     string strCurItemRaidsScriptId = ScriptItem.nRaidsScriptId.ToString();
 
@@ -2036,7 +2036,7 @@ public class TourMatchPanel : BasePanel {
                         {
                             if (objLabelItemNameShow != null)
                             {
-                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)Equip.EquipId.Name);
+                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)eEquipCardsDataProperty.NAME);
                             }
                         }
 
@@ -2044,7 +2044,7 @@ public class TourMatchPanel : BasePanel {
                         {
                             if (objLabelItemNameShow != null)
                             {
-                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)TeamShowIcon.Name);
+                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)eTeamIconDataProperty.NAME);
                             }
                         }
 
@@ -2052,7 +2052,7 @@ public class TourMatchPanel : BasePanel {
                         {
                             if (objLabelItemNameShow != null)
                             {
-                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)BabyShowIcon.Name);
+                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)eBabyCardsDataProperty.NAME);
                             }
                         }
 
@@ -2061,7 +2061,7 @@ public class TourMatchPanel : BasePanel {
                         {
                             if (objLabelItemNameShow != null)
                             {
-                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)Item.ItemId.ID_ITEM_NAME);
+                                objLabelItemNameShow.text = objCardsTypeProperty.ToString((int)eItemDataProperty.NAME);
                             }
                         }
 

@@ -42,7 +42,7 @@ public class TourMatchPropertyLoader : PropertyLoader<Property>
                     NGUIDebug.Log(strPath + (i + 1).ToString("D") + "数据项解析错误！");
                     return false;
                 }
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTourMatchDataProperty.CAMP_ID), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTourMatchDataProperty.TOUR_INDEX_ID), tempInfo);
             }
             tableFile.CloseFile();
             return true;

@@ -1,7 +1,3 @@
-using Games.GlobeDefine;
-using GCGame;
-using GCGame.Table;
-using Property;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -82,7 +78,7 @@ public class TournamentPanel : BasePanel
         // Initialisation waits for the background panel event, so the panel stays scaled near zero
         // until then.
         Global.GetSingel().eventSrv.SubscribeEvent(
-            eEvent_Type.EGTE_BG_PANEL_OPEN, OnMainBgPanelOpenTitel);
+            (int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
@@ -90,7 +86,7 @@ public class TournamentPanel : BasePanel
         // Unsubscribes first so a repeated background-open event cannot start a second
         // initialisation.
         Global.GetSingel().eventSrv.UnSubscribeEvent(
-            eEvent_Type.EGTE_BG_PANEL_OPEN, OnMainBgPanelOpenTitel);
+            (int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // Runs on GameMainObj, so the coroutine does not depend on this object's own coroutine
         // host.
         GameMainObj.GetSingel().StartCoroutine(Initialization());
@@ -110,20 +106,20 @@ public class TournamentPanel : BasePanel
 
             // 初始化前发送消息
             GuiMgr.GetSingel().eventSrv.FireEvent(
-                eEvent_Type.EGUIE_PreInit, eventInit);
+                (int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
 
             // 插入初始化代码
             this.InitPanel();
 
             // 初始化后发送消息
             GuiMgr.GetSingel().eventSrv.FireEvent(
-                eEvent_Type.EGUIE_PostInit, eventInit);
+                (int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
             #region 监听事件
 
             // 添加主角属性更新响应
             Global.GetMainPlayer().eventSrv.SubscribeEvent(
-                eEvent_Type.EST_ROLEATTR_CHANGE,
+                (int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE,
                 MainPlayerPropertChange);
             #endregion
 
@@ -145,9 +141,9 @@ public class TournamentPanel : BasePanel
         // Both unsubscriptions run on destroy, because the panel can be destroyed before the
         // background event ever fires.
         Global.GetSingel().eventSrv.UnSubscribeEvent(
-            eEvent_Type.EGTE_BG_PANEL_OPEN, OnMainBgPanelOpenTitel);
+            (int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         Global.GetMainPlayer().eventSrv.UnSubscribeEvent(
-            eEvent_Type.EST_ROLEATTR_CHANGE,
+            (int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE,
             MainPlayerPropertChange);
     }
 
@@ -566,7 +562,7 @@ public class TournamentPanel : BasePanel
         if (OwnPlayerName != null)
         {
             OwnPlayerName.text = Global.GetMainPlayer().itfBaseProperty.ToString(
-                    (uint)eRoleBaseProperty.PLAYER_NAME);
+                    (uint)eRoleBaseProperty.NAME);
         }
 
         UILabel SelectPlayerName = GuiMgr.GetComponentOnParent<UILabel>(
@@ -634,17 +630,17 @@ public class TournamentPanel : BasePanel
             // The victory experience is raised by exp percent and then truncated; for example,
             // base 200 with exp 15 gives 200 + 30 = 230. The same value is shown for a draw and a
             // loss.
-            int total = (int)(int.Parse(property.ToString((uint)eResultExpProperty.EREP_VICTORY_experience)) + (int.Parse(
-                property.ToString((uint)eResultExpProperty.EREP_VICTORY_experience)) * (exp / 100d)));
+            int total = (int)(int.Parse(property.ToString((uint)eResultExpDataProperty.RESULTEXP_EXPVAL)) + (int.Parse(
+                property.ToString((uint)eResultExpDataProperty.RESULTEXP_EXPVAL)) * (exp / 100d)));
             victoryExpNum.text = "+" + total.ToString();
             wardeExpNum.text = "+" + total.ToString();
             defeatedExpNum.text = "+" + total.ToString();
         }
         else
         {
-            victoryExpNum.text = "+" + property.ToString((uint)eResultExpProperty.EREP_VICTORY_experience);
-            wardeExpNum.text = "+" + property.ToString((uint)eResultExpProperty.EREP_VICTORY_experience);
-            defeatedExpNum.text = "+" + property.ToString((uint)eResultExpProperty.EREP_VICTORY_experience);
+            victoryExpNum.text = "+" + property.ToString((uint)eResultExpDataProperty.RESULTEXP_EXPVAL);
+            wardeExpNum.text = "+" + property.ToString((uint)eResultExpDataProperty.RESULTEXP_EXPVAL);
+            defeatedExpNum.text = "+" + property.ToString((uint)eResultExpDataProperty.RESULTEXP_EXPVAL);
         }
 
         UITexture tPlayerTeamIcon = GuiMgr.GetComponentOnParent<UITexture>(
@@ -655,7 +651,7 @@ public class TournamentPanel : BasePanel
 
         GuiMgr.SetTeamIconTexture(ref tPlayerTeamIcon,
             Global.GetMainPlayer().itfBaseProperty.ToString(
-            (uint)eRoleBaseProperty.TEAMPICID));
+            (uint)eRoleBaseProperty.LOGO));
 
         UITexture tBProperty = GuiMgr.GetComponentOnParent<UITexture>(
             m_objResualtPanel, "SpriteBattlePlayerTeamIcon");

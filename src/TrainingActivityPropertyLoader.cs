@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SPacketType;
 
 //! 特训活动表格配置。
 public class TrainingActivityPropertyLoader : MonoBehaviour

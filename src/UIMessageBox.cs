@@ -36,10 +36,10 @@ public class UIMessageBox : MonoBehaviour {
 
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)EventTypeEnum.CARDS_ADD_ITEMNUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)EventTypeEnum.CARDS_DEL_ITEMNUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
             
-            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)EventTypeEnum.ENTITY_PROPERTY_CHANGE, OnPropertyChange);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnPropertyChange);
         }
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
@@ -57,10 +57,10 @@ public class UIMessageBox : MonoBehaviour {
     {
         if (Global.GetMainPlayer() != null)
         {
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)EventTypeEnum.CARDS_ADD_ITEMNUM, OnAddItemNumEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)EventTypeEnum.CARDS_DEL_ITEMNUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM, OnAddItemNumEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM, OnAddItemNumEvent);
 
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)EventTypeEnum.ENTITY_PROPERTY_CHANGE, OnPropertyChange);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_PROPERTYCHANGE, OnPropertyChange);
         }
     }
 
@@ -128,7 +128,7 @@ public class UIMessageBox : MonoBehaviour {
         tagUIMessageBoxInfo info = new tagUIMessageBoxInfo();
         info.guid = (int)propGuid;
 
-        if (baseEvent.nEventId == (int)EventTypeEnum.CARDS_ADD_ITEMNUM)
+        if (baseEvent.nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_ADD_ITEM_NUM)
         {
             tagEntityCardsAddItemNumEvent pEvent = baseEvent as tagEntityCardsAddItemNumEvent;
             if (pEvent != null)
@@ -148,7 +148,7 @@ public class UIMessageBox : MonoBehaviour {
                 }
             }
         }
-        else if (baseEvent.nEventId == (int)EventTypeEnum.CARDS_DEL_ITEMNUM)
+        else if (baseEvent.nEventId == (int)eEntityEvent.ENTITY_EVENT_CARDS_DEL_ITEM_NUM)
         {
             tagEntityCardsDelItemNumEvent pEvent = baseEvent as tagEntityCardsDelItemNumEvent;
             if (pEvent != null)
@@ -250,7 +250,7 @@ public class UIMessageBox : MonoBehaviour {
     }
 
     // 显示对话框（内容、是否模态框、回调函数）
-    public void Show(string context, bool isModal, OnCheckedCallBack callBack,  MessageBoxType type)
+    public void Show(string context, bool isModal, OnCheckedCallBack callBack = null,  MessageBoxType type = MessageBoxType.E_BUTTON_TYPE_ONE)
     {
         tagUIMessageBoxInfo info = new tagUIMessageBoxInfo();
         info.bModal = isModal;
@@ -463,7 +463,7 @@ public class UIMessageBox : MonoBehaviour {
         info.bShow = true;
         // Listeners get the name of the panel that was just drawn. The name stays empty for types
         // with no branch.
-        GuiMgr.GetSingel().eventSrv.FireEvent((int)EventTypeEnum.GUI_INIT_COMPLETE, guiInitEvent);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, guiInitEvent);
     }
 
     void RestPromptPanel(tagUIMessageBoxInfo info, GameObject promptPanel)

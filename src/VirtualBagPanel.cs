@@ -32,9 +32,9 @@ public class VirtualBagPanel : MonoBehaviour
         {
             // Card events reach this panel only if the main player exists at Awake; a panel
             // created earlier never subscribes.
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_BASEPROPERTCHANGE, OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_ADD_CARD, OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_DESTROY_CARD, OnCardsDelEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY, OnCardsDelEvent);
         }
     }
 
@@ -63,11 +63,11 @@ public class VirtualBagPanel : MonoBehaviour
             eventInit.objWidget = this.gameObject;
             eventInit.strWidgetName = this.gameObject.name;
 
-            GuiMgr.GetSingel().eventSrv.FireEvent(GuiEventType.PANELINIT_BEFOR, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
 
             InitPanel();
 
-            GuiMgr.GetSingel().eventSrv.FireEvent(GuiEventType.PANELINIT_AFTER, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
             gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
@@ -90,11 +90,11 @@ public class VirtualBagPanel : MonoBehaviour
 
         // Any missing argument leaves the panel unbuilt and still scaled down; srcId "-1" is the
         // "no source card" value and also blocks opening.
-        if (m_eOpenForType <= eCardsType.MIN ||
-                m_eOpenForType >= eCardsType.MAX ||
+        if (m_eOpenForType <= eCardsType.E_CARDS_NONE ||
+                m_eOpenForType >= eCardsType.E_CARDS_MAX ||
                 m_strLastAnchorName == null ||
                 m_callBackSelected == null ||
-                m_eOpenEvent == eVirtualBagPanelOpenEvent.MIN ||
+                m_eOpenEvent == eVirtualBagPanelOpenEvent.E_VBPO_EVENT_NONE ||
                 0 == m_iSrcId.CompareTo("-1"))
         {
             return;
@@ -118,9 +118,9 @@ public class VirtualBagPanel : MonoBehaviour
         {
             // Must unsubscribe with the same handlers, otherwise the event service keeps calling
             // into a destroyed panel.
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_BASEPROPERTCHANGE, OnCardsBasePropertChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_ADD_CARD, OnCardsAddEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(EntityEventType.ENTITY_EVENT_CARDS_DESTROY_CARD, OnCardsDelEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsAddEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_DESTORY, OnCardsDelEvent);
         }
     }
 
@@ -176,7 +176,7 @@ public class VirtualBagPanel : MonoBehaviour
     public void RestScorllViewPanel(eCardsType cardsType)
     {
         // Out-of-range types return before the list is cleared, so the previous rows stay shown.
-        if (cardsType <= eCardsType.MIN || cardsType >= eCardsType.MAX)
+        if (cardsType <= eCardsType.E_CARDS_NONE || cardsType >= eCardsType.E_CARDS_MAX)
         {
             return;
         }
@@ -259,10 +259,10 @@ public class VirtualBagPanel : MonoBehaviour
         }        
 
         // A card counts as in use when it is either a starting or a substitute player.
-        bIsInUse = obj_team.IsPlayOnSid(playerCard.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_PLAYERGUID));        
+        bIsInUse = obj_team.IsPlayOnSid(playerCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID));        
         if (false == bIsInUse)
         {
-            bIsInUse = obj_team.IsSubPlayOnSid(playerCard.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_PLAYERGUID));
+            bIsInUse = obj_team.IsSubPlayOnSid(playerCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID));
         }
 
 
@@ -310,14 +310,14 @@ public class VirtualBagPanel : MonoBehaviour
                     }
 
                     //是否上场
-                    state = (ePlayerCradsState)cardPlayer.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STATE);
+                    state = (ePlayerCradsState)cardPlayer.itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState);
                     // For a player swap only unused cards are offered; also hidden is any other
                     // card already on the team as starter or substitute.
-                    if (ePlayerCradsState.NOT_USE != state)
+                    if (ePlayerCradsState.E_PCS_NONE != state)
                     {
                         bCancel = true;
                     }
-                    else if (bGUID != cardPlayer.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_PLAYERGUID) && true == IsOtherUse(card))
+                    else if (bGUID != cardPlayer.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID) && true == IsOtherUse(card))
                     {
                         bCancel = true;
                     }
@@ -326,12 +326,12 @@ public class VirtualBagPanel : MonoBehaviour
                 break;
             case eVirtualBagPanelOpenEvent.E_VBPO_EVENT_CHANGE_BABY:
                 {
-                    bCancel = card.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+                    bCancel = card.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
                 }
                 break;
             case eVirtualBagPanelOpenEvent.E_VBPO_EVENT_CHANGE_EQUIP_CLOTHES:
                 {
-                    bCancel = card.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+                    bCancel = card.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
                     if (bCancel == true)
                     {
                         break;
@@ -339,7 +339,7 @@ public class VirtualBagPanel : MonoBehaviour
 
                     // Clothes and shoes share the E_CLOTHES_EQUIPTYPE slot; only unused equipment
                     // of the matching type is kept.
-                    eCardsEquipType eqpType = (eCardsEquipType)card.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_CLOTHES_EQUIPTYPE);
+                    eCardsEquipType eqpType = (eCardsEquipType)card.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.TYPE);
 
                     if (eqpType != eCardsEquipType.E_EQUIP_CLOTHES)
                     {
@@ -353,13 +353,13 @@ public class VirtualBagPanel : MonoBehaviour
                 break;
             case eVirtualBagPanelOpenEvent.E_VBPO_EVENT_CHANGE_EQUIP_SHOES:
                 {
-                    bCancel = card.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+                    bCancel = card.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
                     if (bCancel == true)
                     {
                         break;
                     }
 
-                    eCardsEquipType eqpType = (eCardsEquipType)card.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_CLOTHES_EQUIPTYPE);
+                    eCardsEquipType eqpType = (eCardsEquipType)card.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.TYPE);
 
                     if (eqpType != eCardsEquipType.E_EQUIP_SHOES)
                     {
@@ -393,11 +393,11 @@ public class VirtualBagPanel : MonoBehaviour
 
                     if (null != cardTemp)
                     {
-                        string strLine = cardTemp.itfDataProperty.ToString((uint)ePlayerCardsEnum.E_PLAYERHLID);
+                        string strLine = cardTemp.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.CLUB);
                         // Kept only when the icon's line ID equals the player's line ID and the
                         // icon is not already in use.
-                        if (0 != strLine.CompareTo(cardTeamIcon.itfDataProperty.ToString((uint)eTeamIconEnumCards.E_TEAMICON_LINEID))
-                            || true == card.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE))
+                        if (0 != strLine.CompareTo(cardTeamIcon.itfDataProperty.ToString((uint)eTeamIconDataProperty.CLUB_DES))
+                            || true == card.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use))
                         {
                             bCancel = true;
                         }
@@ -428,11 +428,11 @@ public class VirtualBagPanel : MonoBehaviour
                     if (null != cardTemp)
                     {
                         ePlayerCardsBigStations bigType =
-                            (ePlayerCardsBigStations)cardPlayer.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_BIGSTATION);
+                            (ePlayerCardsBigStations)cardPlayer.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
 
                         // Equipment limits which station may use it; only players whose big
                         // station equals the equipment's position limit are kept.
-                        if ((int)bigType != cardTemp.itfDataProperty.ToInt((uint)eEquipCardsEnum.E_POSITIONLIMIT))
+                        if ((int)bigType != cardTemp.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.RECOMMEND_STATION))
                         {
                             bCancel = true;
                         }
@@ -462,11 +462,11 @@ public class VirtualBagPanel : MonoBehaviour
 
                     if (null != cardTemp)
                     {
-                        string strLineID = cardPlayer.itfDataProperty.ToString((uint)ePlayerCardsEnum.E_PLAYERHLID);
+                        string strLineID = cardPlayer.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.CLUB);
 
                         // Only players on the same line as the source team icon are kept; a
                         // missing source icon hides all players.
-                        if (0 != strLineID.CompareTo(cardTemp.itfDataProperty.ToString((uint)eTeamIconEnumCards.E_TEAMICON_LINEID)))
+                        if (0 != strLineID.CompareTo(cardTemp.itfDataProperty.ToString((uint)eTeamIconDataProperty.CLUB_DES)))
                         {
                             bCancel = true;
                         }
@@ -492,7 +492,7 @@ public class VirtualBagPanel : MonoBehaviour
                     }
 
                     List<string> listTemp = objMatchSys.itfListGuessCardIdInfo;
-                    string strTemp = cardPlayer.itfBaseProperty.ToString((uint)ePlayerCardsBaseEnum.E_CARDSGUID);
+                    string strTemp = cardPlayer.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
                     // Players already in the cup match guess list are hidden so one cannot be
                     // picked twice.
                     if (listTemp.Contains(strTemp))
@@ -538,13 +538,13 @@ public class VirtualBagPanel : MonoBehaviour
 
         UITexture uiTexHead = null;
 
-        uiLabelGUID.text = cards.itfBaseProperty.ToString((uint)eBaseProperty.CARDSBASEPROPERTY_GID);
+        uiLabelGUID.text = cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
 
         if (type == eCardsType.E_CARDS_PLAYER)
         {
-            int nStarLevel = cards.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STARLEVEL);
+            int nStarLevel = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.ADVANCED_NUM);
             int nLevel = cards.GetLevel();
-            int nPlayerCardsExp = cards.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_PLAYEREXP);
+            int nPlayerCardsExp = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
 
             GameObject objPlayerCards = GuiMgr.GetSingel().GetPanelObj(objCards, "Player");
             GameObject objOtherCards = GuiMgr.GetSingel().GetPanelObj(objCards, "Other");
@@ -564,7 +564,7 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            GuiMgr.SetPlayerHeadTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)ePlayerCardsEnum.E_PLAYERHEADTEXTURE));
+            GuiMgr.SetPlayerHeadTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
             GuiMgr.SetPlayerCardsStarLevelBg(ref uiSpriteHeadBg, ref cards);
 
             UILabel labelInfo = GuiMgr.GetComponentOnParent<UILabel>(objPlayerCards, "LabelInfo");
@@ -576,7 +576,7 @@ public class VirtualBagPanel : MonoBehaviour
             labelInfo.text = DataManager.GetLanguage(113);
             labelInfoVal.text = ((PlayerCards)(cards)).GetAbilityVal(ePlayerCardsSmallStations.NONE).ToString();
 
-            uiLabelName.text = cards.itfDataProperty.ToString((uint)eCardsDataProperty.CARDSDATAPROPERTY_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
             // Progress is experience over 5; exp 3 gives 0.6, values above 5 overfill the slider.
             uiSliderPlayerProgress.sliderValue = nPlayerCardsExp / 5.0f;
@@ -589,7 +589,7 @@ public class VirtualBagPanel : MonoBehaviour
                 return;
             }
 
-            ePlayerCardsBigStations eBigStation = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((uint)ePlayerCardsEnum.E_BIGSTATION);
+            ePlayerCardsBigStations eBigStation = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
             switch (eBigStation)
             {
                 case ePlayerCardsBigStations.FORWARD:
@@ -627,8 +627,8 @@ public class VirtualBagPanel : MonoBehaviour
                 return;
             }
 
-            ePlayerCradsState state = (ePlayerCradsState)cards.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STATE);
-            if (ePlayerCradsState.NOT_USE == state)
+            ePlayerCradsState state = (ePlayerCradsState)cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState);
+            if (ePlayerCradsState.E_PCS_NONE == state)
             {
                 uiLabelUse.text = "@{618}@";
                 uiSpriteUse.spriteName = "shangc_dik";
@@ -673,16 +673,16 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            GuiMgr.SetEquipTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)eTeamIconEnumCards.E_TEAMICON_TEAMLOGOTEXTURE));
+            GuiMgr.SetEquipTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)eEquipCardsDataProperty.PIC));
 
-            int equipStarLevel = cards.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STARLEVEL);
+            int equipStarLevel = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.ADVANCED_NUM);
             int equipLevel = cards.GetLevel();            
 
 
-            uiLabelName.text = cards.itfDataProperty.ToString((uint)eCardsDataProperty.CARDSDATAPROPERTY_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((uint)eEquipCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
 
-            uiSliderUnTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eEquipCardsEnum.E_EQUIPEXP) / 5.0f;
+            uiSliderUnTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eEquipCardsDataProperty.STAR_LEVEL) / 5.0f;
             labelLevel.text = "Lv." + equipLevel.ToString();
 
             UILabel uiLabelUse = GuiMgr.GetComponentOnParent<UILabel>(objOtherCards, "LabelUse");
@@ -691,7 +691,7 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
             if (bIsUsed)
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
@@ -763,15 +763,15 @@ public class VirtualBagPanel : MonoBehaviour
                 return;
             }
 
-            GuiMgr.SetTeamIconTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)eTeamIconEnumCards.E_TEAMICON_TEAMLOGOTEXTURE));
+            GuiMgr.SetTeamIconTexture(ref uiTexHead, cards.itfDataProperty.ToString((uint)eTeamIconDataProperty.PIC));
 
-            int teamIconStarLevel = cards.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STARLEVEL);
+            int teamIconStarLevel = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.ADVANCED_NUM);
             int teamIconLevel = cards.GetLevel();
 
-            uiLabelName.text = cards.itfDataProperty.ToString((uint)eCardsDataProperty.CARDSDATAPROPERTY_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((uint)eTeamIconDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
 
-            uiSliderTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eTeamIconEnumCards.E_TEAMICON_TEAMLOGOEXP) / 5.0f;
+            uiSliderTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eTeamIconDataProperty.STAR_LEVEL) / 5.0f;
 
             UILabel labelLevel = GuiMgr.GetComponentOnParent<UILabel>(objOtherCards, "LabelLevel");
             if (null != labelLevel)
@@ -785,7 +785,7 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
             if (bIsUsed)
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
@@ -863,15 +863,15 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            GuiMgr.SetBabyHalfTexture(ref uiTexHead, cardBaby.itfDataProperty.ToString((uint)eBabyEnumDataProperty.E_BABY_ICONID));
+            GuiMgr.SetBabyHalfTexture(ref uiTexHead, cardBaby.itfDataProperty.ToString((uint)eBabyCardsDataProperty.PIC));
 
-            int babyStarLevel = cards.itfBaseProperty.ToInt((uint)eBaseProperty.CARDSBASEPROPERTY_STARLEVEL);
+            int babyStarLevel = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.ADVANCED_NUM);
             int babyLevel = cards.GetLevel();
 
 
-            uiLabelName.text = cards.itfDataProperty.ToString((uint)eCardsDataProperty.CARDSDATAPROPERTY_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((uint)eBabyCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
-            uiSliderUnTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eBabyEnumDataProperty.E_BABY_EXP) / 5.0f;
+            uiSliderUnTeamIconProgress.sliderValue = cards.itfDataProperty.ToFloat((uint)eBabyCardsDataProperty.STAR_LEVEL) / 5.0f;
             labelLevel.text = "Lv." + babyLevel.ToString();
 
             UILabel uiLabelUse = GuiMgr.GetComponentOnParent<UILabel>(objOtherCards, "LabelUse");
@@ -880,7 +880,7 @@ public class VirtualBagPanel : MonoBehaviour
             {
                 return;
             }
-            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eBaseProperty.CARDSBASEPROPERTY_INUSE);
+            bool bIsUsed = cards.itfBaseProperty.ToBool((uint)eCardsBaseProperty.Use);
             if (bIsUsed)
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
@@ -1047,9 +1047,9 @@ public class VirtualBagPanel : MonoBehaviour
         tagEntityCardsBasePropertyChangeEvent baseProperty = baseEvent as tagEntityCardsBasePropertyChangeEvent;
         if (null != baseProperty)
         {
-            if (baseProperty.uProperty == (uint)eBaseProperty.CARDSBASEPROPERTY_STATE
-                    || baseProperty.uProperty == (uint)eBaseProperty.CARDSBASEPROPERTY_INUSE
-                    || baseProperty.uProperty == (uint)eBaseProperty.CARDSBASEPROPERTY_LEVEL)
+            if (baseProperty.uProperty == (uint)eCardsBaseProperty.PlayerCradsState
+                    || baseProperty.uProperty == (uint)eCardsBaseProperty.Use
+                    || baseProperty.uProperty == (uint)eCardsBaseProperty.LEVEL)
             {
                 // Only state, in-use and level changes refresh rows in place; they redraw existing
                 // rows but do not re-run the filter, so a card that stops matching stays listed

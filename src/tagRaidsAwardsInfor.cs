@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using zlib;
 
 //扫荡通用奖励信息
 public class tagRaidsAwardsInfor
