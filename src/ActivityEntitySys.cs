@@ -511,7 +511,7 @@ public class ActivityEntitySys :BaseSystem
             int iLevel = Global.GetMainPlayer().GetPropertyInt(eRoleBaseProperty.LEVEL);
             for(int i = 0; i != itfListtagActivityTitle.Count ; ++i)
             {
-                if(itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Rank_Type)
+                if(itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Level)
                 {
                     for(int j = 0; j != itfListtagActivityTitle[i].m_ListTagShowInfo.Count;  ++j )
                     {
@@ -805,7 +805,7 @@ public class ActivityEntitySys :BaseSystem
 
             for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
             {
-                if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Time_Charge)
+                if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Training)
                 {
                     // Timed training allows at most 9 sessions in total and 3 per day. Beyond
                     // either limit the row is never claimable.
@@ -866,7 +866,7 @@ public class ActivityEntitySys :BaseSystem
                     actEvent.nActiveActivityNum = activeCount;
                     Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.Entity_EVENT_ACTIVITY_ACTIVE, actEvent);
                 }
-                if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Special_Time_Charge)
+                if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_SpecialTraining)
                 {
                     
                     int min = srvTime.Minute;
@@ -1098,8 +1098,8 @@ public class ActivityEntitySys :BaseSystem
                                 showInfo.nButtonState = StringKit.toInt(infoArr.Value[4].getValueString());
 
                                 // [每日签到,活动期间豪华签到]
-                                if (actTitle.nMType == (int)eActivityTitleMType.EActivity_Rank_Type
-                                    || actTitle.nMType == (int)eActivityTitleMType.EActivity_Continuity_Charge
+                                if (actTitle.nMType == (int)eActivityType.E_Activity_Level
+                                    || actTitle.nMType == (int)eActivityType.E_Activity_Login
                                     || actTitle.nMType == (int)eActivityTitleMType.EActivity_Daily_Continuity_Charge
                                     || actTitle.nMType == (int)eActivityTitleMType.EActivity_Time_Continuity_Charge)
                                 {
@@ -1151,7 +1151,7 @@ public class ActivityEntitySys :BaseSystem
                                             // read it locally. 48001 and 48002 take the player's
                                             // money and rmb, and other ids take the bag count.
                                             // Event handlers can then keep the progress live.
-                                            if (actTitle.nMType == (int)eActivityTitleMType.EActivity_Base_Charge)
+                                            if (actTitle.nMType == (int)eActivityType.E_Activity_Exchange)
                                             {
                                                 if (tagCond.nConditId == 48001)
                                                 {
@@ -1262,8 +1262,8 @@ public class ActivityEntitySys :BaseSystem
                                 // is met and claims remain. Example: 2 of 2 conditions met with
                                 // nDoneNum 0 of nTotalNum 1 gives true. A row with no conditions
                                 // passes the first test as well.
-                                if (actTitle.nMType == (int)eActivityTitleMType.EActivity_Base_Charge ||
-                                    actTitle.nMType == (int)eActivityTitleMType.EActivity_Inner_Charge)
+                                if (actTitle.nMType == (int)eActivityType.E_Activity_Exchange ||
+                                    actTitle.nMType == (int)eActivityType.E_Activity_Collect)
                                 {
                                     int bGetnum = 0;
                                     for(int p = 0 ; p != showInfo.tagListItemCondition.Count ; ++p)
@@ -1536,7 +1536,7 @@ public class ActivityEntitySys :BaseSystem
 
                     for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                     {
-                        if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Continuity_Charge)
+                        if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Login)
                         {
 
                             for (int j = 0; j != itfListtagActivityTitle[i].m_ListTagShowInfo.Count; ++j)
@@ -1693,7 +1693,7 @@ public class ActivityEntitySys :BaseSystem
 
                     for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                     {
-                        if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Rank_Type)
+                        if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Level)
                         {
 
                             for (int j = 0; j != itfListtagActivityTitle[i].m_ListTagShowInfo.Count; ++j)
@@ -1853,7 +1853,7 @@ public class ActivityEntitySys :BaseSystem
                     {
                         for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                         {
-                            if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Time_Charge)
+                            if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Training)
                             {
                                 itfListtagActivityTitle[i].m_tagTraining.nTotalTrainingNum = StringKit.toInt(arrayMsg.Value[0].getValueString());
 
@@ -1936,7 +1936,7 @@ public class ActivityEntitySys :BaseSystem
                 {
                     for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                     {
-                        if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Special_Time_Charge)
+                        if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_SpecialTraining)
                         {
                             itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingNum = StringKit.toInt(arrayMsg.Value[0].getValueString());
 
@@ -2004,9 +2004,9 @@ public class ActivityEntitySys :BaseSystem
                     // 1 累积充值, 其他 每日累积充值
                     int ntype = StringKit.toInt(arrayMsg.Value[0].getValueString());
                     if (ntype == 1)
-                        ntype = (int)eActivityTitleMType.EActivity_totalRecharge;
+                        ntype = (int)eActivityType.E_Activity_CountRecharge;
                     else
-                        ntype = (int)eActivityTitleMType.EActivity_DailyTotalRecharge;
+                        ntype = (int)eActivityType.E_Activity_SingleRecharge;
                     
 
                     //额度
@@ -2026,7 +2026,7 @@ public class ActivityEntitySys :BaseSystem
                                     // one up to nTotalNum. Example: done 1 of total 3 becomes 2
                                     // and stays claimable only if the server status is neither -1
                                     // nor 1.
-                                    if (ntype == (int)eActivityTitleMType.EActivity_DailyTotalRecharge)
+                                    if (ntype == (int)eActivityType.E_Activity_SingleRecharge)
                                     {
                                         itfListtagActivityTitle[i].m_ListTagShowInfo[j].nDoneNum++;
                                         // Reaching the cap fixes the row as not claimable (state
@@ -2195,7 +2195,7 @@ public class ActivityEntitySys :BaseSystem
 
                     for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                     {
-                        if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Inner_Charge)
+                        if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Collect)
                         {
                             for (int j = 0; j != itfListtagActivityTitle[i].m_ListTagShowInfo.Count; ++j)
                             {
@@ -2367,7 +2367,7 @@ public class ActivityEntitySys :BaseSystem
 
                     for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
                     {
-                        if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Base_Charge)
+                        if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Exchange)
                         {
                             for (int j = 0; j != itfListtagActivityTitle[i].m_ListTagShowInfo.Count; ++j)
                             {
@@ -2565,7 +2565,7 @@ public class ActivityEntitySys :BaseSystem
     {
         for( int i = 0 ; i != itfListtagActivityTitle.Count; ++i)
         {
-            if(itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Time_Charge)
+            if(itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_Training)
             {
                 //跨天后训练刷新
                 int srvTime = Global.GetSingel().GetSrvTime();
@@ -2645,7 +2645,7 @@ public class ActivityEntitySys :BaseSystem
     {
         for (int i = 0; i != itfListtagActivityTitle.Count; ++i)
         {
-            if (itfListtagActivityTitle[i].nMType == (int)eActivityTitleMType.EActivity_Special_Time_Charge)
+            if (itfListtagActivityTitle[i].nMType == (int)eActivityType.E_Activity_SpecialTraining)
             {
                 //获取上次专属训练时间
                 int srvTime = Global.GetSingel().GetSrvTime();

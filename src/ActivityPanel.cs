@@ -1701,7 +1701,7 @@ public class ActivityPanel : BasePanel
 
                         // The background sprite name is "card_" followed by the rank. For example,
                         // rank 3 gives "card_3".
-                        int iNeedColor = tmpCards.itfDataProperty.ToInt((uint)PlayerCardsProerty.PP_RANK);
+                        int iNeedColor = tmpCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                         uiBackground.spriteName = "card_" + iNeedColor.ToString();
                     }
                 }
@@ -1718,7 +1718,7 @@ public class ActivityPanel : BasePanel
                     {
                         uiBackground.gameObject.SetActive(true);
 
-                        int iNeedColor = tmpCards.itfDataProperty.ToInt((uint)GeneralCardsProperty.GCP_COLOR);
+                        int iNeedColor = tmpCards.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
                         uiBackground.spriteName = "card_" + iNeedColor.ToString();
                     }
                 }
@@ -1824,8 +1824,8 @@ public class ActivityPanel : BasePanel
                     uiTextureItem.gameObject.SetActive(true);
                     uiLabelItemName.gameObject.SetActive(true);
                     objMonkAndDamondBack.SetActive(true);
-                    GuiMgr.SetPropTexture(ref uiTextureItem, tmpCards.itfDataProperty.ToString((uint)ItemsProperty.IP_ICON));
-                    uiLabelItemName.text = tmpCards.itfDataProperty.ToString((uint)ItemsProperty.IP_NAME) + "x" + tagShowGift.nShowGiftNum.ToString();
+                    GuiMgr.SetPropTexture(ref uiTextureItem, tmpCards.itfDataProperty.ToString((uint)eItemDataProperty.PIC));
+                    uiLabelItemName.text = tmpCards.itfDataProperty.ToString((uint)eItemDataProperty.NAME) + "x" + tagShowGift.nShowGiftNum.ToString();
                 }               
             }            
         }
@@ -2102,7 +2102,7 @@ public class ActivityPanel : BasePanel
         }
 
         // G02 头像,位置图片,位置
-        GuiMgr.SetPlayerHeadTexture(ref uiTextureHead, pCard.itfDataProperty.ToString((uint)PlayerCardsProerty.PP_PICTURE));
+        GuiMgr.SetPlayerHeadTexture(ref uiTextureHead, pCard.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
         UpdatePlayerPosPicAndPosName(uiSpritePos, uiLabelPosName, pCard);
 
         // 背景颜色
@@ -2112,7 +2112,7 @@ public class ActivityPanel : BasePanel
         // card.
         uiLabelCapacityNum.text = (((PlayerCards)pCard).GetAbilityVal(ePlayerCardsSmallStations.NONE)).ToString();
         // Potential divided by 5 gives the slider value. For example, 3 gives 0.6.
-        uiSliderProgress.sliderValue = (float)pCard.itfDataProperty.ToFloat((uint)PlayerCardsProerty.PP_POTENTIAL) / 5;
+        uiSliderProgress.sliderValue = (float)pCard.itfDataProperty.ToFloat((uint)ePlayerCardsDataProperty.STAR_LEVEL) / 5;
 
         // C01
         int iKind = int.Parse(strArray[1]);
@@ -2155,7 +2155,7 @@ public class ActivityPanel : BasePanel
     // 玩家头像挂件
     public void UpdatePlayerPosPicAndPosName(UISprite SpritePos, UILabel LabelPos, Cards cards)
     {
-        int nCardsPos = cards.itfDataProperty.ToInt((uint)CardsProerty.CP_CARD_PROFESSION);
+        int nCardsPos = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
         if (nCardsPos == 1)
         {
             LabelPos.text = "@{996}@";

@@ -153,10 +153,10 @@ public class AdvancedEntitySys : BaseSystem
                     }
 
                     //设置新的潜力和等级
-                    cardRole.SetBaseProperty<int>((uint)eCardBaseProperty.POTENTIALITY, m_nMaxLevel);
+                    cardRole.SetBaseProperty<int>((uint)eCardsBaseProperty.MAX_LEVEL, m_nMaxLevel);
                     // POTENTIALITY takes the max level from index 1, and LEVEL takes the level
                     // from index 3.
-                    cardRole.SetBaseProperty<int>((uint)eCardBaseProperty.LEVEL, cardLevel);
+                    cardRole.SetBaseProperty<int>((uint)eCardsBaseProperty.LEVEL, cardLevel);
                 }
             }
             // The animation panel opens before the advance panel closes.

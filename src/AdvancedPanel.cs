@@ -188,8 +188,8 @@ public class AdvancedPanel : BasePanel
         uilabelOrganizeVal.text = DataManager.GetLanguage(763u);
         uilabelDefendVal.text = DataManager.GetLanguage(594u);
         // Shows current attack, then current plus a flat 10. For example, 50 becomes "50->60".
-        uilabelAttackVal.text = uilabelAttackVal.text + " " + cards.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_ATTACK) + "->"
-        + (cards.itfBaseProperty.ToInt((uint)ePlayerCardProperty.PCP_ATTACK) + 10).ToString();
+        uilabelAttackVal.text = uilabelAttackVal.text + " " + cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.MAX_LEVEL) + "->"
+        + (cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.MAX_LEVEL) + 10).ToString();
         // Shows ability raised by 5 percent, with the increase truncated to an int. For example,
         // 107 gives 107 + 5 = 112.
         uilabelOrganizeVal.text = uilabelOrganizeVal.text + " " + (((PlayerCards)cards).GetAbilityVal(ePlayerCardsSmallStations.NONE) + (int)(((PlayerCards)cards).GetAbilityVal(ePlayerCardsSmallStations.NONE) * 0.05)).ToString();
@@ -200,7 +200,7 @@ public class AdvancedPanel : BasePanel
             return;
         }
         List<tagSkill> listSkill = null;
-        unitySys.GetSkillList(cards.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID), out listSkill);
+        unitySys.GetSkillList(cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), out listSkill);
         if(listSkill == null)
         {
             return;
@@ -213,7 +213,7 @@ public class AdvancedPanel : BasePanel
             {
                 if(temp.bLock)
                 {
-                    uilabelDefendVal.text = uilabelDefendVal.text + " " + temp.dataProperty.ToString((uint)eSkillInfo.NAME);
+                    uilabelDefendVal.text = uilabelDefendVal.text + " " + temp.dataProperty.ToString((uint)eSkillDataProperty.NAME);
                     break;
                 }
             }
@@ -234,7 +234,7 @@ public class AdvancedPanel : BasePanel
         {
             return;
         }
-        int nCardTypeId = cards.itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_SID);
+        int nCardTypeId = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID);
         BagEntitySys bagEntitySys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
         if(bagEntitySys == null)
         {
@@ -242,7 +242,7 @@ public class AdvancedPanel : BasePanel
         }
         // The rule row read is the card's current rule number plus one, the next grade. For
         // example, rule 2 reads row 3.
-        int nRuleNum = cards.itfBaseProperty.ToInt((uint)eCardsAdvanceType.CPAT_REMOULDRULE);
+        int nRuleNum = cards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.ADVANCED_NUM);
         Property property = DataManager.GetSingel().itfAdvancedPropertyLoader.GetProperty(nRuleNum + 1);
         if(property == null)
         {
@@ -250,21 +250,21 @@ public class AdvancedPanel : BasePanel
         }
         // Star count picks an entry from the "&"-separated lists, counted from 1. For example, a
         // 3-star card reads the third entry.
-        int nRole = cards.itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_STARS);
+        int nRole = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
         if(nRole < 1)
         {
             return;
         }
         // The return fires when the list has fewer entries than the card has stars, and also for
         // cards below 1 star.
-        string[] strCarNum = property.ToMultiString((uint)eAdvancedPropertyRole.RULE_CARDNUM,"&");
+        string[] strCarNum = property.ToMultiString((uint)ePlayerCardsAdvancedDataProperty.ADVANCED_CARDS_NUM,"&");
         if(strCarNum == null || nRole > strCarNum.Length)
         {
             return;
         }
         // int.Parse throws on a non-numeric entry.
         int nCardNum = int.Parse(strCarNum[nRole - 1]);
-        string[] strItemNum = property.ToMultiString((uint)eAdvancedPropertyRole.RULE_ITEMNUM, "&");
+        string[] strItemNum = property.ToMultiString((uint)ePlayerCardsAdvancedDataProperty.ADVANCED_DRUG_NUM, "&");
         if(strItemNum == null || nRole > strItemNum.Length)
         {
             return;
@@ -296,13 +296,13 @@ public class AdvancedPanel : BasePanel
         UITexture uiTextCardIcon = GuiMgr.GetComponentOnParent<UITexture>(m_objBtnMateriaCard, "Background");
         if(uiTextCardIcon != null)
         {
-            GuiMgr.SetPlayerHalfTexture(ref uiTextCardIcon, cards.itfDataProperty.ToString((uint)ePlayerCardDataProperty.PCDP_ICONID));
+            GuiMgr.SetPlayerHalfTexture(ref uiTextCardIcon, cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
         }
         //材料正式卡的等级，几星卡
         UISprite uiSpriteCardRole = GuiMgr.GetComponentOnParent<UISprite>(m_objBtnMateriaCard, "BlackBackgroundStar");
         if(uiSpriteCardRole != null)
         {
-            int nStar = cards.itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_STARS);
+            int nStar = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
             uiSpriteCardRole.spriteName = "card_" + nStar.ToString();
         }
         //材料道具药的拥有数量
@@ -340,8 +340,8 @@ public class AdvancedPanel : BasePanel
         }
         for(int i = 0; i != bagEntitySys.itfCardsMgr.itfListPlayerCrads.Count; i++)
         {
-            if(bagEntitySys.itfCardsMgr.itfListPlayerCrads[i].itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_SID).CompareTo(nSid) == 0
-            && card.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID).CompareTo(bagEntitySys.itfCardsMgr.itfListPlayerCrads[i].itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID)) != 0)
+            if(bagEntitySys.itfCardsMgr.itfListPlayerCrads[i].itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID).CompareTo(nSid) == 0
+            && card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID).CompareTo(bagEntitySys.itfCardsMgr.itfListPlayerCrads[i].itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID)) != 0)
             {
                 nCount ++;
             }
@@ -391,7 +391,7 @@ public class AdvancedPanel : BasePanel
             }
             m_uiSelectScorllViewEx.ClearAllItem();
             int nItemNum = 0;
-            int nSid = cards.itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_SID);
+            int nSid = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID);
             //添加满足条件的正式卡
             for(int j = bagEntitySys.itfCardsMgr.itfListPlayerCrads.Count - 1; j >= 0 ; j --)
             {
@@ -399,8 +399,8 @@ public class AdvancedPanel : BasePanel
                 {
                     break;
                 }
-                if(bagEntitySys.itfCardsMgr.itfListPlayerCrads[j].itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_SID) == nSid 
-                && cards.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID).CompareTo(bagEntitySys.itfCardsMgr.itfListPlayerCrads[j].itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID)) != 0 )
+                if(bagEntitySys.itfCardsMgr.itfListPlayerCrads[j].itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.INDEX_ID) == nSid 
+                && cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID).CompareTo(bagEntitySys.itfCardsMgr.itfListPlayerCrads[j].itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID)) != 0 )
                 {
                     // Index increments before the add, so items are numbered from 1.
                     // AddSelectScorllViewItem relies on that when it creates pages.
@@ -479,14 +479,14 @@ public class AdvancedPanel : BasePanel
         UITexture uiTextSelectCardHeadIcon = GuiMgr.GetComponentOnParent<UITexture>(objCard, "SpriteHead");
         if(uiTextSelectCardHeadIcon != null)
         {
-            GuiMgr.SetPlayerHeadTexture(ref uiTextSelectCardHeadIcon, cards.itfDataProperty.ToString((uint)ePlayerCardDataProperty.PCDP_ICONID));
+            GuiMgr.SetPlayerHeadTexture(ref uiTextSelectCardHeadIcon, cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
         }
 
         UILabel uilabelGUIDValue = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelGUID");
         if(uilabelGUIDValue != null)
         {
             // The UID written here is read back by OnAdvancedBtnClick to build the material list.
-            uilabelGUIDValue.text = cards.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID);
+            uilabelGUIDValue.text = cards.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
         }
         UILabel uilabelLevelValue = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelLevel");
         if(uilabelLevelValue != null)
@@ -496,12 +496,12 @@ public class AdvancedPanel : BasePanel
         UILabel uilabelNameValue = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelName");
         if(uilabelNameValue != null)
         {
-            uilabelNameValue.text = cards.itfDataProperty.ToString((uint)ePlayerCardDataProperty.PCDP_NAME);
+            uilabelNameValue.text = cards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
         }
         UISlider uiSliderStarLevel = GuiMgr.GetComponentOnParent<UISlider>(objCard, "Progress BarStarLevel");
         if(uiSliderStarLevel != null)
         {
-            float fStar = (float)cards.itfDataProperty.ToFloat((uint)ePlayerCardDataProperty.PCDP_STARS);
+            float fStar = (float)cards.itfDataProperty.ToFloat((uint)ePlayerCardsDataProperty.STAR_LEVEL);
             // Slider is stars out of 5. For example, 3 stars gives 0.6.
             uiSliderStarLevel.sliderValue = fStar / 5;
         }
@@ -513,7 +513,7 @@ public class AdvancedPanel : BasePanel
         //PosName,BakcGourdBg
         UISprite uiSpriteGreenIcon = GuiMgr.GetComponentOnParent<UISprite>(objCard, "SpriteGreen");
         UILabel uilabelPosName = GuiMgr.GetComponentOnParent<UILabel>(objCard, "LabelPosName");
-        ePlayerCardsBigStations ePCBSBigStation = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((uint)ePlayerCardDataProperty.PCDP_BIG_POSITION);
+        ePlayerCardsBigStations ePCBSBigStation = (ePlayerCardsBigStations)cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
         // Positions outside these four cases leave the position label and icon as the template had
         // them.
         switch(ePCBSBigStation)
@@ -832,7 +832,7 @@ public class AdvancedPanel : BasePanel
                 else
                 {
                     // The target UID must be set before SendAdvanceMsg.
-                    advancedEntitySys.m_nAdvanceCardId = advancedEntitySys.itfAdvancedCard.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID);
+                    advancedEntitySys.m_nAdvanceCardId = advancedEntitySys.itfAdvancedCard.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
                     advancedEntitySys.SendAdvanceMsg();
                 }
             }
@@ -842,7 +842,7 @@ public class AdvancedPanel : BasePanel
                 // Item payment sends "0" in place of a card list, replacing anything collected
                 // above.
                 advancedEntitySys.strMaterial = "0";
-                advancedEntitySys.m_nAdvanceCardId = advancedEntitySys.itfAdvancedCard.itfBaseProperty.ToString((uint)ePlayerCardProperty.PCP_UID);
+                advancedEntitySys.m_nAdvanceCardId = advancedEntitySys.itfAdvancedCard.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
                 advancedEntitySys.SendAdvanceMsg();
             }
         }

@@ -297,8 +297,8 @@ public class AnimationMatchBeginPanel : MonoBehaviour
         {
             return -1;
         }
-        int nPosStationOne = cardOne.itfDataProperty.ToInt((uint)PlayerPropertyIndexOrder.CSID_10_CARDS_POST_STATION);
-        int nPosStationTwo = cadrTwo.itfDataProperty.ToInt((uint)PlayerPropertyIndexOrder.CSID_10_CARDS_POST_STATION);
+        int nPosStationOne = cardOne.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
+        int nPosStationTwo = cadrTwo.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
         return (nPosStationOne < nPosStationTwo) ? -1 : 1;
     }
 
@@ -447,12 +447,12 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                     UILabel labelName = GuiMgr.GetComponentOnParent<UILabel>(m_arryLineUpBlockPlayer1[i], "LabelName");
                     if (labelName != null)
                     {
-                        labelName.text = card.itfDataProperty.ToString((uint)PlayerPropertyIndexOrder.CSID_2_CARDS_NAME);
+                        labelName.text = card.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
                     }
                     UISprite spriteBg = GuiMgr.GetComponentOnParent<UISprite>(m_arryLineUpBlockPlayer1[i], "Background");
                     if (spriteBg != null)
                     {
-                        int Atk = card.itfDataProperty.ToInt((uint)PlayerPropertyIndexOrder.CSID_3_CARDS_PROFESSION);
+                        int Atk = card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                         spriteBg.spriteName = "yif_" + Atk;
                     }
                     //获取最终坐标
@@ -475,12 +475,12 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                     UILabel labelName = GuiMgr.GetComponentOnParent<UILabel>(m_arryLineUpBlockPlayer2[i], "LabelName");
                     if (labelName != null)
                     {
-                        labelName.text = card.itfDataProperty.ToString((uint)PlayerPropertyIndexOrder.CSID_2_CARDS_NAME);
+                        labelName.text = card.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
                     }
                     UISprite spriteBg = GuiMgr.GetComponentOnParent<UISprite>(m_arryLineUpBlockPlayer2[i], "Background");
                     if (spriteBg != null)
                     {
-                        int Atk = card.itfDataProperty.ToInt((uint)PlayerPropertyIndexOrder.CSID_3_CARDS_PROFESSION);
+                        int Atk = card.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                         spriteBg.spriteName = "yif_" + Atk;
                     }
                     //获取最终坐标
@@ -610,12 +610,12 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                             UILabel labelName = GuiMgr.GetComponentOnParent<UILabel>(objItem, "LabelMemberName");
                             if (labelName != null)
                             {
-                                labelName.text = list[i].propertyData.ToString((uint)PlayerPropertyIndexOrder.CSID_2_CARDS_NAME);
+                                labelName.text = list[i].propertyData.ToString((uint)ePlayerCardsDataProperty.NAME);
                             }
                             labelName = GuiMgr.GetComponentOnParent<UILabel>(objItem, "LabelMemberType");
                             if (labelName != null)
                             {
-                                int type = list[i].propertyData.ToInt((uint)PlayerPropertyIndexOrder.CSID_10_CARDS_POST_STATION);
+                                int type = list[i].propertyData.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
                                 // Position values other than 1 to 4 leave the label's previous
                                 // text in place.
                                 if (type == 1)

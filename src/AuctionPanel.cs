@@ -188,11 +188,11 @@ public class AuctionPanel : BasePanel
                             labelCardmValue.text = vCard.GetAbilityVal(ePlayerCardsSmallStations.NONE).ToString();
                             // The level is divided by 5 to give the slider fraction, so level 3
                             // gives 0.6.
-                            progressCardBar.sliderValue = vCard.itfDataProperty.ToInt((uint)PlayerCardsProperty.ePCP_Level) / 5.0f;
+                            progressCardBar.sliderValue = vCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL) / 5.0f;
 
-                            GuiMgr.SetPlayerHalfTexture(ref tHalf, vCard.itfDataProperty.ToString((uint)PlayerCardsProperty.ePCP_HeadIcon));
+                            GuiMgr.SetPlayerHalfTexture(ref tHalf, vCard.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
 
-                            ePlayerCardsBigStations BigType = (ePlayerCardsBigStations)vCard.itfDataProperty.ToInt((uint)PlayerCardsProperty.ePCP_StationType);
+                            ePlayerCardsBigStations BigType = (ePlayerCardsBigStations)vCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
                             switch (BigType)
                             {
                                 case ePlayerCardsBigStations.FORWARD:
@@ -363,7 +363,7 @@ public class AuctionPanel : BasePanel
             // The default bid is the current top price plus one step, so 1000 plus 50 gives 1050.
             labelSelfPriceVal.text = (t.curMaxPrice + t.curPlayerOnce).ToString();
             //如果元宝大于最高价则可以购买
-            imageBtnConfirm.isEnabled = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)EntityAttribute.ATTRIBUTE_NOCODE_YB) > t.curMaxPrice + t.curPlayerOnce ? true : false;
+            imageBtnConfirm.isEnabled = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.RMB) > t.curMaxPrice + t.curPlayerOnce ? true : false;
         }
     }
 
@@ -433,7 +433,7 @@ public class AuctionPanel : BasePanel
         tagAuctionInfo t = m_AuctionSys.itfAuctionInfo;
         if (Global.GetMainPlayer() != null && t != null)
         {
-            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)EntityAttribute.ATTRIBUTE_NOCODE_YB);
+            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.RMB);
             UILabel labelSelfPriceVal = GuiMgr.GetComponentOnParent<UILabel>(m_ConfirmAuctionPanel, "LabelSelfPriceValue");
             if (labelSelfPriceVal == null)
             {
@@ -459,7 +459,7 @@ public class AuctionPanel : BasePanel
         tagAuctionInfo t = m_AuctionSys.itfAuctionInfo;
         if (Global.GetMainPlayer() != null && t != null)
         {
-            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)EntityAttribute.ATTRIBUTE_NOCODE_YB);
+            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.RMB);
             UILabel labelSelfPriceVal = GuiMgr.GetComponentOnParent<UILabel>(m_ConfirmAuctionPanel, "LabelSelfPriceValue");
             if (labelSelfPriceVal == null)
             {
@@ -485,7 +485,7 @@ public class AuctionPanel : BasePanel
         tagAuctionInfo t = m_AuctionSys.itfAuctionInfo;
         if (Global.GetMainPlayer() != null && t != null)
         {
-            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)EntityAttribute.ATTRIBUTE_NOCODE_YB);
+            int mPayGold = Global.GetMainPlayer().itfBaseProperty.ToInt((uint)eRoleBaseProperty.RMB);
             UILabel labelSelfPriceVal = GuiMgr.GetComponentOnParent<UILabel>(m_ConfirmAuctionPanel, "LabelSelfPriceValue");
             if (labelSelfPriceVal == null)
             {

@@ -80,7 +80,7 @@ public class BabyCheerleaderPanel : BasePanel {
         if (changeEvent != null)
         {
             if ((changeEvent.cardsType == eCardsType.E_CARDS_BABY)
-             || (changeEvent.uProperty == (uint)EPropertyEnum.E_PROPERTY_BABY))
+             || (changeEvent.uProperty == (uint)eCardsBaseProperty.Use))
             {
                 RefreshPanel();
             }

@@ -199,7 +199,7 @@ public class BabyEntitySys : BaseSystem
                             return;
                         }
                         //取消上一个装备上的卡牌
-                        oldCard.itfBaseProperty.SetProperty((uint)eCardBaseProperty.USE, false);
+                        oldCard.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.Use, false);
 
                     }
                     m_arrayCurUseBabyCards[m_iCurSelectIndex][0] = m_iCurSelectCardGuid;
@@ -209,7 +209,7 @@ public class BabyEntitySys : BaseSystem
                 // The first positive bonus, in the order power, energy, exp then money, picks the
                 // property and the text.
                 Cards card = bagSys.itfCardsMgr.GetCards(eCardsType.E_CARDS_BABY, m_iCurSelectCardGuid);
-                card.itfBaseProperty.SetProperty((uint)eCardBaseProperty.USE, m_bIsUse);
+                card.itfBaseProperty.SetProperty((uint)eCardsBaseProperty.Use, m_bIsUse);
                 eBabyCardsDataProperty ebabyPro = eBabyCardsDataProperty.MAX;
 
                 string babyProValInInt = string.Empty;
@@ -383,7 +383,7 @@ public class BabyEntitySys : BaseSystem
     public void OnCardsBasePropertChangeEvent(tagBaseEvent baseEvent)
     {
         tagEntityCardsBasePropertyChangeEvent tempEvt = baseEvent as tagEntityCardsBasePropertyChangeEvent;
-        if (tempEvt != null && tempEvt.cardsType == eCardsType.E_CARDS_BABY && tempEvt.uProperty == (uint)eCardBaseProperty.LEVEL)
+        if (tempEvt != null && tempEvt.cardsType == eCardsType.E_CARDS_BABY && tempEvt.uProperty == (uint)eCardsBaseProperty.LEVEL)
         {
             // A baby card's level change can change its bonus, so the config is reloaded.
             GetCurUseBabyCardsConfig();

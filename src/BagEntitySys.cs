@@ -848,7 +848,7 @@ public class BagEntitySys : BaseSystem
         Cards card = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, eGuid);
         if (card != null)
         {
-            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), eGuid);
+            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), eGuid);
 
         }
     }
@@ -862,7 +862,7 @@ public class BagEntitySys : BaseSystem
         Cards card = m_CardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, eGuid);
         if (card != null)
         {
-            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)dataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), "0");
+            SendUpdateEquipMsg(card.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.TYPE), card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID), "0");
         }
     }
 
@@ -1258,7 +1258,7 @@ public class BagEntitySys : BaseSystem
         {
             for (int i = 0; i != itfCardsMgr.itfListTeamIconCrads.Count; ++i)
             {
-                int sidCard = itfCardsMgr.itfListTeamIconCrads[i].itfDataProperty.ToInt((uint)dataProperty.SID);
+                int sidCard = itfCardsMgr.itfListTeamIconCrads[i].itfDataProperty.ToInt((uint)eTeamIconDataProperty.INDEX_ID);
                 if (sidCard == nsid)
                 {
                     ++num;
@@ -1269,7 +1269,7 @@ public class BagEntitySys : BaseSystem
         {
             for (int i = 0; i != itfCardsMgr.itfListEquipCrads.Count; ++i)
             {
-                int sidCard = itfCardsMgr.itfListEquipCrads[i].itfDataProperty.ToInt((uint)dataProperty.SID);
+                int sidCard = itfCardsMgr.itfListEquipCrads[i].itfDataProperty.ToInt((uint)eEquipCardsDataProperty.INDEX_ID);
                 if (sidCard == nsid)
                 {
                     ++num;
@@ -1280,7 +1280,7 @@ public class BagEntitySys : BaseSystem
         {
             for (int i = 0; i != itfCardsMgr.itfListBabyCrads.Count; ++i)
             {
-                int sidCard = itfCardsMgr.itfListBabyCrads[i].itfDataProperty.ToInt((uint)dataProperty.SID);
+                int sidCard = itfCardsMgr.itfListBabyCrads[i].itfDataProperty.ToInt((uint)eBabyCardsDataProperty.INDEX_ID);
                 if (sidCard == nsid)
                 {
                     ++num;

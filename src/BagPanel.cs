@@ -735,7 +735,7 @@ public class BagPanel : BasePanel
             if (uiLabelUse == null || uiSpriteUse == null)
                 return;
 
-            if (cards.itfBaseProperty.ToBool((int)eTeamEmblemCardsBP.ETEBP_EQUIPEN))
+            if (cards.itfBaseProperty.ToBool((int)eCardsBaseProperty.Use))
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
                 uiSpriteUse.spriteName = "tibu_zhuangb";
@@ -793,14 +793,14 @@ public class BagPanel : BasePanel
             if (uiTextureHead == null)
                 return;
 
-            GuiMgr.SetBabyHalfTexture(ref uiTextureHead, babyCard.itfDataProperty.ToString((int)eBabyCardsDP.EBCDP_TEXTURE_NAME));
+            GuiMgr.SetBabyHalfTexture(ref uiTextureHead, babyCard.itfDataProperty.ToString((int)eBabyCardsDataProperty.PIC));
 
-            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eBabyCardsBP.EBCBP_EVOLUTION_TOP);
+            int nEvoluationTopVal = cards.itfBaseProperty.ToInt((int)eCardsBaseProperty.MAX_LEVEL);
             int nLevel = cards.GetLevel();
 
-            uiLabelName.text = cards.itfDataProperty.ToString((int)eBabyCardsDP.EBCDP_NAME);
+            uiLabelName.text = cards.itfDataProperty.ToString((int)eBabyCardsDataProperty.NAME);
             uiLabelType.text = ((int)type).ToString();
-            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eBabyCardsDP.EBCDP_EXP) / 5.0f;
+            uiSliderStar.sliderValue = cards.itfDataProperty.ToFloat((int)eBabyCardsDataProperty.STAR_LEVEL) / 5.0f;
             uiLablelLv.text = "Lv." + nLevel.ToString();
 
             //是否是进阶等级
@@ -817,7 +817,7 @@ public class BagPanel : BasePanel
             if (uiLabelUse == null || uiSpriteUse == null)
                 return;
 
-            if (cards.itfBaseProperty.ToBool((int)eTeamEmblemCardsBP.ETEBP_EQUIPEN))
+            if (cards.itfBaseProperty.ToBool((int)eCardsBaseProperty.Use))
             {
                 uiLabelUse.text = DataManager.GetLanguage(760);
                 uiSpriteUse.spriteName = "tibu_zhuangb";
@@ -875,18 +875,18 @@ public class BagPanel : BasePanel
             uiTextureHead = GuiMgr.GetComponentOnParent<UITexture>(objPropPanel, "HeadBackground");
             if (uiTextureHead != null)
             {
-                GuiMgr.SetPropTexture(ref uiTextureHead, itemCard.itfDataProperty.ToString((int)ItemCardsDP.E_ICON));
+                GuiMgr.SetPropTexture(ref uiTextureHead, itemCard.itfDataProperty.ToString((int)eItemDataProperty.PIC));
             }
 
             if (uiLabelName != null)
             {
-                uiLabelName.text = itemCard.itfDataProperty.ToString((int)ItemCardsDP.E_NAME);
+                uiLabelName.text = itemCard.itfDataProperty.ToString((int)eItemDataProperty.NAME);
             }
 
             UILabel itemDesc = GuiMgr.GetComponentOnParent<UILabel>(objPropPanel, "LabelInfoTips");
             if (itemDesc != null)
             {
-                itemDesc.text = itemCard.itfDataProperty.ToString((int)ItemCardsDP.E_DESC);
+                itemDesc.text = itemCard.itfDataProperty.ToString((int)eItemDataProperty.INFO);
             }
 
             UILabel uiLabelHasNum = GuiMgr.GetComponentOnParent<UILabel>(objPropPanel, "LabelHasNum");
@@ -896,7 +896,7 @@ public class BagPanel : BasePanel
             }
 
             UILabel uiLabelUse = GuiMgr.GetComponentOnParent<UILabel>(objButtonPropUse, "Label");
-            int itemId = cards.itfDataProperty.ToInt((int)ItemCardsDP.E_ITEM_ID);
+            int itemId = cards.itfDataProperty.ToInt((int)eItemDataProperty.INDEX_ID);
             if (uiLabelUse != null)
             {
                 // These four item ids relabel the use button; OnPropUseClick sends the same ids to
@@ -1345,7 +1345,7 @@ public class BagPanel : BasePanel
                     return;
 
                 //球员ID
-                int nSid = sCards.itfDataProperty.ToInt((int)ePlayerCardsDataPropers.EPCDP_SID);
+                int nSid = sCards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.INDEX_ID);
                 if (itfTeamSys.IsPlayOnSid(nSid))
                 {
                     UIMessageBox.GetSingel().Show("@{754}@", true, null, MessageBoxType.E_BUTTON_TYPE_ONE);
@@ -1538,13 +1538,13 @@ public class BagPanel : BasePanel
         // Only player cards use their star as the rule key. Other types look up the rule with key
         // 0.
         if (eType == eCardsType.E_CARDS_PLAYER)
-            nSid = cards.itfDataProperty.ToInt((int)ePlayerCardsDataPropers.EPCDP_STAR);
+            nSid = cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.STAR_LEVEL);
        
         Property decomposeRule = itfBagSys.GetDecomposeRule(nSid, eType);
         if (decomposeRule != null)
         {
-            string strModel = decomposeRule.ToString((int)eDecomposeProperty.METAL);
-            string strRand = decomposeRule.ToString((int)eDecomposeProperty.GEM);
+            string strModel = decomposeRule.ToString((int)eCardDecomposeRule.CARD_DECOMPOSE_DESCRIPTION);
+            string strRand = decomposeRule.ToString((int)eCardDecomposeRule.CARD_DECOMPOSE_CHIPIC);
             UIMessageBox.GetSingel().ShowCardDecompose("@{560}@", strModel, strRand, OnDecomposeCallBack);
         }
     }

@@ -704,7 +704,7 @@ public class CreateRolePanelNew : MonoBehaviour
 
         // Forces star level 2 on the virtual card before the star background and ability are drawn
         // from it.
-        cards.itfBaseProperty.SetProperty<int>((uint)(eBasePropertyInfo.E_STAR), 2);
+        cards.itfBaseProperty.SetProperty<int>((uint)(eCardsBaseProperty.ADVANCED_NUM), 2);
 
         GuiMgr.SetPlayerHeadTexture(ref SpriteHeadTexture, cards.itfDataProperty.ToString(1));
         UpdatePlayerPosPicAndPosName(SpriteGreenType, LabelPosName, cards);
@@ -713,7 +713,7 @@ public class CreateRolePanelNew : MonoBehaviour
         UpdateNameAndStarSmallBack(SpriteNameBack, SpriteStarBack, cards);
         // Level / 5 fills the bar: for example, level 3 gives 0.6. This assumes the level runs
         // from 0 to 5.
-        SliderProgressBar.sliderValue = cards.itfDataProperty.ToFloat((uint)(eBasePropertyInfo.E_LEVEL)) / 5;
+        SliderProgressBar.sliderValue = cards.itfDataProperty.ToFloat((uint)(ePlayerCardsDataProperty.STAR_LEVEL)) / 5;
         // The core player gets a pulsing circle, with alpha moving back and forth between 1 and 0
         // every 0.5 s.
         if (GetCorePlayerId() == m_listMemberId[index])
@@ -756,23 +756,23 @@ public class CreateRolePanelNew : MonoBehaviour
 
     public void UpdatePlayerPosPicAndPosName(UISprite SpritePos, UILabel LabelPos, Cards cards)
     {
-        int nTeamPos = cards.itfDataProperty.ToInt((uint)(ePlayerProperty.E_PLAYER_TEAM_STATION));
-        if (nTeamPos == (int)(eTeamStation.STATION_FORWARD))
+        int nTeamPos = cards.itfDataProperty.ToInt((uint)(ePlayerCardsDataProperty.GOOD_LOC));
+        if (nTeamPos == (int)(ePlayerCardsBigStations.FORWARD))
         {
             LabelPos.text = "@{996}@";
             SpritePos.spriteName = "cardtype1";
         }
-        else if (nTeamPos == (int)(eTeamStation.STATION_MIDFIELDERS))
+        else if (nTeamPos == (int)(ePlayerCardsBigStations.MIDFIELDER))
         {
             LabelPos.text = "@{997}@";
             SpritePos.spriteName = "cardtype2";
         }
-        else if (nTeamPos == (int)(eTeamStation.STATION_FULLBACK))
+        else if (nTeamPos == (int)(ePlayerCardsBigStations.BACKCOURT))
         {
             LabelPos.text = "@{998}@";
             SpritePos.spriteName = "cardtype3";
         }
-        else if (nTeamPos == (int)(eTeamStation.STATION_GOALKEEPER))
+        else if (nTeamPos == (int)(ePlayerCardsBigStations.GOALKEEPER))
         {
             LabelPos.text = "@{999}@";
             SpritePos.spriteName = "cardtype4";
@@ -784,7 +784,7 @@ public class CreateRolePanelNew : MonoBehaviour
         // The small positions for this slot are separated by commas. If the card's small station
         // is among them, bDouble is true and its unmodified ability (NONE) is shown.
         string[] arrayStrSmallPos = arrayStrAllSmallPos[nGuidIndex].Split(",".ToCharArray());
-        string cardStrBaseType = ((PlayerCards)playercards).itfDataProperty.ToString((uint)(ePlayerProperty.E_PLAYER_TEAM_STATION));
+        string cardStrBaseType = ((PlayerCards)playercards).itfDataProperty.ToString((uint)(ePlayerCardsDataProperty.GOOD_LOC));
 
         UISprite SpriteType = GuiMgr.GetComponentOnParent<UISprite>(objPlayer, "PosIcon");
         if (SpriteType != null)
@@ -809,7 +809,7 @@ public class CreateRolePanelNew : MonoBehaviour
         }
 
 
-        string strIndexPos = ((PlayerCards)playercards).itfDataProperty.ToString((uint)(ePlayerProperty.E_PLAYER_SMALL_STATION));
+        string strIndexPos = ((PlayerCards)playercards).itfDataProperty.ToString((uint)(ePlayerCardsDataProperty.SMALL_LOC));
         string cardStrSmallType = string.Empty;
         bool bDouble = false;
 
@@ -895,8 +895,8 @@ public class CreateRolePanelNew : MonoBehaviour
         if (two == null)
             return -1;
 
-        int nPosOne = one.itfDataProperty.ToInt((uint)(ePlayerProperty.E_PLAYER_TEAM_STATION));
-        int nPosTwo = two.itfDataProperty.ToInt((uint)(ePlayerProperty.E_PLAYER_TEAM_STATION));
+        int nPosOne = one.itfDataProperty.ToInt((uint)(ePlayerCardsDataProperty.GOOD_LOC));
+        int nPosTwo = two.itfDataProperty.ToInt((uint)(ePlayerCardsDataProperty.GOOD_LOC));
         if (nPosOne < nPosTwo)
         {
             return -1;

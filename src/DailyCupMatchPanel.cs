@@ -546,9 +546,9 @@ public class DailyCupMatchPanel : BasePanel
                                                         spritePlayerBack1.gameObject.SetActive(true);
                                                         // The card's colour picks the frame sprite, "card_"
                                                         // followed by the colour number.
-                                                        int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)TableParamProperty.CARD_PARAM_COLOUR);
+                                                        int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                                                         spritePlayerBack1.spriteName = "card_" + nPlayerColoe.ToString();
-                                                        GuiMgr.SetPlayerHeadTexture(ref spriteCardPic1, guessCards.itfDataProperty.ToString((uint)TableParamProperty.CARD_PARAM_IMAGE));
+                                                        GuiMgr.SetPlayerHeadTexture(ref spriteCardPic1, guessCards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
                                                         spriteCardPic1.gameObject.SetActive(true);
                                                     }
 
@@ -591,9 +591,9 @@ public class DailyCupMatchPanel : BasePanel
                                                     if (null != spritePlayerBack2)
                                                     {
                                                         spritePlayerBack2.gameObject.SetActive(true);
-                                                        int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)TableParamProperty.CARD_PARAM_COLOUR);
+                                                        int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                                                         spritePlayerBack2.spriteName = "card_" + nPlayerColoe.ToString();
-                                                        GuiMgr.SetPlayerHeadTexture(ref spriteCardPic2, guessCards.itfDataProperty.ToString((uint)TableParamProperty.CARD_PARAM_IMAGE));
+                                                        GuiMgr.SetPlayerHeadTexture(ref spriteCardPic2, guessCards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
                                                         spriteCardPic2.gameObject.SetActive(true);
                                                     }
 
@@ -664,8 +664,8 @@ public class DailyCupMatchPanel : BasePanel
                                                 {
                                                     spritePlayerBack1.gameObject.SetActive(true);
                                                     spriteCardPic1.gameObject.SetActive(true);
-                                                    int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)TableParamProperty.CARD_PARAM_COLOUR);
-                                                    GuiMgr.SetPlayerHeadTexture(ref spriteCardPic1, guessCards.itfDataProperty.ToString((uint)TableParamProperty.CARD_PARAM_IMAGE));
+                                                    int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
+                                                    GuiMgr.SetPlayerHeadTexture(ref spriteCardPic1, guessCards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
                                                     spritePlayerBack1.spriteName = "card_" + nPlayerColoe.ToString();
                                                 }
 
@@ -704,8 +704,8 @@ public class DailyCupMatchPanel : BasePanel
                                                 {
                                                     spritePlayerBack2.gameObject.SetActive(true);
                                                     spriteCardPic2.gameObject.SetActive(true);
-                                                    int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)TableParamProperty.CARD_PARAM_COLOUR);
-                                                    GuiMgr.SetPlayerHeadTexture(ref spriteCardPic2, guessCards.itfDataProperty.ToString((uint)TableParamProperty.CARD_PARAM_IMAGE));
+                                                    int nPlayerColoe = guessCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
+                                                    GuiMgr.SetPlayerHeadTexture(ref spriteCardPic2, guessCards.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
                                                     spritePlayerBack2.spriteName = "card_" + nPlayerColoe.ToString();
                                                 }
 

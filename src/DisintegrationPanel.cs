@@ -161,8 +161,8 @@ public class DisintegrationPanel : MonoBehaviour
             int nPosition = 1;
             foreach (Cards tempCards in ListPlayerCards)
             {
-                ePlayerCradsState PlayerState = (ePlayerCradsState)tempCards.itfBaseProperty.ToInt((uint)PlayerCardsProty.E_CARDS_STATE);
-                int quality = tempCards.itfDataProperty.ToInt((uint)DataProperty_Cards.E_Color);
+                ePlayerCradsState PlayerState = (ePlayerCradsState)tempCards.itfBaseProperty.ToInt((uint)eCardsBaseProperty.PlayerCradsState);
+                int quality = tempCards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
                 // Only cards whose state is the default value and whose colour quality is 3 or
                 // more are listed; positions are counted over listed cards only, so skipped cards
                 // leave no gaps in the pages.
@@ -276,7 +276,7 @@ public class DisintegrationPanel : MonoBehaviour
 
             // The card GUID is kept as the label text; selection, page selection and the breakdown
             // request all identify cards by this text.
-            IndexValueUILable.text = card.itfBaseProperty.ToString((uint)PlayerCardsProty.E_CARDS_GUID);
+            IndexValueUILable.text = card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID);
 
             playerCardIcom.transform.parent = CardRootobj.transform;
             playerCardIcom.transform.localPosition = Vector3.zero;
@@ -397,13 +397,13 @@ public class DisintegrationPanel : MonoBehaviour
         if (cards != null)
         {
             // 取得卡的品质
-            int cardEvolveLevel = cards.itfDataProperty.ToInt((uint)DataProperty_Cards.E_Color);
+            int cardEvolveLevel = cards.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL);
             // 取得分解配置
             Property cardResolve = bagSystem.GetDecomposeRule(cardEvolveLevel, eCardsType.E_CARDS_PLAYER);
             if (cardResolve != null)
             {
                 // 用于存储换算值
-                string[] ConvertValue = cardResolve.ToString((uint)CardPropert3.enBeforeBind).Split(new string[] { "-" }, System.StringSplitOptions.None);
+                string[] ConvertValue = cardResolve.ToString((uint)eCardDecomposeRule.CARD_DECOMPOSE_DESCRIPTION).Split(new string[] { "-" }, System.StringSplitOptions.None);
                 if (ConvertValue.Length == 2)
                 {
                     for (int i = 0; i < ConvertValue.Length; i++)
@@ -411,7 +411,7 @@ public class DisintegrationPanel : MonoBehaviour
                         // A part that is not a number makes int.Parse throw.
                         int nConvertValue = int.Parse(ConvertValue[i]);
                         // 判断橙色不包含蓝色
-                        if (cardResolve.ToInt((uint)CardPropert3.enResolveRuleType) >= (int)em_Resolve_Rule_Type.en_Resolve_Rule_Type01)
+                        if (cardResolve.ToInt((uint)eCardDecomposeRule.CARD_DECOMPOSE_STARTLEVL) >= (int)em_Resolve_Rule_Type.en_Resolve_Rule_Type01)
                         {
                             if (bAdd)
                             {
@@ -424,7 +424,7 @@ public class DisintegrationPanel : MonoBehaviour
                                 m_WillGetNum[0][i] -= nConvertValue;
                             }
                         }
-                        else if (cardResolve.ToInt((uint)CardPropert3.enResolveRuleType) == (int)em_Resolve_Rule_Type.en_Resolve_Rule_Type02)
+                        else if (cardResolve.ToInt((uint)eCardDecomposeRule.CARD_DECOMPOSE_STARTLEVL) == (int)em_Resolve_Rule_Type.en_Resolve_Rule_Type02)
                         {
                             if (bAdd)
                             {

@@ -447,7 +447,7 @@ public class GameMallPanel : BasePanel
         BasePanel panel = GuiMgr.GetSingel().GetBasePanelOnList("ActivityAnchor");
         if (panel != null)
         {
-            panel.OpenTitel((int)eActivityType.E_AT_VIP);
+            panel.OpenTitel((int)eActivityType.E_Activity_FirstRecharge);
         }
     }
 

@@ -291,7 +291,7 @@ public class GuiMgr :  ITimer
         GameObject objEntity = null;
 
         //卡牌类型
-        eCardsType eType = (eCardsType)(byte)card.itfBaseProperty.ToInt((uint)eBaseCardProperty.E_PROPERTY_CARDTYPE);
+        eCardsType eType = (eCardsType)(byte)card.itfBaseProperty.ToInt((uint)eCardsBaseProperty.CardsType);
 
         UILabel uiLabelGUID = null;
         UILabel uiLabelType = null;
@@ -350,9 +350,9 @@ public class GuiMgr :  ITimer
                     }
 
                     //设置名字
-                    uiLabelCardName.text = playerCard.itfDataProperty.ToString((uint)ePlayerCardsPropertyString.E_PLAYERCARDS_PROPERTYSTRING_NAME);
+                    uiLabelCardName.text = playerCard.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.NAME);
 
-                    uiBelongTeam.text = playerCard.itfDataProperty.ToString((uint)ePlayerCardsPropertyString.E_PLAYERCARDS_PROPERTYSTRING_BELONGTEAM);
+                    uiBelongTeam.text = playerCard.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.CLUB);
 
                     //设置属性
                     uiLabelDes.text = playerCard.GetAbilityVal(ePlayerCardsSmallStations.NONE).ToString();
@@ -361,9 +361,9 @@ public class GuiMgr :  ITimer
 
                     
                     //设置卡牌图片
-                    SetPlayerHalfTexture(ref uiSpCardPicture, playerCard.itfDataProperty.ToString((uint)ePlayerCardsPropertyString.E_PLAYERCARDS_PROPERTYSTRING_PICPATH));
+                    SetPlayerHalfTexture(ref uiSpCardPicture, playerCard.itfDataProperty.ToString((uint)ePlayerCardsDataProperty.PIC));
                     //职业
-                    ePlayerCardsBigStations ePos = (ePlayerCardsBigStations)playerCard.itfDataProperty.ToInt((uint)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_POS);
+                    ePlayerCardsBigStations ePos = (ePlayerCardsBigStations)playerCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.GOOD_LOC);
                     switch (ePos)
                     {
                         case ePlayerCardsBigStations.FORWARD:
@@ -387,7 +387,7 @@ public class GuiMgr :  ITimer
                             break;
                     }
                     //星级
-                    uiProStarLevel.sliderValue = playerCard.itfDataProperty.ToInt((uint)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_STARLEVEL) * 1.0f / 5.0f;
+                    uiProStarLevel.sliderValue = playerCard.itfDataProperty.ToInt((uint)ePlayerCardsDataProperty.STAR_LEVEL) * 1.0f / 5.0f;
                     //设置卡牌底图
                     SetPlayerCardsStarLevelBg(ref uiSpEntityBg, ref card);
 
@@ -438,11 +438,11 @@ public class GuiMgr :  ITimer
                     //设置名字
                     uiLabelLevel.text = "lv." + babyCard.GetLevel().ToString();
 
-                    uiLabelCardName.text = babyCard.itfDataProperty.ToString((uint)eBabyCardsPropertyString.E_BABYCARDS_PROPERTYSTRING_NAME);
+                    uiLabelCardName.text = babyCard.itfDataProperty.ToString((uint)eBabyCardsDataProperty.NAME);
                     //设置头像图片
-                    SetBabyHalfTexture(ref uiSpCardPicture, babyCard.itfDataProperty.ToString((uint)eBabyCardsPropertyString.E_BABYCARDS_PROPERTYSTRING_PICPATH));
+                    SetBabyHalfTexture(ref uiSpCardPicture, babyCard.itfDataProperty.ToString((uint)eBabyCardsDataProperty.PIC));
                     //设置星级条数
-                    uiProStarLevel.sliderValue = babyCard.itfDataProperty.ToInt((uint)eBabyCardsPropertyInt.E_BABYCARD_STARLEVEL) * 1.0f / 5.0f;
+                    uiProStarLevel.sliderValue = babyCard.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL) * 1.0f / 5.0f;
 
                     //设置属性
                     List<tagCradsDataPropertEffectAddtion> arrData;
@@ -456,16 +456,16 @@ public class GuiMgr :  ITimer
                             string strValue = var.fVal.ToString() + @"% ";
                             switch (var.uIndex)
                             {
-                                case (uint)ePlayerCardsDataPropertEffect.E_PLAYERCARDS_DATAPROPERTEFF_SHUANGJICHUANCI:
+                                case (uint)eBabyCardsDataProperty.POWER:
                                     uiLabelDes.text = uiLabelDes.text + @"@{838}@ " + strValue;
                                     break;
-                                case (uint)ePlayerCardsDataPropertEffect.E_PLAYERCARDS_DATAPROPERTEFF_WUQIUDUANZHENTISHENGYUAN:
+                                case (uint)eBabyCardsDataProperty.ENERGY:
                                     uiLabelDes.text = uiLabelDes.text + @"@{839}@ " + strValue;
                                     break;
-                                case (uint)ePlayerCardsDataPropertEffect.E_PLAYERCARDS_DATAPROPERTEFF_CHUANQIUZHONGXINTISHENGYUAN:
+                                case (uint)eBabyCardsDataProperty.EXP:
                                     uiLabelDes.text = uiLabelDes.text + @"@{840}@ " + strValue;
                                     break;
-                                case (uint)ePlayerCardsDataPropertEffect.E_PLAYERCARDS_DATAPROPERTEFF_PQDQQLTISHENGYUAN:
+                                case (uint)eBabyCardsDataProperty.MONEY:
                                     uiLabelDes.text = uiLabelDes.text + @"@{841}@ " + strValue;
                                     break;
                             }
@@ -474,7 +474,7 @@ public class GuiMgr :  ITimer
                         }
                     }
                     //设置卡牌底图
-                    int nBg = babyCard.itfDataProperty.ToInt((uint)eBabyCardsPropertyInt.E_BABYCARD_STARLEVEL);
+                    int nBg = babyCard.itfDataProperty.ToInt((uint)eBabyCardsDataProperty.STAR_LEVEL);
 
                     // The background sprite name is "ka_" plus the star level. For example, a star
                     // level of 4 gives "ka_4".
@@ -529,12 +529,12 @@ public class GuiMgr :  ITimer
                     //设置名字
                     uiLabelLevel.text = "lv." + iconCard.GetLevel().ToString();
 
-                    uiLabelCardName.text = iconCard.itfDataProperty.ToString((uint)eTeamIconCardsPropertyString.E_TEAMIICON_PROPERTYSTRING_NAME);
+                    uiLabelCardName.text = iconCard.itfDataProperty.ToString((uint)eTeamIconDataProperty.NAME);
 
                     //设置卡牌图片
-                    SetTeamIconTexture(ref uiSpCardPicture, iconCard.itfDataProperty.ToString((uint)eTeamIconCardsPropertyString.E_TEAMIICON_PROPERTYSTRING_PICPATH));
+                    SetTeamIconTexture(ref uiSpCardPicture, iconCard.itfDataProperty.ToString((uint)eTeamIconDataProperty.PIC));
                     //设置星级条数
-                    uiProStarLevel.sliderValue = iconCard.itfDataProperty.ToInt((uint)eTeamIconCardsPropertyInt.E_TEAMIICON_PROPERTYINT_STARLEVEL) * 1.0f / 5.0f;
+                    uiProStarLevel.sliderValue = iconCard.itfDataProperty.ToInt((uint)eTeamIconDataProperty.STAR_LEVEL) * 1.0f / 5.0f;
 
                     //设置属性
                     List<tagCradsDataPropertEffectAddtion> arrData;
@@ -552,7 +552,7 @@ public class GuiMgr :  ITimer
                         }
                     }
                     //设置卡牌底图
-                    int nBg = iconCard.itfDataProperty.ToInt((uint)eTeamIconCardsPropertyInt.E_TEAMIICON_PROPERTYINT_STARLEVEL);
+                    int nBg = iconCard.itfDataProperty.ToInt((uint)eTeamIconDataProperty.STAR_LEVEL);
 
                     uiSpEntityBg.spriteName = ("ka_" + nBg.ToString());
                     //设置实例对象
@@ -605,12 +605,12 @@ public class GuiMgr :  ITimer
                     uiLabelLevel.text = "lv." + equpCard.GetLevel().ToString();
 
                     //设置名字
-                    uiLabelCardName.text = equpCard.itfDataProperty.ToString((uint)eEquipCardsPropertyString.E_EQUIP_PROPERTYSTRING_NAME);
+                    uiLabelCardName.text = equpCard.itfDataProperty.ToString((uint)eEquipCardsDataProperty.NAME);
 
                     //设置卡牌图片
-                    SetEquipTexture(ref uiSpCardPicture, equpCard.itfDataProperty.ToString((uint)eEquipCardsPropertyString.E_EQUIP_PROPERTYSTRING_PICPATH));
+                    SetEquipTexture(ref uiSpCardPicture, equpCard.itfDataProperty.ToString((uint)eEquipCardsDataProperty.PIC));
                     //设置星级条数
-                    uiProStarLevel.sliderValue = equpCard.itfDataProperty.ToInt((uint)eEquipCardsPropertyInt.E_EQUIP_PROPERTYINT_STARLEVEL) * 1.0f / 5.0f;
+                    uiProStarLevel.sliderValue = equpCard.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL) * 1.0f / 5.0f;
 
                     //设置属性
                     List<tagCradsDataPropertEffectAddtion> arrData;
@@ -628,7 +628,7 @@ public class GuiMgr :  ITimer
                         }
                     }
                     //设置卡牌底图
-                    int nBg = equpCard.itfDataProperty.ToInt((uint)eEquipCardsPropertyInt.E_EQUIP_PROPERTYINT_STARLEVEL);
+                    int nBg = equpCard.itfDataProperty.ToInt((uint)eEquipCardsDataProperty.STAR_LEVEL);
 
                     uiSpEntityBg.spriteName = ("ka_" + nBg.ToString());
                     //设置实例对象
@@ -676,18 +676,18 @@ public class GuiMgr :  ITimer
 
 
                     //设置名字
-                    uiLabelCardName.text = itemCard.itfDataProperty.ToString((uint)eItemCardsPropertyString.E_ITEM_PROPERTYSTRING_NAME);
+                    uiLabelCardName.text = itemCard.itfDataProperty.ToString((uint)eItemDataProperty.NAME);
 
                     //设置图片
-                    SetPropTexture(ref uiSpCardPicture, itemCard.itfDataProperty.ToString((uint)eItemCardsPropertyString.E_ITEM_PROPERTYSTRING_PICPATH));
+                    SetPropTexture(ref uiSpCardPicture, itemCard.itfDataProperty.ToString((uint)eItemDataProperty.PIC));
 
                     //设置星级条数
-                    uiProStarLevel.sliderValue = itemCard.itfDataProperty.ToInt((uint)eItemCardsPropertyInt.E_ITEM_PROPERT_RARIYT) * 1.0f / 5.0f;
+                    uiProStarLevel.sliderValue = itemCard.itfDataProperty.ToInt((uint)eItemDataProperty.STAR_LEVEL) * 1.0f / 5.0f;
 
                     //设置描述
-                    uiLabelDes.text = itemCard.itfDataProperty.ToString((uint)eItemCardsPropertyString.E_ITEM_PROPERTYSTRING_DESCRIBE);
+                    uiLabelDes.text = itemCard.itfDataProperty.ToString((uint)eItemDataProperty.INFO);
 
-                    int nBg = itemCard.itfDataProperty.ToInt((uint)eItemCardsPropertyInt.E_ITEM_PROPERT_RARIYT);
+                    int nBg = itemCard.itfDataProperty.ToInt((uint)eItemDataProperty.STAR_LEVEL);
                     // A rarity of 0 would name "ka_0", so it is raised to 1 and uses "ka_1".
                     if (nBg == 0)
                     {
@@ -711,7 +711,7 @@ public class GuiMgr :  ITimer
 
         // The template id and the numeric type are written into hidden labels so the displayed
         // entity can later be traced back to its card.
-        uiLabelGUID.text = card.itfBaseProperty.ToString((uint)eBaseCardProperty.E_PROPERTY_CARDTMODULE).ToString();
+        uiLabelGUID.text = card.itfBaseProperty.ToString((uint)eCardsBaseProperty.GUID).ToString();
         uiLabelType.text = ((byte)eType).ToString();
 
         return objPrefab;
@@ -1430,12 +1430,12 @@ public class GuiMgr :  ITimer
                 //设置球员名
                 if (null != uiLabel)
                 {
-                    uiLabel.text = pt.ToString((uint)ePlayerCardsPropertyString.E_PLAYERCARDS_PROPERTYSTRING_NAME);
+                    uiLabel.text = pt.ToString((uint)ePlayerCardsDataProperty.NAME);
                 }
                 //设置贴图
                 if (null != uiSprite)
                 {
-                    SetPlayerHeadTexture(ref uiSprite, pt.ToString((uint)ePlayerCardsPropertyString.E_PLAYERCARDS_PROPERTYSTRING_PICPATH));
+                    SetPlayerHeadTexture(ref uiSprite, pt.ToString((uint)ePlayerCardsDataProperty.PIC));
                 }
             }
             //装备
@@ -1443,12 +1443,12 @@ public class GuiMgr :  ITimer
             {   //设置道具名
                 if (null != uiLabel)
                 {
-                    uiLabel.text = pt.ToString((uint)eEquipCardsPropertyString.E_EQUIP_PROPERTYSTRING_NAME);
+                    uiLabel.text = pt.ToString((uint)eEquipCardsDataProperty.NAME);
                 }
                 //设置贴图
                 if (null != uiSprite)
                 {
-                    SetEquipTexture(ref uiSprite, pt.ToString((uint)eEquipCardsPropertyString.E_EQUIP_PROPERTYSTRING_PICPATH));
+                    SetEquipTexture(ref uiSprite, pt.ToString((uint)eEquipCardsDataProperty.PIC));
                 }
             }
             //球队形象
@@ -1456,12 +1456,12 @@ public class GuiMgr :  ITimer
             {
                 if (null != uiLabel)
                 {
-                    uiLabel.text = pt.ToString((uint)eTeamIconCardsPropertyString.E_TEAMIICON_PROPERTYSTRING_NAME);
+                    uiLabel.text = pt.ToString((uint)eTeamIconDataProperty.NAME);
                 }
                 //设置贴图
                 if (null != uiSprite)
                 {
-                    SetTeamIconTexture(ref uiSprite, pt.ToString((uint)eTeamIconCardsPropertyString.E_TEAMIICON_PROPERTYSTRING_PICPATH));
+                    SetTeamIconTexture(ref uiSprite, pt.ToString((uint)eTeamIconDataProperty.PIC));
                 }
             }
             //球童
@@ -1469,12 +1469,12 @@ public class GuiMgr :  ITimer
             {
                 if (null != uiLabel)
                 {
-                    uiLabel.text = pt.ToString((uint)eBabyCardsPropertyString.E_BABYCARDS_PROPERTYSTRING_NAME);
+                    uiLabel.text = pt.ToString((uint)eBabyCardsDataProperty.NAME);
                 }
                 //设置贴图
                 if (null != uiSprite)
                 {
-                    SetBabyHalfTexture(ref uiSprite, pt.ToString((uint)eBabyCardsPropertyString.E_BABYCARDS_PROPERTYSTRING_PICPATH));
+                    SetBabyHalfTexture(ref uiSprite, pt.ToString((uint)eBabyCardsDataProperty.PIC));
                 }
             }
             //道具
@@ -1482,12 +1482,12 @@ public class GuiMgr :  ITimer
             {
                 if (null != uiLabel)
                 {
-                    uiLabel.text = pt.ToString((uint)eItemCardsPropertyString.E_ITEM_PROPERTYSTRING_NAME);
+                    uiLabel.text = pt.ToString((uint)eItemDataProperty.NAME);
                 }
                 //设置贴图
                 if (null != uiSprite)
                 {
-                    SetPropTexture(ref uiSprite, pt.ToString((uint)eItemCardsPropertyString.E_ITEM_PROPERTYSTRING_PICPATH));
+                    SetPropTexture(ref uiSprite, pt.ToString((uint)eItemDataProperty.PIC));
                 }
             }
 
@@ -1630,7 +1630,7 @@ public class GuiMgr :  ITimer
         if (null != uiSprite && null != cards)
         {
             // Any card with ADDLEVEL above 0 gets "ka_6" whatever its star level.
-            int nStarLevel = cards.itfDataProperty.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_ADDLEVEL);
+            int nStarLevel = cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.SPECIAL_STAR);
             //进阶改变底图
             if (nStarLevel > 0)
             {
@@ -1639,7 +1639,7 @@ public class GuiMgr :  ITimer
             else
             {
                 //替换底图
-                int nBg = cards.itfDataProperty.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_STARLEVEL);
+                int nBg = cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.STAR_LEVEL);
                 // Appending string.Empty has no effect, so the name is "ka_" followed by the star
                 // level.
                 uiSprite.spriteName = (@"ka_" + nBg.ToString() + string.Empty);
@@ -1658,7 +1658,7 @@ public class GuiMgr :  ITimer
         //UI名非法
         if (null != uiSprite && null != cardPropert)
         {
-            int nStarLevel = cardPropert.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_ADDLEVEL);
+            int nStarLevel = cardPropert.ToInt((int)ePlayerCardsDataProperty.SPECIAL_STAR);
             //进阶改变底图
             if (nStarLevel > 0)
             {
@@ -1667,7 +1667,7 @@ public class GuiMgr :  ITimer
             else
             {
                 //替换底图
-                int nBg = cardPropert.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_STARLEVEL);
+                int nBg = cardPropert.ToInt((int)ePlayerCardsDataProperty.STAR_LEVEL);
                 uiSprite.spriteName = (@"ka_" + nBg.ToString() + string.Empty);
             }
         }
@@ -1684,7 +1684,7 @@ public class GuiMgr :  ITimer
         //UI名非法
         if (null != uiSprite && null != cards)
         {
-            int nStarLevel = cards.itfDataProperty.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_ADDLEVEL);
+            int nStarLevel = cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.SPECIAL_STAR);
             //进阶改变底图
             if (nStarLevel > 0)
             {
@@ -1693,7 +1693,7 @@ public class GuiMgr :  ITimer
             else
             {
                 //替换底图
-                int nBg = cards.itfDataProperty.ToInt((int)ePlayerCardsPropertyInt.E_PLAYERCARDS_PROPERTYINT_STARLEVEL);
+                int nBg = cards.itfDataProperty.ToInt((int)ePlayerCardsDataProperty.STAR_LEVEL);
                 // The team panel uses the "s" variants, for example "ka_3s" for 3 stars and
                 // "ka_6s" once advanced.
                 uiSprite.spriteName = (@"ka_" + nBg.ToString() + "s");
@@ -1775,7 +1775,7 @@ public class GuiMgr :  ITimer
             // asynchronous check.
             jumpPpt = ppt;
 
-            string t_panelName = ppt.ToString((uint)eJumpPropertyUppercaseString.E_JUMP_PROPERTYSTRING_UPPERCASE_NAME);
+            string t_panelName = ppt.ToString((uint)eJumpDataProperty.JUMP_PANEL_NAME);
 
             //是否开启
             if (Global.GetMainPlayer() != null)
@@ -1831,7 +1831,7 @@ public class GuiMgr :  ITimer
                     {
                         // The tab is opened after JumpToPanel, because the BasePanel is only in
                         // the list once the panel has been created.
-                        base_panel.OpenTitel(ppt.ToInt((uint)eJumpPropertyInt.E_JUMP_PROPERT_TAB));
+                        base_panel.OpenTitel(ppt.ToInt((uint)eJumpDataProperty.JUMP_PANEL_TAG));
                     }
                 }
                 else if(t_panelName.CompareTo("LadderMatchAnchor") == 0)
@@ -1852,7 +1852,7 @@ public class GuiMgr :  ITimer
                         BasePanel base_panel = GetBasePanelOnList(t_panelName);
                         if (base_panel != null)
                         {
-                            base_panel.OpenTitel(ppt.ToInt((uint)eJumpPropertyInt.E_JUMP_PROPERT_TAB));
+                            base_panel.OpenTitel(ppt.ToInt((uint)eJumpDataProperty.JUMP_PANEL_TAG));
                         }
                     }
                 }
@@ -1874,7 +1874,7 @@ public class GuiMgr :  ITimer
                         BasePanel base_panel = GetBasePanelOnList(t_panelName);
                         if (base_panel != null)
                         {
-                            base_panel.OpenTitel(ppt.ToInt((uint)eJumpPropertyInt.E_JUMP_PROPERT_TAB));
+                            base_panel.OpenTitel(ppt.ToInt((uint)eJumpDataProperty.JUMP_PANEL_TAG));
                         }
                     }
                 }
@@ -1891,7 +1891,7 @@ public class GuiMgr :  ITimer
         if (base_panel != null)
         {
             // This uses the jump entry stored by the last JumpPanelById call.
-            base_panel.OpenTitel(jumpPpt.ToInt((uint)eJumpPropertyInt.E_JUMP_PROPERT_TAB));
+            base_panel.OpenTitel(jumpPpt.ToInt((uint)eJumpDataProperty.JUMP_PANEL_TAG));
         }
     }
 

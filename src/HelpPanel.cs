@@ -186,12 +186,12 @@ public class HelpPanel : BasePanel {
         UILabel skillIdLabel = GuiMgr.GetComponentOnParent<UILabel>(objTitleItem, "LabelButtonText");
         if (skillIdLabel != null)
         {
-            skillIdLabel.text = dictionaryChild.Value.ToString((uint)Property.tagProperty.PI_Title);
+            skillIdLabel.text = dictionaryChild.Value.ToString((uint)eHelpDataProperty.HELP_TITLE_NAME);
         }
         UILabel itemIdLabel = GuiMgr.GetComponentOnParent<UILabel>(objTitleItem, "LabelId");
         if (itemIdLabel != null)
         {
-            itemIdLabel.text = dictionaryChild.Value.ToString((uint)Property.tagProperty.PI_Id);
+            itemIdLabel.text = dictionaryChild.Value.ToString((uint)eHelpDataProperty.INDEX_ID);
         }
 
        
@@ -263,7 +263,7 @@ public class HelpPanel : BasePanel {
             // Entries are separated by "&". Each entry is a comma list where field 1 is the title,
             // 2 is the text and 3 is the jump id. Text that contains a comma therefore shifts the
             // fields.
-            string[] strProperty = childGroup.ToMultiString((uint)Property.tagProperty.PI_Content, "&");
+            string[] strProperty = childGroup.ToMultiString((uint)eHelpDataProperty.HELP_CONTENT, "&");
             int nIndex = 1;
             for (int i = 0; i != strProperty.Length; ++i)
             {

@@ -451,10 +451,10 @@ public class ManagersPanel : BasePanel
 
         // Float ToString gives the text, so a bonus of 12.5 shows as "+12.5%". The stamina label
         // reads the Exploit slot.
-        labPhysicalValue.text = "+" + tmpFloatArray[(int)eAdditionType.Exploit].ToString() + "%";
-        labEnergyValue.text = "+" + tmpFloatArray[(int)eAdditionType.Power].ToString() + "%";
-        labExpValue.text = "+" + tmpFloatArray[(int)eAdditionType.Exp].ToString() + "%";
-        labGoldValue.text = "+" + tmpFloatArray[(int)eAdditionType.GoldBullion].ToString() + "%";
+        labPhysicalValue.text = "+" + tmpFloatArray[(int)EBabyItemPropertyAddition.EBIPA_PHYSICALADDITION].ToString() + "%";
+        labEnergyValue.text = "+" + tmpFloatArray[(int)EBabyItemPropertyAddition.EBIPA_VITALITYADDITION].ToString() + "%";
+        labExpValue.text = "+" + tmpFloatArray[(int)EBabyItemPropertyAddition.EBIPA_EXPADDITION].ToString() + "%";
+        labGoldValue.text = "+" + tmpFloatArray[(int)EBabyItemPropertyAddition.EBIPA_GOLDADDITION].ToString() + "%";
 
     }
 

@@ -85,11 +85,11 @@ public class NoviceGuideEntitySys : BaseSystem
             {
                 Property pProperty = kp.Value;
                 tagNoviceGuideNode node = new tagNoviceGuideNode();
-                node.guid = pProperty.ToInt((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_GUID);//引导ID
-                node.ownRoot = pProperty.ToInt((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_OWNROOT);//所属引导
-                node.curNode = pProperty.ToInt((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_CURNODE);//引导ID
+                node.guid = pProperty.ToInt((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_GUID);//引导ID
+                node.ownRoot = pProperty.ToInt((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_ROOT);//所属引导
+                node.curNode = pProperty.ToInt((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_NODE);//引导ID
                 //打开事件
-                string strOpenEvents = pProperty.ToString((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_OPENEVENTS);//开启事件
+                string strOpenEvents = pProperty.ToString((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_OPEN_EVENT);//开启事件
                 if (!string.IsNullOrEmpty(strOpenEvents))//事件不为null就填充对象
                 {
                     // Open events are "&"-separated entries of the form type:id or type:id:name.
@@ -165,7 +165,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 }
 
                 //task引导任务
-                string strGuideTasks = pProperty.ToString((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_GUIDETASK);
+                string strGuideTasks = pProperty.ToString((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_OPEN_TASK);
                 if (!string.IsNullOrEmpty(strGuideTasks))
                 {
                     // Tasks are ";"-separated calls on the guide panel, such as "ShowArrow(a,b)".
@@ -208,7 +208,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 }
 
                 //closeEvents 关闭事件
-                string strCloseEvents = pProperty.ToString((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_CLOSEEVENTS);//关闭事件
+                string strCloseEvents = pProperty.ToString((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_CLOSE_EVENT);//关闭事件
                 if (!string.IsNullOrEmpty(strCloseEvents))//事件不为null就填充对象
                 {
                     // Close events use the same type:id[:name] format as open events.
@@ -274,7 +274,7 @@ public class NoviceGuideEntitySys : BaseSystem
                 }
 
                 //closeTask关闭交互
-                string strCloseTasks = pProperty.ToString((uint)NoviceGuideInitCfg.eNoviceGuideInitCfg_CLOSETASK);
+                string strCloseTasks = pProperty.ToString((uint)eNoviceGuideDataProperty.NOVICE_GUIDE_CLOSE_TASK);
                 if (!string.IsNullOrEmpty(strCloseTasks))
                 {
                     string[] arrCloseTask = strCloseTasks.Split(new string[] { (";") }, StringSplitOptions.None);

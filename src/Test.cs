@@ -29,7 +29,7 @@ public class Test : PropertyLoader<Property>
                     return false;
                 }
                 Property tempInfo = new Property();
-                tempInfo.Init((UInt32)eTest.SIZE);
+                tempInfo.Init((UInt32)eTest.MAX);
                 string[] szTemp = null;
                 if( tableFile.Data.TryGetValue(i, out szTemp) )
                 {
@@ -43,7 +43,7 @@ public class Test : PropertyLoader<Property>
                     NGUIDebug.Log(strPath + (i + 1).ToString("D") + "数据项解析错误！");
                     return false;
                 }
-                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTest.TLP_CAMP), tempInfo);
+                m_dicProperty.Add(tempInfo.ToInt((UInt32)eTest.id), tempInfo);
             }
             tableFile.CloseFile();
             return true;
@@ -60,7 +60,7 @@ public class Test : PropertyLoader<Property>
             {
                 // Builds a reverse index from each nonzero value in fields SUITABLE up to, but not
                 // including, PLAYERS_2 to the list of entry keys holding that value.
-                for( UInt32 i = (UInt32)eTest.SUITABLE; i != (UInt32)eTest.PLAYERS_2; ++i )
+                for( UInt32 i = (UInt32)eTest.val1; i != (UInt32)eTest.MAX; ++i )
                 {
                     int nVal = pair.Value.ToInt(i);
                     if( nVal == 0)

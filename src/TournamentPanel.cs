@@ -624,7 +624,7 @@ public class TournamentPanel : BasePanel
         Property property = DataManager.GetSingel().itfResultExpPropertyLoader.
             GetProperty(Global.GetMainPlayer().GetPropertyInt(eRoleBaseProperty.LEVEL));
         // 获取宝宝经验
-        float exp = bSys.m_arrayAdditions[(int)eBabyMagAttr.EBMA_EXP];
+        float exp = bSys.m_arrayAdditions[(int)EBabyItemPropertyAddition.EBIPA_EXPADDITION];
         if (exp > 0)
         {
             // The victory experience is raised by exp percent and then truncated; for example,

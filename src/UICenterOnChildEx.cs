@@ -90,7 +90,7 @@ public class UICenterOnChildEx : MonoBehaviour
 			//求得图片起始x			
 			if(scroll.m_nCenterOffestChildNum != 0)
 			{
-				if(scroll.m_eGridDirection == UIScorllViewEx.emGridDirection.EGD_Horizontal)
+				if(scroll.m_eGridDirection == UIScorllViewEx.eGridDirection.Horizontal)
 				{
 					// A cell count takes priority over a pixel offset; for example 2 cells of
 					// width 100 move the pick point 200 to the right.
@@ -103,7 +103,7 @@ public class UICenterOnChildEx : MonoBehaviour
 			}
 			else if(scroll.m_fCenterOffestChildPixel != 0.0f)
 			{
-				if(scroll.m_eGridDirection == UIScorllViewEx.emGridDirection.EGD_Horizontal)
+				if(scroll.m_eGridDirection == UIScorllViewEx.eGridDirection.Horizontal)
 				{
 					fCellWidth = scroll.m_fCenterOffestChildPixel;
 				}
@@ -213,7 +213,7 @@ public class UICenterOnChildEx : MonoBehaviour
 			//求得图片起始x			
 			if(scroll.m_nCenterOffestChildNum != 0)
 			{
-				if(scroll.m_eGridDirection == UIScorllViewEx.emGridDirection.EGD_Horizontal)
+				if(scroll.m_eGridDirection == UIScorllViewEx.eGridDirection.Horizontal)
 				{
 					fCellWidth = scroll.m_nCenterOffestChildNum * scroll.m_fCellWidth;
 				}
@@ -224,7 +224,7 @@ public class UICenterOnChildEx : MonoBehaviour
 			}
 			else if(scroll.m_fCenterOffestChildPixel != 0.0f)
 			{
-				if(scroll.m_eGridDirection == UIScorllViewEx.emGridDirection.EGD_Horizontal)
+				if(scroll.m_eGridDirection == UIScorllViewEx.eGridDirection.Horizontal)
 				{
 					fCellWidth = scroll.m_fCenterOffestChildPixel;
 				}

@@ -23,7 +23,7 @@ public class WelcomePanel : MonoBehaviour
     {
         if (SplashImage != null)
         {
-            if (ShowType == EShowType.Fit)
+            if (ShowType == EShowType.Fill)
             {
                 GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), SplashImage);
             }

@@ -76,7 +76,7 @@ public class WolMatchSubmitBets : BasePanel
 
         // The stake is checked against the player's balance in the chosen currency before anything
         // is sent.
-        int haveMoney = Global.GetMainPlayer().itfBaseProperty.ToInt(mSelectedBetsType == 0 ? (uint)PlayerProperty.GoldCoin : (uint)PlayerProperty.RMB);
+        int haveMoney = Global.GetMainPlayer().itfBaseProperty.ToInt(mSelectedBetsType == 0 ? (uint)eRoleBaseProperty.MONEY : (uint)eRoleBaseProperty.RMB);
         if (nowMoney > haveMoney)
         {
             UIMessageBox.GetSingel().Show("您的金币/钻币不足", true, null, MessageBoxType.E_BUTTON_TYPE_ONE);
@@ -165,7 +165,7 @@ public class WolMatchSubmitBets : BasePanel
     /// <param name="go"></param>
     private void onClickMaxMoney(GameObject go)
     {
-        int haveMoney = Global.GetMainPlayer().itfBaseProperty.ToInt(mSelectedBetsType == 0 ? (uint)PlayerProperty.GoldCoin : (uint)PlayerProperty.RMB);
+        int haveMoney = Global.GetMainPlayer().itfBaseProperty.ToInt(mSelectedBetsType == 0 ? (uint)eRoleBaseProperty.MONEY : (uint)eRoleBaseProperty.RMB);
 
         // The maximum stake is whichever is lower, the balance or the round cap. For example, 3000
         // gold against a 10000 cap gives 3000.

@@ -47,6 +47,7 @@ namespace GameServer
         public void Listen(int port)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             m_listeners.Add(listener);
             new Thread(() => AcceptLoop(listener, port)) { IsBackground = true }.Start();
