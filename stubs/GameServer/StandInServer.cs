@@ -91,7 +91,7 @@ namespace GameServer
                         Log(port + "   no reply line for " + msg.Cmd + ": no answer");
                         continue;
                     }
-                    lock (stream)
+                    lock (m_clients)
                     {
                         ErlCodec.writeMessage(stream, serial, reply.Answer);
                         Log(port + " > " + Describe(reply.Answer));
@@ -107,7 +107,21 @@ namespace GameServer
             {
                 // the game closed the connection
             }
+            lock (m_clients) { m_clients.Remove(client); }
             client.Close();
+        }
+
+        /// <summary>Sends a push to every game connected now.</summary>
+        public void Push(ErlKVMessage msg)
+        {
+            lock (m_clients)
+            {
+                foreach (TcpClient client in m_clients)
+                {
+                    ErlCodec.writeMessage(client.GetStream(), 0, msg);
+                    Log(" > push " + Describe(msg));
+                }
+            }
         }
 
         private static string Describe(ErlKVMessage msg)
