@@ -180,7 +180,11 @@ public class UIMessageBox : MonoBehaviour {
         // by Release, and the next call after that rebuilds the anchor and runs Init again.
         if (g_Instance == null)  // 不存在、重新创建一个
         {
-            GameObject root = GuiMgr.GetSingel().CreatePanelObj("UIMessageBoxAnchor");
+            // A closed box only hides its anchor, so the hidden one is used again: a second anchor
+            // of the same name would never be found to close.
+            GameObject root = GuiMgr.GetSingel().GetPanelObj("UIMessageBoxAnchor");
+            if (root == null)
+                root = GuiMgr.GetSingel().CreatePanelObj("UIMessageBoxAnchor");
             if (root != null)
             {
                 g_Instance = GuiMgr.GetComponentOnParent<UIMessageBox>(root, "UIMessageBoxPanel");

@@ -84,6 +84,15 @@ public class LoginTests
             Assert.Equal(DataManager.GetLanguage(646), GameRun.Label("LabelValidateInfo"));
             run.Frames(20);
             Assert.Empty(run.Server.Received);
+
+            // each box closes on its tap, the second as the first
+            for (int i = 0; i < 2; i++)
+            {
+                run.Do("click MessagePanel");
+                Assert.False(GameRun.Shown("MessagePanel"));
+                run.Do("click StartButton");
+                Assert.True(GameRun.Shown("MessagePanel"));
+            }
         }
     }
 
