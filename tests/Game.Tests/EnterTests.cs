@@ -96,4 +96,17 @@ public class EnterTests
             Assert.True(run.RunUntil(() => GameRun.Label("LabelMoney") == "7000"), "the role push did not change the top bar");
         }
     }
+
+    [Fact]
+    public void TheMainScreenWaitsForEveryGatingReply()
+    {
+        string withoutMail = string.Join("\n", Enter.Split('\n').Where(l => !l.StartsWith("/zqtx/mail/get_mails")));
+        using (GameRun run = LogIn("/zqtx/user_login msg=login_ok", withoutMail))
+        {
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/gift/init").Count == 1 && run.Requests("/zqtx/mail/get_mails").Count == 1));
+            run.Frames(100);
+            Assert.False(GameRun.Shown("MainPanel"));
+            Assert.True(GameRun.Shown("LoginPanel"));
+        }
+    }
 }

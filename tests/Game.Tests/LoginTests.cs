@@ -109,4 +109,21 @@ public class LoginTests
             Assert.Empty(run.Requests("/zqtx/role/get_user"));
         }
     }
+
+    [Fact]
+    public void EscapeAsksToQuitOnceUntilTheAnswer()
+    {
+        using (GameRun run = StartAtLogin(LoginOk))
+        {
+            run.Do("key escape");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ConfirmMessagePanel")));
+            Assert.Equal(DataManager.GetLanguage(637), GameRun.Label("ConfirmMessagePanel/LabelValidateInfo"));
+            run.Do("key escape");
+            run.Frames(5);
+            run.Do("click ButtonCancel");
+            Assert.False(GameRun.Shown("ConfirmMessagePanel"));
+            run.Do("key escape");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ConfirmMessagePanel")));
+        }
+    }
 }
