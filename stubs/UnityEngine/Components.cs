@@ -268,7 +268,8 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T Get<T>(string fieldName) { return default(T); }
         public void Set<T>(string fieldName, T val) { }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        // A Java object asked for (e.g. UnityPlayer.currentActivity) is another one that does nothing.
+        public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T); }
         public void SetStatic<T>(string fieldName, T val) { }
         public void Dispose() { }
     }
