@@ -47,7 +47,6 @@ namespace GameServer
         public void Listen(int port)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             m_listeners.Add(listener);
             new Thread(() => AcceptLoop(listener, port)) { IsBackground = true }.Start();

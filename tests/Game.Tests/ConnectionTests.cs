@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -7,18 +5,12 @@ using Xunit;
 /// <summary>The account push, the dropped connection and the reconnect (jobs.md J3 and J37).</summary>
 public class ConnectionTests
 {
-    private static readonly string Enter = string.Join("\n",
-        File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", "enter.txt")).Where(l => !l.StartsWith(">")));
-
     [Fact]
     public void AnOtherLoginDropsTheConnectionAndOkReconnectsWithTheSameAccount()
     {
-        using (GameRun run = new GameRun("/zqtx/user_login msg=login_ok\n" + Enter))
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt")))
         {
-            Assert.True(run.RunUntil(() => GameRun.Shown("StartButton") && !GameRun.Shown("SrvListPanel")));
-            run.Do("type AccountInput coach1");
-            run.Do("click StartButton");
-            Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel")));
+            run.LogInToMain();
 
             run.Server.Push(ReplyBook.ParseMessage("account", "msg=other_login"));
             Assert.True(run.RunUntil(() => GameRun.Label("ReConnitonPanel/LabelInfo") == DataManager.GetLanguage(635)));

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -7,14 +5,12 @@ using Xunit;
 /// <summary>Creating a team and entering the main screen (jobs.md section 1, J2 and J3).</summary>
 public class EnterTests
 {
-    /// <summary>The stand-in's reply file for entering the game, without its pushes.</summary>
-    private static readonly string Enter = string.Join("\n",
-        File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", "enter.txt")).Where(l => !l.StartsWith(">")));
+    private static readonly string Enter = GameRun.Replies("enter.txt");
 
     private static GameRun LogIn(string login, string replies)
     {
         GameRun run = new GameRun(login + "\n" + replies);
-        Assert.True(run.RunUntil(() => GameRun.Shown("StartButton") && !GameRun.Shown("SrvListPanel")));
+        run.AtLogin();
         run.Do("type AccountInput coach1");
         run.Do("click StartButton");
         return run;

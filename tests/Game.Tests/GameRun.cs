@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -57,6 +58,28 @@ public sealed class GameRun : IDisposable
         {
             pair.Key.SetValue(null, pair.Value);
         }
+    }
+
+    /// <summary>The lines of the stand-in's reply files, without their pushes.</summary>
+    public static string Replies(params string[] files)
+    {
+        return string.Join("\n", files.SelectMany(f => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", f)))
+            .Where(l => !l.StartsWith(">")));
+    }
+
+    /// <summary>Runs until the login screen is ready: LoginPanel.Start hides the server list once it has filled it.</summary>
+    public void AtLogin()
+    {
+        Assert.True(RunUntil(() => Shown("StartButton") && !Shown("SrvListPanel")), "the login screen did not open");
+    }
+
+    /// <summary>Logs in as coach1 and runs until the main screen has built its scroll buttons.</summary>
+    public void LogInToMain()
+    {
+        AtLogin();
+        Do("type AccountInput coach1");
+        Do("click StartButton");
+        Assert.True(RunUntil(() => Shown("ScorllItemButton(Clone)11/UpButton") && Label("LabelRoleName") == "Coach"), "the main screen did not open");
     }
 
     /// <summary>Runs frames until the condition holds; false when it does not within the time.</summary>

@@ -11,8 +11,7 @@ public class LoginTests
     private static GameRun StartAtLogin(string replies)
     {
         GameRun run = new GameRun(replies);
-        // LoginPanel.Start hides the server list once it has filled it.
-        Assert.True(run.RunUntil(() => GameRun.Shown("StartButton") && !GameRun.Shown("SrvListPanel")), "the login screen did not open");
+        run.AtLogin();
         return run;
     }
 

@@ -69,7 +69,7 @@ public class ProtocolTests
         {
             using (GameRun run = new GameRun("# no reply for the login\n"))
             {
-                Assert.True(run.RunUntil(() => GameRun.Shown("StartButton") && !GameRun.Shown("SrvListPanel")));
+                run.AtLogin();
                 ReceiveFun timedOut = null;
                 MsgManager.GetSingel().eventSrv.SubscribeEvent("r_timeOut",
                     e => timedOut = (e as tagMsgEvent).msg.getValue("receiveFun") as ReceiveFun);

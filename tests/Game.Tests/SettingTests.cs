@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,23 +5,10 @@ using Xunit;
 /// <summary>Settings: volume and switches, and logging out (jobs.md J33).</summary>
 public class SettingTests
 {
-    /// <summary>The stand-in's reply files for logging in and entering the game, without pushes.</summary>
-    private static readonly string Replies = string.Join("\n",
-        new[] { "login.txt", "enter.txt" }.SelectMany(f => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", f))).Where(l => !l.StartsWith(">")));
-
-    private static void LogIn(GameRun run)
-    {
-        Assert.True(run.RunUntil(() => GameRun.Shown("StartButton") && !GameRun.Shown("SrvListPanel")), "the login screen did not open");
-        run.Do("type AccountInput coach1");
-        run.Do("click StartButton");
-        Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && GameRun.Label("LabelRoleName") == "Coach"), "the main screen did not open");
-    }
-
     private static GameRun AtSettings()
     {
-        GameRun run = new GameRun(Replies);
-        LogIn(run);
-        Assert.True(run.RunUntil(() => GameRun.Shown("ScorllItemButton(Clone)11")));
+        GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt"));
+        run.LogInToMain();
         run.Do("click ScorllItemButton(Clone)11/UpButton");
         Assert.True(run.RunUntil(() => GameRun.Shown("SettingPanel")), "the settings screen did not open");
         return run;
@@ -57,9 +42,9 @@ public class SettingTests
             Assert.True(run.RunUntil(() => GameRun.Shown("ConfirmMessagePanel")));
             Assert.Equal(DataManager.GetLanguage(637), GameRun.Label("ConfirmMessagePanel/LabelValidateInfo"));
             run.Do("click ButtonSubmit");
-            Assert.True(run.RunUntil(() => GameRun.Shown("LoginPanel") && !GameRun.Shown("MainAnchor") && !GameRun.Shown("SettingAnchor")), "the login screen did not come back");
+            Assert.True(run.RunUntil(() => GameRun.Shown("LoginPanel") && !GameRun.Shown("MainPanel") && !GameRun.Shown("SettingPanel")), "the login screen did not come back");
 
-            LogIn(run);
+            run.LogInToMain();
             Assert.Equal(2, run.Requests("/zqtx/user_login").Count);
         }
     }
