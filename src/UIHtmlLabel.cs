@@ -19,7 +19,7 @@ public class UIHtmlLabel : MonoBehaviour
 
     //匹配表情正则表达式
     //表情，如[@001]
-    public string[] m_arrayPhizMarkType = {@"\[\@\d{1,3}\]", @"\[\#\d{1,3}\_\d{1,6}\]", @"\[\@\.++\@.++\]"};
+    public string[] m_arrayPhizMarkType = {@"\[\@\d{1,3}\]", @"\[\#\d{1,3}_\d{1,6}\]", @"\[\@\.++\@.++\]"};
     public bool m_bShouldCollider = false;
     public eCorrectionType m_Corrtpye = eCorrectionType.None;
     public float m_fColliderWidth = -1;

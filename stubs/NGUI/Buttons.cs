@@ -225,6 +225,12 @@ public class UIInput : MonoBehaviour
 		set { Init(); mSelected = value; UpdateLabel(); }
 	}
 
+	/// <summary>A tap gives the input the keyboard focus, as NGUI selects the tapped object.</summary>
+	void OnClick()
+	{
+		selected = true;
+	}
+
 	void UpdateLabel()
 	{
 		if (label != null) label.text = (string.IsNullOrEmpty(mText) && !mSelected) ? mDefaultText : mText;
