@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The football road (jobs.md J11): FootballRoadPanel in FootBallRoadAnchor, opened by the main screen's scroll button 2.</summary>
+public class FootballRoadTests
+{
+    /// <summary>enter.txt with the road at its first event (football_road.txt row 1), rank 5 and 60% won,
+    /// then road.txt: the runs are answered 100 money, 40 exp, out of energy.</summary>
+    private static readonly string Road = Regex.Replace(GameRun.Replies("login.txt", "enter.txt"),
+        @"/zqtx/football_road/init .*", "/zqtx/football_road/init msg={10,1,60,5,0,[]}")
+        + "\n" + GameRun.Replies("road.txt");
+
+    [Fact]
+    public void RunningShowsTheEventAndItsRewardMovesOnAndShortEnergyOpensTheQuickBuyBox()
+    {
+        using (GameRun run = new GameRun(Road))
+        {
+            run.LogInToMain();
+
+            run.Do("click ScorllItemButton(Clone)2/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "第一轮"), "the road did not open at its first event");
+            Assert.Equal("热身赛", GameRun.Label("LabelRoundInfo"));
+            Assert.Equal("0%", GameRun.Label("LabelRoundVal"));
+            Assert.Equal("-1", GameRun.Label("LabelVal1"));
+            Assert.Equal(DataManager.GetLanguage(829) + "5", GameRun.Label("LabelRank"));
+            Assert.Equal("胜率 ：60%", GameRun.Label("LabelWin"));
+            // the next opponent (row 3) and its reward of 1000 money
+            Assert.Equal("青年队", GameRun.Label("LabelOtherTeamName"));
+            Assert.Equal("1000", GameRun.Label("LabelGiftMoney"));
+
+            // a run meets fans who give 100 money
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "路遇球迷"), "the run's event was not shown");
+            Assert.Equal("0", run.Requests("/zqtx/football_road/start").Single().Text("xunhui"));
+            Assert.Equal("一群球迷围了上来，送上100金币", GameRun.Label("LabelBabyInfo"));
+
+            // tapping the talk ends the event: the reward as a prompt, the road at its next event
+            run.Do("click ObjBabyTalkEnd");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundVal") == "50%"), "the road did not move on");
+            Assert.Equal(" 获得50金币+50金币\n", GameRun.Label("LabelPrompt"));
+            Assert.Equal("第一轮", GameRun.Label("LabelRoundName"));
+            Assert.False(GameRun.Shown("ObjBabyTalkEnd"));
+
+            // the next run gives exp, the one after finds the energy short: the energy quick-buy box
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelBabyInfo") == "教练安排了加练，获得40经验"), "the exp event was not shown");
+            run.Do("click ObjBabyTalkEnd");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "第二轮"), "the road did not move on to round 2");
+
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Shown("BuyPropAskPanel")), "the energy quick-buy box did not open");
+            Assert.Equal(DataManager.GetLanguage(608) + DataManager.GetLanguage(578), GameRun.Label("LabelTellToManager"));
+            Assert.Equal("体力饮料", GameRun.Label("LabelElementName"));
+            Assert.Equal("5", GameRun.Label("LabelCurNum"));
+            Assert.Equal(3, run.Requests("/zqtx/football_road/start").Count(r => r.Text("xunhui") == "0"));
+        }
+    }
+}
