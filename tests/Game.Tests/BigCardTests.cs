@@ -1,0 +1,53 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>The card detail (jobs.md J6): BigCardPanel in BigCardAnchor, opened from a card's head in the bag.</summary>
+public class BigCardTests
+{
+    /// <summary>enter.txt's storage with the first player, 900001 (张伟, three stars), at level 100 (742500 exp in
+    /// the tuple's element 5: the last step of cards_exp.txt) with abilities 36001 and 36003 (locked), and one
+    /// skill-refresh item 46013: a skill's refresh button is enabled only on a level-100 card.</summary>
+    private static readonly string WithSkills = GameRun.Replies("login.txt", "enter.txt")
+        .Replace("{\"900001\",10001,1,3,100,0,{},", "{\"900001\",10001,1,3,100,742500,{{36001,0,0},{36003,0,1}},")
+        .Replace("{goods,{{46001,5},{46002,3}}}", "{goods,{{46001,5},{46002,3},{46013,1}}}")
+        + "\n" + GameRun.Replies("bag.txt", "bigcard.txt");
+
+    [Fact]
+    public void TheBagOpensAPlayersBigCardWhoseSkillRefreshSendsTheAbilityAndShowsTheNewOne()
+    {
+        using (GameRun run = new GameRun(WithSkills))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards1/LabelName") == "张伟"), "the bag did not list 张伟 first");
+
+            run.Do("click E_CARDS_PLAYERCards1/Player/HeadBackground");
+            Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
+            Assert.False(GameRun.Shown("BagAnchor"));
+            // the head and the overview come from player.txt's row 10001
+            Assert.Equal("张伟", GameRun.Label("BigCardHead/LabelCardName"));
+            Assert.Equal("LV.100", GameRun.Label("BigCardHead/LabelLevl"));
+            Assert.Equal("国籍 : 中国", GameRun.Label("LabelInfo1"));
+            Assert.Equal("俱乐部 : 星城队", GameRun.Label("LabelInfo2"));
+            Assert.Equal("身高 : 175cm", GameRun.Label("LabelInfo3"));
+
+            run.Do("click Image ButtonTitel2");
+            Assert.True(run.RunUntil(() => GameRun.Shown("Skilles36001/LabelName")), "the skill tab did not list the skills");
+            Assert.Equal("精准射门", GameRun.Label("Skilles36001/LabelName"));
+            Assert.True(GameRun.Shown("Skilles36003/SkillLock"));
+            Assert.False(GameRun.Shown("Skilles36001/SkillLock"));
+
+            run.Do("click Skilles36001/ImageRefresh");
+            Assert.True(run.RunUntil(() => GameRun.Shown("Skilles36002/LabelName")), "the refresh reply did not change the skill");
+            Request refresh = run.Requests("/zqtx/player/ability/refresh").Single();
+            Assert.Equal("\"900001\"", refresh.Text("playerid"));
+            Assert.Equal("36001", refresh.Text("abilityid"));
+            Assert.Equal("紧密盯人", GameRun.Label("Skilles36002/LabelName"));
+            Assert.False(GameRun.Shown("Skilles36001"));
+
+            run.Do("click ImageButtonBack");
+            Assert.True(run.RunUntil(() => GameRun.Shown("BagPanel") && !GameRun.Shown("BigCardAnchor")), "back did not return to the bag");
+        }
+    }
+}

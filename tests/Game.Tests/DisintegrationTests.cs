@@ -1,0 +1,48 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>Card disintegration (jobs.md J9): DisintegrationPanel in DisintegrationAnchor, opened from the bag.</summary>
+public class DisintegrationTests
+{
+    /// <summary>enter.txt's storage with two spare players: 900013 (高峰, 4 stars) can be decomposed,
+    /// 900014 (李强, 2 stars) cannot; the 3- and 4-star players of the storage are in the line-up or on the bench.</summary>
+    private static readonly string WithSpares = GameRun.Replies("login.txt", "enter.txt").Replace(
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}",
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10013,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900014\",10002,1,2,100,0,{},{\"0\",\"0\"},\"0\"}")
+        + "\n" + GameRun.Replies("bag.txt", "disintegrate.txt");
+
+    [Fact]
+    public void OnlyTheSparePlayerIsListedAndDecomposingItSendsItsUidAndThePushRemovesIt()
+    {
+        using (GameRun run = new GameRun(WithSpares))
+        {
+            run.LogInToMain();
+
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ButtonDisintegration")), "the bag did not open");
+            run.Do("click ButtonDisintegration");
+            Assert.True(run.RunUntil(() => GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/IndexValue") && !GameRun.Shown("BagAnchor")),
+                "the disintegration page did not list a card");
+            Assert.Equal("900013", GameRun.Label("DisintegrationAnchor/E_CARDS_PLAYERCards1/IndexValue"));
+            Assert.Equal("高峰", GameRun.Label("DisintegrationAnchor/E_CARDS_PLAYERCards1/LabelCardName"));
+            Assert.False(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2"));
+
+            run.Do("click DisintegrationAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
+            Assert.True(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/SpriteBS"));
+            // prop_chip.txt row 5: a 4-star player yields 2-5, counted in the upper total
+            Assert.Equal(DataManager.GetLanguage(827) + " 2~5", GameRun.Label("LabelWillGetValueUp"));
+            run.Do("click ImageButtondisinte");
+            Assert.True(run.RunUntil(() => (GameRun.Label("LabelPrompt") ?? "").Contains("技能经验书")), "the decompose reply was not shown");
+            Request chip = run.Requests("/zqtx/prop/chip").Single();
+            Assert.Equal("1", chip.Text("type"));
+            Assert.Equal("\"900013\"", chip.Text("uid"));
+
+            run.Server.Push(ReplyBook.ParseMessage("deduct_storage", "msg=[{player,{\"900013\"}}]"));
+            Assert.True(run.RunUntil(() => !GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1")), "the deduct push did not remove the card");
+
+            run.Do("click ButtonBack");
+            Assert.True(run.RunUntil(() => GameRun.Shown("BagPanel") && !GameRun.Shown("DisintegrationAnchor")), "the back button did not return to the bag");
+        }
+    }
+}
