@@ -1754,13 +1754,13 @@ public class LeagueMatchPanel : BasePanel
         UILabel uiDefendValue1 = GuiMgr.GetComponentOnParent<UILabel>(m_objGuessPanel, "LabelDefendValue1");
         if (null != uiDefendValue1)
         {
-            if (leagueSys.GuessPanelInfor.nPassivePlayerDefendNum > 0)
+            if (leagueSys.GuessPanelInfor.nAttackPlayerDefendNum > 0)
             {
-                uiDefendValue1.text = "+" + leagueSys.GuessPanelInfor.nPassivePlayerDefendNum.ToString();
+                uiDefendValue1.text = "+" + leagueSys.GuessPanelInfor.nAttackPlayerDefendNum.ToString();
             }
             else
             {
-                uiDefendValue1.text = "-" + leagueSys.GuessPanelInfor.nPassivePlayerDefendNum.ToString();
+                uiDefendValue1.text = "-" + leagueSys.GuessPanelInfor.nAttackPlayerDefendNum.ToString();
             }
         }
 
@@ -2122,7 +2122,7 @@ public class LeagueMatchPanel : BasePanel
                 // Recovers the chosen outcome by comparing the displayed token with the ones
                 // OnGuessPanelChoseResultBtnClick writes: 1, 2 or 3. If none matches, the result
                 // and the stake stay 0.
-                if (uiCurCheckResult.text.CompareTo("@{4955}@") == 0)
+                if (uiCurCheckResult.text.CompareTo(DataManager.GetLanguage("@{4955}@")) == 0)
                 {
                     nResult = 1;
 
@@ -2132,7 +2132,7 @@ public class LeagueMatchPanel : BasePanel
                         nMoneyNum = System.Int32.Parse(uiVictoryMoney.text);
                     }
                 }
-                else if (uiCurCheckResult.text.CompareTo("@{4956}@") == 0)
+                else if (uiCurCheckResult.text.CompareTo(DataManager.GetLanguage("@{4956}@")) == 0)
                 {
                     nResult = 2;
 
@@ -2143,7 +2143,7 @@ public class LeagueMatchPanel : BasePanel
                     }
 
                 }
-                else if (uiCurCheckResult.text.CompareTo("@{4957}@") == 0)
+                else if (uiCurCheckResult.text.CompareTo(DataManager.GetLanguage("@{4957}@")) == 0)
                 {
                     nResult = 3;
                     UILabel uiFailMoney = GuiMgr.GetComponentOnParent<UILabel>(m_objGuessPanel, "LabelFailMoney");
