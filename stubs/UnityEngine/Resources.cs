@@ -211,6 +211,14 @@ namespace UnityEngine
 
         static object Convert(string value, Type type, List<GameObject> all)
         {
+            // An array field: its items separated by commas (field=A,B,C).
+            if (type.IsArray)
+            {
+                string[] items = value.Split(',');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Convert(items[i], type.GetElementType(), all), i);
+                return array;
+            }
             if (typeof(Object).IsAssignableFrom(type))
             {
                 GameObject named = all.Find(g => g.name == value) ?? all.Find(g => Scene.MatchesPath(g.m_Transform, value));
