@@ -2119,7 +2119,7 @@ public class LeagueMatchPanel : BasePanel
 
             if (null != uiCurCheckResult)
             {
-                // Recovers the chosen outcome by comparing the displayed token with the ones
+                // Recovers the chosen outcome by comparing the displayed text with the tokens
                 // OnGuessPanelChoseResultBtnClick writes: 1, 2 or 3. If none matches, the result
                 // and the stake stay 0.
                 if (uiCurCheckResult.text.CompareTo(DataManager.GetLanguage("@{4955}@")) == 0)

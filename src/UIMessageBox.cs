@@ -177,7 +177,7 @@ public class UIMessageBox : MonoBehaviour {
     public static UIMessageBox GetSingel()
     {
         // g_Instance is static, so it outlives a reload of the interface. It is set to null only
-        // by Release, and the next call after that rebuilds the anchor and runs Init again.
+        // by Release, and the next call after that finds the anchor again and runs Init again.
         if (g_Instance == null)  // 不存在、重新创建一个
         {
             // A closed box only hides its anchor, so the hidden one is used again: a second anchor
