@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 
 /// <summary>
 /// A growable byte array written at top and read from position, big-endian, as the protocol
@@ -82,6 +83,14 @@ public class ByteBuffer
         }
     }
 
+    /// <summary>Text as strings and atoms carry it: a two-byte length, then the UTF-8 bytes.</summary>
+    public void writeText(string text)
+    {
+        byte[] bytes = Encoding.UTF8.GetBytes(text);
+        writeShort(bytes.Length);
+        writeBytes(bytes);
+    }
+
     public int readUnsignedByte()
     {
         return m_array[position++];
@@ -95,6 +104,11 @@ public class ByteBuffer
     public int readInt()
     {
         return (readUnsignedByte() << 24) | (readUnsignedByte() << 16) | (readUnsignedByte() << 8) | readUnsignedByte();
+    }
+
+    public string readText()
+    {
+        return Encoding.UTF8.GetString(readBytes(readUnsignedShort()));
     }
 
     public byte[] readBytes(int len)

@@ -1,5 +1,3 @@
-using System.Text;
-
 /// <summary>
 /// An atom such as ok or money (tag 100, two-byte length, UTF-8 bytes). Value is the bare name;
 /// getValueString gives it in double quotes, as the handlers compare it ("\"ok\"").
@@ -25,14 +23,12 @@ public class ErlAtom : ErlType
     public override void bytesRead(ByteBuffer data)
     {
         data.readUnsignedByte();
-        Value = Encoding.UTF8.GetString(data.readBytes(data.readUnsignedShort()));
+        Value = data.readText();
     }
 
     public override void bytesWrite(ByteBuffer data)
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(Value);
         data.writeByte(tag);
-        data.writeShort(bytes.Length);
-        data.writeBytes(bytes);
+        data.writeText(Value);
     }
 }

@@ -1,5 +1,3 @@
-using System.Text;
-
 /// <summary>
 /// A string (tag 107, two-byte length, UTF-8 bytes). getValueString gives the text unquoted.
 /// </summary>
@@ -24,14 +22,12 @@ public class ErlString : ErlType
     public override void bytesRead(ByteBuffer data)
     {
         data.readUnsignedByte();
-        Value = Encoding.UTF8.GetString(data.readBytes(data.readUnsignedShort()));
+        Value = data.readText();
     }
 
     public override void bytesWrite(ByteBuffer data)
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(Value);
         data.writeByte(tag);
-        data.writeShort(bytes.Length);
-        data.writeBytes(bytes);
+        data.writeText(Value);
     }
 }
