@@ -6,8 +6,7 @@ using Xunit;
 public class DailyCupTests
 {
     /// <summary>enter.txt with a level-15 coach (exp 11000 by role_exp.txt) instead of level 2: the cup opens at 15.</summary>
-    private static readonly string Level15 = GameRun.Replies("login.txt", "enter.txt", "cup.txt").Replace(
-        "/zqtx/role/get_user msg={\"Coach\",40001,120,", "/zqtx/role/get_user msg={\"Coach\",40001,11000,");
+    private static readonly string Level15 = GameRun.WithExp(11000, "cup.txt");
 
     [Fact]
     public void TheHubOpensTheCupBracketAndJoiningAndPagingSeasonsReachTheServer()

@@ -67,6 +67,18 @@ public sealed class GameRun : IDisposable
             .Where(l => !l.StartsWith(">")));
     }
 
+    /// <summary>
+    /// login.txt and enter.txt with the coach's exp in get_user changed (role_exp.txt gives the level),
+    /// then the job's own reply files.
+    /// </summary>
+    public static string WithExp(int exp, params string[] files)
+    {
+        const string coach = "/zqtx/role/get_user msg={\"Coach\",40001,";
+        string replies = Replies("login.txt", "enter.txt");
+        Assert.Contains(coach + "120,", replies);
+        return replies.Replace(coach + "120,", coach + exp + ",") + "\n" + Replies(files);
+    }
+
     /// <summary>Runs until the login screen is ready: LoginPanel.Start hides the server list once it has filled it.</summary>
     public void AtLogin()
     {

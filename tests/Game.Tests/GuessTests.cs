@@ -11,8 +11,7 @@ public class GuessTests
     /// <summary>enter.txt's coach with exp 20000 instead of 120: level 20 by role_exp.txt, where 4Speculate shows.</summary>
     private static GameRun Level20()
     {
-        return new GameRun(GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/role/get_user msg={\"Coach\",40001,120,",
-            "/zqtx/role/get_user msg={\"Coach\",40001,20000,") + "\n" + GameRun.Replies("guess.txt"));
+        return new GameRun(GameRun.WithExp(20000, "guess.txt"));
     }
 
     [Fact]

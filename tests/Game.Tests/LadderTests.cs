@@ -7,8 +7,7 @@ public class LadderTests
     /// <summary>enter.txt's coach with exp 3000 instead of 120: level 8 by role_exp.txt, the ladder's unlock level.</summary>
     private static string Level8(string ladder)
     {
-        return GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/role/get_user msg={\"Coach\",40001,120,",
-            "/zqtx/role/get_user msg={\"Coach\",40001,3000,") + "\n" + ladder;
+        return GameRun.WithExp(3000) + "\n" + ladder;
     }
 
     private static void OpenLadder(GameRun run)

@@ -8,8 +8,7 @@ public class LeagueTests
     /// <summary>enter.txt's coach with exp 46000 instead of 120: level 30 by role_exp.txt, the league's unlock level.</summary>
     private static string Level30()
     {
-        return GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/role/get_user msg={\"Coach\",40001,120,",
-            "/zqtx/role/get_user msg={\"Coach\",40001,46000,") + "\n" + GameRun.Replies("league.txt");
+        return GameRun.WithExp(46000, "league.txt");
     }
 
     private static void OpenLeague(GameRun run)

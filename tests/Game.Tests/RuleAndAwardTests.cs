@@ -7,8 +7,7 @@ public class RuleAndAwardTests
     public void TheLadderRuleButtonOpensTheRulePageTheAwardTabShowsTheAwardsAndTheMainPageButtonGoesBack()
     {
         // enter.txt's coach with exp 3000: level 8, the ladder's unlock level (as LadderTests)
-        string replies = GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/role/get_user msg={\"Coach\",40001,120,",
-            "/zqtx/role/get_user msg={\"Coach\",40001,3000,") + "\n" + GameRun.Replies("ladder.txt");
+        string replies = GameRun.WithExp(3000, "ladder.txt");
         using (GameRun run = new GameRun(replies))
         {
             run.LogInToMain();

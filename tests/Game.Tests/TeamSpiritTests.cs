@@ -6,10 +6,7 @@ using Xunit;
 public class TeamSpiritTests
 {
     /// <summary>enter.txt with exp 400 instead of 120: level 3 by role_exp.txt, the badge game's level.</summary>
-    private static readonly string AtLevel3 = GameRun.Replies("login.txt", "enter.txt").Replace(
-        "/zqtx/role/get_user msg={\"Coach\",40001,120,",
-        "/zqtx/role/get_user msg={\"Coach\",40001,400,")
-        + "\n" + GameRun.Replies("spirit.txt");
+    private static readonly string AtLevel3 = GameRun.WithExp(400, "spirit.txt");
 
     [Fact]
     public void ALevel3CoachSeesTheBadgesPicksAFragmentRefreshesItsOpponentsAndChallengesOne()

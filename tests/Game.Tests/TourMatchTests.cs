@@ -8,8 +8,7 @@ public class TourMatchTests
     /// <summary>enter.txt's coach with exp 20000 instead of 120: level 20 by role_exp.txt, the tour's unlock level.</summary>
     private static string Level20()
     {
-        return GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/role/get_user msg={\"Coach\",40001,120,",
-            "/zqtx/role/get_user msg={\"Coach\",40001,20000,") + "\n" + GameRun.Replies("tour.txt");
+        return GameRun.WithExp(20000, "tour.txt");
     }
 
     /// <summary>Opens the tour from the match hub and the first league's stages.</summary>
