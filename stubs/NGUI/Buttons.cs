@@ -225,10 +225,10 @@ public class UIInput : MonoBehaviour
 		set { Init(); mSelected = value; UpdateLabel(); }
 	}
 
-	/// <summary>A tap gives the input the keyboard focus, as NGUI selects the tapped object.</summary>
-	void OnClick()
+	/// <summary>The tap that selects the input gives it the keyboard focus; a tap elsewhere takes it.</summary>
+	void OnSelect(bool isSelected)
 	{
-		selected = true;
+		selected = isSelected;
 	}
 
 	void UpdateLabel()

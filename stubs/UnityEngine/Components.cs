@@ -258,11 +258,12 @@ namespace UnityEngine
     }
 
     // The native SDK bridge (device, billing and sign-in service) is not here: the calls do
-    // nothing and answer nothing, so a purchase stays unpaid.
+    // nothing and answer nothing, so a purchase stays unpaid. Only "exit" ends the program, as the
+    // device ends the app.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args) { if (methodName == "exit") EngineLoop.QuitRequested = true; }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }

@@ -15,6 +15,8 @@ namespace UnityEngine
     public static class EngineLoop
     {
         static volatile bool s_Quit;
+        // The object the last tap selected.
+        static GameObject s_Selected;
         public static bool QuitRequested { get { return s_Quit; } set { s_Quit = value; } }
 
         // Root objects of the scene, active and inactive.
@@ -78,6 +80,17 @@ namespace UnityEngine
                 {
                     GameObject go = FindActive(rest);
                     if (go == null) return "no active object " + rest;
+                    // A tap reaches nothing through a disabled collider.
+                    Collider collider = go.GetComponent<Collider>();
+                    if (collider != null && !collider.enabled) return "the collider of " + rest + " is off";
+                    // As NGUI's camera does, the tap first moves the selection: OnSelect(false) to the
+                    // object tapped before (an input loses its focus), OnSelect(true) to this one.
+                    if (s_Selected != go)
+                    {
+                        if (s_Selected != null && !s_Selected.m_Destroyed) s_Selected.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+                        s_Selected = go;
+                        go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+                    }
                     go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     return "clicked " + rest;
                 }
@@ -127,11 +140,16 @@ namespace UnityEngine
             }
         }
 
-        // The first active scene object (depth first) that the name or path "Parent/Child" picks.
+        // The first active scene object (depth first) that the name or path "Parent/Child" picks;
+        // "NAME#N" picks the N-th of them, in the order show prints them.
         static GameObject FindActive(string path)
         {
+            int hash = path.LastIndexOf('#');
+            int n;
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
+            else path = path.Substring(0, hash);
             foreach (GameObject go in Scene.ActiveObjects())
-                if (Scene.MatchesPath(go.m_Transform, path)) return go;
+                if (Scene.MatchesPath(go.m_Transform, path) && --n == 0) return go;
             return null;
         }
 
@@ -238,6 +256,7 @@ namespace UnityEngine
             Lifecycle.ClearPending();
             Scheduler.Clear();
             Input.Clear();
+            s_Selected = null;
             QuitRequested = false;
         }
     }

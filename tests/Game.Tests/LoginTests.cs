@@ -61,10 +61,8 @@ public class LoginTests
         using (GameRun run = StartAtLogin(LoginOk))
         {
             run.Do("click SrvButton");
-            GameObject grid = GameRun.Find("ButtonSrvTemp(Clone)").transform.parent.gameObject;
-            GameObject second = grid.transform.GetChild(1).gameObject;
-            Assert.Equal("127.0.0.1 : 9302", second.GetComponentsInChildren<UILabel>().First(l => l.name == "LabelIp").text);
-            second.SendMessage("OnClick");
+            Assert.Contains("LabelIp  [UILabel: 127.0.0.1 : 9302]", run.Do("show ButtonSrvTemp(Clone)#2"));
+            Assert.Equal("clicked ButtonSrvTemp(Clone)#2", run.Do("click ButtonSrvTemp(Clone)#2"));
             Assert.False(GameRun.Shown("SrvListPanel"));
             run.Do("type AccountInput coach2");
             run.Do("click StartButton");
@@ -123,6 +121,10 @@ public class LoginTests
             Assert.False(GameRun.Shown("ConfirmMessagePanel"));
             run.Do("key escape");
             Assert.True(run.RunUntil(() => GameRun.Shown("ConfirmMessagePanel")));
+
+            // Submit hands the exit to the SDK, which ends the program as the device does
+            run.Do("click ConfirmMessagePanel/ButtonSubmit");
+            Assert.True(EngineLoop.QuitRequested);
         }
     }
 }
