@@ -10,6 +10,99 @@ public class TeamTests
         + "\n/zqtx/array/get_array msg={10005,31002,[{1,32001}],{{\"900001\",\"900002\"},{\"900011\",\"900003\",\"900004\",\"900005\"},"
         + "{\"900006\",\"900007\",\"900008\",\"900009\"},{\"900010\"}},{\"900012\"}}";
 
+    /// <summary>enter.txt's storage with a thirteenth player, 900013 (高峰, player 10013), in neither the line-up nor
+    /// the bench: the card picker offers only such players.</summary>
+    private static readonly string WithSpareCard = GameRun.Replies("login.txt", "enter.txt").Replace(
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}",
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10013,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}")
+        + "\n" + GameRun.Replies("team.txt");
+
+    private static void OpenTheTeam(GameRun run)
+    {
+        run.LogInToMain();
+        run.Do("click ScorllItemButton(Clone)4/UpButton");
+        Assert.True(run.RunUntil(() => GameRun.Label("objBlockClonePlayer10/LabelName") == "吴刚"), "the team did not show its line-up");
+    }
+
+    /// <summary>Taps the player, then the pop-up's change, and picks the picker's only player.</summary>
+    private static void ChangeForTheSpare(GameRun run, string player, string name)
+    {
+        run.Do("click " + player);
+        Assert.True(run.RunUntil(() => GameRun.Label("PopPanel/LabelName") == name), "the pop-up did not show " + name);
+        run.Do("click ButtonChange");
+        Assert.True(run.RunUntil(() => GameRun.Shown("VirtualBagAnchor/E_CARDS_PLAYERCards1/ButtonSelect")), "change did not open the picker");
+        Assert.False(GameRun.Shown("TeamAnchor"));
+        Assert.Equal("高峰", GameRun.Label("VirtualBagAnchor/E_CARDS_PLAYERCards1/LabelName"));
+        Assert.False(GameRun.Shown("VirtualBagAnchor/E_CARDS_PLAYERCards2"));
+        run.Do("click VirtualBagAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
+        Assert.True(run.RunUntil(() => GameRun.Shown("TeamPanel") && !GameRun.Shown("VirtualBagAnchor")), "the pick did not return to the team");
+    }
+
+    [Fact]
+    public void AStarterChangedThroughThePopUpForThePickedPlayerIsSavedWithHimInHisLine()
+    {
+        using (GameRun run = new GameRun(WithSpareCard))
+        {
+            OpenTheTeam(run);
+            // block 2 is the third forward of 3-4-3, 孙浩 (900011)
+            ChangeForTheSpare(run, "objBlockClonePlayer2", "孙浩");
+            Assert.Equal("高峰", GameRun.Label("objBlockClonePlayer2/LabelName"));
+            Assert.False(GameRun.Shown("PopPanel"));
+
+            run.Do("click Image ButtonSaveLineUp");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/array/update_array").Count == 1), "the line-up was not saved");
+            Request save = run.Requests("/zqtx/array/update_array").Single();
+            Assert.Equal("\"900001,900002,900013,\"", save.Text("forward"));
+            Assert.Equal("\"900003,900004,900005,900006,\"", save.Text("midfield"));
+            Assert.Equal("\"900012,\"", save.Text("waiting"));
+        }
+    }
+
+    [Fact]
+    public void ABenchPlayerChangedThroughThePopUpForThePickedPlayerIsSavedAsWaiting()
+    {
+        using (GameRun run = new GameRun(WithSpareCard))
+        {
+            OpenTheTeam(run);
+            ChangeForTheSpare(run, "CardButtonTemp1", "马超");
+            Assert.Equal("高峰", GameRun.Label("CardButtonTemp1/LabelName"));
+            Assert.Equal("孙浩", GameRun.Label("objBlockClonePlayer2/LabelName"));
+
+            run.Do("click Image ButtonSaveLineUp");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/array/update_array").Count == 1), "the line-up was not saved");
+            Request save = run.Requests("/zqtx/array/update_array").Single();
+            Assert.Equal("\"900013,\"", save.Text("waiting"));
+            Assert.Equal("\"900001,900002,900011,\"", save.Text("forward"));
+        }
+    }
+
+    [Fact]
+    public void ChoosingAnotherTacticsCardSendsItsTypeAndTheTacticsPanelShowsItsName()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "team.txt")))
+        {
+            OpenTheTeam(run);
+            run.Do("click ButtonTactics");
+            // get_array's tactic {1,32001}: type 1 is the pass list, headed by TacticsComplex; at level 2 it
+            // lists 32001 and 32004 (tactics.txt), the others need higher levels
+            Assert.True(run.RunUntil(() => GameRun.Label("TacticsComplex/LabelTacticsName") == "防守反击"), "the tactics panel did not show the team's tactic");
+            Assert.False(GameRun.Shown("LengupPanel"));
+            Assert.True(GameRun.Shown("PassScorllPlane/Type1/SpriteCheck"));
+            Assert.Equal("边路突破", GameRun.Label("PassScorllPlane/Type2/Label"));
+
+            run.Do("click PassScorllPlane/Type2");
+            Assert.True(run.RunUntil(() => GameRun.Label("TacticsComplex/LabelTacticsName") == "边路突破"), "the tactic's reply did not show the new tactic");
+            Request update = run.Requests("/zqtx/array/update_tactics").Single();
+            Assert.Equal("1", update.Text("type"));
+            Assert.Equal("32004", update.Text("tacticsid"));
+            Assert.Equal("1", update.Text("tacticstype"));
+            Assert.True(GameRun.Shown("PassScorllPlane/Type2/SpriteCheck"));
+            Assert.False(GameRun.Shown("PassScorllPlane/Type1/SpriteCheck"));
+            TeamEntitySys team = (TeamEntitySys)Global.GetMainPlayer().GetSystem(EntitySystemType.EST_TEAM);
+            Assert.Equal(32004, team.itfArryTacticsCard[0]);
+        }
+    }
+
     [Fact]
     public void TheTeamShowsItsLineUpAndSavingAnotherLineUpSendsItAndAsksForTheTeamAgain()
     {
