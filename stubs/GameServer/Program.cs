@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the console program. Listens on 127.0.0.1 at every port of the
 // game's server list (Resources/ip.txt), or at the port given with --port, and answers from the
-// reply files given, or from every file in replies/.
+// reply files given, or from every file in replies/ in name order.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +28,7 @@ namespace GameServer
             if (files.Count == 0)
             {
                 files.AddRange(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*.txt"));
+                files.Sort(StringComparer.Ordinal);
             }
             if (ports.Count == 0)
             {

@@ -9,6 +9,12 @@ public class ActivityTests
     private static readonly string Replies = GameRun.Replies("login.txt", "enter.txt")
         + "\n/zqtx/gift/award msg=got\n" + GameRun.Replies("activity.txt");
 
+    /// <summary>
+    /// In ./play's order (file names): activity.txt's active/init, which offers every type, is answered before
+    /// enter.txt's empty one.
+    /// </summary>
+    private static readonly string EveryType = GameRun.Replies("activity.txt", "enter.txt", "login.txt");
+
     [Fact]
     public void TheListShowsTheTitlesAndAGiftCodeIsExchanged()
     {
@@ -72,6 +78,70 @@ public class ActivityTests
             run.Do("click ButtonTraining");
             Assert.True(run.RunUntil(() => GameRun.Label("MessagePanel/LabelValidateInfo") == DataManager.GetLanguage(717)), "the countdown was not told");
             Assert.Single(run.Requests("/zqtx/training/training"));
+        }
+    }
+
+    [Fact]
+    public void ThePanelOpensOnTheLoginActivityAndADayIsClaimed()
+    {
+        using (GameRun run = new GameRun(EveryType))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)1/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("LoginActivityPanel/Item3")), "the login activity did not open");
+            Assert.Equal(string.Format(DataManager.GetLanguage(803), 2), GameRun.Label("Item2/LabelItemTitleTip"));
+            Assert.True(GameRun.Shown("Item1/Image ButtonHadGet"));
+            Assert.True(GameRun.Shown("Item3/Image ButtonNotGet"));
+
+            run.Do("click Item2/Image ButtonCanGet");
+            Assert.True(run.RunUntil(() => GameRun.Shown("Item2/Image ButtonHadGet")), "the day was not marked claimed");
+            Assert.Equal("302", run.Requests("/zqtx/la/get_award").Single().Text("sid"));
+            Assert.Equal(DataManager.GetLanguage(581) + "1000" + DataManager.GetLanguage(597) + "\n", GameRun.Label("LabelPrompt"));
+            Assert.False(GameRun.Shown("Item2/Image ButtonCanGet"));
+        }
+    }
+
+    [Fact]
+    public void AnExchangeSendsItsSidAndNumber()
+    {
+        using (GameRun run = new GameRun(EveryType))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)1/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ActivityTitle2")), "the activity list was not built");
+            run.Do("click ActivityTitle2");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ExchangeActivityPanel/Item2")), "the exchange activity did not open");
+            // the goods in the bag: five of the three 46001 asked for, three of the five 46002
+            Assert.Equal("5", GameRun.Label("Item1/LabelNumHave"));
+            Assert.True(GameRun.Shown("Item2/Image ButtonNotGet"));
+
+            run.Do("click Item1/Image ButtonCanGet");
+            Assert.True(run.RunUntil(() => GameRun.Label("Item1/LabelItemTitleTip").EndsWith("(1/3)")), "the exchange was not counted");
+            Request request = run.Requests("/zqtx/exchange/execute_exchange").Single();
+            Assert.Equal("201", request.Text("sid"));
+            Assert.Equal("1", request.Text("num"));
+            Assert.Equal(DataManager.GetLanguage(581) + "1000" + DataManager.GetLanguage(597) + "\n", GameRun.Label("LabelPrompt"));
+        }
+    }
+
+    [Fact]
+    public void ALevelAwardNotYetReachedCannotBeClaimed()
+    {
+        using (GameRun run = new GameRun(EveryType))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)1/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ActivityTitle4")), "the activity list was not built");
+            run.Do("click ActivityTitle4");
+            Assert.True(run.RunUntil(() => GameRun.Shown("LevelActivityPanel/Item2")), "the level activity did not open");
+
+            // the coach is level 2: the level 2 award is offered, the level 5 one is not
+            Assert.Equal(2, Global.GetMainPlayer().GetLevel());
+            Assert.True(GameRun.Shown("Item1/Image ButtonCanGet"));
+            Assert.False(GameRun.Shown("Item2/Image ButtonCanGet"));
+            run.Do("click Item2/Image ButtonNotGet");
+            run.Frames(20);
+            Assert.Empty(run.Requests("/zqtx/ga/get_award"));
         }
     }
 }
