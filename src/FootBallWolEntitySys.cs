@@ -114,8 +114,7 @@ public class FootBallWolEntitySys : BaseSystem
 
     /// <summary>
     /// Each stake's match is found in the current match dictionary, so ShowPanel data must be
-    /// loaded first or matchInfo is null. This also fires the match callback, not
-    /// onUpdateBetsDataCallback.
+    /// loaded first or matchInfo is null.
     /// </summary>
     private void onUpdateMyBetsData(Connect c, System.Object obj) {
         ErlKVMessage kvMsg = obj as ErlKVMessage;
@@ -139,8 +138,8 @@ public class FootBallWolEntitySys : BaseSystem
                 mMyBetsInfoList.Add(info);
             }
         }
-        if (onUpdateMatchDataCallback != null) {
-            onUpdateMatchDataCallback();
+        if (onUpdateBetsDataCallback != null) {
+            onUpdateBetsDataCallback();
         }
     }
 

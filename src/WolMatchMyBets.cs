@@ -19,9 +19,8 @@ public class WolMatchMyBets : BasePanel
     {
         mWolSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_FOOTBALL_WOL)
             as FootBallWolEntitySys;
-        // The system holds a single callback. WolPanel assigns the same field, so whichever
-        // assignment runs last gets the updates.
-        mWolSys.onUpdateMatchDataCallback = OnUpdateDataCallback;
+        // The bets list has its own callback, so WolPanel keeps the match list's.
+        mWolSys.onUpdateBetsDataCallback = OnUpdateDataCallback;
 	}
 
     void Start()
