@@ -5,15 +5,9 @@ using Xunit;
 /// <summary>The activities (jobs.md J21): ActivityPanel in ActivityAnchor, opened by the main screen's scroll button 1.</summary>
 public class ActivityTests
 {
-    /// <summary>enter.txt's init chain gives the titles; the first gift code exchange is answered "got", the next one "ok".</summary>
+    /// <summary>enter.txt's init chain gives the titles (every type); the first gift code exchange is answered "got", the next one "ok".</summary>
     private static readonly string Replies = GameRun.Replies("login.txt", "enter.txt")
         + "\n/zqtx/gift/award msg=got\n" + GameRun.Replies("activity.txt");
-
-    /// <summary>
-    /// In ./play's order (file names): activity.txt's active/init, which offers every type, is answered before
-    /// enter.txt's empty one.
-    /// </summary>
-    private static readonly string EveryType = GameRun.Replies("activity.txt", "enter.txt", "login.txt");
 
     [Fact]
     public void TheListShowsTheTitlesAndAGiftCodeIsExchanged()
@@ -84,7 +78,7 @@ public class ActivityTests
     [Fact]
     public void ThePanelOpensOnTheLoginActivityAndADayIsClaimed()
     {
-        using (GameRun run = new GameRun(EveryType))
+        using (GameRun run = new GameRun(Replies))
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)1/UpButton");
@@ -104,7 +98,7 @@ public class ActivityTests
     [Fact]
     public void AnExchangeSendsItsSidAndNumber()
     {
-        using (GameRun run = new GameRun(EveryType))
+        using (GameRun run = new GameRun(Replies))
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)1/UpButton");
@@ -127,7 +121,7 @@ public class ActivityTests
     [Fact]
     public void ALevelAwardNotYetReachedCannotBeClaimed()
     {
-        using (GameRun run = new GameRun(EveryType))
+        using (GameRun run = new GameRun(Replies))
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)1/UpButton");
