@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: the engine's own components and assets (sound, animation,
 // camera, colliders, renderers, textures). They hold what is set on them; nothing sounds or draws.
+// An Animation plays its clips on the frame clock and fires their events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,6 +50,7 @@ namespace UnityEngine
         public int intParameter;
         public float floatParameter;
         public SendMessageOptions messageOptions;
+        internal AnimationEvent Copy() { return (AnimationEvent)MemberwiseClone(); }
     }
 
     public class AnimationClip : Object
@@ -57,8 +59,13 @@ namespace UnityEngine
         public float length { get; set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
-        public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
-        public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
+        // As in Unity the clip keeps a copy, in time order.
+        public void AddEvent(AnimationEvent evt)
+        {
+            int i = m_Events.FindLastIndex(e => e.time <= evt.time) + 1;
+            m_Events.Insert(i, evt.Copy());
+        }
+        public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); foreach (AnimationEvent e in value) AddEvent(e); } }
     }
 
     public class TrackedReference { }
@@ -76,28 +83,112 @@ namespace UnityEngine
         public float length { get { return clip != null ? clip.length : 0f; } }
     }
 
-    // Holds its clips and states; Play only marks it as playing (no events fire).
+    // Plays one state at a time on the frame clock: after the frame's Update its time moves on by
+    // deltaTime * speed, each clip event whose time it passes is sent to the object (SendMessage of
+    // functionName with objectReferenceParameter), and at the clip's end it stops, unless the
+    // state's wrap mode (else the clip's, else the component's) loops.
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
         [NonSerialized] readonly List<AnimationState> m_States = new List<AnimationState>();
-        [NonSerialized] bool m_Playing;
+        [NonSerialized] AnimationState m_Playing;
+        [NonSerialized] int m_Plays;
+        static readonly List<Animation> s_Playing = new List<Animation>();
 
-        public bool isPlaying { get { return m_Playing; } }
-        public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
+        // The default clip has its state from the start, as the clips set on the component in Unity.
+        List<AnimationState> States
+        {
+            get
+            {
+                if (clip != null && !m_States.Exists(s => s.clip == clip)) m_States.Insert(0, new AnimationState { clip = clip, name = clip.name });
+                return m_States;
+            }
+        }
+
+        public bool isPlaying { get { return m_Playing != null; } }
+        public AnimationState this[string name] { get { return States.Find(s => s.name == name); } }
         public void AddClip(AnimationClip clip, string newName) { m_States.Add(new AnimationState { clip = clip, name = newName }); }
         public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
-        public int GetClipCount() { return m_States.Count; }
-        public bool Play() { m_Playing = true; return true; }
-        public bool Play(string animation) { m_Playing = this[animation] != null; return m_Playing; }
+        public int GetClipCount() { return States.Count; }
+        public bool Play() { return clip != null && Play(States.Find(s => s.clip == clip)); }
+        public bool Play(string animation) { return Play(this[animation]); }
         public void CrossFade(string animation) { Play(animation); }
-        public void Stop() { m_Playing = false; }
-        public void Stop(string name) { m_Playing = false; }
-        public bool IsPlaying(string name) { return m_Playing && this[name] != null; }
+        public void Stop() { foreach (AnimationState s in States) Stop(s); }
+        public void Stop(string name) { AnimationState s = this[name]; if (s != null) Stop(s); }
+        public bool IsPlaying(string name) { return m_Playing != null && m_Playing.name == name; }
         public void Sample() { }
-        public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
+
+        // Playing a state stops the others; one that is already playing goes on from where it is.
+        bool Play(AnimationState state)
+        {
+            if (state == null || state.clip == null) return false;
+            if (m_Playing != state)
+            {
+                if (m_Playing != null) Stop(m_Playing);
+                m_Playing = state;
+                state.enabled = true;
+                m_Plays++;
+            }
+            if (!s_Playing.Contains(this)) s_Playing.Add(this);
+            return true;
+        }
+
+        // A stopped state is rewound.
+        void Stop(AnimationState state)
+        {
+            state.enabled = false;
+            state.time = 0f;
+            if (m_Playing == state) { m_Playing = null; s_Playing.Remove(this); }
+        }
+
+        bool Loops(AnimationState state)
+        {
+            WrapMode mode = state.wrapMode != WrapMode.Default ? state.wrapMode : state.clip.wrapMode != WrapMode.Default ? state.clip.wrapMode : wrapMode;
+            return mode == WrapMode.Loop || mode == WrapMode.PingPong;
+        }
+
+        // The frame loop: moves each playing animation of an active object on by the frame's time.
+        internal static void AdvanceAll(float deltaTime)
+        {
+            foreach (Animation a in s_Playing.ToArray())
+            {
+                if (IsNull(a) || a.m_Playing == null) { s_Playing.Remove(a); continue; }
+                if (a.enabled && a.gameObject.activeInHierarchy) a.Advance(deltaTime);
+            }
+        }
+
+        void Advance(float deltaTime)
+        {
+            AnimationState state = m_Playing;
+            int plays = m_Plays;
+            float length = state.length;
+            float from = state.time;
+            float to = from + deltaTime * state.speed;
+            bool loops = Loops(state) && length > 0f;
+            while (true)
+            {
+                bool end = to >= length;
+                foreach (AnimationEvent e in state.clip.events)
+                {
+                    // An event at the start (or before it) fires on the first frame.
+                    if ((e.time >= from || from == 0f) && (e.time < to || end && e.time <= length))
+                    {
+                        gameObject.SendMessage(e.functionName, e.objectReferenceParameter, e.messageOptions);
+                        // A message may stop or restart the animation.
+                        if (m_Playing != state || m_Plays != plays || IsNull(this)) return;
+                    }
+                }
+                if (!end) { state.time = to; return; }
+                if (!loops) { Stop(state); return; }
+                from = 0f;
+                to -= length;
+            }
+        }
+
+        internal static void Clear() { s_Playing.Clear(); }
     }
 
     public class Animator : Behaviour

@@ -49,6 +49,7 @@ namespace UnityEngine
             Each(frame, m => m.Update);
             Scheduler.Resume(false);
             Scheduler.RunInvokes();
+            Animation.AdvanceAll(Time.deltaTime);
             Each(frame, m => m.LateUpdate);
             Each(frame, m => m.OnGUI);
             Scheduler.Resume(true);
@@ -237,6 +238,7 @@ namespace UnityEngine
             Lifecycle.Behaviours.Clear();
             Lifecycle.ClearPending();
             Scheduler.Clear();
+            Animation.Clear();
             Input.Clear();
             QuitRequested = false;
         }

@@ -188,25 +188,31 @@ namespace UnityEngine
             return null;
         }
 
-        static void Set(Component target, string field, string value, List<GameObject> all)
+        // field.member=value sets a member of what the field holds (e.g. an Animation's clip=shoot
+        // clip.length=1: a blank clip one second long).
+        static void Set(object target, string field, string value, List<GameObject> all)
         {
             const BindingFlags Flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            int dot = field.IndexOf('.');
+            string member = dot < 0 ? field : field.Substring(0, dot);
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
-                FieldInfo f = t.GetField(field, Flags);
+                FieldInfo f = t.GetField(member, Flags);
                 if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
                 {
-                    f.SetValue(target, Convert(value, f.FieldType, all));
+                    if (dot < 0) f.SetValue(target, Convert(value, f.FieldType, all));
+                    else Set(f.GetValue(target), field.Substring(dot + 1), value, all);
                     return;
                 }
                 foreach (PropertyInfo p in t.GetProperties(Flags))
-                    if (p.Name == field && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0)
+                    if (p.Name == member && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0)
                     {
-                        p.SetValue(target, Convert(value, p.PropertyType, all));
+                        if (dot < 0) p.SetValue(target, Convert(value, p.PropertyType, all));
+                        else Set(p.GetValue(target), field.Substring(dot + 1), value, all);
                         return;
                     }
             }
-            throw new MissingMemberException("no public field or property " + field);
+            throw new MissingMemberException("no public field or property " + member);
         }
 
         static object Convert(string value, Type type, List<GameObject> all)
