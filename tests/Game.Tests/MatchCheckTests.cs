@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The match select hub opened from the main screen (jobs.md J12).</summary>
+/// <summary>The match select hub opened from the main screen (jobs.md J12), and a match started from it playing by itself.</summary>
 public class MatchCheckTests
 {
     [Fact]
@@ -34,6 +34,59 @@ public class MatchCheckTests
             run.Do("click MessagePanel");
             run.Do("click MainPageBtn");
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("MatchCheckAnchor")), "the main-page button did not return");
+        }
+    }
+
+    /// <summary>Starts a match against the arena's first opponent (arena.txt) and taps through the line-up show.</summary>
+    private static void StartArenaMatch(GameRun run)
+    {
+        int started = run.Requests("/zqtx/arena/start").Count;
+        run.Do("click E_Tournament_SOHOCards1/ButtonVS");
+        run.Do("click ButtonOK");
+        Assert.True(run.RunUntil(() => run.Requests("/zqtx/arena/start").Count == started + 1));
+        TournamentTests.PushAfterStart(run);
+        Assert.True(run.RunUntil(() => { run.Do("click AnimationMathBeginPanel"); return GameRun.Shown("MatchAnchor/MatchPanel"); }), "the line-up show did not lead to the match");
+    }
+
+    /// <summary>Runs until the end screen shows the report's 2 goals for the coach; the frames it took.</summary>
+    private static int FramesToEnd(GameRun run)
+    {
+        int frames = 0;
+        Assert.True(run.RunUntil(() => { frames++; return GameRun.Label("GameEndAnchor/LabelOwnGoalNUm") == "2"; }), "the match did not play to the end screen");
+        return frames;
+    }
+
+    [Fact]
+    public void AnArenaMatchFromTheHubPlaysByItselfToTheEndScreenWithTheReportsScore()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "arena.txt")))
+        {
+            TournamentTests.OpenArena(run);
+            StartArenaMatch(run);
+
+            // the match screen counts the report's first goal, and the match ends without Jump
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelTeamScore1") == "1"), "the first goal was not played");
+            FramesToEnd(run);
+            Assert.Equal("0", GameRun.Label("GameEndAnchor/LabelMatchGoalNUm"));
+            Assert.False(GameRun.Shown("MatchAnchor"));
+        }
+    }
+
+    [Fact]
+    public void TheFastButtonEndsTheSameMatchInFewerFrames()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "arena.txt")))
+        {
+            TournamentTests.OpenArena(run);
+            StartArenaMatch(run);
+            int normal = FramesToEnd(run);
+
+            run.Do("click Image ButtonReBattle");
+            StartArenaMatch(run);
+            run.Do("click ButtonFast1");
+            Assert.Equal("2", GameRun.Label("MatchAnchor/LabelFast"));
+            int fast = FramesToEnd(run);
+            Assert.True(fast < normal * 0.75, "twice the speed took " + fast + " frames against " + normal);
         }
     }
 }

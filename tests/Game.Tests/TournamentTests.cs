@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>The arena (jobs.md J13): TournamentPanel in TournamentAnchor, opened from the match hub's first item.</summary>
 public class TournamentTests
 {
-    private static void OpenArena(GameRun run)
+    internal static void OpenArena(GameRun run)
     {
         run.LogInToMain();
         run.Do("click ScorllItemButton(Clone)3/UpButton");
@@ -50,7 +50,7 @@ public class TournamentTests
     }
 
     /// <summary>The pushes that follow the ok start reply in arena.txt: the match report, then the rewards.</summary>
-    private static void PushAfterStart(GameRun run)
+    internal static void PushAfterStart(GameRun run)
     {
         foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", "arena.txt")).Where(l => l.StartsWith(">")))
         {
