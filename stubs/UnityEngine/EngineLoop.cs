@@ -51,6 +51,7 @@ namespace UnityEngine
             Each(frame, m => m.Update);
             Scheduler.Resume(false);
             Scheduler.RunInvokes();
+            Animation.AdvanceAll(Time.deltaTime);
             Each(frame, m => m.LateUpdate);
             Each(frame, m => m.OnGUI);
             Scheduler.Resume(true);
@@ -255,6 +256,7 @@ namespace UnityEngine
             Lifecycle.Behaviours.Clear();
             Lifecycle.ClearPending();
             Scheduler.Clear();
+            Animation.Clear();
             Input.Clear();
             s_Selected = null;
             QuitRequested = false;
