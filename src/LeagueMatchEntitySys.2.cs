@@ -154,8 +154,9 @@ public class LeagueMatchEntitySys : BaseSystem
     }
 
     //联赛切换联赛小组
-    public void LeagueChangeGroupTypeMsg(int leagueId,int groupId)
+    public void LeagueChangeGroupTypeMsg(int leagueId,int groupId,OnChangeLeagueType callBack)
     {
+        onChangeLeagueTypeCallBack = callBack;
         ErlKVMessage kv = new ErlKVMessage(SMutual2CMsgCMD.INIT_LEAGUE);
         kv.addValue("type", new ErlInt(leagueId));
         kv.addValue("group",new ErlInt(groupId));

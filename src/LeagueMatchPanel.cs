@@ -960,7 +960,7 @@ public class LeagueMatchPanel : BasePanel
 
                         UILabel uiLabelWeek = GuiMgr.GetComponentOnParent<UILabel>(objBtn, "DayValue");
 
-                        leagueSys.LeagueChangeGroupTypeMsg(leagueSys.m_nLeagueId, System.Int32.Parse(uiLabelTeamIndex.text));
+                        leagueSys.LeagueChangeGroupTypeMsg(leagueSys.m_nLeagueId, System.Int32.Parse(uiLabelTeamIndex.text), OnChangeTypeCallBack);
                     }
                 }
             }
@@ -981,7 +981,7 @@ public class LeagueMatchPanel : BasePanel
 
                         UILabel uiLabelWeek = GuiMgr.GetComponentOnParent<UILabel>(objBtnWeek, "DayValue");
 
-                        leagueSys.LeagueChangeGroupTypeMsg(leagueSys.m_nLeagueId, System.Int32.Parse(uiLabelTeamIndex.text));
+                        leagueSys.LeagueChangeGroupTypeMsg(leagueSys.m_nLeagueId, System.Int32.Parse(uiLabelTeamIndex.text), OnChangeTypeCallBack);
                     }
                 }
             }

@@ -63,6 +63,25 @@ public class LeagueTests
     }
 
     [Fact]
+    public void ChangingTheGroupAsksForItAndShowsItsTable()
+    {
+        using (GameRun run = new GameRun(Level30()))
+        {
+            OpenLeague(run);
+            run.Do("click FourthGrade");
+            Assert.True(run.RunUntil(() => GameRun.Label("RankItem1/LabelName") == "Sharks"), "the table of league type 4 was not shown");
+
+            run.Do("click ButtonGroupUp");
+            Assert.True(run.RunUntil(() => GameRun.Label("RankItem1/LabelName") == "Pumas"), "the table of group 2 was not shown");
+            Request group = run.Requests("/zqtx/league/init")[2];
+            Assert.Equal(new[] { "4", "2" }, new[] { "type", "group" }.Select(group.Text));
+            Assert.Equal("2", GameRun.Label("LabelTeamValue"));
+            Assert.Equal("Hawks", GameRun.Label("RankItem3/LabelName"));
+            Assert.Equal("1 : 1", GameRun.Label("LeagueBattle0/LabelAttackScore"));
+        }
+    }
+
+    [Fact]
     public void AGuessOnAnUnplayedFixtureShowsItsOddsAndSendsTheChosenResultAndStake()
     {
         using (GameRun run = new GameRun(Level30()))
