@@ -252,6 +252,8 @@ public class ChatEntitySys : BaseSystem
                     element.m_bGm = int.Parse(errArray[curIndex++].getValueString()) == 2;
                     element.m_tInfoSendTime = int.Parse(errArray[curIndex++].getValueString());
                     element.m_iSendOfChannelId = int.Parse(errArray[curIndex++].getValueString());
+                    // The push holds no guild office; a received line gets 1, as a sent one does.
+                    element.m_iGuildOfferId = 1;
 
                     // Only private messages carry an extra target-name field, which shifts the
                     // content to the next slot. Parsing depends on this exact field order, and

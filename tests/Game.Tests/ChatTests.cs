@@ -35,6 +35,25 @@ public class ChatTests
         }
     }
 
+    /// <summary>The server's echo of a line sent on the default channel is a guild (3) line: it shows in the guild list.</summary>
+    [Fact]
+    public void AReceivedGuildLineShowsInTheGuildList()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "chat.txt")))
+        {
+            run.LogInToMain();
+            run.Do("click ChatButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("WorldChatPanel") && !GameRun.Shown("AllChatPanel")), "the chat panel did not open");
+            run.Server.Push(ReplyBook.ParseMessage("chat", "msg={\"40001\",\"Coach\",0,0,1400000000,3,\"hello all\"}"));
+            run.Frames(5);
+
+            run.Do("click Image ButtonTitel3");
+            Assert.True(run.RunUntil(() => GameRun.Shown("GuildChatPanel") && GameRun.Shown("Chat1/HtmlText")), "the guild line is not in the guild list");
+            Assert.Contains("[公会] Coach", GameRun.Label("Chat1/HtmlText"));
+            Assert.Contains("hello all", GameRun.Label("Chat1/HtmlText"));
+        }
+    }
+
     /// <summary>A tap on a sender's name offers a private chat; a private line names its target (roleuid).</summary>
     [Fact]
     public void TappingASendersNameStartsAPrivateChatWithHim()
