@@ -132,8 +132,8 @@ public class tagSkill
         {
             return null;
         }
-        // The additions are reloaded only after a level change. Otherwise the list built for the
-        // current level is returned as cached.
+        // The additions are reloaded only after a level change or a refresh. Otherwise the list
+        // built for the current level is returned as cached.
         if (bLevelChanged)
         {
             bLevelChanged = false;
@@ -141,6 +141,7 @@ public class tagSkill
             {
                 listAddition = new List<tagSkillAddition>();
             }
+            listAddition.Clear();
             // All three addition kinds go into the same list, in this order. The Find-based
             // getters below tell them apart by eType.
             DataManager.GetSingel().itfSkillPropertLoader.GetAdditionList(eSkillDataProperty.PROPERTY_VAL, ref dataProperty, nLevel, ref listAddition);
@@ -457,7 +458,8 @@ public class SkillEntitySys : BaseSystem
         if (TempSkill != null)
         {
             TempSkill.nSkillId = nNewSkillId;
-            // The cached additions are not reloaded here, because bLevelChanged is left unchanged.
+            // The new skill's additions are reloaded on the next query.
+            TempSkill.bLevelChanged = true;
             TempSkill.dataProperty = DataManager.GetSingel().itfSkillPropertLoader.GetProperty(nNewSkillId);
             if (Global.GetMainPlayer() != null)
             {

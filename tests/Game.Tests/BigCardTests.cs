@@ -50,4 +50,28 @@ public class BigCardTests
             Assert.True(run.RunUntil(() => GameRun.Shown("BagPanel") && !GameRun.Shown("BigCardAnchor")), "back did not return to the bag");
         }
     }
+
+    /// <summary>WithSkills and ten level-up items 46003: 36001 (exp 0, level 1) costs ten to level up.</summary>
+    [Fact]
+    public void LevellingASkillUpShowsItsNewAddition()
+    {
+        using (GameRun run = new GameRun(WithSkills.Replace("{46013,1}", "{46013,1},{46003,10}")))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards1/LabelName") == "张伟"), "the bag did not list 张伟 first");
+            run.Do("click E_CARDS_PLAYERCards1/Player/HeadBackground");
+            Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
+            run.Do("click Image ButtonTitel2");
+            // ability.txt's 36001 at level 1: 射门提升{0} with 5
+            Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelDsecription") == "射门提升5"), "the skill tab did not show the level-1 addition");
+
+            run.Do("click Skilles36001/ImageLevelUp");
+            // the reply's exp 100 reaches 2:100, so level 3 and its addition 15
+            Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelLvl") == "lv.3"), "the level-up reply did not raise the skill");
+            Request up = run.Requests("/zqtx/player/ability/addexp").Single();
+            Assert.Equal(new[] { "\"900001\"", "36001", "46003", "10" }, new[] { "playerid", "abilityid", "goodsid", "goodsnum" }.Select(up.Text));
+            Assert.Equal("射门提升15", GameRun.Label("Skilles36001/LabelDsecription"));
+        }
+    }
 }
