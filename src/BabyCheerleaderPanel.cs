@@ -456,7 +456,6 @@ public class BabyCheerleaderPanel : BasePanel {
             index -= 1;
         }
 
-        string guid = GuiMgr.GetComponentOnParent<UILabel>(obj, "LabelGUID").text;
         OpenBaybBagForSelect(index);
     }
     public override void OnReConnection()

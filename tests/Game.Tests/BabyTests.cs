@@ -45,4 +45,20 @@ public class BabyTests
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("BabyCheerleaderAnchor")), "the main-page button did not return");
         }
     }
+
+    [Fact]
+    public void ReplaceOnAnEmptySlotOpensThePicker()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "baby.txt")))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)8/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("Cfg1/CardLock") && GameRun.Label("LabelExpAdditionValue") == "0%"), "the baby page did not open");
+
+            run.Do("click Cfg1/ButtonReplace");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_BABYCards1/ButtonSelect")), "the picker did not list the baby card");
+            Assert.False(GameRun.Shown("BabyCheerleaderAnchor"));
+            Assert.Equal("小美", GameRun.Label("E_CARDS_BABYCards1/LabelName"));
+        }
+    }
 }
