@@ -1757,7 +1757,7 @@ public class BigCardPanel : BasePanel
             openEvent = m_eOpenEvent;
             panelPlayer.ShowVirtualBagPanel(strOpenedPanel, m_CardsTypeCurrent, openEvent, m_callBackSelected, strCardGuid);
 
-            this.gameObject.SetActive( false );
+            GuiMgr.GetSingel().ShowPanelObj("BigCardAnchor", false, true);
         }
     }
 

@@ -1114,5 +1114,12 @@ public class VirtualBagPanel : MonoBehaviour
     {
         GuiMgr.GetSingel().ShowPanelObj(m_strLastAnchorName, true);
         GuiMgr.GetSingel().ShowPanelObj("VirtualBagAnchor", false, true);
+
+        // As after a pick, a pending big-card element in the bag system is opened.
+        BagEntitySys objSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
+        if (null != objSys && null != objSys.GetTagBigCardsPanelElement())
+        {
+            BigCardPanel.OpenNewBigCardsPanel(objSys.GetTagBigCardsPanelElement(), objSys);
+        }
     }
 }
