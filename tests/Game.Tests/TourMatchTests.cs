@@ -98,4 +98,27 @@ public class TourMatchTests
             Assert.Equal("34002", run.Requests("/zqtx/tournament/start")[1].Text("id"));
         }
     }
+
+    [Fact]
+    public void RefreshingAfterAWonStageAsksToConfirmTheCostAndSendsTheReset()
+    {
+        using (GameRun run = new GameRun(Level20()))
+        {
+            OpenFirstLeague(run);
+            run.Do("click MatchTeamItem0");
+            run.Do("click ButtonBattle");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/tournament/start").Count == 1), "the battle was not sent");
+            run.Server.Push(ReplyBook.ParseMessage("tournament", "msg={34001,34002,[{money,100},{exp,20}]}"));
+            Assert.True(run.RunUntil(() => GameRun.Shown("MatchTeamItem0/DarkBackGround")), "the won stage was not marked played");
+
+            // one stage played: the refresh costs 50 money
+            run.Do("click Image ButtonRefresh");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ConfirmMessagePanel/ButtonSubmit")), "the refresh was not asked to be confirmed");
+            Assert.Equal(string.Format(DataManager.GetLanguage(862), 50), GameRun.Label("ConfirmMessagePanel/LabelValidateInfo"));
+            Assert.Empty(run.Requests("/zqtx/tournament/reset"));
+
+            run.Do("click ConfirmMessagePanel/ButtonSubmit");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/tournament/reset").Count == 1), "the reset was not sent");
+        }
+    }
 }
