@@ -82,4 +82,26 @@ public class MallTests
             Assert.Equal(100, Global.GetMainPlayer().GetPropertyInt(eRoleBaseProperty.RMB));
         }
     }
+
+    /// <summary>enter.txt's draw state makes the diamond draw 37002 free; mall.txt answers it with player 10003.</summary>
+    [Fact]
+    public void AFreeDrawShowsTheDrawnCardAndATapReturnsToTheMall()
+    {
+        using (GameRun run = new GameRun(MallReplies))
+        {
+            run.LogInToMain();
+            OpenMall(run);
+
+            run.Do("click E_MALL_LUCKDRAWMallLuckDrawElements2/ButtonFreeReward");
+            Assert.True(run.RunUntil(() => GameRun.Shown("AnimationGetCardPanel/LabelForTypeOne")), "the drawn card was not shown");
+            Request draw = run.Requests("/zqtx/shop_lottery/lottery").Single();
+            Assert.Equal("37002", draw.Text("sid"));
+            Assert.Equal("1", draw.Text("choose"));
+            Assert.False(GameRun.Shown("GameMallAnchor"));
+            Assert.Equal("王磊", GameRun.Label("AnimationGetCardPanel/CardPlayerEntity(Clone)/LabelCardName"));
+
+            run.Do("click AnimationGetCardPanel");
+            Assert.True(run.RunUntil(() => GameRun.Shown("LuckDrawPanel") && !GameRun.Shown("AnimationGetCardAnchor")), "the tap did not return to the mall");
+        }
+    }
 }
