@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using GameServer;
 using Xunit;
 
 /// <summary>The football road (jobs.md J11): FootballRoadPanel in FootBallRoadAnchor, opened by the main screen's scroll button 2.</summary>
@@ -54,6 +55,56 @@ public class FootballRoadTests
             Assert.Equal("体力饮料", GameRun.Label("LabelElementName"));
             Assert.Equal("5", GameRun.Label("LabelCurNum"));
             Assert.Equal(3, run.Requests("/zqtx/football_road/start").Count(r => r.Text("xunhui") == "0"));
+        }
+    }
+
+    /// <summary>Road without road.txt's first three runs: the first run is the goods outcome, energy drink 46001.</summary>
+    [Fact]
+    public void AGoodsOutcomeShowsTheCardAndTheRoadMovesOn()
+    {
+        string goodsFirst = Regex.Replace(Road, @"/zqtx/football_road/start +msg=(\{money|\{exp|energy_not_enough).*\n", "");
+        using (GameRun run = new GameRun(goodsFirst))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)2/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "第一轮"), "the road did not open at its first event");
+
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "路边补给"), "the goods event was not shown");
+            run.Do("click ObjBabyTalkEnd");
+            Assert.True(run.RunUntil(() => GameRun.Shown("AnimationGetCardPanel/LabelForTypeOne")), "the goods card was not shown");
+            Assert.Equal("体力饮料", GameRun.Label("CardPropEntity(Clone)/LabelCardName"));
+            Assert.False(GameRun.Shown("FootBallRoadPanel"));
+
+            run.Do("click AnimationGetCardPanel");
+            // the reply's next event, 4: the second station's first round
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundInfo") == "挑战预备队" && !GameRun.Shown("AnimationGetCardAnchor")), "the road did not move on");
+            Assert.Equal("第2站：第二站", GameRun.Label("LabelLogoTitel"));
+        }
+    }
+
+    [Fact]
+    public void ALevelUpBeforeARunShowsTheLevelUpScreenWithTheNextLevelAndATapClosesIt()
+    {
+        using (GameRun run = new GameRun(Road))
+        {
+            run.LogInToMain();
+            // role_exp.txt: 300 exp is level 3; the coach entered at level 2
+            run.Server.Push(ReplyBook.ParseMessage("role", "msg=[{exp,300}]"));
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelLevel") == "LV.3"), "the exp push did not raise the level");
+
+            run.Do("click ScorllItemButton(Clone)2/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "第一轮"), "the road did not open at its first event");
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ObjBabyTalkEnd")), "the run's event was not shown");
+            run.Do("click ObjBabyTalkEnd");
+            Assert.True(run.RunUntil(() => GameRun.Shown("AnimationManagersLevelUpPanel/LabelTipsClick")), "the level-up screen did not open");
+            Assert.Equal(DataManager.GetLanguage(541) + "3", GameRun.Label("LabelLevelText"));
+            Assert.Equal("经理等级提升到3级", GameRun.Label("LabelTip1"));
+            Assert.False(GameRun.Shown("FootBallRoadPanel"));
+
+            run.Do("click AnimationManagersLevelUpPanel");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundVal") == "50%" && !GameRun.Shown("AnimationManagersLevelUpAnchor")), "the tap did not return to the road");
         }
     }
 }
