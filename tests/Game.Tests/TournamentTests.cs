@@ -86,8 +86,13 @@ public class TournamentTests
             Assert.Equal("2", GameRun.Label("LabelOwnShotNum"));
 
             run.Do("click LabelTipsClick");
+            // first the item of the arena push, then the level-up of the role push, each closed by a tap
+            Assert.True(run.RunUntil(() => GameRun.Shown("AnimationGetCardPanel/LabelForTypeOne")), "the item reward was not shown");
+            run.Do("click AnimationGetCardPanel");
+            Assert.True(run.RunUntil(() => GameRun.Shown("AnimationManagersLevelUpPanel/LabelTipsClick")), "the level-up was not shown");
+            run.Do("click AnimationManagersLevelUpPanel");
             Assert.True(run.RunUntil(() => GameRun.Shown("FinalPanel")), "the statistics did not lead to the rewards");
-            Assert.Equal("+120", GameRun.Label("LabelMoney"));
+            Assert.Equal("+120", GameRun.Label("FinalPanel/LabelMoney"));
             Assert.Equal("+30", GameRun.Label("LabelExp"));
             Assert.Equal(string.Format(DataManager.GetLanguage(831), "Rival"), GameRun.Label("LabelVictoryTipText"));
 
