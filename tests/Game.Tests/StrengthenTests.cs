@@ -66,4 +66,32 @@ public class StrengthenTests
             Assert.True(GameRun.Shown("StrengthenPanel"));
         }
     }
+
+    /// <summary>enter.txt's storage with a second equipment, 930002 (training shoes 20002), strengthened from the bag.</summary>
+    [Fact]
+    public void StrengtheningAnEquipmentWithOneMaterialSendsBothUids()
+    {
+        string replies = GameRun.Replies("login.txt", "enter.txt").Replace(
+            "{equipment,{{\"930001\",20001,0,0}}}", "{equipment,{{\"930001\",20001,0,0},{\"930002\",20002,0,0}}}");
+        using (GameRun run = new GameRun(replies))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_PLAYERCards1")), "the bag did not open");
+            run.Do("click Image ButtonTitel2");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_EQUIPCards1/Image ButtonStrengthen")), "the bag did not list the equipment");
+            run.Do("click E_CARDS_EQUIPCards1/Image ButtonStrengthen");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_EQUIPCards1/MaterialCard")), "the strengthen panel did not list the material");
+            // the bag lists the shoes first; the jersey is the material
+            Assert.Equal("训练球鞋", GameRun.Label("CardsInfoPanel/LabelCardsName"));
+            Assert.Equal("训练球衣", GameRun.Label("E_CARDS_EQUIPCards1/LabelCardName"));
+
+            run.Do("click E_CARDS_EQUIPCards1");
+            run.Do("click Image ButtonStrengthen");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/equipment/strengthen").Count == 1), "nothing was sent");
+            Request strengthen = run.Requests("/zqtx/equipment/strengthen").Single();
+            Assert.Equal("\"930002\"", strengthen.Text("main_uid"));
+            Assert.Equal("\"930001\"", strengthen.Text("material_uid"));
+        }
+    }
 }
