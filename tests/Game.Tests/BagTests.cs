@@ -47,4 +47,33 @@ public class BagTests
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("BagAnchor")), "the main-page button did not return");
         }
     }
+
+    [Fact]
+    public void PickingAPlayerForTheBadgeSendsTheWearWithThePlayerAndTheBadge()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "bag.txt")))
+        {
+            run.LogInToMain();
+
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_PLAYERCards1/LabelName")), "the bag did not open");
+            run.Do("click Image ButtonTitel3");
+            // badge 920001 of the storage reply is badge.txt's 40001
+            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_TEAMICONCards1/LabelName") == "红星队徽"), "the badge tab did not list the badge");
+
+            run.Do("click E_CARDS_TEAMICONCards1/Image ButtonAddEquip");
+            Assert.True(run.RunUntil(() => GameRun.Shown("VirtualBagAnchor/E_CARDS_PLAYERCards1/ButtonSelect")), "the picker did not list the players");
+            // 40001's CLUB_DES is 星城队: only the players of that club (player.txt CLUB) are offered
+            string[] club = { "张伟", "王磊", "陈杰", "赵勇", "周斌", "孙浩" };
+            Assert.Equal(club, Enumerable.Range(1, 6).Select(i => GameRun.Label("VirtualBagAnchor/E_CARDS_PLAYERCards" + i + "/LabelName")));
+
+            run.Do("click VirtualBagAnchor/E_CARDS_PLAYERCards2/ButtonSelect");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_TEAMICONCards1/Image ButtonUnload")), "the wear reply did not mark the badge used");
+            Request wear = run.Requests("/zqtx/badge/wear").Single();
+            Assert.Equal("\"900003\"", wear.Text("player_uid"));
+            Assert.Equal("\"920001\"", wear.Text("badge_uid"));
+            BagEntitySys bag = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
+            Assert.Equal("920001", ((PlayerCards)bag.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, "900003")).itfTeamIconGUID);
+        }
+    }
 }
