@@ -52,4 +52,28 @@ public class TeamSpiritTests
             Assert.Equal(eMatchType.E_MT_TEAMSPIRIT, match.itfMatchType);
         }
     }
+
+    [Fact]
+    public void AFullSetOfFragmentsShowsComposeAndComposingSendsTheBadgeIdAndStartsTheCountdown()
+    {
+        // the storage holds one of each fragment of badge 35001 (badgegame_chip.txt)
+        string replies = AtLevel3.Replace("{goods,{{46001,5},{46002,3}}}",
+            "{goods,{{46001,5},{46002,3},{47001,1},{47002,1},{47003,1},{47004,1},{47005,1},{47006,1}}}");
+        using (GameRun run = new GameRun(replies))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)3/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("MatchItem1") && !GameRun.Shown("MatchItem1/OnLock")), "the badge game is not open at level 3");
+            run.Do("click MatchItem1");
+            Assert.True(run.RunUntil(() => GameRun.Shown("TeamScriptItem1/Image ButtonCompose")), "a full set of fragments did not offer Compose");
+            Assert.Equal("1", GameRun.Label("TeamScriptItem1/Image ButtonFragment6/LabelFragmentNum"));
+            Assert.Equal("1", GameRun.Label("TeamScriptItem1/LabelTeamScriptNum"));
+            Assert.False(GameRun.Shown("TeamScriptItem2/Image ButtonCompose"));
+
+            run.Do("click TeamScriptItem1/Image ButtonCompose");
+            Assert.True(run.RunUntil(() => GameRun.Shown("TeamScriptItem1/All2Oning/LabelTime")), "the compound reply did not start the countdown");
+            Assert.Equal("35001", run.Requests("/zqtx/badgegame/compound").Single().Text("badgeid"));
+            Assert.False(GameRun.Shown("TeamScriptItem1/Image ButtonCompose"));
+        }
+    }
 }
