@@ -23,17 +23,17 @@ public class HelpTests
             Assert.Equal("用其他卡牌为球员增加经验", GameRun.Label("Content1/LabelContentText"));
             Assert.False(GameRun.Shown("Content2"));
 
+            // an item with no screen to jump to (-1) keeps the help page and its text
+            run.Do("click Content1");
+            run.Frames(10);
+            Assert.Equal("用其他卡牌为球员增加经验", GameRun.Label("Content1/LabelContentText"));
+            Assert.True(GameRun.Shown("HelpPanel"));
+
             run.Do("click Title1");
             Assert.True(run.RunUntil(() => GameRun.Shown("Content2")));
             Assert.Equal("阵型", GameRun.Label("Content1/LabelItemTitleText"));
             Assert.Equal("战术", GameRun.Label("Content2/LabelItemTitleText"));
             Assert.Equal("在球队界面选择战术", GameRun.Label("Content2/LabelContentText"));
-
-            // an item with no screen to jump to keeps the help page and its text
-            run.Do("click Content2");
-            run.Frames(10);
-            Assert.Equal("在球队界面选择战术", GameRun.Label("Content2/LabelContentText"));
-            Assert.True(GameRun.Shown("HelpPanel"));
 
             run.Do("click Image ButtonReturnMainPage");
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("HelpPanel")), "the main screen did not come back");
