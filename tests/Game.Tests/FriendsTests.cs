@@ -65,4 +65,21 @@ public class FriendsTests
             Assert.False(GameRun.Shown("OwnerFriend2"));
         }
     }
+
+    [Fact]
+    public void OneKeyAddSendsThePlayersOfThePageShown()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "friends.txt")))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)7/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("OwnerFriend1/LabelFriendName") == "Lions"), "the friend list did not show the friends");
+
+            run.Do("click Image ButtonTitel2");
+            Assert.True(run.RunUntil(() => GameRun.Label("FindFriend2/LabelPalyerName") == "Wolves"), "the suggested players were not listed");
+            run.Do("click Image ButtonOneKeyAdd");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/friend/add").Count == 1), "the one-key add was not sent");
+            Assert.Equal("\"20003,20004,\"", run.Requests("/zqtx/friend/add").Single().Text("target"));
+        }
+    }
 }
