@@ -67,11 +67,11 @@ public class BigCardTests
             Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelDsecription") == "射门提升5"), "the skill tab did not show the level-1 addition");
 
             run.Do("click Skilles36001/ImageLevelUp");
-            // the reply's exp 100 reaches 2:100, so level 3 and its addition 15
-            Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelLvl") == "lv.3"), "the level-up reply did not raise the skill");
+            // the reply's exp 100 reaches level 1's cap (1:100), so level 2 and its addition 10
+            Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelLvl") == "lv.2"), "the level-up reply did not raise the skill");
             Request up = run.Requests("/zqtx/player/ability/addexp").Single();
             Assert.Equal(new[] { "\"900001\"", "36001", "46003", "10" }, new[] { "playerid", "abilityid", "goodsid", "goodsnum" }.Select(up.Text));
-            Assert.Equal("射门提升15", GameRun.Label("Skilles36001/LabelDsecription"));
+            Assert.Equal("射门提升10", GameRun.Label("Skilles36001/LabelDsecription"));
         }
     }
 }
