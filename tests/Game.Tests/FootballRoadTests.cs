@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GameServer;
@@ -79,6 +81,44 @@ public class FootballRoadTests
             run.Do("click AnimationGetCardPanel");
             // the reply's next event, 4: the second station's first round
             Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundInfo") == "挑战预备队" && !GameRun.Shown("AnimationGetCardAnchor")), "the road did not move on");
+            Assert.Equal("第2站：第二站", GameRun.Label("LabelLogoTitel"));
+        }
+    }
+
+    /// <summary>Road with only road.txt's match run: the rival's event, then its "match" push (as the server sends it).</summary>
+    [Fact]
+    public void ARoadMatchEventPlaysTheMatch()
+    {
+        string matchFirst = Regex.Replace(Road, @"/zqtx/football_road/start +msg=(?!\{match).*\n", "");
+        using (GameRun run = new GameRun(matchFirst))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)2/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "第一轮"), "the road did not open at its first event");
+
+            run.Do("click ButtonRun");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundName") == "路遇对手"), "the match event was not shown");
+            Assert.Equal("Rival", GameRun.Label("LabelOtherTeamName"));
+            string report = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", "road.txt")).Single(l => l.StartsWith("> match ")).Substring(8);
+            run.Server.Push(ReplyBook.ParseMessage("match", report));
+            MatchEntitySys match = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MATCH) as MatchEntitySys;
+            Assert.True(run.RunUntil(() => match.itfTeamEnemy != null), "the match push was not taken");
+
+            // tapping the event plays the match to the end screen
+            run.Do("click ObjBabyTalkEnd");
+            Assert.True(run.RunUntil(() => { run.Do("click AnimationMathBeginPanel"); return GameRun.Shown("MatchPanel"); }), "the line-up show did not lead to the match");
+            Assert.Equal(eMatchType.E_MT_FOOTBALLROAD, match.itfMatchType);
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelOwnGoalNUm") == "2" && !GameRun.Shown("MatchAnchor"), 60), "the match was not played to the end screen");
+            Assert.False(GameRun.Shown("FootBallRoadAnchor"));
+            Assert.Equal("Rival", GameRun.Label("LabelMatchPlayerName"));
+            run.Do("click LabelTipsClick");
+            Assert.True(run.RunUntil(() => GameRun.Shown("FinalPanel")), "the statistics did not lead to the rewards");
+            Assert.Equal("+200", GameRun.Label("FinalPanel/LabelMoney"));
+            Assert.Equal("+20", GameRun.Label("LabelExp"));
+
+            // return reopens the road at the reply's next event, 4: the second station's first round
+            run.Do("click Image ButtonReturn");
+            Assert.True(run.RunUntil(() => GameRun.Label("LabelRoundInfo") == "挑战预备队" && !GameRun.Shown("GameEndAnchor")), "return did not go back to the road");
             Assert.Equal("第2站：第二站", GameRun.Label("LabelLogoTitel"));
         }
     }
