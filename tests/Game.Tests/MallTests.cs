@@ -83,7 +83,7 @@ public class MallTests
         }
     }
 
-    /// <summary>enter.txt's draw state makes the diamond draw 37002 free; mall.txt answers it with player 10003.</summary>
+    /// <summary>enter.txt's draw state makes the diamond draw 37002 free; mall.txt answers it with player 10013.</summary>
     [Fact]
     public void AFreeDrawShowsTheDrawnCardAndATapReturnsToTheMall()
     {
@@ -98,7 +98,7 @@ public class MallTests
             Assert.Equal("37002", draw.Text("sid"));
             Assert.Equal("1", draw.Text("choose"));
             Assert.False(GameRun.Shown("GameMallAnchor"));
-            Assert.Equal("王磊", GameRun.Label("AnimationGetCardPanel/CardPlayerEntity(Clone)/LabelCardName"));
+            Assert.Equal("高峰", GameRun.Label("AnimationGetCardPanel/CardPlayerEntity(Clone)/LabelCardName"));
 
             run.Do("click AnimationGetCardPanel");
             Assert.True(run.RunUntil(() => GameRun.Shown("LuckDrawPanel") && !GameRun.Shown("AnimationGetCardAnchor")), "the tap did not return to the mall");
