@@ -5,13 +5,11 @@ using Xunit;
 /// <summary>The card detail (jobs.md J6): BigCardPanel in BigCardAnchor, opened from a card's head in the bag.</summary>
 public class BigCardTests
 {
-    /// <summary>enter.txt's storage with the first player, 900001 (张伟, three stars), at level 100 (742500 exp in
-    /// the tuple's element 5: the last step of cards_exp.txt) with abilities 36001 and 36003 (locked), and one
-    /// skill-refresh item 46013: a skill's refresh button is enabled only on a level-100 card.</summary>
-    private static readonly string WithSkills = GameRun.Replies("login.txt", "enter.txt")
-        .Replace("{\"900001\",10001,1,3,100,0,{},", "{\"900001\",10001,1,3,100,742500,{{36001,0,0},{36003,0,1}},")
-        .Replace("{goods,{{46001,5},{46002,3}}}", "{goods,{{46001,5},{46002,3},{46013,1}}}")
-        + "\n" + GameRun.Replies("bag.txt", "bigcard.txt");
+    /// <summary>enter.txt's storage holds the first player, 900001 (张伟, three stars), at level 100 (742500 exp in
+    /// the tuple's element 5: the last step of cards_exp.txt) with abilities 36001 and 36003 (locked), one
+    /// skill-refresh item 46013 (a skill's refresh button is enabled only on a level-100 card) and ten level-up
+    /// items 46003.</summary>
+    private static readonly string WithSkills = GameRun.Replies("login.txt", "enter.txt", "bag.txt", "bigcard.txt");
 
     [Fact]
     public void TheBagOpensAPlayersBigCardWhoseSkillRefreshSendsTheAbilityAndShowsTheNewOne()
@@ -51,11 +49,11 @@ public class BigCardTests
         }
     }
 
-    /// <summary>WithSkills and ten level-up items 46003: 36001 (exp 0, level 1) costs ten to level up.</summary>
+    /// <summary>36001 (exp 0, level 1) costs ten of the storage's ten level-up items 46003 to level up.</summary>
     [Fact]
     public void LevellingASkillUpShowsItsNewAddition()
     {
-        using (GameRun run = new GameRun(WithSkills.Replace("{46013,1}", "{46013,1},{46003,10}")))
+        using (GameRun run = new GameRun(WithSkills))
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)6/UpButton");

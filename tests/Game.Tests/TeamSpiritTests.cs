@@ -57,8 +57,8 @@ public class TeamSpiritTests
     public void AFullSetOfFragmentsShowsComposeAndComposingSendsTheBadgeIdAndStartsTheCountdown()
     {
         // the storage holds one of each fragment of badge 35001 (badgegame_chip.txt)
-        string replies = AtLevel3.Replace("{goods,{{46001,5},{46002,3}}}",
-            "{goods,{{46001,5},{46002,3},{47001,1},{47002,1},{47003,1},{47004,1},{47005,1},{47006,1}}}");
+        string replies = AtLevel3.Replace("{goods,{{46001,5},{46002,3},{46013,1},{46003,10}}}",
+            "{goods,{{46001,5},{46002,3},{46013,1},{46003,10},{47001,1},{47002,1},{47003,1},{47004,1},{47005,1},{47006,1}}}");
         using (GameRun run = new GameRun(replies))
         {
             run.LogInToMain();
