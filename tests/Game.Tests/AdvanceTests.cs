@@ -6,12 +6,12 @@ using Xunit;
 public class AdvanceTests
 {
     /// <summary>enter.txt's storage with the first card, 900001 (player 10001, three stars), holding the locked
-    /// skill 36001 alone, no goods 46003, and a thirteenth card, 900013, of the same player outside the line-up:
+    /// skill 36001, no goods 46003, and a thirteenth card, 900013, of the same player outside the line-up:
     /// the one material card.</summary>
     private static string WithSpareCard(string advanceReply)
     {
         return GameRun.Replies("login.txt", "enter.txt")
-            .Replace("{{36001,0,0},{36003,0,1}}", "{{36001,1,1}}").Replace(",{46003,10}", "")
+            .Replace("{\"900001\",10001,1,3,100,0,{},", "{\"900001\",10001,1,3,100,0,{{36001,1,1}},").Replace(",{46003,10}", "")
             .Replace("{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}",
                 "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10001,1,3,100,0,{},{\"0\",\"0\"},\"0\"}}}")
             + "\n" + GameRun.Replies("advance.txt").Replace("msg={36001,110,\"900001\",1}", advanceReply);

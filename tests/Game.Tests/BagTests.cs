@@ -20,7 +20,7 @@ public class BagTests
             string[] names = { "张伟", "李强", "王磊", "刘洋", "陈杰", "杨帆" };
             Assert.Equal(names, Enumerable.Range(1, 6).Select(i => GameRun.Label("E_CARDS_PLAYERCards" + i + "/LabelName")));
             Assert.True(GameRun.Shown("E_CARDS_PLAYERCardsPage2"));
-            Assert.Equal("Lv.100", GameRun.Label("E_CARDS_PLAYERCards1/LabelLevel"));
+            Assert.Equal("Lv.1", GameRun.Label("E_CARDS_PLAYERCards1/LabelLevel"));
             Assert.Equal(DataManager.GetLanguage(665), GameRun.Label("E_CARDS_PLAYERCards1/LabelUse"));
 
             // goods: the main screen sorts the item cards by goods.txt's TYPE, then the higher sid first

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The card detail (jobs.md J6): BigCardPanel in BigCardAnchor, opened from a card's head in the bag.</summary>
 public class BigCardTests
 {
-    /// <summary>enter.txt's storage holds the first player, 900001 (张伟, three stars), at level 100 (742500 exp in
+    /// <summary>enter.txt's storage holds the second player, 900002 (李强, two stars), at level 100 (742500 exp in
     /// the tuple's element 5: the last step of cards_exp.txt) with abilities 36001 and 36003 (locked), one
     /// skill-refresh item 46013 (a skill's refresh button is enabled only on a level-100 card) and ten level-up
     /// items 46003.</summary>
@@ -18,17 +18,17 @@ public class BigCardTests
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards1/LabelName") == "张伟"), "the bag did not list 张伟 first");
+            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards2/LabelName") == "李强"), "the bag did not list 李强 second");
 
-            run.Do("click E_CARDS_PLAYERCards1/Player/HeadBackground");
+            run.Do("click E_CARDS_PLAYERCards2/Player/HeadBackground");
             Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
             Assert.False(GameRun.Shown("BagAnchor"));
-            // the head and the overview come from player.txt's row 10001
-            Assert.Equal("张伟", GameRun.Label("BigCardHead/LabelCardName"));
+            // the head and the overview come from player.txt's row 10002
+            Assert.Equal("李强", GameRun.Label("BigCardHead/LabelCardName"));
             Assert.Equal("LV.100", GameRun.Label("BigCardHead/LabelLevl"));
             Assert.Equal("国籍 : 中国", GameRun.Label("LabelInfo1"));
-            Assert.Equal("俱乐部 : 星城队", GameRun.Label("LabelInfo2"));
-            Assert.Equal("身高 : 175cm", GameRun.Label("LabelInfo3"));
+            Assert.Equal("俱乐部 : 海港队", GameRun.Label("LabelInfo2"));
+            Assert.Equal("身高 : 176cm", GameRun.Label("LabelInfo3"));
 
             run.Do("click Image ButtonTitel2");
             Assert.True(run.RunUntil(() => GameRun.Shown("Skilles36001/LabelName")), "the skill tab did not list the skills");
@@ -39,7 +39,7 @@ public class BigCardTests
             run.Do("click Skilles36001/ImageRefresh");
             Assert.True(run.RunUntil(() => GameRun.Shown("Skilles36002/LabelName")), "the refresh reply did not change the skill");
             Request refresh = run.Requests("/zqtx/player/ability/refresh").Single();
-            Assert.Equal("\"900001\"", refresh.Text("playerid"));
+            Assert.Equal("\"900002\"", refresh.Text("playerid"));
             Assert.Equal("36001", refresh.Text("abilityid"));
             Assert.Equal("紧密盯人", GameRun.Label("Skilles36002/LabelName"));
             Assert.False(GameRun.Shown("Skilles36001"));
@@ -57,8 +57,8 @@ public class BigCardTests
         {
             run.LogInToMain();
             run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards1/LabelName") == "张伟"), "the bag did not list 张伟 first");
-            run.Do("click E_CARDS_PLAYERCards1/Player/HeadBackground");
+            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards2/LabelName") == "李强"), "the bag did not list 李强 second");
+            run.Do("click E_CARDS_PLAYERCards2/Player/HeadBackground");
             Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
             run.Do("click Image ButtonTitel2");
             // ability.txt's 36001 at level 1: 射门提升{0} with 5
@@ -68,7 +68,7 @@ public class BigCardTests
             // the reply's exp 100 reaches level 1's cap (1:100), so level 2 and its addition 10
             Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelLvl") == "lv.2"), "the level-up reply did not raise the skill");
             Request up = run.Requests("/zqtx/player/ability/addexp").Single();
-            Assert.Equal(new[] { "\"900001\"", "36001", "46003", "10" }, new[] { "playerid", "abilityid", "goodsid", "goodsnum" }.Select(up.Text));
+            Assert.Equal(new[] { "\"900002\"", "36001", "46003", "10" }, new[] { "playerid", "abilityid", "goodsid", "goodsnum" }.Select(up.Text));
             Assert.Equal("射门提升10", GameRun.Label("Skilles36001/LabelDsecription"));
         }
     }

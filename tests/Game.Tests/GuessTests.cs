@@ -14,6 +14,16 @@ public class GuessTests
         return new GameRun(GameRun.WithExp(20000, "guess.txt"));
     }
 
+    /// <summary>Opens the guess page from the main screen and its win/draw/lose tab.</summary>
+    private static void OpenWolTab(GameRun run)
+    {
+        run.LogInToMain();
+        run.Do("click 4Speculate");
+        Assert.True(run.RunUntil(() => GameRun.Shown("ChampionPanel")), "the guess page did not open");
+        run.Do("click Image ButtonTitel2");
+        Assert.True(run.RunUntil(() => GameRun.Shown("MatchBar(Clone)/BetsBtn")), "the matches were not listed");
+    }
+
     [Fact]
     public void TheGuessPageAsksForTheChampionDataAndShowsTheGroupsTeams()
     {
@@ -78,12 +88,7 @@ public class GuessTests
     {
         using (GameRun run = Level20())
         {
-            run.LogInToMain();
-            run.Do("click 4Speculate");
-            Assert.True(run.RunUntil(() => GameRun.Shown("ChampionPanel")), "the guess page did not open");
-
-            run.Do("click Image ButtonTitel2");
-            Assert.True(run.RunUntil(() => GameRun.Shown("MatchBar(Clone)/BetsBtn")), "the matches were not listed");
+            OpenWolTab(run);
             Assert.Single(run.Requests("/zqtx/guess_wwinlose/init"));
             Assert.False(GameRun.Shown("ChampionPanel"));
             Assert.Equal(Utils.GetTime(1402056000).ToString("yyyy/MM/dd"), GameRun.Label("NowDate"));
@@ -118,12 +123,7 @@ public class GuessTests
     {
         using (GameRun run = Level20())
         {
-            run.LogInToMain();
-            run.Do("click 4Speculate");
-            Assert.True(run.RunUntil(() => GameRun.Shown("ChampionPanel")), "the guess page did not open");
-            run.Do("click Image ButtonTitel2");
-            Assert.True(run.RunUntil(() => GameRun.Shown("MatchBar(Clone)/BetsBtn")), "the matches were not listed");
-
+            OpenWolTab(run);
             run.Do("click MyBetsBtn");
             run.Frames(1);
             run.Do("click BetsBtn");

@@ -5,13 +5,11 @@ using Xunit;
 /// <summary>Strengthening a card (jobs.md J7): StrengthPanel in StrengthenAnchor, opened from the main screen's scroll button 5.</summary>
 public class StrengthenTests
 {
-    /// <summary>enter.txt's storage with the first player, 900001, at level 1 (exp 0; the storage's level 100 is
-    /// the cap, which refuses strengthening), and a thirteenth player, 900013 (player 10002, two stars), in neither
+    /// <summary>enter.txt's storage with a thirteenth player, 900013 (player 10002, two stars), in neither
     /// the line-up nor the bench: the only card the panel offers as material.</summary>
-    private static readonly string WithSpareCard = GameRun.Replies("login.txt", "enter.txt")
-        .Replace("{\"900001\",10001,1,3,100,742500,", "{\"900001\",10001,1,3,100,0,")
-        .Replace("{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}",
-            "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10002,1,2,100,0,{},{\"0\",\"0\"},\"0\"}}}")
+    private static readonly string WithSpareCard = GameRun.Replies("login.txt", "enter.txt").Replace(
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}",
+        "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10002,1,2,100,0,{},{\"0\",\"0\"},\"0\"}}}")
         + "\n" + GameRun.Replies("strengthen.txt");
 
     [Fact]

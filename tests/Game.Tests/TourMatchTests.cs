@@ -11,6 +11,17 @@ public class TourMatchTests
         return GameRun.WithExp(20000, "tour.txt");
     }
 
+    /// <summary>Battles the first stage and pushes its win, {won stage, new unlock id, rewards}.</summary>
+    private static void WinFirstStage(GameRun run)
+    {
+        OpenFirstLeague(run);
+        run.Do("click MatchTeamItem0");
+        run.Do("click ButtonBattle");
+        Assert.True(run.RunUntil(() => run.Requests("/zqtx/tournament/start").Count == 1), "the battle was not sent");
+        run.Server.Push(ReplyBook.ParseMessage("tournament", "msg={34001,34002,[{money,100},{exp,20}]}"));
+        Assert.True(run.RunUntil(() => GameRun.Shown("MatchTeamItem0/DarkBackGround")), "the won stage was not marked played");
+    }
+
     /// <summary>Opens the tour from the match hub and the first league's stages.</summary>
     private static void OpenFirstLeague(GameRun run)
     {
@@ -74,14 +85,7 @@ public class TourMatchTests
     {
         using (GameRun run = new GameRun(Level20()))
         {
-            OpenFirstLeague(run);
-            run.Do("click MatchTeamItem0");
-            run.Do("click ButtonBattle");
-            Assert.True(run.RunUntil(() => run.Requests("/zqtx/tournament/start").Count == 1), "the battle was not sent");
-
-            // {won stage, new unlock id, rewards}
-            run.Server.Push(ReplyBook.ParseMessage("tournament", "msg={34001,34002,[{money,100},{exp,20}]}"));
-            Assert.True(run.RunUntil(() => GameRun.Shown("MatchTeamItem0/DarkBackGround")), "the won stage was not marked played");
+            WinFirstStage(run);
             Assert.False(GameRun.Shown("MatchTeamItem0/LightBackGround"));
             Assert.True(GameRun.Shown("MatchTeamItem1/LightBackGround"));
             Assert.False(GameRun.Shown("MatchTeamItem1/Disabled"));
@@ -104,12 +108,7 @@ public class TourMatchTests
     {
         using (GameRun run = new GameRun(Level20()))
         {
-            OpenFirstLeague(run);
-            run.Do("click MatchTeamItem0");
-            run.Do("click ButtonBattle");
-            Assert.True(run.RunUntil(() => run.Requests("/zqtx/tournament/start").Count == 1), "the battle was not sent");
-            run.Server.Push(ReplyBook.ParseMessage("tournament", "msg={34001,34002,[{money,100},{exp,20}]}"));
-            Assert.True(run.RunUntil(() => GameRun.Shown("MatchTeamItem0/DarkBackGround")), "the won stage was not marked played");
+            WinFirstStage(run);
 
             // one stage played: the refresh costs 50 money
             run.Do("click Image ButtonRefresh");
