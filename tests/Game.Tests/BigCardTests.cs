@@ -11,17 +11,22 @@ public class BigCardTests
     /// items 46003.</summary>
     private static readonly string WithSkills = GameRun.Replies("login.txt", "enter.txt", "bag.txt", "bigcard.txt");
 
+    /// <summary>Logs in, opens the bag and 李强's big card from his head.</summary>
+    private static void OpenTheBigCard(GameRun run)
+    {
+        run.LogInToMain();
+        run.Do("click ScorllItemButton(Clone)6/UpButton");
+        Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards2/LabelName") == "李强"), "the bag did not list 李强 second");
+        run.Do("click E_CARDS_PLAYERCards2/Player/HeadBackground");
+        Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
+    }
+
     [Fact]
     public void TheBagOpensAPlayersBigCardWhoseSkillRefreshSendsTheAbilityAndShowsTheNewOne()
     {
         using (GameRun run = new GameRun(WithSkills))
         {
-            run.LogInToMain();
-            run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards2/LabelName") == "李强"), "the bag did not list 李强 second");
-
-            run.Do("click E_CARDS_PLAYERCards2/Player/HeadBackground");
-            Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
+            OpenTheBigCard(run);
             Assert.False(GameRun.Shown("BagAnchor"));
             // the head and the overview come from player.txt's row 10002
             Assert.Equal("李强", GameRun.Label("BigCardHead/LabelCardName"));
@@ -55,11 +60,7 @@ public class BigCardTests
     {
         using (GameRun run = new GameRun(WithSkills))
         {
-            run.LogInToMain();
-            run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Label("E_CARDS_PLAYERCards2/LabelName") == "李强"), "the bag did not list 李强 second");
-            run.Do("click E_CARDS_PLAYERCards2/Player/HeadBackground");
-            Assert.True(run.RunUntil(() => GameRun.Shown("BigCardHead/LabelCardName")), "the big card did not open");
+            OpenTheBigCard(run);
             run.Do("click Image ButtonTitel2");
             // ability.txt's 36001 at level 1: 射门提升{0} with 5
             Assert.True(run.RunUntil(() => GameRun.Label("Skilles36001/LabelDsecription") == "射门提升5"), "the skill tab did not show the level-1 addition");
