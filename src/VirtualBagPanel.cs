@@ -1093,7 +1093,14 @@ public class VirtualBagPanel : MonoBehaviour
             m_callBackSelected(m_iSrcId, uiLabelGUID.text, m_eOpenEvent);
         }
 
-        // After a pick, a pending big-card element in the bag system is opened.
+        OpenPendingBigCard();
+    }
+
+    /// <summary>
+    /// After a pick or Back, a pending big-card element in the bag system is opened.
+    /// </summary>
+    private void OpenPendingBigCard()
+    {
         BagEntitySys objSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
 
         if (null == objSys)
@@ -1114,12 +1121,6 @@ public class VirtualBagPanel : MonoBehaviour
     {
         GuiMgr.GetSingel().ShowPanelObj(m_strLastAnchorName, true);
         GuiMgr.GetSingel().ShowPanelObj("VirtualBagAnchor", false, true);
-
-        // As after a pick, a pending big-card element in the bag system is opened.
-        BagEntitySys objSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_BAG) as BagEntitySys;
-        if (null != objSys && null != objSys.GetTagBigCardsPanelElement())
-        {
-            BigCardPanel.OpenNewBigCardsPanel(objSys.GetTagBigCardsPanelElement(), objSys);
-        }
+        OpenPendingBigCard();
     }
 }

@@ -31,8 +31,7 @@ public class WolPanel : BasePanel
     {
         mWolSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_FOOTBALL_WOL)
             as FootBallWolEntitySys;
-        // This assignment overwrites any callback set by another panel. It is cleared again in
-        // OnDestroy.
+        // The match list's callback (My bets has its own). It is cleared again in OnDestroy.
         mWolSys.onUpdateMatchDataCallback = onUpdateDataCallback;
     }
 
