@@ -14,7 +14,7 @@ public class AdvanceTests
             .Replace("{\"900001\",10001,1,3,100,0,{},", "{\"900001\",10001,1,3,100,0,{{36001,1,1}},").Replace(",{46003,10}", "")
             .Replace("{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"}}}",
                 "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10001,1,3,100,0,{},{\"0\",\"0\"},\"0\"}}}")
-            + "\n" + GameRun.Replies("advance.txt").Replace("msg={36001,110,\"900001\",1}", advanceReply);
+            + "\n" + GameRun.Replies("advance.txt").Replace("msg={36003,110,\"900002\",100}", advanceReply);
     }
 
     private static void OpenAdvanceOnFirstCard(GameRun run)

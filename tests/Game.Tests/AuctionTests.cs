@@ -5,9 +5,8 @@ using Xunit;
 /// <summary>The auction (jobs.md J30): AuctionPanel in AuctionAnchor, opened by MainPanel's side button while the auction is open.</summary>
 public class AuctionTests
 {
-    /// <summary>enter.txt with the auction open (status 0) instead of closed.</summary>
-    private static readonly string Open = GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/bidding/status msg={1}",
-        "/zqtx/bidding/status msg={0}") + "\n" + GameRun.Replies("auction.txt");
+    /// <summary>enter.txt has the auction open (status 0).</summary>
+    private static readonly string Open = GameRun.Replies("login.txt", "enter.txt", "auction.txt");
 
     [Fact]
     public void ABidOnTheChosenLotSendsItsSidAndMoneyAndClosingTheAuctionHidesTheButton()
@@ -61,16 +60,16 @@ public class AuctionTests
     [Fact]
     public void ABiddingStatusPushOnTheMainScreenShowsAndHidesTheButton()
     {
-        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "auction.txt")))
+        using (GameRun run = new GameRun(Open))
         {
             run.LogInToMain();
-            Assert.False(GameRun.Shown("3AuctionBtn"));
-
-            run.Server.Push(ReplyBook.ParseMessage("bidding_status", "status=0b"));
-            Assert.True(run.RunUntil(() => GameRun.Shown("3AuctionBtn")), "the opening push did not show the button");
+            Assert.True(run.RunUntil(() => GameRun.Shown("3AuctionBtn")), "the open auction did not show the side button");
 
             run.Server.Push(ReplyBook.ParseMessage("bidding_status", "status=1b"));
             Assert.True(run.RunUntil(() => !GameRun.Shown("3AuctionBtn")), "the closing push did not hide the button");
+
+            run.Server.Push(ReplyBook.ParseMessage("bidding_status", "status=0b"));
+            Assert.True(run.RunUntil(() => GameRun.Shown("3AuctionBtn")), "the opening push did not show the button");
         }
     }
 }

@@ -80,7 +80,7 @@ public class EnterTests
     [Fact]
     public void EnteringShowsTheMainScreenWithThePlayerFromGetUser()
     {
-        using (GameRun run = LogIn("/zqtx/user_login msg=login_ok", Enter))
+        using (GameRun run = LogIn(GameRun.Replies("login.txt"), Enter))
         {
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && GameRun.Label("LabelRoleName") == "Coach"), "the main screen did not open");
             Assert.Equal("LV.2", GameRun.Label("LabelLevel"));
@@ -97,7 +97,7 @@ public class EnterTests
     public void TheMainScreenWaitsForEveryGatingReply()
     {
         string withoutMail = string.Join("\n", Enter.Split('\n').Where(l => !l.StartsWith("/zqtx/mail/get_mails")));
-        using (GameRun run = LogIn("/zqtx/user_login msg=login_ok", withoutMail))
+        using (GameRun run = LogIn(GameRun.Replies("login.txt"), withoutMail))
         {
             Assert.True(run.RunUntil(() => run.Requests("/zqtx/gift/init").Count == 1 && run.Requests("/zqtx/mail/get_mails").Count == 1));
             run.Frames(100);

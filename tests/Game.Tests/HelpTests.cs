@@ -37,6 +37,15 @@ public class HelpTests
 
             run.Do("click Image ButtonReturnMainPage");
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("HelpPanel")), "the main screen did not come back");
+
+            // the bag's item (UiJump row 2) opens the bag on its goods tab
+            run.Do("click 1HelpBtn");
+            Assert.True(run.RunUntil(() => GameRun.Shown("Title3")), "the help panel did not open again");
+            run.Do("click Title3");
+            Assert.True(run.RunUntil(() => GameRun.Label("Content1/LabelItemTitleText") == "道具"));
+            run.Do("click Content1");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_ITEMCards1")), "the bag did not open on its goods");
+            Assert.False(GameRun.Shown("PlayerPanel"));
         }
     }
 }

@@ -5,12 +5,9 @@ using Xunit;
 /// <summary>The mail box (jobs.md J23): MailPanel opened from the main screen's mail button.</summary>
 public class MailTests
 {
-    /// <summary>enter.txt with two system mails instead of none: a notice and a season reward of 500 money
-    /// with the take-gift button (4); the reward is newer, so it is listed first.</summary>
-    private static readonly string WithMail = GameRun.Replies("login.txt", "enter.txt").Replace("/zqtx/mail/get_mails msg={}",
-        "/zqtx/mail/get_mails msg={[\"m1\",2,1400000000,-1,{\"Welcome to the league\"},[],0],"
-        + "[\"m2\",2,1400000100,-1,{\"Season reward\"},[[{money,500},{type,{4}}]],0]}")
-        + "\n" + GameRun.Replies("mail.txt");
+    /// <summary>enter.txt's two system mails: a notice and a season reward of 500 money with the take-gift button
+    /// (4); the reward is newer, so it is listed first.</summary>
+    private static readonly string WithMail = GameRun.Replies("login.txt", "enter.txt", "mail.txt");
 
     [Fact]
     public void TakingAGiftAndLeavingUpdateTheMailCountAndAPushAddsAMail()

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The novice guide (jobs.md J25): NoviceGuideEntitySys follows noviceGuide.txt and drives NoviceGuideAnchorPanel.</summary>
 public class NoviceGuideTests
 {
-    /// <summary>enter.txt with the saved guide root 1 instead of -1 (finished), so the guide starts from its first step.</summary>
+    /// <summary>login.txt with the saved guide root 1 instead of -1 (finished), as a new player's login has it, so the guide starts from its first step.</summary>
     private static readonly string WithGuide = GameRun.Replies("login.txt", "enter.txt")
         .Replace("/zqtx/recruit_guide/get msg=-1", "/zqtx/recruit_guide/get msg=1")
         + "\n" + GameRun.Replies("guide.txt");

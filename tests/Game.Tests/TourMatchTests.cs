@@ -48,6 +48,8 @@ public class TourMatchTests
             OpenFirstLeague(run);
             Assert.Equal("对手1", GameRun.Label("MatchTeamItem0/LabelTeamName"));
             Assert.Equal("对手5", GameRun.Label("MatchTeamItem4/LabelTeamName"));
+            // tournament.txt's field 5 is the opponent's line-up as shown
+            Assert.Equal("4-4-2", GameRun.Label("MatchTeamItem0/LabelLineUpValue"));
             Assert.True(GameRun.Shown("MatchTeamItem0/LightBackGround"));
             Assert.False(GameRun.Shown("MatchTeamItem0/Disabled"));
             for (int i = 1; i < 5; i++)
