@@ -448,6 +448,7 @@ public class BagPanel : BasePanel
         GameObject objButtonPropUse = GuiMgr.GetSingel().GetPanelObj(objCards, "Image ButtonPropUse");
         if (objButtonPropUse == null)
             return;
+        GameObject objButtonDecompose = GuiMgr.GetSingel().GetPanelObj(objCards, "Image ButtonDecompose");
 
         // Every action button is hidden first, and each card type below turns on only the ones it
         // uses. Widgets are reused when the view is refreshed, so stale buttons must be cleared.
@@ -457,6 +458,8 @@ public class BagPanel : BasePanel
         objButtonUnload.SetActive(false);
         objButtonAddEquip.SetActive(false);
         objButtonPropUse.SetActive(false);
+        // Only the card types that have decompose rules (prop_chip.txt) show the decompose button.
+        objButtonDecompose.SetActive(type == eCardsType.E_CARDS_PLAYER || type == eCardsType.E_CARDS_EQUIP || type == eCardsType.E_CARDS_TEAMICON);
 
         // The GUID and the numeric type written into hidden labels are how the button handlers
         // later find this card in the bag.

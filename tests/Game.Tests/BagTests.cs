@@ -32,6 +32,8 @@ public class BagTests
             Assert.Equal("3", GameRun.Label("E_CARDS_ITEMCards2/LabelHasNum"));
             Assert.Equal("体力饮料", GameRun.Label("E_CARDS_ITEMCards3/LabelName"));
             Assert.Equal("5", GameRun.Label("E_CARDS_ITEMCards3/LabelHasNum"));
+            // goods have no decompose rule (prop_chip.txt), so no decompose button
+            Assert.False(GameRun.Shown("E_CARDS_ITEMCards2/Image ButtonDecompose"));
 
             run.Do("click E_CARDS_ITEMCards2/Image ButtonPropUse");
             Assert.True(run.RunUntil(() => GameRun.Label("LabelPrompt") == DataManager.GetLanguage(667)), "the use reply was not shown");
@@ -46,6 +48,26 @@ public class BagTests
 
             run.Do("click ButtonMianPage");
             Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && !GameRun.Shown("BagAnchor")), "the main-page button did not return");
+        }
+    }
+
+    [Fact]
+    public void DecomposingAnEquipmentShowsItsRuleAndSendsItsTypeAndUid()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "disintegrate.txt")))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_PLAYERCards1/Image ButtonDecompose")), "the bag did not list the players with their decompose buttons");
+            run.Do("click Image ButtonTitel2");
+            Assert.True(run.RunUntil(() => GameRun.Shown("E_CARDS_EQUIPCards1/Image ButtonDecompose")), "the equipment had no decompose button");
+
+            // prop_chip.txt row 3: equipment is looked up with key 0
+            run.Do("click E_CARDS_EQUIPCards1/Image ButtonDecompose");
+            Assert.True(run.RunUntil(() => GameRun.Label("GetRewardPanel/LabelDesInfo") == "分解装备获得碎片"), "the decompose box did not open");
+            run.Do("click ButtonSubmit");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 1), "the decompose was not sent");
+            Assert.Equal(new[] { "2", "\"930001\"" }, new[] { "type", "uid" }.Select(run.Requests("/zqtx/prop/chip")[0].Text));
         }
     }
 
