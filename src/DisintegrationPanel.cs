@@ -337,9 +337,10 @@ public class DisintegrationPanel : MonoBehaviour
         // 存储当前条目
         m_objCurCenterPageView = pageView;
 
-        bool bSelectState = true; ;
-
         UILabel[] listObjsLabel = m_objCurCenterPageView.GetComponentsInChildren<UILabel>();
+        // A page whose cards are not built yet (a rebuilt list builds them as they come into view)
+        // has none selected.
+        bool bSelectState = listObjsLabel.Length > 0;
         foreach (UILabel objLabel in listObjsLabel)
         {
             if (objLabel.gameObject.name.CompareTo("IndexValue") == 0)

@@ -129,10 +129,12 @@ public class UICenterOnChildEx : MonoBehaviour
 		Transform closest = null;
 		Transform trans = transform;
 			
-		// Only the direct children of this object are measured, and only by their world position.
+		// Only the active direct children of this object are measured, and only by their world
+		// position: a child cleared away this frame is inactive until it is destroyed at the end of it.
 		for (int i = 0, imax = trans.childCount; i < imax; ++i)
 		{
 			Transform t = trans.GetChild(i);
+			if (!t.gameObject.activeSelf) continue;
 			float sqrDist = Vector3.SqrMagnitude(t.position - drop);
 				
 			if (sqrDist < min)

@@ -45,4 +45,32 @@ public class DisintegrationTests
             Assert.True(run.RunUntil(() => GameRun.Shown("BagPanel") && !GameRun.Shown("DisintegrationAnchor")), "the back button did not return to the bag");
         }
     }
+
+    /// <summary>After a disintegration the list is rebuilt: the select-page button then takes the new page.</summary>
+    [Fact]
+    public void AfterADisintegrationSelectPageTakesTheRebuiltPage()
+    {
+        string twoSpares = WithSpares.Replace("{\"900014\",10002,1,2,", "{\"900014\",10013,1,4,");
+        using (GameRun run = new GameRun(twoSpares))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)6/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ButtonDisintegration")), "the bag did not open");
+            run.Do("click ButtonDisintegration");
+            Assert.True(run.RunUntil(() => GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2/IndexValue")), "the disintegration page did not list two cards");
+            run.Do("click DisintegrationAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
+            run.Do("click ImageButtondisinte");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 1), "the decompose was not sent");
+            run.Server.Push(ReplyBook.ParseMessage("deduct_storage", "msg=[{player,{\"900013\"}}]"));
+            Assert.True(run.RunUntil(() => !GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2")), "the deduct push did not rebuild the list");
+            run.Frames(60);
+            Assert.False(GameRun.Shown("SpriteMask"));
+
+            run.Do("click ButtonSelectPage");
+            Assert.True(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/SpriteBS"), "select page took no card");
+            run.Do("click ImageButtondisinte");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 2), "the second decompose was not sent");
+            Assert.Equal("\"900014\"", run.Requests("/zqtx/prop/chip")[1].Text("uid"));
+        }
+    }
 }
