@@ -215,7 +215,9 @@ public class ManagersPanel : BasePanel
             return;
         }
 
-        Property proTactics = dictLineUpProperty[teamEntitySys.getLineUpId()];
+        // The team's tactic is the card of its first tactics slot (0 when none is chosen).
+        Property proTactics;
+        dictTactics.TryGetValue(teamEntitySys.itfArryTacticsCard[0], out proTactics);
 
         if (proTactics != null)
         {
@@ -286,7 +288,8 @@ public class ManagersPanel : BasePanel
             return;
         }
 
-        Property proTacticsProperty = dictLineUpProperty[teamEntitySys.getLineUpId()];
+        Property proTacticsProperty;
+        dictTacticsProperty.TryGetValue(teamEntitySys.itfArryTacticsCard[0], out proTacticsProperty);
 
         if (proTacticsProperty != null)
         {

@@ -21,6 +21,8 @@ public class ManagersTests
             int requests = run.Server.Received.Count;
             // line-up 31001 of get_array in lineup.txt; the twelve player cards of init_storage by star level in player.txt
             Assert.Equal("3-4-3", GameRun.Label("Lineup/LabelValue"));
+            // the team's tactic 32001 of get_array in tactics.txt
+            Assert.Equal("防守反击", GameRun.Label("Tactical/LabelValue"));
             Assert.Equal("1", GameRun.Label("ThreeStarPlayer/LabelNumberValue"));
             Assert.Equal("9", GameRun.Label("TwoStarPlayer/LabelNumberValue"));
             Assert.Equal("2", GameRun.Label("FourStarPlayer/LabelNumberValue"));
