@@ -666,7 +666,7 @@ public class SkillEntitySys : BaseSystem
 
                                         // Teammates who are playing are wrapped in NGUI colour
                                         // markup [8d1818]...[-], so they show up highlighted.
-                                        strPlayInfo = strPlayInfo + (bIsPlay ? "[8d1818]" : string.Empty) + DataManager.GetLanguage(PropertyPlayerSid.ToString((uint)ePlayerCardsDataProperty.NAME)) + (bIsPlay ? "[-]" : string.Empty);
+                                        strPlayInfo = strPlayInfo + (bIsPlay ? "[8d1818]" : string.Empty) + PropertyPlayerSid.ToString((uint)ePlayerCardsDataProperty.NAME) + (bIsPlay ? "[-]" : string.Empty);
                                     }
                                 }
                             }

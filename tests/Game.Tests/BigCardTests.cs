@@ -34,6 +34,8 @@ public class BigCardTests
             Assert.Equal("国籍 : 中国", GameRun.Label("LabelInfo1"));
             Assert.Equal("俱乐部 : 海港队", GameRun.Label("LabelInfo2"));
             Assert.Equal("身高 : 176cm", GameRun.Label("LabelInfo3"));
+            // compose.txt's 60001 names his teammates, those in the line-up or on the bench marked
+            Assert.Contains("与[8d1818]张伟[-],[8d1818]孙浩[-],[8d1818]马超[-],高峰", GameRun.Label("LabelCombinationInfo1"));
 
             run.Do("click Image ButtonTitel2");
             Assert.True(run.RunUntil(() => GameRun.Shown("Skilles36001/LabelName")), "the skill tab did not list the skills");
