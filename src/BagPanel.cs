@@ -1144,12 +1144,12 @@ public class BagPanel : BasePanel
         tagEntityCardsBasePropertyChangeEvent CardsBasePropertyChange = baseEvent as tagEntityCardsBasePropertyChangeEvent;
         if (CardsBasePropertyChange != null)
         {
-            // Only base properties 5, 6, 2 and 7 trigger a refresh (slots available, slots used,
-            // card star, card grade, per the summary). Other property changes do not redraw the
-            // tab.
+            // Only base properties 5, 6, 2, 3 and 7 trigger a refresh (state, use, exp, level and
+            // max level). Other property changes do not redraw the tab.
             if (CardsBasePropertyChange.uProperty == 5 ||
                 CardsBasePropertyChange.uProperty == 6 ||
                 CardsBasePropertyChange.uProperty == 2 ||
+                CardsBasePropertyChange.uProperty == 3 ||
                 CardsBasePropertyChange.uProperty == 7)
             {
                 // This updates existing widgets in place rather than rebuilding, so card order and

@@ -1242,10 +1242,10 @@ public class StrengthPanel : BasePanel
             if (scriptData != null)
             {
                 // Only changes to the card being strengthened matter here, matched by both type
-                // and GUID. Of those, only an experience change refreshes the info panel.
+                // and GUID. Of those, an experience or level change refreshes the info panel.
                 if (scriptData.cardsType == cardsType && scriptData.nGUID.CompareTo(strGUID) == 0)
                 {
-                    if (scriptData.uProperty == (uint)eCardsBaseProperty.EXP)
+                    if (scriptData.uProperty == (uint)eCardsBaseProperty.EXP || scriptData.uProperty == (uint)eCardsBaseProperty.LEVEL)
                     {
                         this.UpdateCardsInfoPanel(scriptStrengthenEntitySys.itfStrengthenCard);
                     }

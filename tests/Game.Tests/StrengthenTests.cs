@@ -46,6 +46,8 @@ public class StrengthenTests
 
             run.Do("click LabelTipsClick");
             Assert.True(run.RunUntil(() => GameRun.Shown("StrengthenPanel") && !GameRun.Shown("StrengthAnimationAnchor")), "the tip did not return to the strengthen panel");
+            // the reply's new level is shown on the panel
+            Assert.Equal("Lv:2", GameRun.Label("CardsInfoPanel/LabelCardsLevel"));
         }
     }
 
