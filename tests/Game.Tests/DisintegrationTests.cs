@@ -12,18 +12,23 @@ public class DisintegrationTests
         "{\"900012\",10012,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900013\",10013,1,4,100,0,{},{\"0\",\"0\"},\"0\"},{\"900014\",10002,1,2,100,0,{},{\"0\",\"0\"},\"0\"}")
         + "\n" + GameRun.Replies("bag.txt", "disintegrate.txt");
 
+    /// <summary>Logs in and opens the disintegration page from the bag, until it lists its first card.</summary>
+    private static void OpenDisintegration(GameRun run)
+    {
+        run.LogInToMain();
+        run.Do("click ScorllItemButton(Clone)6/UpButton");
+        Assert.True(run.RunUntil(() => GameRun.Shown("ButtonDisintegration")), "the bag did not open");
+        run.Do("click ButtonDisintegration");
+        Assert.True(run.RunUntil(() => GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/IndexValue") && !GameRun.Shown("BagAnchor")),
+            "the disintegration page did not list a card");
+    }
+
     [Fact]
     public void OnlyTheSparePlayerIsListedAndDecomposingItSendsItsUidAndThePushRemovesIt()
     {
         using (GameRun run = new GameRun(WithSpares))
         {
-            run.LogInToMain();
-
-            run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Shown("ButtonDisintegration")), "the bag did not open");
-            run.Do("click ButtonDisintegration");
-            Assert.True(run.RunUntil(() => GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/IndexValue") && !GameRun.Shown("BagAnchor")),
-                "the disintegration page did not list a card");
+            OpenDisintegration(run);
             Assert.Equal("900013", GameRun.Label("DisintegrationAnchor/E_CARDS_PLAYERCards1/IndexValue"));
             Assert.Equal("高峰", GameRun.Label("DisintegrationAnchor/E_CARDS_PLAYERCards1/LabelCardName"));
             Assert.False(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2"));
@@ -53,11 +58,8 @@ public class DisintegrationTests
         string twoSpares = WithSpares.Replace("{\"900014\",10002,1,2,", "{\"900014\",10013,1,4,");
         using (GameRun run = new GameRun(twoSpares))
         {
-            run.LogInToMain();
-            run.Do("click ScorllItemButton(Clone)6/UpButton");
-            Assert.True(run.RunUntil(() => GameRun.Shown("ButtonDisintegration")), "the bag did not open");
-            run.Do("click ButtonDisintegration");
-            Assert.True(run.RunUntil(() => GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2/IndexValue")), "the disintegration page did not list two cards");
+            OpenDisintegration(run);
+            Assert.True(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2/IndexValue"), "the disintegration page did not list two cards");
             run.Do("click DisintegrationAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
             run.Do("click ImageButtondisinte");
             Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 1), "the decompose was not sent");
