@@ -125,9 +125,12 @@ public class DisintegrationPanel : MonoBehaviour
             return;
         }
 
-        // The selection is reset on every rebuild, but m_WillGetNum is not, so the yield totals
-        // shown on the labels keep what was added before.
+        // The selection, the yield totals and their labels start afresh on every rebuild.
         m_ListSelectedCards = new System.Collections.Generic.List<string>();
+        m_WillGetNum[0] = new int[2] {0, 0};
+        m_WillGetNum[1] = new int[2] {0, 0};
+        m_UILabelUp.text = "";
+        m_UILabelDown.text = "";
         
         System.Collections.Generic.List<Cards> ListPlayerCards = null;
 

@@ -70,6 +70,7 @@ public class DisintegrationTests
 
             run.Do("click ButtonSelectPage");
             Assert.True(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards1/SpriteBS"), "select page took no card");
+            Assert.Equal(DataManager.GetLanguage(827) + " 2~5", GameRun.Label("LabelWillGetValueUp"));
             run.Do("click ImageButtondisinte");
             Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 2), "the second decompose was not sent");
             Assert.Equal("\"900014\"", run.Requests("/zqtx/prop/chip")[1].Text("uid"));
