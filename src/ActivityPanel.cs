@@ -1063,9 +1063,9 @@ public class ActivityPanel : BasePanel
                         {
                             objSpecialTrainingCountTime.SetActive(true);
                         }
-                        // Countdown length after 20:00. For example, at 21:00 (75600) it is 61200
-                        // - 3600 = 57600 seconds.
-                        int nCount = 61200 - (nTime - 72000);
+                        // Countdown length after 20:00. For example, at 21:00 (75600) it is 57600
+                        // - 3600 = 54000 seconds.
+                        int nCount = 57600 - (nTime - 72000);
                         pSys.itfListtagActivityTitle[i].m_tagSpecialTraining.nCountTimeState = 0;
                         SetSpecialTrainingTime(nCount);
                         
