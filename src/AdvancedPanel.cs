@@ -357,6 +357,7 @@ public class AdvancedPanel : BasePanel
         if(m_objCardSelectPanel != null && m_uiSelectScorllViewEx != null && Global.GetMainPlayer() != null)
         {
             m_uiSelectScorllViewEx.ClearAllItem();
+            mSelectedNum = 0;
             GameObject objNumNull = GuiMgr.GetSingel().GetPanelObj(m_objCardSelectPanel, "LabelTitel3");
             if(objNumNull == null)
             {
