@@ -30,6 +30,10 @@ public class AffichePanel : MonoBehaviour
     AfficheEntitySys m_sysAffiche = null;
     private void StartUpdateAffricheInfos()
     {
+        if (m_bNowShowing)
+        {
+            return;
+        }
         if (m_listAfficheInfos == null)
         {
             return;
@@ -88,9 +92,10 @@ public class AffichePanel : MonoBehaviour
                     if (matches.Count != info.variables.Count)
                     {
                         NGUIDebug.Log("公告解析服务器模版和本地模版不一致");
-                        // Returning here leaves the notice at the head of the list with
-                        // m_bNowShowing unchanged, so the queue does not advance until
-                        // StartUpdateAffricheInfos is called again.
+                        // The notice is dropped from the head of the list and the next one is
+                        // started.
+                        m_listAfficheInfos.RemoveAt(0);
+                        StartUpdateAffricheInfos();
                         return;
                     }
                 }
@@ -105,6 +110,8 @@ public class AffichePanel : MonoBehaviour
                 Property itfPro  = DataManager.GetSingel().itfFootBallRoadPropertyLoader.GetProperty(iRoadId);
                 if (itfPro == null)
                 {
+                    m_listAfficheInfos.RemoveAt(0);
+                    StartUpdateAffricheInfos();
                     return;
                 }
                 // tagAfficheTemp is copied out, changed and written back, which keeps the edit in
@@ -125,6 +132,8 @@ public class AffichePanel : MonoBehaviour
             MallEntitySys sysMall = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MALL) as MallEntitySys;
             if(sysMall==null)
             {
+                m_listAfficheInfos.RemoveAt(0);
+                StartUpdateAffricheInfos();
                 return;
             }
             foreach (var item in info.variables)
@@ -201,8 +210,8 @@ public class AffichePanel : MonoBehaviour
             
             //最大减少容量，使剩余空间为0
             strVaribles.TrimExcess();
-            // With no variables nothing is shown and m_bNowShowing stays false, so Update never
-            // removes this notice.
+            // With no variables nothing is shown, so this notice is dropped and the next one is
+            // started.
             if(strVaribles.Count >0)
             {
                 // Without a template, the variables are joined in order with no separator.
@@ -220,6 +229,11 @@ public class AffichePanel : MonoBehaviour
 
                 
                 ShowAfficheInfo(strContext);
+            }
+            else
+            {
+                m_listAfficheInfos.RemoveAt(0);
+                StartUpdateAffricheInfos();
             }
             
         }

@@ -24,4 +24,19 @@ public class AfficheTests
             Assert.True(run.RunUntil(() => GameRun.Shown("ManagersPanel") && !GameRun.Shown("MainPanel")), "the link did not jump to the managers panel");
         }
     }
+
+    /// <summary>A notice with nothing to show is dropped, so the one behind it still reaches the ticker.</summary>
+    [Fact]
+    public void AnEmptyNoticeDoesNotHoldUpTheNextOne()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt")))
+        {
+            run.LogInToMain();
+            Assert.True(run.RunUntil(() => GameRun.Shown("ShowMessageInfosPanel") && !GameRun.Shown("MessageBg")), "the empty ticker is not hidden");
+
+            run.Server.Push(ReplyBook.ParseMessage("radio", "msg={1,-1,[]}"));
+            run.Server.Push(ReplyBook.ParseMessage("radio", "msg={1,-1,[{0,-1,{-1,\"Cup final tonight\"}}]}"));
+            Assert.True(run.RunUntil(() => GameRun.Label("MessageHtml/HtmlText") == "Cup final tonight"), "the notice behind the empty one is not in the ticker");
+        }
+    }
 }
