@@ -106,6 +106,7 @@ public class AnimationGoodLuckPanel : MonoBehaviour
             GameObject obj = GuiMgr.GetSingel().GetPanelObj(m_objGoodLuckGrid, "CardItem" + (i + 1).ToString());
             if(obj == null)
             {
+                gameObject.GetComponent<BoxCollider>().enabled = true;
                 return;
             }
 
@@ -113,6 +114,7 @@ public class AnimationGoodLuckPanel : MonoBehaviour
             GuiMgr.GetSingel().GetCardsDataProperty(m_arrayLogoPrizes[i], ref type);
             if(type == eCardsType.E_CARDS_NONE)
             {
+                gameObject.GetComponent<BoxCollider>().enabled = true;
                 return;
             }
             Cards cardsValue = CardsManager.CreateVirtualCards(type, (uint)m_arrayLogoPrizes[i]);
@@ -125,6 +127,7 @@ public class AnimationGoodLuckPanel : MonoBehaviour
             GameObject cardsEntity = GuiMgr.GetSingel().CreateCardEntity(cardsValue);
             if (cardsEntity == null)
             {
+                gameObject.GetComponent<BoxCollider>().enabled = true;
                 return;
             }
             cardsEntity.transform.parent = obj.transform;
@@ -370,6 +373,7 @@ public class AnimationGoodLuckPanel : MonoBehaviour
         GameObject cardsEntity = GuiMgr.GetSingel().CreateCardEntity(cardsValue);
         if (cardsEntity == null)
         {
+            gameObject.GetComponent<BoxCollider>().enabled = true;
             return;
         }
         cardsEntity.transform.parent = obj.transform;
