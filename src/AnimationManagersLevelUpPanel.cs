@@ -227,15 +227,19 @@ public class AnimationManagersLevelUpPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// The flag is cleared after Show. If GetSingel returns null, Show is called on null and throws
-    /// before the flag is cleared.
+    /// The flag is cleared after Show. If GetSingel returns null, the flag stays set and a later
+    /// check tries again.
     /// </summary>
     public static void AutoCheckShow(AnimationPanelClose onClose)
     {
         if (m_bNeedShowOnce)
         {
-            GetSingel().Show(onClose);
-            m_bNeedShowOnce = false;
+            AnimationManagersLevelUpPanel panel = GetSingel();
+            if (panel != null)
+            {
+                panel.Show(onClose);
+                m_bNeedShowOnce = false;
+            }
         }
     }
 
