@@ -358,14 +358,13 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                 // At this point every block is still inactive, so each one adds its member id.
                 // Calling this again before the blocks are shown would append duplicates behind
                 // the first eleven.
-                if (m_arryLineUpBlockPlayer1[i] != null && !m_arryLineUpBlockPlayer1[i].activeSelf)
+                if (m_arryLineUpBlockPlayer1[i] != null && !m_arryLineUpBlockPlayer1[i].activeSelf && i < m_sysMatch.itfTeamSelf.listMember.Count)
                 {
                     m_arryLineUpBlockPlayer1[i].SetActive(false);
-                    // Assumes listMember holds at least LINEUPPLAYER_MAX members, otherwise the
-                    // indexer throws.
+                    // Slots beyond the end of listMember get no member id.
                     m_listOwnPlayerMemberId.Add(m_sysMatch.itfTeamSelf.listMember[i].nSid);
                 }
-                if (m_arryLineUpBlockPlayer2[i] != null && !m_arryLineUpBlockPlayer2[i].activeSelf)
+                if (m_arryLineUpBlockPlayer2[i] != null && !m_arryLineUpBlockPlayer2[i].activeSelf && i < m_sysMatch.itfTeamEnemy.listMember.Count)
                 {
                     m_arryLineUpBlockPlayer2[i].SetActive(false);
                     m_listMatchPlayerMemberId.Add(m_sysMatch.itfTeamEnemy.listMember[i].nSid);
@@ -432,7 +431,7 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                 // A block that is already active is skipped, so calling this a second time (from a
                 // tap during E_AMBRT_LINEUP, or after the down tween) does not re-tween blocks
                 // that already flew.
-                if (m_arryLineUpBlockPlayer1[i] != null && !m_arryLineUpBlockPlayer1[i].activeSelf)
+                if (m_arryLineUpBlockPlayer1[i] != null && !m_arryLineUpBlockPlayer1[i].activeSelf && i < m_listOwnPlayerMemberId.Count)
                 {
                     m_arryLineUpBlockPlayer1[i].SetActive(true);
                     // Depends on CreatePlayerLineUpPanel having filled the id lists in the same
@@ -464,7 +463,7 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                     // instead of all at once.
                     tweenPos.delay = 0.1f * i;
                 }
-                if (m_arryLineUpBlockPlayer2[i] != null && !m_arryLineUpBlockPlayer2[i].activeSelf)
+                if (m_arryLineUpBlockPlayer2[i] != null && !m_arryLineUpBlockPlayer2[i].activeSelf && i < m_listMatchPlayerMemberId.Count)
                 {
                     m_arryLineUpBlockPlayer2[i].SetActive(true);
                     Cards card = CardsManager.CreateVirtualCards(eCardsType.E_CARDS_PLAYER, (uint)m_listMatchPlayerMemberId[i]);
@@ -491,11 +490,11 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                     TweenPosition tweenPos = TweenPosition.Begin(m_arryLineUpBlockPlayer2[i], 0.5f, new Vector3(posNow.x + 515.0f, posNow.y, -1.0f));
                     tweenPos.method = UITweener.Method.EaseInOut;
                     tweenPos.delay = 0.1f * i;
-                    // Only the last block (index 10, which is LINEUPPLAYER_MAX - 1) gets the
-                    // finish callback. Its delay of 1.0 s is the longest, so it lands last and
+                    // Only the last opponent block with a member gets the finish callback. Its
+                    // delay is the longest on that side, so it lands last and
                     // moves the state to E_AMBRT_MATCH. If that block is missing or already
                     // active, the state never advances.
-                    if (i == 10)
+                    if (i == m_listMatchPlayerMemberId.Count - 1)
                     {
                         tweenPos.onFinished = OnLineUpFlyFinished;
                     }
