@@ -497,7 +497,7 @@ public class AuctionPanel : BasePanel
             {
                 // Gold is rounded down to a whole number of steps, so 1234 gold with a step of 50
                 // gives 1200. This needs curPlayerOnce to be non-zero.
-                labelSelfPriceVal.text = ((mPayGold / t.curPlayerOnce) * t.curPlayerOnce).ToString();
+                labelSelfPriceVal.text = Math.Max((mPayGold / t.curPlayerOnce) * t.curPlayerOnce, t.curMaxPrice + t.curPlayerOnce).ToString();
             }
         }
     }
