@@ -12,6 +12,7 @@ public class AudioManager
 
     private Dictionary<string, AudioSource> m_mapAudioSource = null; // 音源音效声源
     private string m_strPath = "Audio/";
+    private string m_strBGMName = "BGM1"; // 实际播放的背景音乐
 
     private GameObject m_objAudio = null; // 挂载对象
 
@@ -249,6 +250,7 @@ public class AudioManager
             {
                 strFileName = "BGM2";
             }
+            m_strBGMName = strFileName;
         }
 
         // This check comes after CompareTo, so a null name has already thrown.
@@ -342,7 +344,7 @@ public class AudioManager
             {
                 // Matches on the clip name rather than the cache key, and stops only the first
                 // match.
-                if( pair.Value.clip.name == strFileName )
+                if( pair.Value.clip.name == (strFileName == "BGM1" ? m_strBGMName : strFileName) )
                 {
                     pair.Value.Stop();
                     break;
