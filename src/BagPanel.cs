@@ -1571,6 +1571,8 @@ public class BagPanel : BasePanel
     {
         // After a reconnect, every tab is marked unbuilt so each one rebuilds from fresh data when
         // next shown. Only the preferred tab is rebuilt now.
+        if (m_bInitRestryPanel == null)
+            return;
         Array.Clear(m_bInitRestryPanel, 0, m_bInitRestryPanel.Length);
         RestScorllViewPanel(itfFirstShowPlaneType);
         m_bInitRestryPanel[(int)itfFirstShowPlaneType] = true;
