@@ -1634,6 +1634,9 @@ public class BigCardPanel : BasePanel
         if (cardsType == eCardsType.E_CARDS_EQUIP)
         {
             uiScorllView = m_uiScorllViewEquip;
+
+            m_objPageTemp = GuiMgr.GetSingel().GetPanelObj(m_objAccouter, "ScorllViewPlayerPageTemp");
+            m_objItemTemp = GuiMgr.GetSingel().GetPanelObj(m_objAccouter, "ScorllViewPlayerItemTemp");
         }
         else if(cardsType == eCardsType.E_CARDS_TEAMICON)
         {
@@ -1641,6 +1644,11 @@ public class BigCardPanel : BasePanel
 
             m_objPageTemp = GuiMgr.GetSingel().GetPanelObj(m_objIcon, "ScorllViewPlayerPageTemp");
             m_objItemTemp = GuiMgr.GetSingel().GetPanelObj(m_objIcon, "ScorllViewPlayerItemTemp");
+        }
+
+        if (uiScorllView == null || m_objPageTemp == null || m_objItemTemp == null)
+        {
+            return;
         }
 
         // 清除原有内容
@@ -1714,8 +1722,9 @@ public class BigCardPanel : BasePanel
 
             // 更正小贴士的位置
             var tmp = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
+            tmp = m_objSkillTips.transform.parent.InverseTransformPoint(tmp);
             float px = tmp.x;
-            // The tip is placed 50 units below the pointer's world position.
+            // The tip is placed 50 units below the pointer's position in the tip's parent space.
             float py = tmp.y - 50;
 
             m_objSkillTips.transform.localPosition = new Vector3(px, py, m_objSkillTips.transform.localPosition.z);
