@@ -231,8 +231,8 @@ public class CardsManager
         }
         else if (type == eCardsType.E_CARDS_ITEM)
         {
-            // When the stack already exists, the same object is added to the list again below and
-            // a second add event fires, so the list can hold the same card twice.
+            // When the stack already exists, the same object is reused; it is not added to the
+            // list again below and no second add event fires.
             Cards tempCards = GetCards(type, nGUID);
             if (tempCards != null)
             {
@@ -305,6 +305,10 @@ public class CardsManager
         {
             // The add event fires only after the card is in the list, so handlers can already find
             // it through GetCards.
+            if (listCards.Contains(cards))
+            {
+                return cards;
+            }
             listCards.Add(cards);
             //抛出卡牌增加事件
             if (Global.GetMainPlayer() != null)
