@@ -292,9 +292,10 @@ public class ChampionEntitySys : BaseSystem
                             }
                         }else
                         {
-                            // On this path the server data is requested twice, here and again
-                            // after the switch, so the panel callback can fire twice.
-                            InintServDieMatchInfo();
+                            // No knockout bet is placed, so earlier pick data is dropped here.
+                            // The server data is requested once, after the switch.
+                            m_DieMatchInfo = null;
+                            m_GroupMatches = null;
                         }
                         break;
                 }
