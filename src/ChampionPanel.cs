@@ -452,7 +452,7 @@ public class ChampionPanel : MonoBehaviour
                         }
                     }
 
-                    if (m_ChamionSys.itfServDieMatch != null && m_ChamionSys.itfServDieMatch[i] > 0 && objMask != null && m_ChamionSys.itfDieMatchInfo != null)
+                    if (m_ChamionSys.itfServDieMatch != null && i < m_ChamionSys.itfServDieMatch.Length && m_ChamionSys.itfServDieMatch[i] > 0 && objMask != null && m_ChamionSys.itfDieMatchInfo != null)
                     {
                         objMask.SetActive(true);
                         if (objMask.GetComponent<BoxCollider>() != null)
@@ -831,9 +831,6 @@ public class ChampionPanel : MonoBehaviour
                 // 填充input选项
                 if (objInputSelected.activeSelf == false)
                 {
-                    objInputUnselected.SetActive(false);
-                    objInputSelected.SetActive(true);
-
                     UISprite spriteChiose = GuiMgr.GetComponentOnParent<UISprite>(objWillGetSelected, "SpriteCountryIcon");
                     UISprite spriteLast = GuiMgr.GetComponentOnParent<UISprite>(objUnlock, "SpriteCountryIcon");
                     if (spriteChiose == null || spriteLast == null)
@@ -842,11 +839,13 @@ public class ChampionPanel : MonoBehaviour
                     }
 
                     // The same team cannot fill both qualifier slots of a group.
-                    if (spriteChiose.spriteName.CompareTo(spriteLast.spriteName) == 0)
+                    if (objWillGetSelected.activeSelf == true && spriteChiose.spriteName.CompareTo(spriteLast.spriteName) == 0)
                     {
                         return;
                     }
 
+                    objInputUnselected.SetActive(false);
+                    objInputSelected.SetActive(true);
 
                     UILabel lableInput = GuiMgr.GetComponentOnParent<UILabel>(objInputSelected, "LabelCountryName");
                     UISprite spriteInput = GuiMgr.GetComponentOnParent<UISprite>(objInputSelected, "SpriteCountryIcon");
@@ -915,7 +914,7 @@ public class ChampionPanel : MonoBehaviour
     {
         // Reset is blocked once a plan is loaded and the server has a first bracket entry that is
         // not -1.
-        if (m_ChamionSys.itfDieMatchInfo != null && m_ChamionSys.itfServDieMatch[0] != -1)
+        if (m_ChamionSys.itfDieMatchInfo != null && m_ChamionSys.itfServDieMatch != null && m_ChamionSys.itfServDieMatch[0] != -1)
         {
             return;
         }
