@@ -666,8 +666,9 @@ public class ChatInterFlowPanel : MonoBehaviour
             }
             else
             {
-                element.m_iSendOfChannelId = (int)eChatType.E_CHAT_GUILD;// 类型
-                element.m_iAdsChannelIds = new int[] { (int)eChatType.E_CHAT_ALL, (int)eChatType.E_CHAT_GUILD };
+                int sendType = typeTemp == (int)eChatType.E_CHAT_GUILD ? (int)eChatType.E_CHAT_GUILD : (int)eChatType.E_CHAT_WORLD;
+                element.m_iSendOfChannelId = sendType;// 类型
+                element.m_iAdsChannelIds = new int[] { (int)eChatType.E_CHAT_ALL, sendType };
                 ui_input.defaultText = DataManager.GetLanguage(644);
                 ui_input.text = DataManager.GetLanguage(644);
                 uiSelfInput.text = DataManager.GetLanguage(644);

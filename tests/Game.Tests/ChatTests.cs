@@ -19,8 +19,8 @@ public class ChatTests
             run.Do("click SendButton");
             Assert.True(run.RunUntil(() => run.Requests("/zqtx/chat").Count == 1), "the line was not sent");
             Request sent = run.Requests("/zqtx/chat").Single();
-            // a line that is not private goes to the guild channel (3)
-            Assert.Equal("3", sent.Text("channel"));
+            // a line that is not private goes to the channel of the open tab, here the world (2)
+            Assert.Equal("2", sent.Text("channel"));
             Assert.Equal("\"hello all\"", sent.Text("str"));
             Assert.Null(sent.Text("roleuid"));
             Assert.Equal(DataManager.GetLanguage(644), GameRun.Label("LabelSelfInput"));
@@ -35,7 +35,7 @@ public class ChatTests
         }
     }
 
-    /// <summary>The server's echo of a line sent on the default channel is a guild (3) line: it shows in the guild list.</summary>
+    /// <summary>A guild (3) line from the server shows in the guild list.</summary>
     [Fact]
     public void AReceivedGuildLineShowsInTheGuildList()
     {
