@@ -241,11 +241,11 @@ public class DailyCupMatchEntitySys: BaseSystem
             {
                 m_nSessionsNum = StringKit.toInt(erlarray.Value[0].getValueString());
                 m_njoinFlag = StringKit.toInt(erlarray.Value[1].getValueString());
-                // Joined players are appended without clearing first, so each reload adds the same
-                // players again to itfListJoinPlayerInfor.
+                // Joined players are cleared first, so each reload rebuilds itfListJoinPlayerInfor.
                 ErlList playerList = erlarray.Value[2] as ErlList;
                 if (playerList != null)
                 {
+                    itfListJoinPlayerInfor.Clear();
                     for (int i = 0; i != playerList.Value.Length; ++i)
                     {
                         ErlArray joinPlayerErlArray = playerList.Value[i] as ErlArray;
