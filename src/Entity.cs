@@ -565,8 +565,7 @@ public class Entity : ITimer
 
     /// <summary>
     /// Per-tick order: subclass hook, premium expiry check, module timers, event dead-pool cleanup,
-    /// then the stat refills. The modules receive Time.deltaTime rather than the interval passed
-    /// in.
+    /// then the stat refills. The modules receive the interval passed in.
     /// </summary>
     public override void OnTimer(float fdeltaTime)
     {
@@ -576,7 +575,7 @@ public class Entity : ITimer
 
         if (m_SystemMgr != null)
         {
-            m_SystemMgr.UpdateTimer(Time.deltaTime);
+            m_SystemMgr.UpdateTimer(fdeltaTime);
         }
 
         if (m_eventSrv != null)
