@@ -224,7 +224,7 @@ public class EntityManager : ITimer
         {
             foreach (Entity pEntity in m_listEntity)
             {
-                if (bDelMianPlayer && pEntity.IsMianPlayer())
+                if (!bDelMianPlayer && pEntity.IsMianPlayer())
                     continue;
                 pEntity.Destory();
             }
@@ -268,7 +268,7 @@ public class EntityManager : ITimer
         DestoryEntityAll(true);
         if (m_listEntity != null) m_listEntity.Clear();
         if (m_Mgr != null) m_Mgr = null;
-   		mEntity.Destory();
+   		if (mEntity != null) mEntity.Destory();
 		mEntity = null;
     }
 
