@@ -362,7 +362,7 @@ public class FootballRoadEntitySys : BaseSystem
 
                 //随机事件
                 tagFootballRoadEventData randEventData = null;
-                if (arry.Value.Length >= 5)
+                if (arry.Value.Length > 5)
                 {
                     ErlArray erlArryRandEvent = arry.Value[5] as ErlArray;
                     if (erlArryRandEvent != null)
@@ -371,7 +371,7 @@ public class FootballRoadEntitySys : BaseSystem
                     }
                 }
                 //------pvp数据------------
-                ErlArray arryPVP = arry.Value[5] as ErlArray;
+                ErlArray arryPVP = arry.Value.Length > 5 ? arry.Value[5] as ErlArray : null;
                 if(arryPVP != null)
                 {
                     arryPVP = arryPVP.Value[1] as ErlArray;
@@ -387,7 +387,10 @@ public class FootballRoadEntitySys : BaseSystem
                     }
                 }
                 //刷新界面
-                FootBallRoadPanel.ShowBabyPanel((int)randEventData.nEventDescId,false,randEventData);
+                if (randEventData != null)
+                {
+                    FootBallRoadPanel.ShowBabyPanel((int)randEventData.nEventDescId,false,randEventData);
+                }
                 FootBallRoadPanel.UpdateEventBackground(this);
                 // Text built from the reward list, or an empty string when there was no list.
                 FootBallRoadPanel.itfStrEffectText = strDescription;
