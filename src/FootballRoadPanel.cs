@@ -293,14 +293,19 @@ public class FootballRoadPanel : BasePanel
 					if(matchs != null)
 					{
 						// When the text has a different number of {n} placeholders than there are
-						// values, the last value is removed from the event data itself, so
-						// repeated calls keep shrinking the list. If the counts still differ
-						// afterwards, string.Format throws on too few values.
+						// values, the last value is left out of a copy; if the counts still
+						// differ, the raw localized text is shown.
 						if(matchs.Count != data.listVal.Count)
 						{
-							data.listVal.RemoveAt(data.listVal.Count - 1);
+							if(matchs.Count == data.listVal.Count - 1)
+							{
+								strItemEventInfo = string.Format(strItemEventInfo,data.listVal.GetRange(0,data.listVal.Count - 1).ToArray());
+							}
 						}
-						strItemEventInfo = string.Format(strItemEventInfo,data.listVal.ToArray());
+						else
+						{
+							strItemEventInfo = string.Format(strItemEventInfo,data.listVal.ToArray());
+						}
 					}
 				}
 				uiLabelItemEventInfo.text = strItemEventInfo;
@@ -504,9 +509,8 @@ public class FootballRoadPanel : BasePanel
 	// 关卡结束
 	public void OnFootBallRoadMatchEnd(bool bPlayAnimation)
 	{
-		// Cleared first so a match end never reuses event data from an earlier round; cb0 reads
-		// m_dataTemp later and only adds an item if something set it again in between.
-		m_dataTemp = null;
+		// The pending event is kept until cb0 has used it; cb0 clears it afterwards so a later
+		// match end never reuses event data from an earlier round.
 		FootballRoadEntitySys sysFootBallRoad = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_FOOTBALLROAD) as FootballRoadEntitySys;
 		if(sysFootBallRoad == null)
 		{
@@ -673,15 +677,18 @@ public class FootballRoadPanel : BasePanel
 	{
 	}
     /// <summary>
-    /// data is stored as the current event even when null; the start branch is always called with
-    /// null, which clears any pending event.
+    /// data is stored as the current event for the event branch; the start branch keeps any
+    /// pending event when called with null.
     /// </summary>
     public void ShowBabyPanel(int nDesEventId, bool bStart, tagFootballRoadEventData data = null)
     {
         if (m_objBabyTalkBegin != null && m_objBabyTalkEnd != null)
         {
             // 保存界面在线数据
-            m_dataTemp = data;
+            if (!bStart || data != null)
+            {
+                m_dataTemp = data;
+            }
             // 获取回合名字
             UILabel uiLabelRoundName = GuiMgr.GetComponentOnParent<UILabel>(m_objRunPanel, "LabelRoundName");
             if (uiLabelRoundName == null)
