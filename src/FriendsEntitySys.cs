@@ -322,7 +322,10 @@ public class FriendsEntitySys : BaseSystem
                             }
                         }
                         //-------回调-----------
-                        onGetSelectFriendInforSuccess(itfListOwnFriendInfor[i]);
+                        if (onGetSelectFriendInforSuccess != null)
+                        {
+                            onGetSelectFriendInforSuccess(itfListOwnFriendInfor[i]);
+                        }
                         // Cleared after firing so the next request can register its own callback.
                         onGetSelectFriendInforSuccess = null;
                         break;//找到目标跳出
@@ -375,7 +378,10 @@ public class FriendsEntitySys : BaseSystem
                             // never used.
                             itfListOwnFriendInfor.Remove(itfListOwnFriendInfor[i]);
                             //-------回调-----------
-                            onDeleteFriendSuccess();
+                            if (onDeleteFriendSuccess != null)
+                            {
+                                onDeleteFriendSuccess();
+                            }
                             onDeleteFriendSuccess = null;
                             break;//找到目标跳出
                         }
@@ -438,7 +444,10 @@ public class FriendsEntitySys : BaseSystem
                     itfListFindFriendInfor.Add(FriendId);
                 }
                 //-------回调-----------
-                onSearchFriendSuccess();
+                if (onSearchFriendSuccess != null)
+                {
+                    onSearchFriendSuccess();
+                }
                 onSearchFriendSuccess = null;
             }
             else if (researchList == null)
