@@ -1629,6 +1629,14 @@ public class GameMallPanel : BasePanel
                 // unit directly.
                 if ((obj.transform.parent.gameObject).name.Contains("Prop"))
                 {
+                    foreach (var element in MallEntitySys.itflistPropElements)
+                    {
+                        if (element.itfDataProperty.ToInt(1u) == nGuid)
+                        {
+                            m_iPropPrice = element.itfDataProperty.ToInt(5u);
+                            break;
+                        }
+                    }
                     UIMessageBox.GetSingel().ShowPropForGameMall(nGuid);
                 }
                 else
