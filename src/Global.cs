@@ -435,7 +435,7 @@ public class Global : ITimer
         }
         if (m_SystemMgr != null)
         {
-            m_SystemMgr.UpdateTimer(Time.deltaTime);
+            m_SystemMgr.UpdateTimer(fdeltaTime);
         }
         if (Time.time - m_GCTime >= 60.0f)
         {
