@@ -751,8 +751,12 @@ public class GuiMgr :  ITimer
                 {
                     objDest = CreatePanelObj(strAnchorName);
                 }
-                // The create call returns null when the prefab is missing, so this line assumes
-                // the prefab exists.
+                // The create call returns null when the prefab is missing, and then nothing is
+                // shown.
+                if (null == objDest)
+                {
+                    return null;
+                }
                 objDest.SetActive(true);
 
                 //发送打开面板事件
@@ -1274,7 +1278,10 @@ public class GuiMgr :  ITimer
                 // other code in the meantime, and then empties the record.
                 foreach (GameObject obj in m_listHidePanel)
                 {
-                    obj.SetActive(true);
+                    if (null != obj)
+                    {
+                        obj.SetActive(true);
+                    }
                 }
                 m_listHidePanel.Clear();
             }
