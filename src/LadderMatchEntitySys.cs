@@ -381,11 +381,12 @@ public class LadderMatchEntitySys : BaseSystem
                     panel = GuiMgr.GetComponentOnParent<LadderMatchPanel>(obj2, "LadderMatchPanel");
                 }
 
-                // All branches below use panel without a null check, so they depend on the ladder
+                // The error branches below use panel without a null check, so they depend on the ladder
                 // panel being open when the reply arrives.
                 if (type.CompareTo("ok") == 0)
                 {
-                    panel.itfWaitingMatch = false;
+                    if (panel != null)
+                        panel.itfWaitingMatch = false;
                 }
                 else if (type.CompareTo("level_error") == 0)
                 {
@@ -482,7 +483,8 @@ public class LadderMatchEntitySys : BaseSystem
                     m_nCd = 0;
                     m_nMatch = 0;
                     fBegingCdTime = 0;
-                    panel.UpdateMainPanel();
+                    if (panel != null)
+                        panel.UpdateMainPanel();
                 }
                 else if (type.CompareTo("rmb_not_enough") == 0)
                 {
