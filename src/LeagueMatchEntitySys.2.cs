@@ -185,9 +185,9 @@ public class LeagueMatchEntitySys : BaseSystem
                 m_nRecordBeginTime = (int)Time.realtimeSinceStartup;
             }
             m_bInit = true;
-            // An atom reply is a status message, not data. Only "no_league" with an open panel
-            // returns early. The two wait states just set the end-count flag and fall through to
-            // the callbacks below.
+            // An atom reply is a status message, not data. Only "no_league" returns early, after
+            // the hub's callback. The two wait states just set the end-count flag and fall through
+            // to the callbacks below.
             if (kvmsg.getValue("msg") is ErlAtom)
             {
                 if ((kvmsg.getValue("msg") as ErlAtom).Value.Equals("no_league"))
@@ -202,10 +202,15 @@ public class LeagueMatchEntitySys : BaseSystem
                         {
                             m_LeagueMatchPanel.UpdateMainPanel(false);
                         }
-                        m_bInitHaveLeague = false;
-                        return ;
-
                     }
+                    m_bInitHaveLeague = false;
+                    // The hub's click still opens the panel, which then shows the "no league" label.
+                    if (clickLeagueCallBack != null)
+                    {
+                        clickLeagueCallBack("LeagueMatchAnchor");
+                        clickLeagueCallBack = null;
+                    }
+                    return ;
                 }
                 else if ((kvmsg.getValue("msg") as ErlAtom).Value.Equals("wait_grouping"))
                 {
