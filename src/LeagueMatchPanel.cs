@@ -1044,7 +1044,7 @@ public class LeagueMatchPanel : BasePanel
 
         // The clicked day is stored before the request, so a repeat click on it is ignored even
         // while the reply is still pending.
-        m_objBtnLastClickWeek = objBtn;
+        OnRefreshWeekTypeBtnClick(objBtn);
 
         if (null == Global.GetMainPlayer())
         {
