@@ -432,14 +432,14 @@ public class MailEntitySys:BaseSystem
 
         MsgManager.GetSingel().SendMsg(kv, null);
 
-        // Indexes element 0 of E_MT_ALL directly, so this throws when that list is empty.
-        var data = GetListData(eMailType.E_MT_ALL)[0];
+        // Looks the read mail up by its guid; data stays null when no mail matches.
+        var data = GetMail(guidStr);
         if (data != null)
         {
             data.bReceive = true;
         }
 
-        var data01 = GetListData(eMailType.E_MT_ALL)[0];
+        var data01 = GetMail(eMailType.E_MT_ALL, guidStr);
         if (data01 != null)
         {
             data01.bReceive = true;

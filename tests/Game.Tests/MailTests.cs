@@ -47,4 +47,20 @@ public class MailTests
             Assert.True(run.RunUntil(() => GameRun.Label("MailImageButton/Label") == "1"), "the mail push did not count a new mail");
         }
     }
+
+    /// <summary>Leaving with the gift untaken marks only the notice read: the gift mail is still counted.</summary>
+    [Fact]
+    public void LeavingWithTheGiftUntakenMarksOnlyTheNoticeRead()
+    {
+        using (GameRun run = new GameRun(WithMail))
+        {
+            run.LogInToMain();
+            run.Do("click MailImageButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("MailItem1")), "the mail box did not list the mails");
+
+            run.Do("click ButtonMianPage");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/mail/read_mail").Count == 1));
+            Assert.True(run.RunUntil(() => GameRun.Shown("MainPanel") && GameRun.Label("MailImageButton/Label") == "1"), "the untaken gift is no longer counted");
+        }
+    }
 }
