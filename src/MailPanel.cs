@@ -135,6 +135,10 @@ public class MailPanel : BasePanel
     /// </summary>
     private void AutoSetMailType()
     {
+        if (Global.GetMainPlayer() == null)
+        {
+            return;
+        }
         MailEntitySys mailSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MAIL) as MailEntitySys;
         if (mailSys == null)
         {
@@ -876,6 +880,10 @@ public class MailPanel : BasePanel
         }
         MailEntitySys mailSys = Global.GetMainPlayer().GetSystem(EntitySystemType.EST_MAIL) as MailEntitySys;
         if (mailSys == null)
+        {
+            return;
+        }
+        if (m_objTitelBtn == null)
         {
             return;
         }
