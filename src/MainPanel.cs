@@ -131,13 +131,11 @@ public class MainPanel : BasePanel
             if (null == sysActivity)
             {
 
-                // Returning here skips the init coroutine and all subscriptions, so the panel
-                // never builds its buttons.
-                return;
+                // Without the activity system the first-recharge shortcut is left as it is.
             }
             // The Exists check does not depend on i, so this loop only repeats the same result; an
             // empty title list leaves the button's state unchanged.
-            for (int i = 0; i != sysActivity.itfListtagActivityTitle.Count; ++i)
+            for (int i = 0; null != sysActivity && i != sysActivity.itfListtagActivityTitle.Count; ++i)
             {
                 if(sysActivity.itfListtagActivityTitle.Exists(child =>{
                     return child.nMType == 9;
