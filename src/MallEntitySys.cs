@@ -1123,10 +1123,9 @@ public class MallEntitySys : BaseSystem
                                 SetFreeGoodLuck(true);
                             }
 
-                            // Indexed by the reply position i, not by the matching catalogue
-                            // entry. The array has three slots, so a reply with more than three
-                            // entries throws here.
-                            m_lCurSencends[i] = StringKit.toInt(kvmsg1.Value[3].getValueString());
+                            // Indexed by the matching catalogue entry's position in the draw
+                            // list, not by the reply position. The array has three slots.
+                            m_lCurSencends[m_listLuckDraw.IndexOf(mall)] = StringKit.toInt(kvmsg1.Value[3].getValueString());
                         }
                     }
 
