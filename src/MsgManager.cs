@@ -436,8 +436,11 @@ public class MsgManager : ITimer
     public void Dispose()
     {
         m_bLogined = false;
-        // g_erlNet must be non-null here, otherwise this call throws.
-        g_erlNet.close();
+        // g_erlNet may already be null after a detected drop.
+        if (g_erlNet != null)
+        {
+            g_erlNet.close();
+        }
         m_strUrl = string.Empty;
         m_strPassword = string.Empty;
         m_strAcct = string.Empty;
