@@ -16,9 +16,8 @@ public class NoviceGuideAnchorPanel : MonoBehaviour
     /* 两窗口都会出现的控件*/
     GameObject m_objBlockHollowBoth = null;
     /// <summary>
-    /// This field is never assigned in Awake, so ShowGuideArrowBoth and closing
-    /// E_CONTROLS_GUIDE_ARROW through CloseControlsBoth dereference null unless something else sets
-    /// it.
+    /// This field is assigned in Awake from the BothPanel child "OjbGuideArrow", and is used by
+    /// ShowGuideArrowBoth and by closing E_CONTROLS_GUIDE_ARROW through CloseControlsBoth.
     /// </summary>
     GameObject m_objGuideArrowBoth = null;
     GameObject m_objTournamentInformPanelBoth = null;
@@ -60,6 +59,7 @@ public class NoviceGuideAnchorPanel : MonoBehaviour
         m_objTournamentInformPanelBoth = GuiMgr.GetSingel().GetPanelObj(m_objBothPanel, "TournamentInformPanel");
         m_objContainFramePanelBoth = GuiMgr.GetSingel().GetPanelObj(m_objBothPanel, "ContainFramePanel");
         m_ObjJumpGuideBoth = GuiMgr.GetSingel().GetPanelObj(m_objBothPanel, "ButtonCloseGuide");
+        m_objGuideArrowBoth = GuiMgr.GetSingel().GetPanelObj(m_objBothPanel, "OjbGuideArrow");
         if (m_objBlockHollowBoth == null ||
             m_objTournamentInformPanelBoth == null ||
             m_objContainFramePanelBoth == null ||
