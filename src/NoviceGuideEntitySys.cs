@@ -695,12 +695,28 @@ public class NoviceGuideEntitySys : BaseSystem
                 }
                 else if (baseEvent.enumType == typeof(eGlobalEvent))
                 {
-                    // Any global event that has a name filter is treated as a panel event here. A
-                    // mismatch stops the check.
-                    tagGlobalPanelEvent globalEvent = (tagGlobalPanelEvent)baseEvent;
-                    if (globalEvent != null && globalEvent.strPanelName.CompareTo(ptrEvnetId.openPanelName) != 0)
+                    // Widget-close events are filtered by widget type and the other global events
+                    // by panel name. A mismatch stops the check.
+                    if (baseEvent.nEventId != (int)eGlobalEvent.GLOBAL_EVENT_CLOSE_WIDGET)
                     {
-                        return;
+                        tagGlobalPanelEvent globalEvent = (tagGlobalPanelEvent)baseEvent;
+                        if (globalEvent != null && globalEvent.strPanelName.CompareTo(ptrEvnetId.openPanelName) != 0)
+                        {
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        tagGlobalGuideWidgetCloseEvent closeWidgetEvent = (tagGlobalGuideWidgetCloseEvent)baseEvent;
+                        if (closeWidgetEvent != null)
+                        {
+                            int closeId = -1;
+                            int.TryParse(ptrEvnetId.openPanelName, out closeId);
+                            if (closeWidgetEvent.widgetType != closeId)
+                            {
+                                return;
+                            }
+                        }
                     }
                 }
             }
