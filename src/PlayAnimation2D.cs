@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -65,7 +66,10 @@ public class PlayAnimation2D : MonoBehaviour
 						// e.g. a 2 second clip with 0.5 fires at 1.5.
 						playAnimation.m_aniOnTimeEvent.time = animState.clip.length - fTimeCallBack;
 						playAnimation.m_onTime = onTimeCallBack;
-						animState.clip.AddEvent( playAnimation.m_aniOnTimeEvent );
+						List<AnimationEvent> clipEvents = new List<AnimationEvent>( animState.clip.events );
+						clipEvents.RemoveAll( e => e.functionName == "OnAnimationEventTime" );
+						clipEvents.Add( playAnimation.m_aniOnTimeEvent );
+						animState.clip.events = clipEvents.ToArray();
 					}
 					
 					animState.speed = 1.0f * fFastForward;
