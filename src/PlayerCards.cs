@@ -283,22 +283,27 @@ public class PlayerCards : Cards
 						{
 							for(int i = 0; i < _temp.listPlayerId.Count; i++)
 							{
+								bool bMatch = false;
 								if(itfEquipClothesGUID!="0")
 								{
-									if(itfSysBag.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, itfEquipClothesGUID).itfDataProperty.ToInt(0u) != _temp.listPlayerId[i])
+									if(itfSysBag.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, itfEquipClothesGUID).itfDataProperty.ToInt(0u) == _temp.listPlayerId[i])
 									{
-										bFlag = false;
-										break;
+										bMatch = true;
 									}
 								}
 
 								if(itfEquipShoesGUID!="0")
 								{
-									if(itfSysBag.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, itfEquipShoesGUID).itfDataProperty.ToInt(0u) != _temp.listPlayerId[i])
+									if(itfSysBag.itfCardsMgr.GetCards(eCardsType.E_CARDS_EQUIP, itfEquipShoesGUID).itfDataProperty.ToInt(0u) == _temp.listPlayerId[i])
 									{
-										bFlag = false;
-										break;
+										bMatch = true;
 									}
+								}
+
+								if(!bMatch)
+								{
+									bFlag = false;
+									break;
 								}
 							}
 						}
