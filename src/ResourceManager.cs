@@ -68,7 +68,7 @@ public class ResourceManager
         }
         else if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            strPath = "file://" + Application.streamingAssetsPath;
+            strPath = "file://" + Application.streamingAssetsPath + "/";
         }
 
         return strPath;
