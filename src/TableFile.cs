@@ -91,6 +91,7 @@ public class TableFile
         for (uint iRow = 0; iRow < strTarr.Length; iRow++)
         {
             // Empty lines are skipped, but they still count toward the row index.
+            strTarr[iRow] = strTarr[iRow].TrimEnd('\r');
             if (strTarr[iRow].Length <= 0)
                 continue;
             string[] strHarr = strTarr[iRow].Split('\t');
