@@ -1727,11 +1727,6 @@ public class TeamPanel : BasePanel
 			
 			UILabel labelSourceGrow = GuiMgr.GetComponentOnParent<UILabel>( objHit,"EvolutionValue" );
 			UILabel labelDestGrow = GuiMgr.GetComponentOnParent<UILabel>( objBtn,"EvolutionValue" );
-			// The evolution labels are swapped right away, before the card lookups below that can
-			// still return early.
-			string strSrcGrow = labelSourceGrow.text;
-			labelSourceGrow.text = labelDestGrow.text;
-			labelDestGrow.text = strSrcGrow; 
 			
 			UILabel labelSourceAbility = GuiMgr.GetComponentOnParent<UILabel>( objBtn, "LabelCapacityNum" );
 			UILabel labelSourceAttack = GuiMgr.GetComponentOnParent<UILabel>( objBtn,"LabelAttack" );
@@ -1868,7 +1863,7 @@ public class TeamPanel : BasePanel
 						labelDestAbility.text = ((PlayerCards)cardsSource).GetAbilityVal( ePlayerCardsSmallStations.NONE ).ToString();
 						labelDestAttack.text = ((PlayerCards)cardsSource).GetAttackVal( ePlayerCardsSmallStations.NONE ).ToString();
 						labelDestDefend.text = ((PlayerCards)cardsSource).GetDefendVal( ePlayerCardsSmallStations.NONE ).ToString();
-						labelDestOrganize.text = ((PlayerCards)cardsSource).GetDefendVal( ePlayerCardsSmallStations.NONE ).ToString();
+						labelDestOrganize.text = ((PlayerCards)cardsSource).GetOrganizationVal( ePlayerCardsSmallStations.NONE ).ToString();
 					
 						// 交换头像
 						UITexture SourceTexture = GuiMgr.GetComponentOnParent<UITexture>( objBtn, "SpriteHead" );
@@ -1975,7 +1970,7 @@ public class TeamPanel : BasePanel
 						labelSourceAbility.text = ((PlayerCards)cardsDest).GetAbilityVal( ePlayerCardsSmallStations.NONE ).ToString();
 						labelSourceAttack.text = ((PlayerCards)cardsDest).GetAttackVal( ePlayerCardsSmallStations.NONE ).ToString();
 						labelSourceDefend.text = ((PlayerCards)cardsDest).GetDefendVal( ePlayerCardsSmallStations.NONE ).ToString();
-						labelSourceOrganize.text = ((PlayerCards)cardsDest).GetDefendVal( ePlayerCardsSmallStations.NONE ).ToString();
+						labelSourceOrganize.text = ((PlayerCards)cardsDest).GetOrganizationVal( ePlayerCardsSmallStations.NONE ).ToString();
 						// 交换guid
 						teamEntitySys.itfArryLineUpSubstitutePlayerTemp[int.Parse(sourceLabelGuidArrayIndex.text)] = ReleasePlayerGuid;
 						teamEntitySys.itfArryLineUpPlayerTemp[int.Parse(desLabelGuidArrayIndex.text)] = PressPlayerGuid;
@@ -2011,6 +2006,10 @@ public class TeamPanel : BasePanel
 					}
 				}
 			}
+			// The evolution labels are swapped once the players have been exchanged.
+			string strSrcGrow = labelSourceGrow.text;
+			labelSourceGrow.text = labelDestGrow.text;
+			labelDestGrow.text = strSrcGrow; 
 			// 交换球员位置站位
 			UILabel labelSourceName = GuiMgr.GetComponentOnParent<UILabel>( objBtn,"LabelName" );
 			UILabel labelSourceClub= GuiMgr.GetComponentOnParent<UILabel>( objBtn,"LabelClub" );
@@ -2546,9 +2545,16 @@ public class TeamPanel : BasePanel
 			return;
 		}
 		ePlayerCardsBigStations nStations = ePlayerCardsBigStations.NONE;
-		// Position is always read from the lineup array, even when the compared card is a
-		// substitute.
-		nStations = teamEntitySys.GetPlayerStationTemp(teamEntitySys.itfArryLineUpPlayerTemp[int.Parse(labelGuidArrayIndex.text)]);
+		// Starters take their position from the temporary lineup, bench players from their own
+		// big position.
+		if(labelPlayerType.text.CompareTo("1") == 0)
+		{
+			nStations = teamEntitySys.GetPlayerStationTemp(strGuid);
+		}
+		else
+		{
+			nStations = (ePlayerCardsBigStations)playerInfo.itfDataProperty.ToInt( (UInt32)ePlayerCardsDataProperty.GOOD_LOC);
+		}
 		
 		if(nStations == ePlayerCardsBigStations.FORWARD)
 		{
