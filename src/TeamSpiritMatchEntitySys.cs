@@ -11,7 +11,7 @@ public class TeamSpiritMatchEntitySys : BaseSystem
     public OnGotMixSucess GotMixSucessCallBack;
     public OnAvoidBattleSucess AvoidBattleSuccessCallBack;
     /// <summary>
-    /// Value of realtimeSinceStartup when the last immunity push came in. Elapsed time is measured
+    /// Value of realtimeSinceStartup when the last immunity time came in. Elapsed time is measured
     /// from this value.
     /// </summary>
     public float m_fAvoidBattleBeginTime = 0.0f;//免战开始时间
@@ -97,6 +97,7 @@ public class TeamSpiritMatchEntitySys : BaseSystem
             // The reply is parsed as an int and stored as a float. If "msg" is absent or not an
             // ErlType, this line throws.
             m_fAvoidBattleTime = StringKit.toInt((kv.getValue("msg") as ErlType).getValueString());
+            m_fAvoidBattleBeginTime = UnityEngine.Time.realtimeSinceStartup;
         }
     }
     //初始化万众迷踪信息
