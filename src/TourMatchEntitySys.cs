@@ -120,11 +120,11 @@ public class TourMatchEntitySys : BaseSystem
                     ErlArray arrayId = array.Value[0] as ErlArray;
                     if (arrayId != null)
                     {
+                        m_ListHadBattleScriptId.Clear();
                         for (int i = 0; i != arrayId.Value.Length; i++)
                         {
-                            // Init appends to the existing lists rather than clearing them. The
-                            // stop, finish and refresh replies replace the finished-stage list
-                            // with the full snapshot instead.
+                            // Init replaces the finished-stage list with the full snapshot, as
+                            // the stop, finish and refresh replies do.
                             m_ListHadBattleScriptId.Add(StringKit.toInt(arrayId.Value[i].getValueString()));
                         }
                     }
@@ -138,6 +138,7 @@ public class TourMatchEntitySys : BaseSystem
                     ErlArray array1 = array.Value[0] as ErlArray;
                     if (array1 != null)
                     {
+                        m_ListHadBattleScriptId.Clear();
                         for (int i = 0; i != array1.Value.Length; i++)
                         {
                             m_ListHadBattleScriptId.Add(StringKit.toInt(array1.Value[i].getValueString()));
@@ -148,6 +149,7 @@ public class TourMatchEntitySys : BaseSystem
                     m_nRaidsRemainTime = StringKit.toInt(array.Value[2].getValueString());
                     m_nRaidsNextSendMsgTime = StringKit.toInt(array.Value[3].getValueString());
 
+                    m_ListTagRaidsInfor.Clear();
                     ErlArray arrayRaidsId = array.Value[4] as ErlArray;
                     for (int i = 0; i < arrayRaidsId.Value.Length; i++)
                     {
@@ -317,10 +319,13 @@ public class TourMatchEntitySys : BaseSystem
                 {
                     m_nRaidsRemainTime = StringKit.toInt(array.Value[0].getValueString());
                     m_nRaidsNextSendMsgTime = StringKit.toInt(array.Value[1].getValueString());
-                    panel.m_nRaidsRemainTime = m_nRaidsRemainTime;
-                    panel.m_nRaidsNextSendMsgTime = m_nRaidsNextSendMsgTime;
-                    panel.m_bRaiding = true;
-                    panel.m_nRecordTime = Time.time;
+                    if (panel != null)
+                    {
+                        panel.m_nRaidsRemainTime = m_nRaidsRemainTime;
+                        panel.m_nRaidsNextSendMsgTime = m_nRaidsNextSendMsgTime;
+                        panel.m_bRaiding = true;
+                        panel.m_nRecordTime = Time.time;
+                    }
 
 
                     if (BeginRaidsSucessCallBack != null)
@@ -375,9 +380,12 @@ public class TourMatchEntitySys : BaseSystem
                             m_ListTagRaidsInfor.Add(Infor);
                         }
 
-                        panel.ResetRaidsInforScorllVoew();
-                        panel.m_bRaiding = true;
-                        panel.m_nRecordTime = Time.time;
+                        if (panel != null)
+                        {
+                            panel.ResetRaidsInforScorllVoew();
+                            panel.m_bRaiding = true;
+                            panel.m_nRecordTime = Time.time;
+                        }
                     }
                     else if (atom.Value.CompareTo("false") == 0)
                     {
@@ -418,11 +426,14 @@ public class TourMatchEntitySys : BaseSystem
                             }
                             m_ListTagRaidsInfor.Add(Infor);
                         }
-                        panel.m_bRaiding = false;
                         m_nRaidsRemainTime = 0;
                         m_nRaidsNextSendMsgTime = 0;
-                        panel.ResetRaidsInforScorllVoew();
-                        panel.OnRaidsOverBtnRefresh();
+                        if (panel != null)
+                        {
+                            panel.m_bRaiding = false;
+                            panel.ResetRaidsInforScorllVoew();
+                            panel.OnRaidsOverBtnRefresh();
+                        }
                     }
                 }
 
@@ -470,9 +481,12 @@ public class TourMatchEntitySys : BaseSystem
 				// Stopping discards the stored raid history and resets both timers, so the next
 				// run starts empty.
 				m_ListTagRaidsInfor.Clear();
-				panel.m_bRaiding = false;
-				panel.itfRaidsOffLineHook = false;
-				panel.OnReceiveOkStopRaids();
+				if (panel != null)
+				{
+					panel.m_bRaiding = false;
+					panel.itfRaidsOffLineHook = false;
+					panel.OnReceiveOkStopRaids();
+				}
 				m_nRaidsRemainTime = 0;
 				m_nRaidsNextSendMsgTime = 0;
             }
@@ -566,8 +580,11 @@ public class TourMatchEntitySys : BaseSystem
                     }
                     m_ListTagRaidsInfor.Add(Infor);
                 }
-                panel.ResetRaidsInforScorllVoew();
-                panel.OnRaidsOverBtnRefresh();
+                if (panel != null)
+                {
+                    panel.ResetRaidsInforScorllVoew();
+                    panel.OnRaidsOverBtnRefresh();
+                }
             }
         }
     }
