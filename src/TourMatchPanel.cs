@@ -1448,12 +1448,14 @@ public class TourMatchPanel : BasePanel {
                                             {
                                                 objLightBackGround.SetActive(true);
                                                 objDarkBackGround.SetActive(false);
+                                                objDisableSprite.SetActive(false);
                                                 objState.text = "2";
                                             }
                                             else if (objLabelModifyState.text.CompareTo("0") == 0)
                                             {
                                                 objLightBackGround.SetActive(true);
                                                 objDarkBackGround.SetActive(false);
+                                                objDisableSprite.SetActive(false);
                                                 objState.text = "1";
                                             }
                                         }
@@ -1463,6 +1465,7 @@ public class TourMatchPanel : BasePanel {
                                 {
                                     objLightBackGround.SetActive(true);
                                     objDarkBackGround.SetActive(false);
+                                    objDisableSprite.SetActive(false);
                                     objState.text = "1";
 
                                 }
@@ -1483,12 +1486,14 @@ public class TourMatchPanel : BasePanel {
                                     {
                                         objLightBackGround.SetActive(true);
                                         objDarkBackGround.SetActive(false);
+                                        objDisableSprite.SetActive(false);
                                         objState.text = "2";
                                     }
                                     else if (objLabelModifyState.text.CompareTo("0") == 0)
                                     {
                                         objLightBackGround.SetActive(true);
                                         objDarkBackGround.SetActive(false);
+                                        objDisableSprite.SetActive(false);
                                         objState.text = "1";
                                     }
                                 }
@@ -1498,6 +1503,7 @@ public class TourMatchPanel : BasePanel {
                         {
                             objLightBackGround.SetActive(true);
                             objDarkBackGround.SetActive(false);
+                            objDisableSprite.SetActive(false);
                             objState.text = "1";
 
                         }
