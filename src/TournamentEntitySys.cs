@@ -269,8 +269,11 @@ public class TournamentEntitySys : BaseSystem
 			panel = GuiMgr.GetComponentOnParent<TournamentPanel>(obj1, "TournamentPanel");
 		}
 
-		// The panel is null when "TournamentAnchor" is not open, and each branch below uses it
-		// directly.
+		// The panel is null when "TournamentAnchor" is not open, and the reply is then not shown.
+		if (panel == null)
+		{
+			return;
+		}
 		if (strMsg.Equals("ok"))
 		{
 			// Shown as current power over maximum, e.g. "35/60".
