@@ -61,10 +61,6 @@ public class UIGridEx : MonoBehaviour
         {
             repositionNow = false;
             Reposition();
-            if (m_bGirdEffectMove)
-            {
-                StartCoroutine(LaterEffectMove());
-            }
         }
     }
 
@@ -146,6 +142,7 @@ public class UIGridEx : MonoBehaviour
             {
                 drag.enabled = false;
             }
+            StartCoroutine(LaterEffectMove());
         }
 	}
 
@@ -155,6 +152,13 @@ public class UIGridEx : MonoBehaviour
 
         transform.parent.localScale = Vector3.one;
         bool bCallBackInidex = false;
+        int nLast = -1;
+        for (int i = 0; i < transform.childCount; ++i)
+        {
+            if (!NGUITools.GetActive(transform.GetChild(i).gameObject) && hideInactive) continue;
+            if (m_nGirdEffectMoveEndIndex > 0 && i > (m_nGirdEffectMoveEndIndex - 1)) break;
+            nLast = i;
+        }
         for (int i = 0; i < transform.childCount; ++i)
         {
             Transform t = transform.GetChild(i);
@@ -162,7 +166,7 @@ public class UIGridEx : MonoBehaviour
             
             if (!bCallBackInidex)
             {
-                if (i == transform.childCount - 1)
+                if (i == nLast)
                 {
                     bCallBackInidex = true;
                 }
