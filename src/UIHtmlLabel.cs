@@ -220,7 +220,7 @@ public class UIHtmlLabel : MonoBehaviour
 
     private void ParseLinkChat(string forShowHtmlBegin, ref string content, string regexForLink, int fontSize, string forShowHtmlEnd, ref bool isMatched, string color)
     {
-        forShowHtmlBegin += content;
+        forShowHtmlBegin = isMatched ? content : forShowHtmlBegin + content;
         Match match = Regex.Match(forShowHtmlBegin, regexForLink);
         while (match.Success)
         {
@@ -243,7 +243,7 @@ public class UIHtmlLabel : MonoBehaviour
 
             match = match.NextMatch();
         }
-        content = forShowHtmlBegin + forShowHtmlEnd;
+        content = isMatched ? forShowHtmlBegin : forShowHtmlBegin + forShowHtmlEnd;
         isMatched = true;
     }
 
