@@ -345,9 +345,12 @@ public class UIMessageBox : MonoBehaviour {
         transform.parent.gameObject.SetActive(true);
         if (m_listUIMessageBox != null && m_listUIMessageBox.Count > 0)
         {
-            // The head is redrawn without checking bShow, so an already visible box is rebuilt
-            // rather than queued behind.
-            UpdataMessageBoxInfo(m_listUIMessageBox[0]);
+            // The head is redrawn even when already visible, so a visible box is rebuilt rather
+            // than queued behind. A prompt that is already floating is not spawned again.
+            if (!m_listUIMessageBox[0].bShow || m_listUIMessageBox[0].typeShow != MessageBoxType.E_MESSAGE_TYPE_PROMPT)
+            {
+                UpdataMessageBoxInfo(m_listUIMessageBox[0]);
+            }
         }
     }
 
@@ -494,15 +497,15 @@ public class UIMessageBox : MonoBehaviour {
         obj.SetActive(true);
 
         // Over 0.8 seconds the clone fades to alpha 0 while rising to y 310. When the rise
-        // finishes, the clone is destroyed and the head of the queue is removed.
+        // finishes, the clone is destroyed and the prompt's entry is removed if still queued.
         TweenAlpha ta = TweenAlpha.Begin(obj, 0.8f, 0);
         TweenPosition tp = TweenPosition.Begin(obj, 0.8f, new Vector3(0, 310, -30));
         tp.onFinished = (UITweener uit) =>
         {
             GameObject.Destroy(uit.gameObject);
-            if (m_listUIMessageBox.Count > 0)
+            if (!m_listUIMessageBox.Remove(info))
             {
-                m_listUIMessageBox.RemoveAt(0);
+                return;
             }
 
             if (m_listUIMessageBox.Count <= 0)
@@ -518,12 +521,14 @@ public class UIMessageBox : MonoBehaviour {
         };
 
         // The next queued entry is shown at once without waiting for the tween, so prompts do not
-        // block the boxes behind them. The head entry itself stays in the list until its tween
-        // ends.
+        // block the boxes behind them. In that case the prompt entry leaves the list at once;
+        // otherwise it stays in the list until its tween ends.
         int indexInfo = m_listUIMessageBox.IndexOf(info);
-        if (m_listUIMessageBox.Count > (indexInfo + 1))
+        if (indexInfo >= 0 && m_listUIMessageBox.Count > (indexInfo + 1))
         {
-            UpdataMessageBoxInfo(m_listUIMessageBox[indexInfo + 1]);
+            m_listUIMessageBox.RemoveAt(indexInfo);
+            UpdataMessageBoxInfo(m_listUIMessageBox[indexInfo]);
+            promptPanel.SetActive(true);
         }
 
     }
