@@ -254,8 +254,8 @@ public class UIScorllViewEx : MonoBehaviour
         }
 
         // Unlike the base class, an existing "Grid" child is reused; in that case the grid type
-        // and centering component are not added here, and m_uiGrid stays null unless assigned
-        // elsewhere.
+        // and centering component are not added here, and m_uiGrid is taken from its UIGridEx
+        // component.
         m_objGrid = GuiMgr.GetSingel().GetPanelObj(gameObject,"Grid");
 
         if (m_objGrid == null)
@@ -290,6 +290,11 @@ public class UIScorllViewEx : MonoBehaviour
                     objUICenterOnChild.m_bNeedCenterOnChildEnableCenter = m_bNeedCenterOnChildEnableCenter;
                 }
             }
+        }
+
+        if (m_uiGrid == null)
+        {
+            m_uiGrid = m_objGrid.GetComponent<UIGridEx>();
         }
 
         m_uiGrid.cellWidth = m_fCellWidth;
@@ -693,7 +698,15 @@ public class UIScorllViewEx : MonoBehaviour
                 m_listPageItemCallFuc.Add(pageItemCallFucData);
             }     
             
-            pageItemCallFucData.m_listCallFuc.Add(callFuc);          
+            if (pageItemCallFucData.m_listCallFuc != null)
+            {
+                pageItemCallFucData.m_listCallFuc.Add(callFuc);
+            }
+            else
+            {
+                // The page is already loaded, so the callback runs at once.
+                callFuc();
+            }
         }
     }
 }
