@@ -5,7 +5,7 @@ public class UISpriteBLink : MonoBehaviour
     public float m_fBlinkTimer = 0.05f;
     private float m_fLastBlinkTime = 0.0f;    
     private UISprite m_Sprite = null;
-    private float m_Incremental = 0.0f;
+    private float m_Incremental = -0.1f;
 
     void Awake()
     {
