@@ -61,7 +61,7 @@ public class TimerMgr
 
         // Entries whose interval has elapsed fire here; m_fLastUpdateTime resets to the current
         // time, not to the due time, so any lateness is never caught up.
-        foreach (ITimer entry in m_listTimer)
+        foreach (ITimer entry in m_listTimer.ToArray())
         {
             if (UnityEngine.Time.time - entry.m_fLastUpdateTime >= entry.m_fTimer)
             {
@@ -196,13 +196,13 @@ public static class Utils
     public static DateTime GetTime(int timeStamp)
     {
 
-        // The 1970 epoch is converted to local time before the offset is added.
-        DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        // The offset is added to the UTC epoch and the result is converted to local time.
+        DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         // Appending seven zeros multiplies seconds by 10^7 to get 100-ns ticks, e.g. 5 seconds
         // becomes 50000000 ticks.
         long lTime = long.Parse(timeStamp + "0000000");
         TimeSpan toNow = new TimeSpan(lTime);
-        return dtStart.Add(toNow);
+        return dtStart.Add(toNow).ToLocalTime();
     }
 
 
