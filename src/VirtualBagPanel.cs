@@ -959,6 +959,10 @@ public class VirtualBagPanel : MonoBehaviour
         string strNmae = System.String.Empty;
         foreach (Cards card in listCards)
         {
+            if (ElementFilteied(card))
+            {
+                continue;
+            }
             // Index here counts only rows that exist, so cards hidden by ElementFilteied are
             // skipped and later cards still match the names given at build time; if the filtered
             // set changed since the last rebuild, cards and rows can pair up differently.
@@ -1062,7 +1066,7 @@ public class VirtualBagPanel : MonoBehaviour
     public void OnCardsAddEvent(tagBaseEvent baseEvent)
     {
         tagEntityCardsAddEvent enevt = baseEvent as tagEntityCardsAddEvent;
-        if (null != enevt)
+        if (null != enevt && enevt.cardsType == m_eOpenForType)
         {
             // Adds and destroys change the number of rows, so the whole list is rebuilt and
             // re-filtered rather than updated in place.
@@ -1073,7 +1077,7 @@ public class VirtualBagPanel : MonoBehaviour
     public void OnCardsDelEvent(tagBaseEvent baseEvent)
     {
         tagEntityCardsDestroyEvent enevt = baseEvent as tagEntityCardsDestroyEvent;
-        if (null != enevt)
+        if (null != enevt && enevt.cardsType == m_eOpenForType)
         {
             RestScorllViewPanel(enevt.cardsType);
         }
