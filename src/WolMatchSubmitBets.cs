@@ -141,7 +141,7 @@ public class WolMatchSubmitBets : BasePanel
             UIMessageBox.GetSingel().Show("投注金额已达上限", true, null, MessageBoxType.E_BUTTON_TYPE_ONE);
             return;
         }
-        GUI_NowMoney.text = (nowMoney + mPlusBetsMoney).ToString();
+        GUI_NowMoney.text = Math.Min(nowMoney + mPlusBetsMoney, mMaxBetsMoney).ToString();
 
     }
 
@@ -282,6 +282,10 @@ public class WolMatchSubmitBets : BasePanel
         if (data.humilityCount <= 0)
         {
             GUI_Humility.transform.parent.gameObject.SetActive(false);
+        }
+        else
+        {
+            GUI_Humility.transform.parent.gameObject.SetActive(true);
         }
         GUI_StateIcon1.spriteName = sysChampion.GetSidOddsByIndex(data.stateInfo[0].id)[0];
         GUI_StateName1.text = "@{" + sysChampion.GetSidOddsByIndex(data.stateInfo[0].id)[0] + "}@" ;
