@@ -123,6 +123,10 @@ public class WolPanel : BasePanel
         {
             // Paging relies on at least one bar already being shown, because mList[0] supplies the
             // reference date.
+            if (mList.Count == 0)
+            {
+                return;
+            }
             data = mWolSys.getNearestMatchInfoList(Utils.GetTime(mList[0].data.dateTime), type == 1);
         }
 
