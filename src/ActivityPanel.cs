@@ -89,7 +89,7 @@ public class ActivityPanel : BasePanel
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
         // Building waits for event 12. Initialization runs only after that event, not in Start.
-        Global.GetSingel().eventSrv.SubscribeEvent(12, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
     }
 
     // 打开标题回调函数
@@ -97,7 +97,7 @@ public class ActivityPanel : BasePanel
     {
         // This is a one-shot handler. It unsubscribes itself first so a repeated event 12 cannot
         // start a second Initialization.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
 
         // The coroutine runs on GameMainObj rather than on this component, so it does not depend
         // on this object's own coroutine host.
@@ -2940,7 +2940,7 @@ public class ActivityPanel : BasePanel
     // 注销时降低事件订阅组件的存储
     private void OnDestroy()
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(OnMainBgPanelOpenTitel));
         Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ACTIVITY_EVENT_PANEL_REST,new tagEventData.CallBackFuntion(OnActivityEventPanelRest));
     }
 

@@ -72,11 +72,11 @@ public class AnimationMatchBeginPanel : MonoBehaviour
                     tagGuiInitEvent eveInit = new tagGuiInitEvent();
                     eveInit.objWidget = g_Instance.gameObject;
                     eveInit.strWidgetName = g_Instance.gameObject.name;
-                    GuiMgr.GetSingel().eventSrv.FireEvent(1, eveInit);
+                    GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eveInit);
                     //初始化
                     g_Instance.Init();
                     //触发事件
-                    GuiMgr.GetSingel().eventSrv.FireEvent(2, eveInit);
+                    GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eveInit);
                 }
             }
         }

@@ -69,17 +69,17 @@ public class BigCardPanel : BasePanel
             // casting to the concrete event type. Every subscription here must have a matching
             // unsubscribe in OnDestroy, or the event service keeps a reference to a destroyed
             // panel.
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(13, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(14, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(15, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_CLOTHESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_SHOESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_TEAMICONCHANGE, OnCardsChangeEvent);
 
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(16, OnSkillChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(17, OnSkillChangeEvent);
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(18, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_EXPCHANGE, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_LOCKCHANGE, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_REFRESH, OnSkillChangeEvent);
 
             // Event 2 carries a base-property change of any card; OnCardsBasePropertChangeEvent
             // filters it down to the card on screen.
-            Global.GetMainPlayer().eventSrv.SubscribeEvent(2, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.SubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
         }
     }
 
@@ -156,14 +156,14 @@ public class BigCardPanel : BasePanel
         {
             // Mirrors the subscriptions in Awake one for one; if the main player is gone by now,
             // nothing is unsubscribed.
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(13, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(14, OnCardsChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(15, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_CLOTHESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_SHOESCHANGE, OnCardsChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_TEAMICONCHANGE, OnCardsChangeEvent);
 
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(16, OnSkillChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(17, OnSkillChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(18, OnSkillChangeEvent);
-            Global.GetMainPlayer().eventSrv.UnSubscribeEvent(2, OnCardsBasePropertChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_EXPCHANGE, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_LOCKCHANGE, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_SKILL_REFRESH, OnSkillChangeEvent);
+            Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_BASEPROPERTYCHANGE, OnCardsBasePropertChangeEvent);
 
         }
     }

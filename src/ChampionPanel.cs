@@ -22,7 +22,7 @@ public class ChampionPanel : MonoBehaviour
         //初始化冠军模块
 	    this.gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
-        Global.GetSingel().eventSrv.SubscribeEvent(12, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 	}
 
 
@@ -32,7 +32,7 @@ public class ChampionPanel : MonoBehaviour
     /// </summary>
     private void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         GameMainObj.GetSingel().StartCoroutine(Initialization());
     }
 
@@ -66,8 +66,8 @@ public class ChampionPanel : MonoBehaviour
                 tagGuiInitEvent eventInit = new tagGuiInitEvent();
                 eventInit.objWidget = this.gameObject;
                 eventInit.strWidgetName = this.gameObject.name;
-                GuiMgr.GetSingel().eventSrv.FireEvent(1, eventInit);
-                GuiMgr.GetSingel().eventSrv.FireEvent(2, eventInit);
+                GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
+                GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
                 this.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 

@@ -579,7 +579,7 @@ public class GameEndPanel : MonoBehaviour
         tagGuiInitEvent WidgetInit = new tagGuiInitEvent();
         WidgetInit.objWidget = this.gameObject;
         WidgetInit.strWidgetName = gameObject.name;
-        GuiMgr.GetSingel().eventSrv.FireEvent(2, WidgetInit);
+        GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, WidgetInit);
     }
 
     public void MoveBabyAndBack()

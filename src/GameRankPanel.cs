@@ -36,7 +36,7 @@ public class GameRankPanel : BasePanel
         // it; the scale goes back to 1 at the end of that coroutine.
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
 
-        Global.GetSingel().eventSrv.SubscribeEvent(12, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class GameRankPanel : BasePanel
     /// </summary>
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
         // The coroutine is hosted on GameMainObj rather than on this panel, so it does not depend
         // on this object being active to run.
         GameMainObj.GetSingel().StartCoroutine(Initialization());
@@ -66,12 +66,12 @@ public class GameRankPanel : BasePanel
             eventInit.strWidgetName = (gameObject.name);
             // Events 1 and 2 bracket InitPanel, so listeners see the widget before and after its
             // tabs are set up.
-            GuiMgr.GetSingel().eventSrv.FireEvent(1, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_BEGIN, eventInit);
 
             InitPanel();
             //重新设置界面
 
-            GuiMgr.GetSingel().eventSrv.FireEvent(2, eventInit);
+            GuiMgr.GetSingel().eventSrv.FireEvent((int)eGuiEvent.GUI_EVENT_INIT_END, eventInit);
 
             if (Global.GetMainPlayer() != null)
             {
@@ -91,7 +91,7 @@ public class GameRankPanel : BasePanel
     void OnDestroy()
     {
         //移除监听
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, OnMainBgPanelOpenTitel);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, OnMainBgPanelOpenTitel);
 
         // The rank system outlives this panel, so its update callback is cleared here to stop it
         // calling RestScorllViewPanel on a destroyed object.

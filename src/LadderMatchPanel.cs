@@ -98,7 +98,7 @@ public class LadderMatchPanel : BasePanel
         //首先缩放设置为0
         gameObject.transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
         //注册事件
-        Global.GetSingel().eventSrv.SubscribeEvent(12, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
 
     }
 
@@ -107,7 +107,7 @@ public class LadderMatchPanel : BasePanel
     void OnMainBgPanelOpenTitel(tagBaseEvent baseEvent)
     {
         //取消订阅
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
 
         // The coroutine is started on GameMainObj rather than on this component. That is why
         // Initialization checks whether this panel still exists after yielding.
@@ -180,7 +180,7 @@ public class LadderMatchPanel : BasePanel
     void OnDestroy()
     {
         // This also unsubscribes here in case the panel is destroyed before event 12 ever arrived.
-        Global.GetSingel().eventSrv.UnSubscribeEvent(12, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_PANEL_MAINBG_PANEL_OPENTITEL, new tagEventData.CallBackFuntion(this.OnMainBgPanelOpenTitel));
     }
 
     //初始化界面

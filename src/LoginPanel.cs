@@ -33,7 +33,7 @@ public class LoginPanel : MonoBehaviour
 		
 		// Event id 0 is the connect-success event handled by OnConnectSrv; it must be unsubscribed
 		// with the same id and handler in OnDestroy.
-		Global.GetSingel().eventSrv.SubscribeEvent(0, OnConnectSrv);
+		Global.GetSingel().eventSrv.SubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_LOGINSRV_SUCCESS, OnConnectSrv);
         //开始动画
 		transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 	}
@@ -473,7 +473,7 @@ public class LoginPanel : MonoBehaviour
     {
 		m_labelInfo = null;
 		
-        Global.GetSingel().eventSrv.UnSubscribeEvent(0, OnConnectSrv);
+        Global.GetSingel().eventSrv.UnSubscribeEvent((int)eGlobalEvent.GLOBAL_EVENT_LOGINSRV_SUCCESS, OnConnectSrv);
     }
 
     //连接服务器成功

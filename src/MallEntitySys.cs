@@ -63,7 +63,7 @@ public class MallEntitySys : BaseSystem
         //广播免费抽卡
         tagEntityMallFreeGoodEvent tees = new tagEntityMallFreeGoodEvent();
         tees.bFree = bFree;
-        Global.GetMainPlayer().eventSrv.FireEvent(24, tees);
+        Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_MALL_FREEGOOD, tees);
     }
 
     /// <summary>

@@ -228,7 +228,7 @@ public class MsgManager : ITimer
         {
             m_bLogined = true;
 
-            Global.GetSingel().eventSrv.FireEvent(0, null);
+            Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_LOGINSRV_SUCCESS, null);
 
         }
 		else

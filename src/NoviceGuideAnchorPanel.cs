@@ -333,7 +333,7 @@ public class NoviceGuideAnchorPanel : MonoBehaviour
         // the deactivation above.
         yield return 10;
         if (panelEvent != null)
-            Global.GetSingel().eventSrv.FireEvent(15, panelEvent);
+            Global.GetSingel().eventSrv.FireEvent((int)eGlobalEvent.GLOBAL_EVENT_CLOSE_WIDGET, panelEvent);
     }
     /// <summary>
     /// 关闭控件

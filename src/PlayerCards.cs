@@ -122,7 +122,7 @@ public class PlayerCards : Cards
 			// Event 13 is only fired when a main player exists. The field and the dirty flag are
 			// updated either way.
 			if(null != Global.GetMainPlayer())
-				Global.GetMainPlayer().eventSrv.FireEvent(13, clothChangeEvent);
+				Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_CLOTHESCHANGE, clothChangeEvent);
 		}
     }
 
@@ -143,7 +143,7 @@ public class PlayerCards : Cards
 			m_bAbilityValChange = true;
 			
 			if(null != Global.GetMainPlayer())
-				Global.GetMainPlayer().eventSrv.FireEvent(14, shoesChangeEvent);
+				Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_SHOESCHANGE, shoesChangeEvent);
 		}
     }
 
@@ -164,7 +164,7 @@ public class PlayerCards : Cards
 			m_bAbilityValChange = true;
 			
 			if(null != Global.GetMainPlayer())
-				Global.GetMainPlayer().eventSrv.FireEvent(15, teamIconChangeEvent);
+				Global.GetMainPlayer().eventSrv.FireEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_TEAMICONCHANGE, teamIconChangeEvent);
 		}
     }
     public bool itfAbilityValChange
