@@ -1340,7 +1340,7 @@ public class BagPanel : BasePanel
             // Only when the temporary substitute check passes is the player added, and only if its
             // id is not already starting or already on the bench. Both conditions show a message
             // and stop.
-            if (itfTeamSys.isSubstitutePlayerFullTemp())
+            if (itfTeamSys.isSubstitutePlayerNotFullTemp())
             {
                 //球员是否已经在替补，先上替补
                 Cards sCards = itfBagSys.itfCardsMgr.GetCards(eCardsType.E_CARDS_PLAYER, strGUID);

@@ -333,10 +333,10 @@ public class TeamEntitySys : BaseSystem
     }
 
 	/// <summary>
-	/// 替补是否已满
+	/// 替补是否未满
 	/// </summary>
-	/// <returns><c>true</c>, if substitute player was full, <c>false</c> otherwise.</returns>
-	public bool isSubstitutePlayerFull()
+	/// <returns><c>true</c>, if a substitute place is free, <c>false</c> otherwise.</returns>
+	public bool isSubstitutePlayerNotFull()
 	{
 		// This returns true as soon as any slot holds "0", meaning an empty slot. So the result is
 		// true when there is at least one free substitute place.
@@ -351,10 +351,10 @@ public class TeamEntitySys : BaseSystem
 	}
 
 	/// <summary>
-	/// 临时替补表是否满
+	/// 临时替补表是否未满
 	/// </summary>
-	/// <returns><c>true</c>, if substitute player full temp was ised, <c>false</c> otherwise.</returns>
-	public bool isSubstitutePlayerFullTemp()
+	/// <returns><c>true</c>, if a temporary substitute place is free, <c>false</c> otherwise.</returns>
+	public bool isSubstitutePlayerNotFullTemp()
 	{
 		for (int i = 0; i < (int)LineUpPlayerMaxNum.E_MAX_SUB_PLAYER_NUMBER; i++) {
 			if(m_arryLineUpSubstitutePlayerTemp[i].CompareTo("0") == 0)
@@ -826,7 +826,7 @@ public class TeamEntitySys : BaseSystem
 	/// </summary>
 	public void AddSubstitutePlayer(string guid)
 	{
-		// This returns -1 when no slot is free. Callers must check isSubstitutePlayerFullTemp
+		// This returns -1 when no slot is free. Callers must check isSubstitutePlayerNotFullTemp
 		// first, or the write below goes out of range.
 		int nKey = GetNullSubstitutePosTemp();
 		itfArryLineUpSubstitutePlayerTemp[nKey] = guid;

@@ -2876,7 +2876,7 @@ public class TeamPanel : BasePanel
 			}
 			else if( srcGuid.CompareTo("0") == 0)
 			{
-				if(teamEntitySys.isSubstitutePlayerFullTemp())
+				if(teamEntitySys.isSubstitutePlayerNotFullTemp())
 				{
 					teamEntitySys.AddSubstitutePlayer(desGuid);
 				}
