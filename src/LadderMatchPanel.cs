@@ -781,10 +781,10 @@ public class LadderMatchPanel : BasePanel
         else
         {
 
-            // Minutes quoted in the prompt are m_nSurplusTime / 600 + 1, with integer division.
+            // Diamonds quoted in the prompt are m_nSurplusTime / 600 + 1, with integer division.
             // Example: 1200 gives 3 and 0 gives 1.
-            int nMin = (m_nSurplusTime) / 600 + 1;
-            UIMessageBox.GetSingel().Show(string.Format(DataManager.GetLanguage(846), nMin.ToString()), true, OnCdCallBack, MessageBoxType.E_BUTTON_TYPE_TWO);
+            int nDiamond = (m_nSurplusTime) / 600 + 1;
+            UIMessageBox.GetSingel().Show(string.Format(DataManager.GetLanguage(846), nDiamond.ToString()), true, OnCdCallBack, MessageBoxType.E_BUTTON_TYPE_TWO);
 
         }
 
@@ -834,8 +834,8 @@ public class LadderMatchPanel : BasePanel
 
 
 
-        int nMin = (m_nSurplusTime) / 600 + 1;
-        UIMessageBox.GetSingel().Show(string.Format(DataManager.GetLanguage(846), nMin.ToString()), true, OnCdCallBack, MessageBoxType.E_BUTTON_TYPE_TWO);
+        int nDiamond = (m_nSurplusTime) / 600 + 1;
+        UIMessageBox.GetSingel().Show(string.Format(DataManager.GetLanguage(846), nDiamond.ToString()), true, OnCdCallBack, MessageBoxType.E_BUTTON_TYPE_TWO);
     }
     //打开录像界面按钮
     void OnOpenVideoPanelBtnClick()
