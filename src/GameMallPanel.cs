@@ -1629,13 +1629,10 @@ public class GameMallPanel : BasePanel
                 // unit directly.
                 if ((obj.transform.parent.gameObject).name.Contains("Prop"))
                 {
-                    foreach (var element in MallEntitySys.itflistPropElements)
+                    tagMallElement element = MallEntitySys.GetPropElementByGuid(nGuid);
+                    if (element != null)
                     {
-                        if (element.itfDataProperty.ToInt(1u) == nGuid)
-                        {
-                            m_iPropPrice = element.itfDataProperty.ToInt(5u);
-                            break;
-                        }
+                        m_iPropPrice = element.itfDataProperty.ToInt(5u);
                     }
                     UIMessageBox.GetSingel().ShowPropForGameMall(nGuid);
                 }
