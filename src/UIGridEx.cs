@@ -151,7 +151,7 @@ public class UIGridEx : MonoBehaviour
         yield return null;
 
         transform.parent.localScale = Vector3.one;
-        bool bCallBackInidex = false;
+        // The finish callback goes on the last child that EffectMove tweens.
         int nLast = -1;
         for (int i = 0; i < transform.childCount; ++i)
         {
@@ -164,25 +164,7 @@ public class UIGridEx : MonoBehaviour
             Transform t = transform.GetChild(i);
             if (!NGUITools.GetActive(t.gameObject) && hideInactive) continue;
             
-            if (!bCallBackInidex)
-            {
-                if (i == nLast)
-                {
-                    bCallBackInidex = true;
-                }
-                else
-                {
-                    if (i == m_nGirdEffectMoveEndIndex - 1)
-                    {
-                        bCallBackInidex = true;
-                    }
-                }
-                EffectMove(t.gameObject, i, bCallBackInidex);
-            }
-            else
-            {
-                EffectMove(t.gameObject, i, false);
-            }
+            EffectMove(t.gameObject, i, i == nLast);
         }
     }
 
