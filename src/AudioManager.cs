@@ -338,13 +338,18 @@ public class AudioManager
     //! ------------------------------------------------------------------------
     public void StopSound(string strFileName)
     {   
+        // "BGM1" stands for the background track that PlaySound actually picked.
+        if( strFileName == "BGM1" )
+        {
+            strFileName = m_strBGMName;
+        }
         if( m_mapAudioSource != null )
         {           
             foreach( KeyValuePair<string, AudioSource> pair in m_mapAudioSource )
             {
                 // Matches on the clip name rather than the cache key, and stops only the first
                 // match.
-                if( pair.Value.clip.name == (strFileName == "BGM1" ? m_strBGMName : strFileName) )
+                if( pair.Value.clip.name == strFileName )
                 {
                     pair.Value.Stop();
                     break;
