@@ -168,10 +168,10 @@ public class ActivityEntitySys :BaseSystem
                             {
                                 foreach(int[] arrkey in listCondLoc)
                                 {
-                                    // The title list may have been cleared or refilled since the
-                                    // index was built, for example by a recharge or timeout
-                                    // refresh. Entries that point past the current end are
-                                    // skipped.
+                                    // The title list may have been cleared since the index was
+                                    // built, by a recharge or timeout refresh (its refill drops the
+                                    // index until it is rebuilt). Entries that point past the
+                                    // current end are skipped.
                                     if(arrkey[1] >= m_ListtagActivityTitle.Count)
                                     continue;
                                     
@@ -810,7 +810,7 @@ public class ActivityEntitySys :BaseSystem
                     // Timed training allows at most 9 sessions in total and 3 per day. Beyond
                     // either limit the row is never claimable.
                     if (itfListtagActivityTitle[i].m_tagTraining.nTotalTrainingNum
-                        <= 9)
+                        < 9)
                     {
                         if (itfListtagActivityTitle[i].m_tagTraining.nTodayNum < 3)
                         {
@@ -873,11 +873,13 @@ public class ActivityEntitySys :BaseSystem
                     // Seconds since midnight. Example: 12:30:15 gives 12*3600 + 30*60 + 15 =
                     // 45015.
                     int time = hour * 3600 + min * 60 + second;
+                    // A training of an earlier day does not count against today's windows.
+                    int lastDay = Utils.GetTime(itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingDayNum).Day;
                     //中午开始
                     if (time >= 43200 && time <= 46800)
                     {
                         //上次训练为非中午训练
-                        if (itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingNum != 1)
+                        if (itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingNum != 1 || srvTime.Day != lastDay)
                         {
                             if (itfListtagActivityTitle[i].m_ListTagShowInfo.Count == 0)
                             {
@@ -905,7 +907,7 @@ public class ActivityEntitySys :BaseSystem
                     else if (time >= 64800 && time <= 68400)
                     {
                         //上次训练为非晚上训练
-                        if (itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingNum != 2)
+                        if (itfListtagActivityTitle[i].m_tagSpecialTraining.nLastDoneSpecialTrainingNum != 2 || srvTime.Day != lastDay)
                         {
                             if (itfListtagActivityTitle[i].m_ListTagShowInfo.Count == 0)
                             {
@@ -958,6 +960,7 @@ public class ActivityEntitySys :BaseSystem
         MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.RETURN_ACTIVITY, OnReceiveReturnActivityMsg);
 
         MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.Recharge, OnRecRechargeSuccessMsg);
+        MsgManager.GetSingel().eventSrv.UnSubscribeEvent(S2CMsgCMD.TIMEOUT_UPDATE__ACTIVITY, OnRecUpdateActivityMsg);
 
         Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_LEVEL_CHANGE, OnMainPlayerLevelChangeEvent);
         Global.GetMainPlayer().eventSrv.UnSubscribeEvent((int)eEntityEvent.ENTITY_EVENT_CARDS_ADD, OnCardsChangeEndEvent);
@@ -1051,6 +1054,7 @@ public class ActivityEntitySys :BaseSystem
 
         if (itfListtagActivityTitle.Count != 0)
             itfListtagActivityTitle.Clear();
+        m_TitleDistType = null;
 
         #endregion
 
@@ -2570,15 +2574,14 @@ public class ActivityEntitySys :BaseSystem
                 //跨天后训练刷新
                 int srvTime = Global.GetSingel().GetSrvTime();
                 DateTime srvDateTime = Utils.GetTime(srvTime);
-                // Day-of-month values are compared: a later day than the last session's counts as
-                // a new day.
+                // A later date than the last session's counts as a new day.
                 int day = srvDateTime.Day; //first get day
                 
                 //上次训练时间
                 DateTime srvLastDateTime = Utils.GetTime(itfListtagActivityTitle[i].m_tagTraining.nTimer);
                 int lastDay = srvLastDateTime.Day; //second get day
 
-                if (lastDay < day)  //time is not one day
+                if (srvLastDateTime.Date < srvDateTime.Date)  //time is not one day
                 {
                     // Fewer than 3 sessions on the last day also resets the total. Otherwise the
                     // total carries over, up to the cap of 9.

@@ -326,8 +326,12 @@ public class DisintegrationPanel : MonoBehaviour
                     m_ListSelectedCards.Add(objLabel.text);
                     objSprBG.SetActive(true);
                 }
+                else
+                {
+                    continue;
+                }
 
-                // The yield change is applied even when the card's selection did not change.
+                // The yield changes only with the card's selection.
                 ChangeSelectCards(objLabel.text, m_objSelectPageBtnStuts.activeSelf);
             }
         }

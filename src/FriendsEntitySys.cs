@@ -307,6 +307,7 @@ public class FriendsEntitySys : BaseSystem
                         ErlList erlArryPlayerId = arry.Value[3] as ErlList;
                         if (erlArryPlayerId != null)
                         {
+                            itfListOwnFriendInfor[i].m_tagFriendMoreInfor.m_ListtagFriendLineUpPlayerInfor.Clear();
                             for (int j = 0; j != erlArryPlayerId.Value.Length; ++j)
                             {
                                 tagFriendLineUpPlayerInfor FriendLine = new tagFriendLineUpPlayerInfor();

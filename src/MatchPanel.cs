@@ -546,7 +546,7 @@ public class MatchPanel : MonoBehaviour
         tagMatchTeam teamEnemy = null;
 
         eMatchStates eState = matchInfoSys.itfMatchStates;
-        if(eState <= eMatchStates.E_MS_FIRSTHALF)
+        if(eState < eMatchStates.E_MS_FIRSTHALF)
         {
             teamSelf = matchInfoSys.itfTeamSelf;
             teamEnemy = matchInfoSys.itfTeamEnemy;
@@ -1062,11 +1062,17 @@ public class MatchPanel : MonoBehaviour
             // start at index 1.
             tagMatchMember memberAttack = matchInfoSys.GetMember(matchEvent.listVall[1]);
             if (memberAttack == null)
+            {
+                FireFinishMatchEvent();
                 return;
+            }
 
             tagMatchMember memberDefend = matchInfoSys.GetMember(matchEvent.listVall[2]);
             if (memberDefend == null)
+            {
+                FireFinishMatchEvent();
                 return;
+            }
 
             GameObject objCardAttack = CreatePlayerCard(memberAttack);
             GameObject objCardDefend = CreatePlayerCard(memberDefend);
@@ -1089,6 +1095,8 @@ public class MatchPanel : MonoBehaviour
                     FireFinishMatchEvent();
                 };
             }
+            else
+                FireFinishMatchEvent();
         }
         else if (matchEvent.eType == eMatchEventType.E_MET_BREAKTHROUGH)
         {
@@ -1129,10 +1137,13 @@ public class MatchPanel : MonoBehaviour
 
                     tagMatchMember memberDefend = matchInfoSys.GetMember(matchEvent.listVall[3]);
                     if (memberDefend == null)
+                    {
+                        FireFinishMatchEvent();
                         return;
+                    }
 
                     GameObject objCardDefend2 = CreatePlayerCard(memberDefend);
-                    if (memberDefend != null)
+                    if (objCardDefend2 != null)
                     {
                         AddLoseAnimation(objCardDefend2);
 
@@ -1145,7 +1156,11 @@ public class MatchPanel : MonoBehaviour
                             PlayMovie("tupo");
                         };
                     }
+                    else
+                        FireFinishMatchEvent();
                 }
+                else
+                    FireFinishMatchEvent();
             };
             PlayAnimation2D.Play(m_objAnimationSurmount, OnPlayAnimation2D, 0.1f, m_fFastForward, this.IsPlay2DAnimationReverse(m_objAnimationSurmount, matchEvent.listVall[1]));
         }
@@ -1293,11 +1308,17 @@ public class MatchPanel : MonoBehaviour
             {
                 tagMatchMember memberAttack = matchInfoSys.GetMember(matchEvent.listVall[3]);
                 if (memberAttack == null)
+                {
+                    FireFinishMatchEvent();
                     return;
+                }
 
                 tagMatchMember memberDefend = matchInfoSys.GetMember(matchEvent.listVall[4]);
                 if (memberDefend == null)
+                {
+                    FireFinishMatchEvent();
                     return;
+                }
 
                 GameObject objCardAttack = CreatePlayerCard(memberAttack);
                 if (objCardAttack != null)
@@ -1322,6 +1343,11 @@ public class MatchPanel : MonoBehaviour
                             ShowCardFootBall(objCardAttack, true);
                             TweenPosition tp_attack = TweenPosition.Begin(objCardAttack, 0.5f / m_fFastForward, GetCardMovePos(memberAttack));
                             tp_attack.method = UITweener.Method.EaseIn;
+                            if (objCardDefend == null)
+                            {
+                                FireFinishMatchEvent();
+                                return;
+                            }
 
                             TweenPosition tp_defend = TweenPosition.Begin(objCardDefend, 0.5f / m_fFastForward, GetCardMovePos(memberDefend));
                             tp_defend.method = UITweener.Method.EaseIn;
@@ -1338,7 +1364,11 @@ public class MatchPanel : MonoBehaviour
                     // A 0.9 delay is passed here where most animations use 0.1.
                     PlayAnimation2D.Play(m_objAnimationPass, OnPlayAnimation2D, 0.9f, m_fFastForward, this.IsPlay2DAnimationReverse(m_objAnimationPass, memberAttack));
                 }
+                else
+                    FireFinishMatchEvent();
             }
+            else
+                FireFinishMatchEvent();
         }
         else if (matchEvent.eType == eMatchEventType.E_MET_DESTRUCTIONSHOT)
         {
@@ -1491,6 +1521,8 @@ public class MatchPanel : MonoBehaviour
                 this.PlaySkill(matchEvent.listVall[2], objPlayCard, onFinishedPlaySkill);
                 FireFinishMatchEvent();
             }
+            else
+                FireFinishMatchEvent();
         }
         else if (matchEvent.eType == eMatchEventType.E_MET_PENALTIES)
         {

@@ -1204,8 +1204,7 @@ public class StrengthPanel : BasePanel
     /// <param name="baseEvent"></param>
     public void OnCardsAddEvent(tagBaseEvent baseEvent)
     {
-        // Adding cards rebuilds the list once for each type that changed, including types other
-        // than the one shown.
+        // Adding cards rebuilds the list when the added types include the one shown.
         tagEntityCardsOnAddMsgEndEvent scriptData = baseEvent as tagEntityCardsOnAddMsgEndEvent;
         if (scriptData != null)
         {
@@ -1213,7 +1212,8 @@ public class StrengthPanel : BasePanel
             {
                 foreach (eCardsType type in scriptData.listCardsType)
                 {
-                    this.RestScorllViewPanel(type);
+                    if (type == itfShowStrengthPanelType)
+                        this.RestScorllViewPanel(type);
                 }
             }
         }

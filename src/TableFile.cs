@@ -87,19 +87,21 @@ public class TableFile
         string strTemp = m_TextAsset.text;
 
         string[] strTarr = strTemp.Split('\n');
+        uint nLine = 0;
 
         for (uint iRow = 0; iRow < strTarr.Length; iRow++)
         {
-            // Empty lines are skipped, but they still count toward the row index.
+            // Empty lines are skipped and do not count toward the row index.
             strTarr[iRow] = strTarr[iRow].TrimEnd('\r');
             if (strTarr[iRow].Length <= 0)
                 continue;
             string[] strHarr = strTarr[iRow].Split('\t');
 
-            Data.Add(iRow - 1, strHarr);
+            Data.Add(nLine - 1, strHarr);
+            nLine++;
             g_nRow =(uint) strHarr.Length;
         }
-        g_nCol = (uint)strTarr.Length - 1;
+        g_nCol = nLine > 0 ? nLine - 1 : 0;
         return true;
     }
 }

@@ -61,6 +61,12 @@ public class DisintegrationTests
             OpenDisintegration(run);
             Assert.True(GameRun.Shown("DisintegrationAnchor/E_CARDS_PLAYERCards2/IndexValue"), "the disintegration page did not list two cards");
             run.Do("click DisintegrationAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
+            // selecting the page then adds only the card not yet selected
+            run.Frames(60);
+            run.Do("click ButtonSelectPage");
+            Assert.Equal(DataManager.GetLanguage(827) + " 4~10", GameRun.Label("LabelWillGetValueUp"));
+            run.Do("click ButtonSelectPage");
+            run.Do("click DisintegrationAnchor/E_CARDS_PLAYERCards1/ButtonSelect");
             run.Do("click ImageButtondisinte");
             Assert.True(run.RunUntil(() => run.Requests("/zqtx/prop/chip").Count == 1), "the decompose was not sent");
             run.Server.Push(ReplyBook.ParseMessage("deduct_storage", "msg=[{player,{\"900013\"}}]"));

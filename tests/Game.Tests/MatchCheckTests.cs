@@ -38,13 +38,13 @@ public class MatchCheckTests
     }
 
     /// <summary>Starts a match against the arena's first opponent (arena.txt) and taps through the line-up show.</summary>
-    private static void StartArenaMatch(GameRun run)
+    private static void StartArenaMatch(GameRun run, string rounds = null)
     {
         int started = run.Requests("/zqtx/arena/start").Count;
         run.Do("click E_Tournament_SOHOCards1/ButtonVS");
         run.Do("click ButtonOK");
         Assert.True(run.RunUntil(() => run.Requests("/zqtx/arena/start").Count == started + 1));
-        TournamentTests.PushAfterStart(run);
+        TournamentTests.PushAfterStart(run, rounds);
         Assert.True(run.RunUntil(() => { run.Do("click AnimationMathBeginPanel"); return GameRun.Shown("MatchAnchor/MatchPanel"); }), "the line-up show did not lead to the match");
     }
 
@@ -69,6 +69,19 @@ public class MatchCheckTests
             FramesToEnd(run);
             Assert.Equal("0", GameRun.Label("GameEndAnchor/LabelMatchGoalNUm"));
             Assert.False(GameRun.Shown("MatchAnchor"));
+        }
+    }
+
+    [Fact]
+    public void EventsWhoseCardsAreNotOnTheStageDoNotHoldUpTheMatch()
+    {
+        using (GameRun run = new GameRun(GameRun.Replies("login.txt", "enter.txt", "arena.txt")))
+        {
+            TournamentTests.OpenArena(run);
+            // a skill of a player with no card on the stage, a dribble past a member the report does not hold,
+            // and a pass from cards that are not on the stage
+            StartArenaMatch(run, "[[{shoot,0,900001,900002}],[{ability,0,900005,36001}],[{get,0,900001,999999}],[{b_pass,0,900003,800003,900004,800004}],[{shoot,0,900011,900001}]]");
+            FramesToEnd(run);
         }
     }
 

@@ -87,6 +87,10 @@ public class StrengthenTests
             // the bag lists the shoes first; the jersey is the material
             Assert.Equal("训练球鞋", GameRun.Label("CardsInfoPanel/LabelCardsName"));
             Assert.Equal("训练球衣", GameRun.Label("E_CARDS_EQUIPCards1/LabelCardName"));
+            // a player that comes meanwhile does not join the equipment's materials
+            run.Server.Push(ReplyBook.ParseMessage("add_storage", "msg=[{player,{{\"900013\",10002,1,2,100,0,{},{\"0\",\"0\"},\"0\"}}}]"));
+            run.Frames(20);
+            Assert.False(GameRun.Shown("E_CARDS_PLAYERCards1"));
 
             run.Do("click E_CARDS_EQUIPCards1");
             run.Do("click Image ButtonStrengthen");

@@ -6,7 +6,7 @@ using Xunit;
 public class TableTests
 {
     [Fact]
-    public void ATableLoadsOnlyWithTheLoadersColumnCountAndNoTrailingLine()
+    public void ATableLoadsOnlyWithTheLoadersColumnCountAndSkipsEmptyLines()
     {
         string root = Resources.Root;
         string[] lines = File.ReadAllLines(Path.Combine(root, "GameData", "data", "lineup.txt"));
@@ -23,8 +23,10 @@ public class TableTests
             Assert.Equal(new[] { "90", "102", "114" }, loader.GetProperty(31001).ToMultiString((uint)eLineUpDataProperty.FORWARD_POS, "&"));
             Assert.Null(loader.GetProperty(39999));
 
-            File.WriteAllText(file, lines[0] + "\n" + lines[1] + "\n");
-            Assert.False(new LineUpPropertyLoader().LoadProperty("GameData/data/t.txt"));
+            File.WriteAllText(file, lines[0] + "\n" + lines[1] + "\n\n" + lines[2] + "\n");
+            loader = new LineUpPropertyLoader();
+            Assert.True(loader.LoadProperty("GameData/data/t.txt"));
+            Assert.NotNull(loader.GetProperty(31002));
 
             File.WriteAllText(file, lines[0] + "\n" + lines[1].Substring(0, lines[1].LastIndexOf('\t')));
             Assert.False(new LineUpPropertyLoader().LoadProperty("GameData/data/t.txt"));

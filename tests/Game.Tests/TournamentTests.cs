@@ -49,12 +49,15 @@ public class TournamentTests
         }
     }
 
-    /// <summary>The pushes that follow the ok start reply in arena.txt: the match report, then the rewards.</summary>
-    internal static void PushAfterStart(GameRun run)
+    /// <summary>The pushes that follow the ok start reply in arena.txt: the match report, then the rewards;
+    /// the report's rounds may be replaced.</summary>
+    internal static void PushAfterStart(GameRun run, string rounds = null)
     {
         foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "replies", "arena.txt")).Where(l => l.StartsWith(">")))
         {
             string push = line.Substring(1).Trim();
+            if (rounds != null)
+                push = push.Replace("[[{shoot,0,900001,900002}],[{shoot,0,900011,900001}]]", rounds);
             int space = push.IndexOf(' ');
             run.Server.Push(ReplyBook.ParseMessage(push.Substring(0, space), push.Substring(space)));
         }
