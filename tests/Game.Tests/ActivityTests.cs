@@ -76,6 +76,25 @@ public class ActivityTests
     }
 
     [Fact]
+    public void TheSessionsOfTheSameDayAMonthAgoDoNotFillToday()
+    {
+        // three sessions on 13 April at 12:00; get_user's server time is 13 May
+        string replies = GameRun.Replies("login.txt", "enter.txt", "activity.txt")
+            .Replace("/zqtx/training/training_info msg={0,0,0,", "/zqtx/training/training_info msg={3,3,1397390400,");
+        using (GameRun run = new GameRun(replies))
+        {
+            run.LogInToMain();
+            run.Do("click ScorllItemButton(Clone)1/UpButton");
+            Assert.True(run.RunUntil(() => GameRun.Shown("ActivityTitle7")), "the activity list was not built");
+            run.Do("click ActivityTitle7");
+            Assert.True(run.RunUntil(() => GameRun.Shown("TrainingActivityPanel")), "the training activity did not open");
+
+            run.Do("click ButtonTraining");
+            Assert.True(run.RunUntil(() => run.Requests("/zqtx/training/training").Count == 1), "today's sessions were taken as done");
+        }
+    }
+
+    [Fact]
     public void ThePanelOpensOnTheLoginActivityAndADayIsClaimed()
     {
         using (GameRun run = new GameRun(Replies))
